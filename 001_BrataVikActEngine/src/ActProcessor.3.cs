@@ -1,0 +1,228 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Act.Framework.Activities;
+using Act.Framework.CalendarDelegates;
+using Act.Framework.Contacts;
+using BrataVik.Shared;
+using Act.Shared.Collections;
+
+namespace BrataVik.ActEngine
+{
+    public sealed partial class ActProcessor
+    {
+        /// <summary>
+        /// Updates the activity with this id in place, or creates a new one when the id is
+        /// Guid.Empty, no activity is found, or the found one is deleted or cleared. Returns the id
+        /// of the activity written either way.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
+        {
+            ActivityTemplate activityTemplate = null;
+            CalendarDelegateGrantor calendarDelegateGrantor;
+            HashSet<Guid> hashSet;
+            ActivityType activityType;
+            ActivityList activityList;
+            Activity activity;
+            CalendarDelegateGrantor calendarDelegateGrantor2;
+            HashSet<Guid> hashSet2;
+            ActivityType activityType2;
+
+            if (GuidNotEqual(activityId, Guid.Empty))
+            {
+                activityList = (ActivityList)FetchActivityInstances(GetActivities(GetFramework2()), new Guid[] { activityId });
+                if (activityList != null && GetActivityCount(activityList) != 0)
+                {
+                    activity = (Activity)GetActivityAt(activityList, 0);
+                    // A deleted or cleared activity is not reused: control falls through to the
+                    // create path below, so the caller gets a new id back.
+                    if (!IsActivityDeleted(activity) && !IsActivityCleared(activity))
+                    {
+                        // Collects contact ids as a set, so a contact matched by several
+                        // recipients, or twice by one recipient, is added to the activity only
+                        // once.
+                        hashSet2 = new HashSet<Guid>();
+                        calendarDelegateGrantor2 = (CalendarDelegateGrantor)GetGrantorByAccessorId(GetCalendarDelegates(GetFramework2()), GetUserId(GetCurrentUser(GetFramework2())));
+                        SetActivityOrganizer(activity, calendarDelegateGrantor2);
+                        SetStartTime(activity, GetStartTime(a));
+                        SetEndTime(activity, GetEndTime(a));
+                        SetIsTimeless(activity, IsActivityTimeless(a));
+                        SetActivityRegarding(activity, GetRegarding(a));
+                        SetActivityDetails(activity, GetFieldDataDetails(a));
+                        SetActivityIsPrivate(activity, GetFieldDataIsPrivate(a));
+                        SetActivityLocation(activity, GetFieldDataLocation(a));
+                        foreach (string recipient in a.Recipients)
+                        {
+                            if (IsNullOrEmptyString(recipient))
+                            {
+                                continue;
+                            }
+                            // One recipient string may match any number of contacts, and every
+                            // match is linked. An entry with no match adds nothing.
+                            ContactList contacts = FindContactsByAnyField(recipient);
+                            if (contacts == null)
+                            {
+                                continue;
+                            }
+                            IEnumerator enumerator = (IEnumerator)GetDataListEnumerator(contacts);
+                            try
+                            {
+                                while (EnumeratorMoveNext(enumerator))
+                                {
+                                    Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
+                                    hashSet2.Add(GetEntityId(contact));
+                                }
+                            }
+                            finally
+                            {
+                                IDisposable disposable = enumerator as IDisposable;
+                                if (disposable != null)
+                                {
+                                    DisposeObject(disposable);
+                                }
+                            }
+                        }
+                        // When no recipient matched a contact, the current user's own contact is
+                        // linked, so the activity always has at least one contact.
+                        if (GetGuidSetCount(hashSet2) == 0)
+                        {
+                            AddActivityContact(GetActivityContacts(activity), GetUserContact(GetCurrentUser(GetFramework2())));
+                        }
+                        else
+                        {
+                            foreach (Guid contactId in hashSet2)
+                            {
+                                // Each id came from a contact that was just found, so the lookup
+                                // is expected to return at least one contact and index 0 is read.
+                                AddActivityContact(GetActivityContacts(activity), GetContactAt(GetContactsById(GetContacts2(GetFramework2()), new SortCriteria[0], new Guid[] { contactId }), 0));
+                            }
+                        }
+                        SetActivityIsAlarmed(activity, GetFieldDataIsAlarmed(a));
+                        SetActivityLeadMinutes(activity, GetFieldDataAlarmDuration(a));
+                        activityType2 = (ActivityType)GetActivityTypeByName(GetActivities(GetFramework2()), ValueToString(GetFieldDataActivityType(a)));
+                        // On update, the type changes only when the name resolves and differs from
+                        // the current one. An unknown type name leaves the existing type
+                        // unchanged.
+                        if (activityType2 != null && !ReferenceEquals(GetActivityBaseType(activity), activityType2))
+                        {
+                            SetActivityBaseType(activity, activityType2);
+                        }
+                        LogMessage(logger, GetResourceString(2522));
+                        UpdateActivity(activity);
+                        LogMessage(logger, GetLanguageString(GetLanguageSelector(), GetResourceString(2562)));
+                        return GetActivityId(activity);
+                    }
+                    LogMessage(logger, GetResourceString(2326));
+                }
+            }
+
+            // Create path, used when there is no usable existing activity. It sets the same fields
+            // as the update path, but uses the template setters for privacy, location and alarm.
+            activityTemplate = (ActivityTemplate)CreateNewActivity(GetActivities(GetFramework2()));
+            hashSet = new HashSet<Guid>();
+            calendarDelegateGrantor = (CalendarDelegateGrantor)GetGrantorByAccessorId(GetCalendarDelegates(GetFramework2()), GetUserId(GetCurrentUser(GetFramework2())));
+            SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
+            SetStartTime(activityTemplate, GetStartTime(a));
+            SetEndTime(activityTemplate, GetEndTime(a));
+            SetIsTimeless(activityTemplate, IsActivityTimeless(a));
+            SetActivityRegarding(activityTemplate, GetRegarding(a));
+            SetActivityDetails(activityTemplate, GetFieldDataDetails(a));
+            SetTemplateIsPrivate(activityTemplate, GetFieldDataIsPrivate(a));
+            SetTemplateLocation(activityTemplate, GetFieldDataLocation(a));
+            foreach (string recipient in a.Recipients)
+            {
+                if (IsNullOrEmptyString(recipient))
+                {
+                    continue;
+                }
+                ContactList contacts = FindContactsByAnyField(recipient);
+                if (contacts == null)
+                {
+                    continue;
+                }
+                IEnumerator enumerator = (IEnumerator)GetDataListEnumerator(contacts);
+                try
+                {
+                    while (EnumeratorMoveNext(enumerator))
+                    {
+                        Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
+                        hashSet.Add(GetEntityId(contact));
+                    }
+                }
+                finally
+                {
+                    IDisposable disposable = enumerator as IDisposable;
+                    if (disposable != null)
+                    {
+                        DisposeObject(disposable);
+                    }
+                }
+            }
+            if (GetGuidSetCount(hashSet) == 0)
+            {
+                AddActivityContact(GetActivityContacts(activityTemplate), GetUserContact(GetCurrentUser(GetFramework2())));
+            }
+            else
+            {
+                foreach (Guid contactId in hashSet)
+                {
+                    AddActivityContact(GetActivityContacts(activityTemplate), GetContactAt(GetContactsById(GetContacts2(GetFramework2()), new SortCriteria[0], new Guid[] { contactId }), 0));
+                }
+            }
+            SetTemplateIsAlarmed(activityTemplate, GetFieldDataIsAlarmed(a));
+            SetTemplateLeadMinutes(activityTemplate, GetFieldDataAlarmDuration(a));
+            activityType = (ActivityType)GetActivityTypeByName(GetActivities(GetFramework2()), ValueToString(GetFieldDataActivityType(a)));
+            // A new activity must have a type. When the name does not resolve, one matching name
+            // maps to a standard type. Any other name takes the first type in the list, which
+            // assumes the list is not empty.
+            if (activityType == null)
+            {
+                if (StringEquals(GetFieldDataActivityType(a), GetResourceString(2580)))
+                {
+                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivities(GetFramework2()), (StandardActivityType)2);
+                }
+                else
+                {
+                    activityType = (ActivityType)((object[])GetActivityTypes2(GetActivities(GetFramework2())))[0];
+                }
+            }
+            SetActivityBaseType(activityTemplate, activityType);
+            LogMessage(logger, GetResourceString(2522));
+            UpdateActivity(activityTemplate);
+            LogMessage(logger, GetResourceString(2594));
+            // Reads the saved activity back by its id only to log an error if it cannot be
+            // fetched. The id is returned even when the read-back fails.
+            try
+            {
+                GetActivityAt(FetchActivityInstances(GetActivities(GetFramework2()), new Guid[] { GetTemplateId(activityTemplate) }), 0);
+            }
+            catch
+            {
+                LogMessageWithLevel(logger, GetResourceString(2658), LogLevel.Error);
+            }
+            return GetTemplateId(activityTemplate);
+        }
+
+        /// <summary>
+        /// Returns a new list holding the same element references in the same order. Only the list
+        /// is copied, not the objects in it, so changes to either list's membership do not affect
+        /// the other.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<object> CreateCopyOfList(List<object> selectedObjects)
+        {
+            List<object> list = new List<object>();
+            using (List<object>.Enumerator enumerator = selectedObjects.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    object current = enumerator.Current;
+                    list.Add(current);
+                }
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.IO;
+using System.Threading;
+using System.Text;
+using BrataVik.Shared;
+using BrataVik.Shared.Server;
+using BrataVik.DataStruct;
+using System.Windows.Forms;
+
+namespace BrataVik.OutlookAddin.Classes.Server
+{
+    public sealed class InteropServerProcessor : IDisposable
+    {
+        public int Port { get; private set; }
+        public string IP { get; private set; }
+
+        public InteropServerProcessor()
+        {
+            IP = "127.0.0.1";
+            _isRunning = true;
+        }
+
+        public void StartServer()
+        {
+            try
+            {
+                _serverThread = new Thread(ListenForClients);
+                _serverThread.Start();
+                Logger.Instance.Log("Server Thread Started.");
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void ListenForClients()
+        {
+            try
+            {
+                IPAddress address = IPAddress.Parse(IP);
+                
+                // Try to get an open port
+                for (int port = 45001; port < 65536; port++)
+                {
+                    try
+                    {
+                        _listener = null;
+                        _listener = new TcpListener(address, port);
+                        _listener.Start();
+                        Port = port;
+                        break;
+                    }
+                    catch
+                    {
+                    }
+                }
+
+                WritePortFile();
+
+                while (_isRunning)
+                {
+                    try
+                    {
+                        TcpClient tcpClient = _listener.AcceptTcpClient();
+                        byte[] buffer = null;
+                        int bytesRead = 0;
+                        Stream stream = tcpClient.GetStream();
+                        buffer = new byte[tcpClient.ReceiveBufferSize];
+                        bytesRead = stream.Read(buffer, 0, tcpClient.ReceiveBufferSize);
+
+                        Logger.Instance.Log("Data being Processed.");
+
+                        string data = Encoding.ASCII.GetString(buffer, 0, bytesRead);
+                        ActDataObject dataObject = (ActDataObject)DataProcessor.DeserializeData(data);
+                        tcpClient.Close();
+                        HandleData(dataObject);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void HandleData(ActDataObject a)
+        {
+            try
+            {
+                if (a == null)
+                    return;
+
+                if (a.Domain.ToLower() != Environment.UserDomainName.ToLower())
+                    return;
+
+                if (a.Username.ToLower() != Environment.UserName.ToLower())
+                    return;
+
+                if (a.Command == CommandType.Data)
+                {
+                    return;
+                }
+                else if (a.Command == CommandType.Completed)
+                {
+                    return;
+                }
+                else if (a.Command == CommandType.Open)
+                {
+                    Navigation.ItemNavigator.MoveTo(((object[])a.Args)[0]);
+                }
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString(), "RecieveData", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void WritePortFile()
+        {
+            string y = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BrataVik\\";
+            if (!Directory.Exists(y)) Directory.CreateDirectory(y);
+            File.WriteAllText(y + "localport_desktop.txt", Port.ToString());
+        }
+
+        public void StopServer()
+        {
+            _isRunning = false;
+
+            try
+            {
+                _listener?.Stop();
+            }
+            catch (Exception xEe)
+            {
+                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+            }
+
+            try
+            {
+                _listener?.Server?.Shutdown(SocketShutdown.Both);
+                _listener?.Server?.Close();
+            }
+            catch (Exception xEe)
+            {
+                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+            }
+
+            try
+            {
+                _serverThread?.Abort();
+                _serverThread = null;
+            }
+            catch (Exception xEe)
+            {
+                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+            }
+
+            try
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                GC.Collect();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (_disposed)
+                return;
+
+            if (disposing)
+            {
+                try
+                {
+                    StopServer();
+                    _listener = null;
+                }
+                catch
+                {
+
+                }
+            }
+            _disposed = true;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                StopServer();
+                _listener = null;
+            }
+            catch
+            {
+
+            }
+            Dispose(true);
+        }
+
+        Thread _serverThread = null;
+        bool _isRunning = true;
+        TcpListener _listener = null;
+        bool _disposed = false;
+    }
+}

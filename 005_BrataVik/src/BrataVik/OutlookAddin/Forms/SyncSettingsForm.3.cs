@@ -1,0 +1,426 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Timers;
+using System.Windows.Forms;
+
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.DXErrorProvider;
+using DevExpress.XtraEditors.Repository;
+
+using Microsoft.Office.Tools.Outlook;
+
+using BrataVik.Act;
+using BrataVik.Config;
+using BrataVik.DataStruct.Contacts;
+using BrataVik.Shared;
+using BrataVik.Lang.Properties;
+using DevExpress.XtraTab;
+using Outlook = Microsoft.Office.Interop.Outlook;
+
+/// <summary>
+/// Outlook add-in voor ACT! ver. 21
+/// </summary>
+namespace BrataVik.OutlookAddin.Forms
+{
+    /// <summary>
+    /// Synchronisatieconfiguratieformulierklasse
+    /// </summary>
+    public partial class SyncSettingsForm : DevExpress.XtraEditors.XtraForm
+    {
+		#region Secundaire synchronisatiemethode
+
+		/// <summary>
+		/// Methode om alle afspraken uit de standaardagenda van Outlook te verwijderen
+		/// </summary>
+		private void SyncCalendarItems()
+		{
+			Outlook.NameSpace outlookNS = null;
+			Outlook.MAPIFolder outlookFolder = null;
+			Outlook.Items olItems = null;
+
+			try
+			{
+                outlookNS = this.OutlookApp.GetNamespace("MAPI");
+                outlookFolder = outlookNS.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
+                olItems = outlookFolder.Items;
+                if (olItems == null)
+                {
+                    return;
+                }
+
+                // itemIndex counts the items processed in this run, so it is reset before the loop
+                // starts.
+                itemIndex = 0;
+
+                dynamic vItem = null;
+                int olItemsLast = 0;
+                olItemsLast = olItems.Count;
+                while (olItems.Count > 0)
+                {
+                    // Cancellation is checked once per item. Items deleted before the request stay
+                    // deleted, and the rest remain in the folder.
+                    if (cancellationTokenSource.IsCancellationRequested)
+                    {
+                        return;
+                    }
+
+                    ++itemIndex;
+                    // Items are taken from the end because the Outlook Items collection is 1-based
+                    // and renumbers after each Delete. Removing the last item never shifts the
+                    // ones still to be visited. With 3 items, the loop deletes indices 3, 2 and 1,
+                    // and Count falls to 0.
+                    vItem = olItems[olItemsLast];
+                    vItem.Delete();
+                    // Each item is released right after Delete so that no COM reference to a
+                    // deleted item stays held while the loop runs on.
+                    Marshal.ReleaseComObject(vItem);
+                    olItemsLast--;
+                }
+            }
+			finally
+			{
+				// COM objects are released in the reverse order they were obtained: items, then
+				// folder, then namespace. Each one is released only if it was actually acquired
+				// before an exception or early return.
+				if (olItems != null)
+				{
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(olItems);
+					olItems = null;
+				}
+				if (outlookFolder != null)
+				{
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(outlookFolder);
+					outlookFolder = null;
+				}
+				if (outlookNS != null)
+				{
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(outlookNS);
+					outlookNS = null;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Methode om alle contactpersonen uit de standaardmap van Outlook te verwijderen
+		/// </summary>
+		private void SyncContacts()
+		{
+			Outlook.NameSpace outlookNS = null;
+			Outlook.MAPIFolder outlookFolder = null;
+			Outlook.Items olItems = null;
+
+			try
+			{
+                outlookNS = this.OutlookApp.GetNamespace("MAPI");
+                outlookFolder = outlookNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+                olItems = outlookFolder.Items;
+                if (olItems == null)
+                {
+                    return;
+                }
+
+                itemIndex = 0;
+
+                int olItemsLast = 0;
+                olItemsLast = olItems.Count;
+                while (olItems.Count > 0)
+                {
+                    // Cancellation is checked once per item. Contacts deleted before the request
+                    // stay deleted.
+                    if (cancellationTokenSource.IsCancellationRequested)
+                    {
+                        return;
+                    }
+
+                    ++itemIndex;
+                    // Items are deleted from the end for the same reason as the calendar loop.
+                    // With Count 3, indices 3, 2 and 1 are removed in turn.
+                    Outlook.ContactItem contact = olItems[olItemsLast];
+                    contact.Delete();
+                    Marshal.ReleaseComObject(contact);
+                   olItemsLast--;
+                }
+            }
+			finally
+			{
+				if (olItems != null)
+				{
+					Marshal.ReleaseComObject(olItems);
+					olItems = null;
+				}
+				if (outlookFolder != null)
+				{
+					Marshal.ReleaseComObject(outlookFolder);
+					outlookFolder = null;
+				}
+				if (outlookNS != null)
+				{
+					Marshal.ReleaseComObject(outlookNS);
+					outlookNS = null;
+				}
+			}
+		}
+
+		#endregion
+		#region Gebeurtenisafhandelingsmethoden
+
+		/// <summary>
+		/// Gebeurtenishandler voor het annuleren van de lopende synchronisatie
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnCancelClick(object sender, EventArgs e)
+		{
+			cancellationTokenSource.Cancel();
+		}
+
+		/// <summary>
+		/// Gebeurtenishandler Load van het formulier
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnFormLoad(object sender, EventArgs e)
+		{
+			Activate();
+		}
+
+		/// <summary>
+		/// Activeren gebeurtenishandler FormClosing
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnFormClosing(object sender, FormClosingEventArgs e)
+		{
+			// The field is copied to a local before the null check and Cancel, so the check and
+			// the call use the same instance.
+			CancellationTokenSource source = cancellationTokenSource;
+			if (source != null)
+			{
+				source.Cancel();
+			}
+
+			source = backgroundCancellation;
+			if (source != null)
+			{
+				source.Cancel();
+			}
+		}
+
+		/// <summary>
+		/// Gebeurtenishandler die na bevestiging de synchronisatie op de achtergrond start
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnStartSyncClick(object sender, EventArgs e)
+		{
+			// The second button, No, is the default, so pressing Enter does not start the bulk
+			// deletion.
+			if (MessageBox.Show(Resources.MsgConfirmSync, AppResources.AppName,
+				MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
+			{
+				return;
+			}
+
+			cancellationTokenSource = new CancellationTokenSource();
+			Task syncTask = new Task(SyncContacts, cancellationTokenSource.Token,
+				TaskCreationOptions.RunContinuationsAsynchronously);
+			// The continuation is attached before Start and bound to the UI synchronization
+			// context. This is captured here on the UI thread, so OnSyncTaskCompleted can touch
+			// controls and show message boxes.
+			syncTask.ContinueWith(OnSyncTaskCompleted, TaskScheduler.FromCurrentSynchronizationContext());
+			// The UI is switched to its busy state before the task starts, so the task can never
+			// finish before the form enters that state.
+			BeginSyncUi();
+			syncTask.Start();
+		}
+
+		/// <summary>
+		/// Wordt uitgevoerd nadat de synchronisatietaak is beëindigd
+		/// </summary>
+		/// <param name="task">Beëindigde synchronisatietaak</param>
+		private void OnSyncTaskCompleted(Task task)
+		{
+			if (task.IsFaulted)
+			{
+				// A fault is reported with the first inner exception when there is one, rather
+				// than the AggregateException wrapper.
+				Exception error = task.Exception.InnerExceptions != null
+					? task.Exception.InnerException
+					: task.Exception;
+				MessageBox.Show(string.Format("Synchronization failed: {0}", error != null ? error.Message : null),
+					AppResources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+
+			// A faulted task is not cancelled, so after the error message this branch also shows
+			// the completed message.
+			if (task.IsCanceled)
+			{
+				MessageBox.Show(Resources.MsgSyncCancelled, AppResources.AppName,
+					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+			else
+			{
+				MessageBox.Show(Resources.MsgSyncCompleted, AppResources.AppName,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+
+			EndSyncUi();
+		}
+
+		/// <summary>
+		/// Gebeurtenishandler voor het verwijderen van het configuratiebestand
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnResetConfigClick(object sender, EventArgs e)
+        {
+            try
+            {
+                ContactSyncConfigManager csConfig = new ContactSyncConfigManager();
+                // The confirmation is shown only when a file was actually deleted. If there is no
+                // file, nothing is shown.
+                if (File.Exists(csConfig.sConfigPath))
+                {
+                    File.Delete(csConfig.sConfigPath);
+                    MessageBox.Show(Resources.MsgClearRegistration, AppResources.AppName,
+						MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, AppResources.AppName,
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+        }
+
+		/// <summary>
+		/// Gebeurtenishandler voor het direct synchroniseren van contactpersonen
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnSyncNowClick(object sender, EventArgs e)
+		{
+			// Index 0 means ACT to Outlook. Any other index, including 2 and -1, opens the dialog
+			// in the Outlook to ACT direction.
+			SyncNowForm frmSync = new SyncNowForm(
+								dateRangeCombo.SelectedIndex == 0 ? SyncType.syncContactsActToOutlook : SyncType.syncContactsOutlookToAct,
+								config.SyncSettings.OutlookCalContDefaultFolder);
+
+			// The dialog is disposed in finally, so its handle is freed even when setting options
+			// or ShowDialog throws.
+			try
+			{
+				frmSync.TimeFrame = config.SyncTimeFrame;
+				frmSync.MatchCase = config.MatchCase;
+				frmSync.FieldsToDupeCheck = config.FieldsToDupeCheck;
+				frmSync.UseAND = config.UseAND;
+				frmSync.ShowDialog();
+			}
+			finally
+			{
+				if (frmSync != null)
+				{
+					frmSync.Dispose();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gebeurtenishandler voor het synchroniseren van de agenda binnen de ingestelde periode
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnScheduleSyncClick(object sender, EventArgs e)
+		{
+			DateTime dateFrom = config.SyncSettings.DateFrom;
+			DateTime dateTo = config.SyncSettings.DateTo;
+			// Index 0 means ACT to Outlook. Any other index opens the calendar dialog in the
+			// Outlook to ACT direction.
+			SyncNowForm frmSync = new SyncNowForm(
+								calendarCombo.SelectedIndex == 0 ? SyncType.syncCalendarActToOutlook : SyncType.syncCalendarOutlookToAct,
+								config.SyncSettings.OutlookCalContDefaultFolder);
+
+			try
+			{
+				frmSync.DateFrom = dateFrom;
+				frmSync.DateTo = dateTo;
+				frmSync.CalendarOptions = config.CalendarOptions;
+				frmSync.ShowDialog();
+			}
+			finally
+			{
+				if (frmSync != null)
+				{
+					frmSync.Dispose();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Controleert de gekozen synchronisatierichting van de agenda
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnValidateSettings(object sender, EventArgs e)
+		{
+			// GetLoaded keeps this warning from firing while the form is still filling its
+			// controls. Index 2 is the calendar direction choice that gets the warning.
+			if (calendarCombo.SelectedIndex == 2 && GetLoaded())
+			{
+				MessageBox.Show(Resources.MsgCalSyncSettingError, AppResources.AppName,
+					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		/// <summary>
+		/// Gebeurtenishandler voor een gewijzigde keuze; toont het bijbehorende tabblad
+		/// </summary>
+		/// <param name="sender">Activeert gebeurteniseigenaar</param>
+		/// <param name="e">Gebeurtenisargumenten activeren</param>
+		private void OnSelectedIndexChanged(object sender, EventArgs e)
+		{
+			// The warning for index 2 is shown only once loading has finished, so setting stored
+			// values does not trigger it.
+			if (dateRangeCombo.SelectedIndex == 2 && GetLoaded())
+			{
+				MessageBox.Show(Resources.MsgSyncSettingError, AppResources.AppName,
+					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+
+			// Indices 1 and 2 show tab 1. Every other index, including 0 and -1 with no selection,
+			// shows tab 2.
+			if (dateRangeCombo.SelectedIndex == 1 || dateRangeCombo.SelectedIndex == 2)
+			{
+				settingsTabs.SelectedTabPageIndex = 1;
+			}
+			else
+			{
+				settingsTabs.SelectedTabPageIndex = 2;
+			}
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Formulier resources opschonen die in gebruik zijn
+		/// </summary>
+		/// <param name="disposing"> Als true is beheerde resources moeten worden verwijderd; anders false.
+		/// </param>
+		protected override void Dispose(bool disposing)
+		{
+			// components holds the designer-created components and is disposed only on an explicit
+			// Dispose, not from the finalizer.
+			if (disposing && (components != null))
+			{
+			    components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+	}
+}

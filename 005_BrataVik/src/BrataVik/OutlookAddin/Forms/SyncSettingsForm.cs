@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Linq;
+using System.Windows.Forms;
+using BrataVik.ActEngine;
+using BrataVik.Config;
+using BrataVik.DataStruct;
+using BrataVik.Lang;
+using BrataVik.Shared;
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using DevExpress.XtraWaitForm;
+using OutlookApp = Microsoft.Office.Interop.Outlook.Application;
+using BrataVik.Lic;
+
+namespace BrataVik.OutlookAddin.Forms
+{
+    public partial class SyncSettingsForm : XtraForm
+    {
+        private OutlookApp                          outlookApp;
+        private int                                 itemIndex = 0;
+        private System.Windows.Forms.Timer          progressTimer;
+        private System.Threading.CancellationTokenSource backgroundCancellation    = null;
+        private bool                                isLoaded                   = false;
+        private System.Threading.CancellationTokenSource cancellationTokenSource       = null;
+        private List<string>                        groupNames                 = null;
+        private ConfigurationItem config;
+
+        private System.ComponentModel.IContainer components;
+        private FormAssistant formAssistant;
+        private LabelControl headerLabel;
+        private XtraTabControl mainTabs;
+        private XtraTabPage generalTab;
+        private XtraTabPage advancedTab;
+        private SimpleButton applyButton;
+        private SimpleButton cancelButton;
+        private CheckEdit useProxyCheck;
+        private ComboBoxEdit calendarCombo;
+        private LabelControl statusLabel;
+        private ComboBoxEdit calendarCombo2;
+        private LabelControl hintLabel;
+        private GroupControl generalGroup;
+        private GroupControl syncGroup;
+        private ComboBoxEdit intervalCombo;
+        private LabelControl lookupLabel;
+        private LabelControl filterLabel;
+        private LabelControl scheduleLabel;
+        private ComboBoxEdit logCombo;
+        private CheckEdit autoStartCheck;
+        private GroupControl outlookGroup;
+        private CheckEdit includeArchivedCheck;
+        private CheckEdit confirmCheck;
+        private LabelControl timeoutLabel;
+        private ComboBoxEdit languageCombo;
+        private ComboBoxEdit dateRangeCombo;
+        private LabelControl pathLabel;
+        private XtraTabPage logTab;
+        private GroupControl buttonGroup;
+        private SimpleButton testButton;
+        private LabelControl noteLabel;
+        private GroupControl footerGroup;
+        private SimpleButton browseButton;
+        private PanelControl bottomPanel;
+        private ProgressPanel loadingPanel;
+        private SimpleButton refreshButton;
+        private XtraTabControl settingsTabs;
+        private XtraTabPage groupsTab;
+        private XtraTabPage filterTab;
+        private GroupControl filterGroup;
+        private LabelControl mailboxLabel;
+        private ComboBoxEdit mailboxCombo;
+        private LabelControl emptyLabel;
+        private SimpleButton defaultButton;
+        private MarqueeProgressBarControl loadingBar;
+        private MarqueeProgressBarControl filterLoadingBar;
+        private SimpleButton resetButton;
+        private SimpleButton resetFilterButton;
+        private LabelControl versionLabel;
+
+        public OutlookApp OutlookApp
+        {
+            get { return outlookApp; }
+            set { outlookApp = value; }
+        }
+
+        private bool GetLoaded()
+        {
+            return isLoaded;
+        }
+
+        private void SetLoaded(bool value)
+        {
+            isLoaded = value;
+        }
+
+        public SyncSettingsForm()
+        {
+            InitializeComponent();
+            // An empty skin name keeps the current default skin. Because this sets
+            // UserLookAndFeel.Default, the skin applies to every form that uses the default look
+            // and feel, not just this one.
+            string skinName = Ribbon1.SKIN_NAME;
+            if (!string.IsNullOrEmpty(skinName))
+            {
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(skinName);
+            }
+        }
+
+        private void OnFormLoad2(object sender, EventArgs e)
+        {
+            try
+            {
+                BindControls();
+
+                // 프로그레스바 초기화
+                progressTimer = new System.Windows.Forms.Timer();
+                // Ticks every 1000 ms to refresh the wait caption with the current itemIndex.
+                progressTimer.Interval = 1000;
+                progressTimer.Tick += OnProgressTick;
+
+                backgroundCancellation = new System.Threading.CancellationTokenSource();
+
+                // Tab headers are hidden so that pages change only from code, not from user
+                // clicks.
+                settingsTabs.ShowTabHeader = DefaultBoolean.False;
+                // Brings the filter loading bar above the filter controls while the group list is
+                // still loading.
+                filterLoadingBar.BringToFront();
+
+                LoadControlDefaults();
+                LoadConfiguration();
+
+                // The group fetch runs off the UI thread so the form can show while the list
+                // loads. It must start after LoadConfiguration, because the continuation reads
+                // config and would hit a null reference if config were not yet set.
+                var task = new Task(LoadGroupNames);
+                task.ContinueWith(OnGroupsLoaded, TaskScheduler.FromCurrentSynchronizationContext());
+                task.Start();
+            }
+            catch (Exception ex)
+            {
+                // Any setup failure is logged with its full stack trace and shown to the user, so
+                // the form still opens instead of failing to show.
+                EventLogger.Log("FORM", ex.ToString(), LogLevel.Error);
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            // The form is marked loaded even when setup throws, so the flag means "load handler
+            // finished", not "load succeeded".
+            SetLoaded(true);
+        }
+
+        private void BindControls()
+        {
+            // 언어 설정
+            this.Text = "APPKEY_007".GetLanguageString();
+
+            // LabelControl 언어 설정
+            pathLabel.Text = "APPKEY_213".GetLanguageString();
+            mailboxLabel.Text = "APPKEY_147".GetLanguageString();
+            emptyLabel.Text = "APPKEY_151".GetLanguageString();
+            filterLabel.Text = "APPKEY_155".GetLanguageString();
+            scheduleLabel.Text = "APPKEY_157".GetLanguageString();
+            lookupLabel.Text = "APPKEY_126".GetLanguageString();
+            timeoutLabel.Text = "APPKEY_211".GetLanguageString();
+            // Shares its caption key with timeoutLabel, so the two labels always show the same
+            // text.
+            statusLabel.Text = "APPKEY_211".GetLanguageString();
+            hintLabel.Text = "APPKEY_213".GetLanguageString();
+            noteLabel.Text = "APPKEY_227".GetLanguageString();
+            headerLabel.Text = "APPKEY_425".GetLanguageString();
+            // GroupControl 언어 설정
+            syncGroup.Text = "APPKEY_212".GetLanguageString();
+            generalGroup.Text = "APPKEY_127".GetLanguageString();
+            outlookGroup.Text = "APPKEY_414".GetLanguageString();
+            filterGroup.Text = "APPKEY_415".GetLanguageString();
+            footerGroup.Text = "APPKEY_469".GetLanguageString();
+
+            // TabPage 언어 설정
+            logTab.Text = "APPKEY_148".GetLanguageString();
+            generalTab.Text = "APPKEY_140".GetLanguageString();
+            advancedTab.Text = "APPKEY_231".GetLanguageString();
+
+            // SimpleButton 언어 설정
+            defaultButton.Text = "APPKEY_232".GetLanguageString();
+            resetFilterButton.Text = "APPKEY_233".GetLanguageString();
+            // Both reset buttons share one caption key.
+            resetButton.Text = "APPKEY_233".GetLanguageString();
+            browseButton.Text = "APPKEY_123".GetLanguageString();
+            testButton.Text = "APPKEY_017".GetLanguageString();
+            refreshButton.Text = "APPKEY_374".GetLanguageString();
+
+            // CheckEdit 언어 설정
+            useProxyCheck.Text = "APPKEY_269".GetLanguageString();
+            confirmCheck.Text = "APPKEY_270".GetLanguageString();
+            includeArchivedCheck.Text = "APPKEY_314".GetLanguageString();
+            autoStartCheck.Text = "APPKEY_261".GetLanguageString();
+        }
+
+        private void OnProgressTick(object sender, EventArgs e)
+        {
+            try
+            {
+                // The caption is a format string, and itemIndex fills its {0} placeholder. Errors
+                // are swallowed so that a failed caption update never stops the timer loop.
+                SwitchFilterControl.SwitchLoadringWaitDialog(loadingPanel, string.Format("APPKEY_343".GetLanguageString(), itemIndex));
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        private void LoadGroupNames()
+        {
+            // Assigned on a background thread and read only in the continuation, which runs after
+            // this task completes.
+            groupNames = ActProcessor.Instance.GetAllGroupNames();
+        }
+
+        private void OnGroupsLoaded(Task task)
+        {
+            loadingBar.Visible = false;
+            mailboxCombo.Enabled = true;
+            filterLoadingBar.Visible = false;
+
+            // A null or empty list leaves the combo without items and without a selection instead
+            // of throwing on SelectedIndex = 0.
+            if (groupNames != null && groupNames.Count > 0)
+            {
+                mailboxCombo.Properties.Items.AddRange(groupNames.ToArray());
+                mailboxCombo.SelectedIndex = 0;
+            }
+
+            // Only a saved group name overrides the default first-item selection; with none saved,
+            // the first group stays selected.
+            if (string.IsNullOrEmpty(config.FilterGroupName))
+                return;
+
+            // Setting Text instead of SelectedIndex lets a saved name show even when the fetched
+            // list no longer contains it.
+            mailboxCombo.Text = config.FilterGroupName;
+        }
+
+        private void LoadConfiguration()
+        {
+            var item = new ConfigManager();
+            // A missing or unreadable saved configuration falls back to a default
+            // ConfigurationItem, so config is never null after this line.
+            config = item.LoadLib() ?? new ConfigurationItem();
+            useProxyCheck.Checked = Convert.ToBoolean(config.UseProxyServer);
+
+            // Each saved value is used directly as a list index, so it must lie within the combo's
+            // item range. For example, a stored value of 3 needs at least four items in that
+            // combo.
+            intervalCombo.SelectedIndex = Convert.ToInt32(config.LanguageType);
+            calendarCombo.SelectedIndex = Convert.ToInt32(config.SendType);
+            languageCombo.SelectedIndex = Convert.ToInt32(config.HistorySaveType);
+            logCombo.SelectedIndex = Convert.ToInt32(config.ThemeType);
+            autoStartCheck.Checked = Convert.ToBoolean(config.BatchSave);
+            calendarCombo2.SelectedIndex = Convert.ToInt32(config.CalendarType);
+            includeArchivedCheck.Checked = Convert.ToBoolean(config.UseCompanyFilter);
+            confirmCheck.Checked = Convert.ToBoolean(config.UseGroupFilter);
+            dateRangeCombo.SelectedIndex = Convert.ToInt32(config.AutoSyncType);
+        }
+    }
+}

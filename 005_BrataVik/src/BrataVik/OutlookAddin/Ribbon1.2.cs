@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using BrataVik.ActEngine;
+using BrataVik.Config;
+using BrataVik.DataStruct;
+using BrataVik.Lang;
+using BrataVik.OutlookAddin.Forms;
+using BrataVik.Shared;
+using Norreren.Utilities;
+using Norreren.Utilities.Outlook;
+using Microsoft.Office.Core;
+using Account = Microsoft.Office.Interop.Outlook.Account;
+using Application = Microsoft.Office.Interop.Outlook.Application;
+using Selection = Microsoft.Office.Interop.Outlook.Selection;
+
+namespace BrataVik.OutlookAddin
+{
+    public partial class Ribbon1 : IRibbonExtensibility
+    {
+        #region IRibbonExtensibility Members
+
+        public void OnLoad(IRibbonUI ribbonUI)
+        {
+            ribbonUi = ribbonUI;
+            SetUIStrings(((ThisAddIn)Globals.ThisAddIn).DxRibbon);
+            LoadLanguageSettings();
+        }
+
+        public Bitmap GetDBIcon(IRibbonControl control)
+        {
+            // Returns a clone so that each call hands the ribbon its own bitmap rather than the
+            // shared resource instance. The other icon getters follow the same pattern.
+            return (Bitmap)Properties.Resources.dbico_big.Clone();
+        }
+
+        public Bitmap GetNewContactIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.addcontact_big.Clone();
+        }
+
+        public Bitmap GetContactImage(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.contact_small.Clone();
+        }
+
+        public Bitmap GetSendMailIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.sendmail_big.Clone();
+        }
+
+        public Bitmap GetNewActivityIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.appointments_small.Clone();
+        }
+
+        public Bitmap QuickAttachToActImage(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.addtodb.Clone();
+        }
+
+        public Bitmap GetArrowImage(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.arrow_green.Clone();
+        }
+
+        public Bitmap GetMappingIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.addmapping.Clone();
+        }
+
+        public Bitmap GetSyncIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.sync_up_down_big.Clone();
+        }
+
+        public Bitmap GetSyncNowIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.sync_up_down.Clone();
+        }
+
+        public Bitmap GetCalendarSyncIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.calendar_sync_icon.Clone();
+        }
+
+        public Bitmap GetContactSyncIcon(IRibbonControl control)
+        {
+            return (Bitmap)Properties.Resources.contact_sync_icon.Clone();
+        }
+
+        public bool OnSendActivityVisible(IRibbonControl control)
+        {
+            try 
+            {
+                // Only the first selected item decides visibility. An appointment, task request or
+                // task shows the button; any other first item stops the loop. If the context is
+                // not a Selection, the cast yields null and the foreach throws, which is caught,
+                // so the result is false.
+                foreach (var item in control.Context as Selection)
+                {
+                    if (item is Microsoft.Office.Interop.Outlook.AppointmentItem)
+                        return true;
+                    else
+                    {
+                        if (item is Microsoft.Office.Interop.Outlook.TaskRequestItem || item is Microsoft.Office.Interop.Outlook.TaskItem)
+                        {
+                            return true;
+                        }
+                        else break;
+                    }
+                }
+            }
+            catch (Exception)
+            { }
+            return false;
+        }
+
+        public bool OnSendContactVisible(IRibbonControl control)
+        {
+            try
+            {
+                // As with activities, only the first selected item counts, and it must be a
+                // contact.
+                foreach (var item in control.Context as Selection)
+                {
+                    if (item is Microsoft.Office.Interop.Outlook.ContactItem)
+                        return true;
+                    else break;
+                }
+            }
+            catch (Exception)
+            { }
+            return false;
+        }
+
+        public bool OnReadMessageButtonVisible(IRibbonControl control)
+        {
+            try
+            {
+                // Shown only in an inspector window whose current item is a mail item.
+                if (control.Context is Microsoft.Office.Interop.Outlook.Inspector)
+                {
+                    if (((Microsoft.Office.Interop.Outlook.Inspector)control.Context).CurrentItem is Microsoft.Office.Interop.Outlook.MailItem)
+                        return true;
+                }
+            }
+            catch (Exception) { }
+            return false;
+        }
+
+        public bool OnSendEmailVisible(IRibbonControl control)
+        {
+            try
+            {
+                // A mail item passed directly as the context counts as well as a selection whose
+                // first item is mail.
+                if (control.Context is Microsoft.Office.Interop.Outlook.MailItem)
+                    return true;
+                else
+                {
+                    foreach (var item in control.Context as Selection)
+                    {
+                        if (item is Microsoft.Office.Interop.Outlook.MailItem)
+                        {
+                            return true;
+                        }
+                        else break;
+                    }
+                }
+            }
+            catch (Exception)
+            { }
+            return false;
+        }
+
+        public string GetCustomUI(string ribbonID)
+        {
+            string languageName;
+            languageSelector = (LanguageSelector)Globals.ThisAddIn.LanguageSelector;
+            // The language ID must be set before IsDefaultLanguage is read.
+            languageSelector.LanguageId = ThisAddIn.LanguageId;
+            if (languageSelector.IsDefaultLanguage)
+            {
+                languageName = Properties.Resources.LanguageName;
+            }
+            else
+            {
+                languageName = Properties.Resources.AlternateLanguageName;
+            }
+
+            // Each supported ribbon ID maps to its own resource built from the prefix, the
+            // language name and the ribbon name. Any other ribbon ID gets an empty string, so no
+            // custom UI is added.
+            if (ribbonID == "Microsoft.Outlook.Explorer")
+                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon1);
+            if (ribbonID == "Microsoft.Outlook.Mail.Read")
+                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon2);
+            if (ribbonID == "Microsoft.Outlook.Mail.Compose")
+                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon3);
+            return "";
+
+        }
+
+        #endregion
+
+        #region Ribbon Callbacks
+
+        public void Ribbon_Load(IRibbonUI ribbonUI)
+        {
+            this.ribbonUi = ribbonUI;
+        }
+
+        public bool LoginAndLicenseCheck()
+        {
+            bool bSuccess = false;
+            // Without a configured user name no login is attempted and the check fails quietly,
+            // with nothing logged and no message shown.
+            if (string.IsNullOrEmpty(configItem.UserName))
+                return false;
+
+            if (!ThisAddIn.LicenseManager.IsLicensed)
+            {
+                logger.Log(Properties.Resources.LicenseInvalid, LogLevel.Debug);
+                return false;
+            }
+
+            bSuccess = actProcessor.IsLoggedIn;
+            // An existing login skips the splash screen and validation entirely.
+            if (bSuccess)
+                return bSuccess;
+
+            ShowSplashScreen();
+            try
+            {
+                // Spins on the calling thread until the processor is no longer busy; there is no
+                // timeout, so a processor that stays busy keeps this call here indefinitely.
+                do
+                {
+                } while (actProcessor.IsBusy);
+
+                // The stored password is decrypted only for this call and passed straight to login
+                // validation.
+                actProcessor.ValidateLogin(configItem.UserName, configItem.DatabaseName, new SimpleAES().DecryptToString(configItem.Password));
+                bSuccess = actProcessor.IsLoggedIn;
+                // Uses the non-short-circuit '&', so both sides are evaluated. Addresses are only
+                // collected once per instance, after the first successful login.
+                if (!accountsScanned & bSuccess)
+                {
+                    CollectAccountAddresses();
+                }
+            }
+            catch (Exception ex)
+            {
+                // The startup task runs on both the failure and the success path; on failure it
+                // runs before the error box is shown.
+                RunStartupTaskSafely();
+                MessageBox.Show(ex.Message, v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            RunStartupTaskSafely();
+            return bSuccess;
+        }
+
+        public void OnSyncCalendarNowClicked(IRibbonControl control)
+        {
+            string action = "";
+            SyncType syncType;
+            if (!LoginAndLicenseCheck())
+                return;
+
+            switch (configItem.CalendarSync.SyncDirection)
+            {
+                case 0:
+                    action = Properties.Resources.SyncOutlookToAct;
+                    syncType = SyncType.ActivitySyncOutlookToAct;
+                    break;
+                case 1:
+                    action = Properties.Resources.SyncActToOutlook;
+                    syncType = SyncType.ActivitySyncActToOutlook;
+                    break;
+                case 2:
+                    action = Properties.Resources.SyncTwoWay;
+                    syncType = SyncType.TwoWayActivitySync;
+                    break;
+                // Any direction outside 0 to 2 falls back to a contact sync type and leaves the
+                // action text empty, so the confirmation shows only the question prefix.
+                default:
+                    syncType = SyncType.ContactSyncOutlookToAct;
+                    break;
+            }
+
+            if (MessageBox.Show(Properties.Resources.WantToSync + action,
+                Properties.Resources.ConfirmSync, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            var syncFrom = configItem.CalendarSync.SyncFrom;
+            var syncTo = configItem.CalendarSync.SyncTo;
+            var dialog = new SyncNowForm(syncType, configItem.CalendarSync.SyncScope);
+            dialog.StartPosition = FormStartPosition.Manual;
+            var rectangle = ThisAddIn.GetActiveRibbon().Screen.WorkingArea;
+
+            // Places the sync window in the bottom-right corner of the working area of the screen
+            // that holds the active ribbon, clear of the taskbar.
+            dialog.Left = rectangle.Right - dialog.Width;
+            dialog.Top = rectangle.Bottom - dialog.Height;
+            dialog.UseWaitCursor = true;
+            dialog.StartDate = syncFrom;
+            dialog.EndDate = syncTo;
+            dialog.AutoClose = configItem.AutoCloseSyncWindow;
+            // Shown modeless, so this handler returns while the sync window stays open.
+            dialog.Show();
+        }
+        #endregion
+
+        #region Helpers
+        private void CollectAccountAddresses()
+        {
+            try
+            {
+                List<string> myEmailAddresses = OutlookHelper.GetMyEmailAddresses(Globals.ThisAddIn.Application);
+
+                foreach (var account in Globals.ThisAddIn.Application.Session.Accounts)
+                {
+                    string address = ((Account)account).SmtpAddress;
+                    // Accounts whose SMTP address already appears in the user's own addresses,
+                    // compared without regard to case, are skipped. Only the others are logged.
+                    if (myEmailAddresses.Contains(address, StringComparer.OrdinalIgnoreCase)) continue;
+
+                    logger.Log(Properties.Resources.AddingUser + address + Properties.Resources.ContactSync, LogLevel.Debug);
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Log(Properties.Resources.ErrorAddingUsers + ex.Message, LogLevel.Error);
+            }
+            finally
+            {
+                // The flag is set even when enumeration fails, so a failed scan is not retried for
+                // this instance.
+                accountsScanned = true;
+                logger.Log(Properties.Resources.AddedUsers);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using BrataVik.DataStruct;
+using Microsoft.Office.Interop.Outlook;
+using Microsoft.Office.Tools.Ribbon;
+using BrataVik.ActEngine;
+using BrataVik.Lang;
+using BrataVik.OutlookPlugin;
+using Microsoft.Office.Core;
+
+namespace BrataVik.OutlookAddin
+{
+    public partial class Ribbon1 : Microsoft.Office.Core.IRibbonExtensibility
+    {
+        #region Button Action
+        //open Act! to the Contact Detail page with email's contact
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void GoToContact(IRibbonControl control)
+        {
+            logger.Log("Select Email for Goto Contact...");
+
+            if (LoginAndLicenseCheck() == false)
+            {
+                return;
+            }
+
+            try
+            {
+                Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
+                var items = new List<String>();
+                ActClient a = new ActClient();
+                if (sel.Count > 0)
+                {
+                    // Outlook collections are 1-based, so sel[1] is the first selected item; when
+                    // several are selected, only the first is used.
+                    dynamic item = sel[1];
+
+                    // Only mail items go further; a selected meeting, task or contact leaves the
+                    // method without any message.
+                    if (item is MailItem)
+                    {
+                        String emailaddress = getSenderEmailAddress(item as MailItem);
+
+                        HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByEmail(emailaddress);
+                        logger.Log("Contact IDs from email " + emailaddress);
+                        // A null result and an empty set are treated alike: the user is warned and
+                        // no request is sent.
+                        if (contact_ids == null || contact_ids.Count == 0)
+                        {
+                            MessageBox.Show( languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        }
+                        else
+                        {
+                            ActDataObject result = new ActDataObject();
+                            List<String> ids = new List<String>();
+                            // Every matching contact ID is sent, so several contacts sharing the
+                            // address are all requested together.
+                            foreach (var id in contact_ids)
+                            {
+                                ids.Add(id.ToString());
+                            }
+
+                            result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
+                            // The IDs travel as a JSON array of GUID strings inside the ACTCONTACT
+                            // command.
+                            result.SetActIDs(JsonHelper.Serialize(ids));
+                            logger.Log("requesting Act! contact...");
+
+                            a.GotoActContact(result);
+
+                            logger.Log("requested.");
+                        }
+                    }
+                }
+            }
+            catch (System.Net.Sockets.SocketException se)
+            {
+                // A socket failure means the connection to Act! was lost, so the startup task runs
+                // again before the error is logged and shown.
+                RunStartupTaskSafely();
+                logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
+                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (System.Exception ex)
+            {
+                // This message prefixes a literal key and is not looked up through
+                // languageSelector.
+                MessageBox.Show("err_goto_email" + ex.ToString(), _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Same flow as GoToContact, but contacts are matched on the sender's domain rather than
+        /// the full address.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void GoToDomain(IRibbonControl control)
+        {
+            logger.Log("Select Email for Goto Domain...");
+            if (LoginAndLicenseCheck() == false)
+            {
+                return;
+            }
+            try
+            {
+                Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
+                var items = new List<String>();
+                ActClient a = new ActClient();
+                if (sel.Count > 0)
+                {
+                    dynamic item = sel[1];
+                    if (item is MailItem)
+                    {
+                        String emailaddress = getSenderEmailAddress(item as MailItem); ;
+                        HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByDomain(emailaddress);
+                        logger.Log("Contact IDs from email " + emailaddress);
+
+                        if (contact_ids == null || contact_ids.Count == 0)
+                        {
+                            MessageBox.Show(languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        }
+                        else
+                        {
+                            ActDataObject result = new ActDataObject();
+                            List<String> ids = new List<String>();
+                            foreach (var id in contact_ids)
+                            {
+                                ids.Add(id.ToString());
+                            }
+                            result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
+                            result.SetActIDs(JsonHelper.Serialize(ids));
+                            logger.Log("requesting Act! contact...");
+                            a.GotoActContact(result);
+                            logger.Log("requested.");
+                        }
+
+                    }
+                }
+            }
+            catch (System.Net.Sockets.SocketException se)
+            {
+                RunStartupTaskSafely();
+                // The log text names GoToContact although this is GoToDomain, so log searches by
+                // method name need both entries.
+                logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
+                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show("err_goto_email" + ex.ToString(), _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Handles the same lookup from three places: an open reading window, an open editor
+        /// window, and the main Explorer.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void GoToContactFromEmail(IRibbonControl control)
+        {
+            Inspector inspector;
+            MailItem mailitem;
+
+            if (LoginAndLicenseCheck() == false)
+            {
+                return;
+            }
+
+            // The button Id decides where the mail comes from; an Id not listed leaves mailitem
+            // null.
+            switch (control.Id)
+            {
+                case "cmdGoToActContactFromEmailReader":
+                    // In an Inspector window the ribbon context is the Inspector itself, so the
+                    // mail is its CurrentItem.
+                    inspector = control.Context as Inspector;
+                    mailitem = inspector.CurrentItem as MailItem;
+                    break;
+                case "cmdGoToActContactFromEmailEditor":
+                    inspector = control.Context as Inspector;
+                    mailitem = inspector.CurrentItem as MailItem;
+                    break;
+                case "cmdGoToActContactFromEmailOutlook":
+                    // This lookup sits outside the try block, so an empty selection here is not
+                    // caught by the handlers below.
+                    mailitem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1] as MailItem;
+                    break;
+                default:
+                    mailitem = null;
+                    break;
+            }
+
+            try
+            {
+                var items = new List<String>();
+                ActClient a = new ActClient();
+                // mailitem can be null from the default case or a non-mail item; whatever that
+                // causes inside the try reaches the general catch.
+                String emailaddress = getSenderEmailAddress(mailitem);
+
+                HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByEmail(emailaddress);
+
+                if (contact_ids == null || contact_ids.Count == 0)
+                {
+                    MessageBox.Show(languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                else
+                {
+                    ActDataObject result = new ActDataObject();
+                    List<String> ids = new List<String>();
+                    foreach (var id in contact_ids)
+                    {
+                        ids.Add(id.ToString());
+                    }
+                    result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
+                    result.SetActIDs(JsonHelper.Serialize(ids));
+                    a.GotoActContact(result);
+                }
+            }
+            catch (System.Net.Sockets.SocketException se)
+            {
+                RunStartupTaskSafely();
+                logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
+                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (System.Exception ex)
+            {
+                // Only the innermost exception's message is shown here, unlike the full ToString
+                // in the two Explorer handlers.
+                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message , _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SendEmailToAct(IRibbonControl control)
+        {
+            if (LoginAndLicenseCheck() == false)
+            {
+                return;
+            }
+            try
+            {
+                // For context-menu commands the context is the Explorer Selection; the cast gives
+                // null for any other context.
+                var sel = control.Context as Selection;
+                // The using block disposes the dialog once ShowDialog returns.
+                using (SendToActForm addMergeForm = new SendToActForm())
+                {
+                    addMergeForm.SetColor(configItem);
+
+                    // SelectedRecords is filled before InitialWindows is called, so the form can
+                    // prepare those records before it shows.
+                    addMergeForm.SelectedRecords = GetSelectedItems(sel);
+                    addMergeForm.IsImportingMail = true;
+                    addMergeForm.ActProcessor = actProcessor;
+
+                    addMergeForm.InitialWindows(Globals.ThisAddIn.Application);
+
+                    // Each assignment replaces the previous one before the form is shown, so only
+                    // the last text is visible when the dialog opens.
+                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_loading"];
+                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_apply_ssystem"];
+                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_load_contact"];
+                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_send_setting"];
+                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_waitact"];
+
+                    addMergeForm.ShowDialog();
+                }
+            }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message, _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,370 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ActFactory;
+using BrataVik.ActEngine.DataStructures;
+using BrataVik.Config;
+using BrataVik.Shared;
+using BrataVik.OutlookPlugin;
+using Microsoft.Office.Interop.Outlook;
+using Exception = System.Exception;
+using Task = System.Threading.Tasks.Task;
+using Microsoft.Office.Tools.Ribbon;
+using BrataVik.Lang;
+using CustomPropDesc = BrataVik.Shared.CustomPropDesc;
+using DevExpress.XtraEditors;
+using System.Windows.Forms;
+using BrataVik.Act;
+using System.Runtime.InteropServices;
+using Microsoft.CSharp.RuntimeBinder;
+using BrataVik.OutlookAddin.Forms;
+using BrataVik.OutlookAddin;
+using BrataVik.Shared.Win32;
+
+namespace BrataVik.OutlookAddin
+{
+    public partial class Ribbon1 : Microsoft.Office.Core.IRibbonExtensibility
+    {
+        public void QuickAttach(Microsoft.Office.Core.IRibbonControl control)
+        {
+            if (!LoginAndLicenseCheck()) return;
+            try
+            {
+                Selection selection = control.Context as Selection;
+                int count = 0;
+                int index = 0;
+                bool bMsgShow = false;
+                // Only one progress window exists at a time; an earlier one from a previous run is
+                // closed before a new one is shown.
+                if (attachProgress != null)
+                {
+                    attachProgress.Close(); attachProgress = new QuickAttachProgress(); attachProgress.Show();
+                }
+                else
+                {
+                    attachProgress = new QuickAttachProgress();
+                    attachProgress.Show();
+                }
+
+                attachProgress.Start(selection.Count);
+                attachProgress.ShowProgress(0);
+                foreach (var o in selection)
+                {
+                    MailItem mailItem = o as MailItem;
+                    index++;
+                    attachProgress.ShowProgress(index);
+                    // Non-mail items in the selection (tasks, meetings and so on) are logged and
+                    // skipped, but still advance the progress index.
+                    if (mailItem == null)
+                    {
+                        logger.LogString(Lang.resources.str_message_related_items_need_Mail, LogLevel.Error); continue;
+                    }
+                    attachProgress.StepTo(mailItem.Subject);
+                    string activeUserEmail = mailItem.getSenderEmailAddress();
+                    List<string> emailsToProcess = new List<string>();
+                    bool bInternal = false;
+                    // Direction is decided by the sender: if the sender is not one of the user's
+                    // own addresses the mail is treated as received and filed to the sender;
+                    // otherwise it was sent by the user and is filed to every recipient. The
+                    // lookup compares against the lower-cased sender, so the address list is
+                    // expected to be lower case.
+                    if (!OutlookHelper.GetMyEmailAddresses(Globals.ThisAddIn.Application).Contains(activeUserEmail.ToLower()))
+                    {
+                        emailsToProcess.Add(activeUserEmail); bInternal = true;
+                    }
+                    else
+                    {
+                        bInternal = false;
+                        foreach (string s in GetRecipientAddresses(mailItem))
+                        {
+                            emailsToProcess.Add(s);
+                        }
+                    }
+                    
+                    foreach (string email in emailsToProcess)
+                    {
+                        // Each address is checked on its own so the prompt can name the exact
+                        // missing contact.
+                        List<object> guids = actProcessor.GetContactsListByEmails(new List<string>() { email }, true, configItem.UserName, configItem.LoginPasswordDecrypted);
+                        if (guids == null || guids.Count == 0)
+                        {
+                            // Choosing Abort in the prompt suppresses further missing-contact
+                            // prompts for the rest of this run, across all selected mails.
+                            if (!bMsgShow)
+                            {
+                                ContactCheckSkipForm msg = new ContactCheckSkipForm();
+                                msg.lblPrompt.Text = String.Format(Lang.resources.str_contact_not_exit_Act_Prompt, email);
+                                var dres = msg.ShowDialog();
+                                if (dres == DialogResult.Abort)
+                                {
+                                    bMsgShow = true;
+                                } else if (dres == DialogResult.OK)
+                                {
+                                    using (BrataVik.OutlookPlugin.CreateContactForm objForm = new BrataVik.OutlookPlugin.CreateContactForm() )
+                                    {
+
+                                        objForm._act = actProcessor;
+                                        objForm.conf_Item = configItem;
+                                        objForm.userControlContactAdd1.NewContactEmail = email;
+                                        objForm.userControlContactAdd1.setRelatedCompany("");
+                                        objForm.ShowDialog();
+                                    }
+                                }
+                            }                          
+                        }
+                    }
+
+                    logger.LogString(String.Format(@"start attach mail:{0}", mailItem.Subject));
+                    string tempPath = Os.getTempPath();
+                    // Path.Combine gets a single argument here, so the file name is appended
+                    // directly to the temp path with an underscore, e.g. a subject "Quote" gives
+                    // tempPath + "_Quote.msg". Mails with the same subject reuse the same file,
+                    // hence the delete before saving.
+                    string tmpFilePath = System.IO.Path.Combine(tempPath + "_" + ToValidFileName(mailItem.Subject) + ".msg");
+                    if (Os.IsFileExisted(tmpFilePath)) Os.deleteFile(tmpFilePath);
+                    mailItem.SaveAs(tmpFilePath);
+
+
+                    // The lookup is repeated after the prompts so that contacts created in the
+                    // dialog above are included. Whether the user's own company is excluded
+                    // follows the configuration here, unlike the per-address check.
+                    List<object> selectedGuids = actProcessor.GetContactsListByEmails(emailsToProcess, configItem.QuickAttachExcludeMyCompany, configItem.UserName, configItem.LoginPasswordDecrypted);
+                    // A mail with no matching contact is skipped without being counted; its temp
+                    // file is left in place.
+                    if (selectedGuids == null || selectedGuids.Count == 0)
+                    {
+                        logger.LogString(Lang.resources.str_Quick_Attach_Sender_not_in_ACT);
+                        continue;
+
+                    }
+                    bool bHasAttach = false;
+                    if (mailItem.Attachments != null)
+                    {
+                        foreach (Attachment attachment in mailItem.Attachments)
+                        {
+                            // Hidden and embedded attachments are ignored so that only real file
+                            // attachments mark the history as having attachments; the first
+                            // qualifying one ends the scan.
+                            if ((int)attachment.PropertyAccessor.GetProperty(@"http://schemas.microsoft.com/mapi/proptag/0x37050003") == 4) continue;
+                            if (attachment.Type == Microsoft.Office.Interop.Outlook.OlAttachmentType.olOLE) continue;
+                            bHasAttach = true; break;
+                        }
+                    }
+
+                    Guid id = actProcessor.AttachEmailToAct(tmpFilePath, mailItem.Subject, mailItem.Body, mailItem.SentOn, selectedGuids, null, null, null, GetHistoryRecordType(configItem), bHasAttach, bInternal, IsHistoryPrivate(configItem), IsLinkEmailsToCompanies(configItem), IsLinkEmailsToOpps(configItem));
+                    // The returned history id is stored on the mail so later code can tell it has
+                    // already been filed.
+                    mailItem.setAttachedActHistoryGuid(id);
+                    if (configItem.MarkOutlookEmailAsRead) {
+                        mailItem.markAsRead();
+                    }
+                    count++;
+                    // The temp file is only a transfer copy; failing to delete it must not stop
+                    // the rest of the batch.
+                    try
+                    {
+                        Os.deleteFile(tmpFilePath);
+                    }catch
+                    {
+                    }
+
+                }
+                CloseProgressSafely();
+                if (count > 0)
+                    Ms.ShowMessageBoxSuceess(string.Format(Lang.resources.str_Quick_Attach_Success, count), "", Lang.LanguageSelector.GetButtonTextOk(languageSelector));
+                else
+                    Ms.ShowMessageBoxSuceess(string.Format(Lang.resources.str_Quick_Attach_Success, count), "", Lang.LanguageSelector.GetButtonTextOk(languageSelector));
+            }catch(Exception ex)
+            {
+                logger.LogString(ex.ToString(), LogLevel.Exception_);
+                Ms.ShowMessageBoxWarning(Lang.resources.Error_Occur_Quick_Attach + Exp.GetExceptionInfo(ex), languageSelector);
+            }
+
+        }
+
+
+        public void SendEmailWithoutAttaching(Microsoft.Office.Core.IRibbonControl control)
+        {
+            // The button acts only when the configuration enables it in the ribbon.
+            if (!Instances.ConfigMgr.LoadConf().ShowSendingOptionButtonInRibbon) return;
+            MailItem mailItem = (control.Context as Inspector).CurrentItem as MailItem;
+            // This flag is set before Send so the add-in's send handling can tell this send was
+            // started from this button and should not be filed.
+            ThisAddIn.bSendingManually = true;
+            mailItem.Send();
+        }
+
+        public void CreateActivityFromTaskInAct(Microsoft.Office.Core.IRibbonControl control)
+        {
+            if (!LoginAndLicenseCheck()) return;
+            try
+            {
+                // Only the first selected item is used; Outlook collections are 1-based.
+                object taskItem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1];
+                TaskItem task = null;
+                if (taskItem is TaskItem)
+                {
+                    task = taskItem as TaskItem;
+                    WriteTaskFields(task);
+                }
+                else
+                {
+                    Ms.ShowMessageBoxInformation(LanguageSelector.GetResourceTextOfSpecificCultureInfo(Lang.resources.str_task_need_to_be_selected_first, languageSelector));
+                }
+
+            }
+            catch (System.Exception ex)
+            {
+                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+            }
+        }
+
+        public void CreateOppInAct(Microsoft.Office.Core.IRibbonControl control)
+        {
+            Selection selection = null; MailItem mailItem = null;
+            try
+            {
+                if (!LoginAndLicenseCheck()) return;
+                selection = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
+                // A non-mail selection leaves mailItem null; the next line then throws and the
+                // catch reports it.
+                mailItem = selection[1] as MailItem;
+                string subject = mailItem.Subject;
+                string senderEmailAddress = mailItem.getSenderEmailAddress();
+
+                // Unlike the other lookups, this one passes empty credentials.
+                List<object> contactGuids = actProcessor.GetContactsListByEmails(new List<string>() { senderEmailAddress }, true, "", "");
+                if (contactGuids == null || contactGuids.Count == 0)
+                {
+                    Ms.ShowMessageBoxInformation(String.Format(Lang.resources.str_contact_not_exit_Act_Prompt, senderEmailAddress));
+                    return;
+                }
+                using (BrataVik.OutlookAddin.Forms.CreateOppForm objForm = new BrataVik.OutlookAddin.Forms.CreateOppForm())
+                {
+                    objForm._act = actProcessor;
+                    objForm.SelectedContacts = contactGuids;
+                    objForm.conf_Item = configItem;
+                    objForm.setEmailSubject(subject);
+                    objForm.setMailItem(mailItem);
+                    objForm.ShowDialog();
+                }
+                return;
+            }
+            catch (System.Exception ex)
+            {
+                logger.LogString(ex.ToString(), LogLevel.Exception_);
+                Ms.ShowMessageBoxWarning(Exp.GetExceptionInfo(ex), "");
+                return;
+            }
+            finally
+            {   // *** 在这里释放非托管资源 ***
+
+                if (mailItem != null) Marshal.FinalReleaseComObject(mailItem);
+                if (selection != null) Marshal.FinalReleaseComObject(selection);
+            }
+        }
+
+        public void CreateActivityInAct(Microsoft.Office.Core.IRibbonControl control)
+        {
+            if (!LoginAndLicenseCheck()) return;
+            Inspector inspector = null; MailItem mailItem = null;
+            var objForm = new BrataVik.OutlookPlugin.CreateActivityForm(configItem);
+            objForm._act = actProcessor;
+            try
+            {
+
+                if (control.Id == "CreateActInActBtn")
+                {
+                    inspector = control.Context as Inspector;
+                    mailItem = inspector.CurrentItem as MailItem;
+                }
+                else if (control.Id == "CreateActInActBtnOnInbox")
+                {
+                    Selection selection = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
+                    // An Inbox button with nothing selected does nothing. A control id matching
+                    // neither button leaves mailItem null, and the next line then throws into the
+                    // catch.
+                    if (selection.Count == 0) return;
+                    mailItem = selection[1] as MailItem;
+                }
+                objForm.txtAppSub.Text = mailItem.Subject;
+
+                List<string> emailAddresses = new List<string>();
+                string senderAddress = mailItem.getSenderEmailAddress();
+                if (!string.IsNullOrEmpty(senderAddress))
+                {
+                    emailAddresses.Add(senderAddress);
+                }
+              
+                // Recipient addresses are added without an empty check, unlike the sender's.
+                foreach(Recipient r in mailItem.Recipients)
+                {
+                    emailAddresses.Add(r.getAddress());
+                }
+                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.UserName, configItem.LoginPasswordDecrypted);
+                objForm.SelectedContacts = guids;
+                objForm.setMailItem(mailItem);
+                objForm.txtDetails.Text = mailItem.Body;
+
+                // The form is shown only when the sender is not blocked; it is shown modeless, so
+                // the method returns at once.
+                if (!objForm.CheckIfInBlackListOrNot())
+                {
+                    objForm.txtActAppUser.Text = mailItem.SenderName;
+                    objForm.setSenderEmailInfo(senderAddress);
+                    objForm.Show();
+                }
+                return;
+            }
+            catch (System.Exception ex)
+            {
+                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+                return;
+            }
+        }
+
+        public void CreateActivityInActFromMeetingItem(AppointmentItem appointment)
+        {
+            if (!LoginAndLicenseCheck()) return;
+            try
+            {
+                var objForm = new BrataVik.OutlookPlugin.CreateActivityForm(configItem);
+                objForm.createActiveFromAppointment = true;
+                objForm._act = actProcessor;
+                objForm.txtAppSub.Text = appointment.Subject;
+                List<string> emailAddresses = new List<string>();
+                if (appointment.Recipients != null)
+                {
+                    foreach (Recipient r in appointment.Recipients)
+                    {
+                        emailAddresses.Add(r.getAddress());
+                    }
+                }
+                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.UserName, configItem.LoginPasswordDecrypted);
+                objForm.SelectedContacts = guids;
+                objForm.txtDetails.Text = appointment.Body;
+                // The end and start time pickers are given the opposite appointment times, start
+                // into end time and end into start time, in the start and end time zones.
+                objForm.dtpEndTime.Value = appointment.StartInStartTimeZone;
+                objForm.dtpEndDate.Value = appointment.EndInEndTimeZone;
+                objForm.dtpStartDate.Value = appointment.StartInStartTimeZone;
+                objForm.dtpStartTime.Value = appointment.EndInEndTimeZone;
+                objForm.chkTimeless.Checked = appointment.getAppAllDayEvent();
+                // Private and confidential meetings set the timeless box regardless of the all-day
+                // value above.
+                if (appointment.Sensitivity == OlSensitivity.olPrivate || appointment.Sensitivity == OlSensitivity.olConfidential)
+                {
+                    objForm.chkTimeless.Checked = true;
+                }
+                objForm.chkAttachEmail.Checked = appointment.ReminderSet;
+                objForm.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
+                objForm.Show();
+
+            }
+            catch (System.Exception ex)
+            {
+                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+            }
+        }
+    }
+}

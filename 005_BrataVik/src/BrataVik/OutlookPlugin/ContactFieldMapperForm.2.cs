@@ -1,0 +1,241 @@
+using BrataVik.ActEngine;
+using BrataVik.Shared;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+
+#region Using directives
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BrataVik.OutlookPlugin.Properties;
+
+#endregion
+
+namespace BrataVik.OutlookPlugin
+{
+    public partial class ContactFieldMapperForm : DevExpress.XtraEditors.XtraForm
+    {
+        public ContactFieldMap Map { get; set; }
+        public List<String> ActFields { get; set; }
+        public HashSet<string> FieldToDupeCheck { get; set; }
+        public string OverwriteAction { get; set; }
+        public ActProcessor Act { get; set; }
+
+        private void ActFieldMapper_Load(Object sender, EventArgs e)
+		{
+            mappingGrid.Rows.Clear();
+            actFieldColumn.Items.Clear();
+            // The blank first entry lets a row stay unmapped. A cell value must appear in Items,
+            // so the ActFields list has to be filled before the rows are added.
+            actFieldColumn.Items.Add("");
+            actFieldColumn.Items.AddRange(ActFields.ToArray());
+
+			// Each row is added inside its own try so that a failure on one row skips only that
+			// row and the rest of the grid still fills. Cell order is the row label, then the
+			// target field, then the duplicate-check flag. GetMapValuePrep and the OK handler read
+			// cells by these indexes.
+			try { mappingGrid.Rows.Add(Resources.address_workHomeOther_CompanyName, Map.Company, disabledDupeCheck(Map.Company)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localImAddress, Map.ImAddress, disabledDupeCheck(Map.ImAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localDepartment, Map.Department, disabledDupeCheck(Map.Department)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localBirthday, Map.Birthday, disabledDupeCheck(Map.Birthday)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.Web, Map.Website, disabledDupeCheck(Map.Website)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_DPhone, Map.PrimaryPhone, disabledDupeCheck(Map.PrimaryPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Phone, Map.HomePhone, disabledDupeCheck(Map.HomePhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Mobile, Map.MobilePhone, disabledDupeCheck(Map.MobilePhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Fax, Map.FaxPhone, disabledDupeCheck(Map.FaxPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_OtherPhone, Map.OtherPhone, disabledDupeCheck(Map.OtherPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localEmailAddress, Map.Email1, disabledDupeCheck(Map.Email1)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email2, Map.Email2, disabledDupeCheck(Map.Email2)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email3, Map.Email3, disabledDupeCheck(Map.Email3)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1, Map.BusAddress, disabledDupeCheck(Map.BusAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_City, Map.BusCity, disabledDupeCheck(Map.BusCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_State, Map.BusProvince, disabledDupeCheck(Map.BusProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_PostalCode, Map.BusPostalCode, disabledDupeCheck(Map.BusPostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_Country, Map.BusCountry, disabledDupeCheck(Map.BusCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2, Map.HomeAddress, disabledDupeCheck(Map.HomeAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_City, Map.HomeCity, disabledDupeCheck(Map.HomeCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_State, Map.HomeProvince, disabledDupeCheck(Map.HomeProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_PostalCode, Map.HomePostalCode, disabledDupeCheck(Map.HomePostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_Country, Map.HomeCountry, disabledDupeCheck(Map.HomeCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Street, Map.OtherAddress, disabledDupeCheck(Map.OtherAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_City, Map.OtherCity, disabledDupeCheck(Map.OtherCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_State, Map.OtherProvince, disabledDupeCheck(Map.OtherProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_PostalCode, Map.OtherPostalCode, disabledDupeCheck(Map.OtherPostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Country, Map.OtherCountry, disabledDupeCheck(Map.OtherCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localJobTitle, Map.JobTitle, disabledDupeCheck(Map.JobTitle)); } catch { }
+        }
+
+        /// <summary>
+        /// Null cells become "", so callers can compare or parse the result without checking for
+        /// null first.
+        /// </summary>
+        private string ValueToString(object value)
+        {
+            if (value != null)
+            {
+                return value.ToString();
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Finds the row by its label text, which is the same resource string used when the row was
+        /// added. Labels must stay unique, since only the first match is read. An unknown label or
+        /// an empty target cell yields "".
+        /// </summary>
+        private String GetMapValuePrep(String v)
+        {
+
+            foreach (DataGridViewRow row in mappingGrid.Rows)
+            {
+                if (row.Cells[0].Value.ToString().Equals(v))
+                {
+                    if (row.Cells[1].Value != null)
+                    {
+                        return row.Cells[1].Value.ToString();
+                    }
+                    else
+                    {
+                        return "";
+                    }
+                }
+            }
+            return "";
+        }
+        
+        /// <summary>
+        /// Gives the starting state of the duplicate-check box for a row. A row whose target is
+        /// empty or whitespace always starts unchecked, even if the set holds an empty entry.
+        /// </summary>
+        private bool disabledDupeCheck(String a)
+        {
+            if (a.IsNullOrWhiteSpace())
+            {
+                return false;
+            }
+            if(FieldToDupeCheck.Contains(a))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        private void simpleButtonOK_Click(Object sender, EventArgs e)
+        {
+            // An activity is required. Returning early leaves the dialog open and keeps Map and
+            // FieldToDupeCheck unchanged.
+            if (activityCombo.Text.IsNullOrWhiteSpace())
+            {
+                MessageBox.Show(Resources.msgActivityRequired, Resources.appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                wgU8dASEWX.Show();
+                return;
+            }
+
+            // Save to map
+            var f = new ContactFieldMap();
+            f.Company = GetMapValuePrep(Resources.address_workHomeOther_CompanyName);
+            f.ImAddress = GetMapValuePrep(Resources.localImAddress);
+            f.Department = GetMapValuePrep(Resources.localDepartment);
+            f.Birthday = GetMapValuePrep(Resources.localBirthday);
+            f.Website = GetMapValuePrep(Resources.Web);
+            f.PrimaryPhone = GetMapValuePrep(Resources.address_workHomeOther_DPhone);
+            f.HomePhone = GetMapValuePrep(Resources.address_workHomeOther_Phone);
+            f.MobilePhone = GetMapValuePrep(Resources.address_workHomeOther_Mobile);
+            f.FaxPhone = GetMapValuePrep(Resources.address_workHomeOther_Fax);
+            f.OtherPhone = GetMapValuePrep(Resources.address_workHomeOther_OtherPhone);
+            f.Email1 = GetMapValuePrep(Resources.localEmailAddress);
+            f.Email2 = GetMapValuePrep(Resources.address_workHomeOther_Email2);
+            f.Email3 = GetMapValuePrep(Resources.address_workHomeOther_Email3);
+            f.BusAddress = GetMapValuePrep(Resources.localAddress1);
+            f.HomeAddress = GetMapValuePrep(Resources.localAddress2);
+            f.OtherAddress = GetMapValuePrep(Resources.address_workHomeOther_Street);
+            f.BusCity = GetMapValuePrep(Resources.localAddress1_City);
+            f.HomeCity = GetMapValuePrep(Resources.localAddress2_City);
+            f.OtherCity = GetMapValuePrep(Resources.address_workHomeOther_City);
+            f.BusProvince = GetMapValuePrep(Resources.localAddress1_State);
+            f.HomeProvince = GetMapValuePrep(Resources.localAddress2_State);
+            f.OtherProvince = GetMapValuePrep(Resources.address_workHomeOther_State);
+            f.BusPostalCode = GetMapValuePrep(Resources.localAddress1_PostalCode);
+            f.HomePostalCode = GetMapValuePrep(Resources.localAddress2_PostalCode);
+            // From here on Map refers to f, so these remaining assignments land on the same new
+            // object.
+            Map = f;
+            Map.OtherPostalCode = GetMapValuePrep(Resources.address_workHomeOther_PostalCode);
+            Map.BusCountry = GetMapValuePrep(Resources.localAddress1_Country);
+            Map.HomeCountry = GetMapValuePrep(Resources.localAddress2_Country);
+            Map.OtherCountry = GetMapValuePrep(Resources.address_workHomeOther_Country);
+            Map.JobTitle = GetMapValuePrep(Resources.localJobTitle);
+
+            // The set is rebuilt from scratch and holds target field names, not row labels. Two
+            // checked rows mapped to the same target give one entry. A checked row with no target
+            // adds "".
+            FieldToDupeCheck = new HashSet<string>();
+            for (var i = 0; i < mappingGrid.Rows.Count; i++)
+            {
+
+                // The check cell value is turned into text and then parsed. A checked box gives
+                // "True", for example, and that passes.
+                if (bool.Parse(ValueToString(mappingGrid.Rows[i].Cells[2].Value)))
+                {
+                    var map_value = ValueToString(mappingGrid.Rows[i].Cells[1].Value);
+
+                    FieldToDupeCheck.Add(map_value);
+                }
+            }
+
+            OverwriteAction = overwriteCombo.Text;
+
+			// Setting DialogResult on a modal form closes it and returns OK to the caller. This is
+			// the only path that returns the new mapping.
+			this.DialogResult = DialogResult.OK;
+		}
+
+        private void simpleButtonCancel_Click(object sender, EventArgs e)
+        {
+            // Closing without setting DialogResult returns Cancel to a modal caller, so Map and
+            // the other properties keep their incoming values.
+            this.Close();
+        }
+
+		private void dataGridView1_DataError(object sender, DataGridViewDataErrorEventArgs e)
+		{
+			// Grid data errors, such as a cell value missing from the combo items, are raised as
+			// exceptions instead of being shown in the grid's default error dialog.
+			e.ThrowException = true;
+		}
+
+		private void cbShowActFieldsWithType_Click(object sender, EventArgs e)
+		{
+		}
+
+		private void cbProcess_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			var process = this.cbProcess.Text;
+			// The stage list is cleared first so stages from a previously chosen process don't
+			// remain selectable.
+			this.cbStage.Properties.Items.Clear();
+			List<string> stages = null;
+			// Stages depend on the chosen process, so Act must be set before the user can pick a
+			// process.
+			stages = this.Act.GetStages(process);
+			this.cbStage.Properties.Items.AddRange(stages.ToArray());
+		}
+
+		private void cbStage_SelectedIndexChanged(object sender, EventArgs e)
+		{
+		}
+
+        protected override void Dispose(bool disposing)
+        {
+            // components holds designer-created items. It is disposed only during an explicit
+            // dispose and not during finalization.
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+	}
+}

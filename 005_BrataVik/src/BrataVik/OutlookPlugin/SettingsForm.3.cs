@@ -1,0 +1,810 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+using Microsoft.Office.Tools.Ribbon;
+using System.Management;
+using Microsoft.Win32;
+using DevExpress.XtraEditors;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using BrataVik.Lang;
+using BrataVik.DataStruct;
+
+namespace BrataVik.OutlookPlugin
+{
+    public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
+    {
+
+        #region Component Designer generated code
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void BuildLayout()
+        {
+            // These locals are assigned just below. They exist only while the layout is being
+            // built.
+            System.ComponentModel.ComponentResourceManager resources = default;
+            DevExpress.XtraBars.Ribbon.GalleryItemGroup galleryItemGroup1 = default;
+            components = new System.ComponentModel.Container();
+            resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
+            galleryItemGroup1 = new DevExpress.XtraBars.Ribbon.GalleryItemGroup();
+            btnCancel = new DevExpress.XtraEditors.SimpleButton();
+            PrimaryTextBox = new System.Windows.Forms.TextBox();
+            SecondaryTextBox = new System.Windows.Forms.TextBox();
+            btnOk = new DevExpress.XtraEditors.SimpleButton();
+            TertiaryTextBox = new System.Windows.Forms.TextBox();
+            lblLanguage = new DevExpress.XtraEditors.LabelControl();
+            lblAutoSave = new DevExpress.XtraEditors.LabelControl();
+            lblEmailFormat = new DevExpress.XtraEditors.LabelControl();
+            btnBrowse = new DevExpress.XtraEditors.SimpleButton();
+            ckbAttachIncoming = new System.Windows.Forms.CheckBox();
+            ckbChangeIcon = new System.Windows.Forms.CheckBox();
+            lblRelation = new DevExpress.XtraEditors.LabelControl();
+            ckbAttachAllSent = new System.Windows.Forms.CheckBox();
+            chkAutoRelate = new System.Windows.Forms.CheckBox();
+            chkEnableSync = new System.Windows.Forms.CheckBox();
+            lblDescription = new DevExpress.XtraEditors.LabelControl();
+            cmbSkin = new System.Windows.Forms.ComboBox();
+            btnClose = new DevExpress.XtraEditors.SimpleButton();
+            cklbAccounts = new System.Windows.Forms.CheckedListBox();
+            lblAccounts = new DevExpress.XtraEditors.LabelControl();
+            ckbPromptToCreateContact = new System.Windows.Forms.CheckBox();
+            ckbLinkHistoryToOpp = new System.Windows.Forms.CheckBox();
+            ckbLinkHistoryToCompany = new System.Windows.Forms.CheckBox();
+            lblStatus = new DevExpress.XtraEditors.LabelControl();
+            lblConnection = new DevExpress.XtraEditors.LabelControl();
+            btnSaveSettings = new DevExpress.XtraEditors.SimpleButton();
+            btnClearLog = new DevExpress.XtraEditors.SimpleButton();
+            lbIgnoreList = new System.Windows.Forms.ListBox();
+            formAssistant = new DevExpress.XtraBars.FormAssistant();
+            ribbonControl = new DevExpress.XtraBars.Ribbon.RibbonControl();
+            barBtnHelp = new DevExpress.XtraBars.BarButtonItem();
+            // Passing components registers these popups with the form's container, so they are
+            // disposed together with the form.
+            popupContainer = new DevExpress.XtraBars.PopupControlContainer(components);
+            galleryControl = new DevExpress.XtraBars.Ribbon.GalleryControl();
+            galleryClient = new DevExpress.XtraBars.Ribbon.GalleryControlClient();
+            galleryBarSkins = new DevExpress.XtraBars.RibbonGalleryBarItem();
+            barBtnEula = new DevExpress.XtraBars.BarButtonItem();
+            popupMenuTools = new DevExpress.XtraBars.PopupMenu(components);
+            barBtnClose = new DevExpress.XtraBars.BarButtonItem();
+            barBtnExit = new DevExpress.XtraBars.BarButtonItem();
+            barBtnReset = new DevExpress.XtraBars.BarButtonItem();
+            barBtnGroup = new DevExpress.XtraBars.BarButtonGroup();
+            barBtnAdmin = new DevExpress.XtraBars.BarButtonItem();
+            popupMenuHelp = new DevExpress.XtraBars.PopupMenu(components);
+            barBtnDocs = new DevExpress.XtraBars.BarButtonItem();
+            ribbonPageSettings = new DevExpress.XtraBars.Ribbon.RibbonPage();
+            ribbonGroupGeneral = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupAccounts = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupAdmin = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            popupMenuAdmin = new DevExpress.XtraBars.PopupMenu(components);
+            ribbonPageMain = new DevExpress.XtraBars.Ribbon.RibbonPage();
+            ribbonPageAbout = new DevExpress.XtraBars.Ribbon.RibbonPage();
+            barBtnAbout = new DevExpress.XtraBars.BarButtonItem();
+            lblHistory = new DevExpress.XtraEditors.LabelControl();
+            tabMain = new DevExpress.XtraTab.XtraTabControl();
+            tabGeneral = new DevExpress.XtraTab.XtraTabPage();
+            grpGeneral = new DevExpress.XtraEditors.GroupControl();
+            tabAdvanced = new DevExpress.XtraTab.XtraTabPage();
+            grpSkin = new DevExpress.XtraEditors.GroupControl();
+            grpHistory = new DevExpress.XtraEditors.GroupControl();
+            grpLinks = new DevExpress.XtraEditors.GroupControl();
+            btnReset = new DevExpress.XtraEditors.SimpleButton();
+            lblSkinNote = new DevExpress.XtraEditors.LabelControl();
+            cmbSecondary = new System.Windows.Forms.ComboBox();
+            tabLinks = new DevExpress.XtraTab.XtraTabPage();
+            lblNote = new DevExpress.XtraEditors.LabelControl();
+            ((System.ComponentModel.ISupportInitialize)ribbonControl).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)popupContainer).BeginInit();
+            popupContainer.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)galleryControl).BeginInit();
+            galleryControl.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)popupMenuTools).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)popupMenuHelp).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)popupMenuAdmin).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)tabMain).BeginInit();
+            tabMain.SuspendLayout();
+            tabGeneral.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpGeneral).BeginInit();
+            grpGeneral.SuspendLayout();
+            tabAdvanced.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpSkin).BeginInit();
+            grpSkin.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistory).BeginInit();
+            grpHistory.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpLinks).BeginInit();
+            grpLinks.SuspendLayout();
+            tabLinks.SuspendLayout();
+            // The form's own layout is suspended last and resumed last, after all children are
+            // settled.
+            SuspendLayout();
+            // 
+            // btnCancel
+            // 
+            btnCancel.Appearance.BackColor = System.Drawing.Color.White;
+            btnCancel.Appearance.Options.UseBackColor = true;
+            btnCancel.Location = new System.Drawing.Point(379, 687);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Size = new System.Drawing.Size(129, 23);
+            btnCancel.TabIndex = 13;
+            btnCancel.Text = "btnCancel";
+            btnCancel.Click += new EventHandler(btnCancel_Click);
+            // 
+            // PrimaryTextBox
+            // 
+            PrimaryTextBox.Location = new System.Drawing.Point(133, 83);
+            PrimaryTextBox.Name = "PrimaryTextBox";
+            // Characters typed into this box are shown as '*'. Text still returns the real
+            // characters.
+            PrimaryTextBox.PasswordChar = '*';
+            PrimaryTextBox.Size = new System.Drawing.Size(369, 20);
+            PrimaryTextBox.TabIndex = 3;
+            // 
+            // SecondaryTextBox
+            // 
+            SecondaryTextBox.Location = new System.Drawing.Point(133, 57);
+            SecondaryTextBox.Name = "SecondaryTextBox";
+            SecondaryTextBox.Size = new System.Drawing.Size(369, 20);
+            SecondaryTextBox.TabIndex = 2;
+            // 
+            // btnOk
+            // 
+            btnOk.Location = new System.Drawing.Point(509, 29);
+            btnOk.Name = "btnOk";
+            btnOk.Size = new System.Drawing.Size(35, 23);
+            btnOk.TabIndex = 1;
+            btnOk.Text = "btnOk";
+            btnOk.Click += new EventHandler(OnBrowseFileClicked);
+            // 
+            // TertiaryTextBox
+            // 
+            TertiaryTextBox.Location = new System.Drawing.Point(133, 31);
+            TertiaryTextBox.Name = "TertiaryTextBox";
+            TertiaryTextBox.Size = new System.Drawing.Size(369, 20);
+            TertiaryTextBox.TabIndex = 0;
+            // 
+            // lblLanguage
+            // 
+            lblLanguage.Location = new System.Drawing.Point(5, 86);
+            lblLanguage.Name = "lblLanguage";
+            lblLanguage.Size = new System.Drawing.Size(49, 13);
+            lblLanguage.TabIndex = 6;
+            lblLanguage.Text = "lblLanguage";
+            // 
+            // lblAutoSave
+            // 
+            lblAutoSave.Location = new System.Drawing.Point(5, 60);
+            lblAutoSave.Name = "lblAutoSave";
+            lblAutoSave.Size = new System.Drawing.Size(51, 13);
+            lblAutoSave.TabIndex = 7;
+            lblAutoSave.Text = "Web login";
+            // 
+            // lblEmailFormat
+            // 
+            lblEmailFormat.Location = new System.Drawing.Point(5, 34);
+            lblEmailFormat.Name = "lblEmailFormat";
+            lblEmailFormat.Size = new System.Drawing.Size(74, 13);
+            lblEmailFormat.TabIndex = 8;
+            lblEmailFormat.Text = "lblEmailFormat";
+            // 
+            // btnBrowse
+            // 
+            btnBrowse.Location = new System.Drawing.Point(237, 111);
+            btnBrowse.Name = "btnBrowse";
+            btnBrowse.Size = new System.Drawing.Size(122, 23);
+            btnBrowse.TabIndex = 16;
+            btnBrowse.Text = "btnBrowse";
+            btnBrowse.Click += new EventHandler(OnConnectClicked);
+            // 
+            // ckbAttachIncoming
+            // 
+            ckbAttachIncoming.AutoSize = true;
+            ckbAttachIncoming.Location = new System.Drawing.Point(8, 160);
+            ckbAttachIncoming.Name = "ckbAttachIncoming";
+            ckbAttachIncoming.Size = new System.Drawing.Size(198, 17);
+            ckbAttachIncoming.TabIndex = 7;
+            ckbAttachIncoming.Text = "Attach incoming emails to an opportunity";
+            ckbAttachIncoming.UseVisualStyleBackColor = true;
+            // 
+            // ckbChangeIcon
+            // 
+            ckbChangeIcon.AutoSize = true;
+            ckbChangeIcon.Location = new System.Drawing.Point(8, 139);
+            ckbChangeIcon.Name = "ckbChangeIcon";
+            ckbChangeIcon.Size = new System.Drawing.Size(316, 17);
+            ckbChangeIcon.TabIndex = 6;
+            ckbChangeIcon.Text = "Groupware icon overlay on Editor window and auto-add company relationship.";
+            ckbChangeIcon.UseVisualStyleBackColor = true;
+            // 
+            // lblRelation
+            // 
+            lblRelation.Location = new System.Drawing.Point(27, 119);
+            lblRelation.Name = "lblRelation";
+            lblRelation.Size = new System.Drawing.Size(322, 13);
+            lblRelation.TabIndex = 5;
+            lblRelation.Text = "Password";
+            // This label sits beside ckbAttachAllSent at the same Y (119). Clicking the label text
+            // runs its own handler, not the checkbox's.
+            lblRelation.Click += new EventHandler(OnSettingsShown);
+            // 
+            // ckbAttachAllSent
+            // 
+            ckbAttachAllSent.AutoSize = true;
+            ckbAttachAllSent.Location = new System.Drawing.Point(8, 119);
+            ckbAttachAllSent.Name = "ckbAttachAllSent";
+            // The checkbox is sized to the box alone (15x14) and has no Text. Its caption comes
+            // from lblRelation placed next to it.
+            ckbAttachAllSent.Size = new System.Drawing.Size(15, 14);
+            ckbAttachAllSent.TabIndex = 4;
+            ckbAttachAllSent.UseVisualStyleBackColor = true;
+            // Click is raised by user clicks and keyboard toggles, not by setting Checked from
+            // code. Loading a saved value into this box does not run the handler.
+            ckbAttachAllSent.Click += new EventHandler(OnAttachAllSentChanged);
+            // 
+            // chkAutoRelate
+            // 
+            chkAutoRelate.AutoSize = true;
+            chkAutoRelate.Location = new System.Drawing.Point(8, 98);
+            chkAutoRelate.Name = "chkAutoRelate";
+            chkAutoRelate.Size = new System.Drawing.Size(121, 17);
+            chkAutoRelate.TabIndex = 3;
+            chkAutoRelate.Text = "chkAutoRelate";
+            chkAutoRelate.UseVisualStyleBackColor = true;
+            // 
+            // chkEnableSync
+            // 
+            chkEnableSync.AutoSize = true;
+            chkEnableSync.Location = new System.Drawing.Point(8, 78);
+            chkEnableSync.Name = "chkEnableSync";
+            chkEnableSync.Size = new System.Drawing.Size(198, 17);
+            chkEnableSync.TabIndex = 2;
+            chkEnableSync.Text = "Create tasks in background";
+            chkEnableSync.UseVisualStyleBackColor = true;
+            // 
+            // lblDescription
+            // 
+            lblDescription.Location = new System.Drawing.Point(7, 29);
+            lblDescription.Name = "lblDescription";
+            lblDescription.Size = new System.Drawing.Size(48, 13);
+            lblDescription.TabIndex = 1;
+            lblDescription.Text = "Account";
+            // 
+            // cmbSkin
+            // 
+            cmbSkin.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbSkin.FormattingEnabled = true;
+            cmbSkin.Location = new System.Drawing.Point(108, 26);
+            cmbSkin.Name = "cmbSkin";
+            cmbSkin.Size = new System.Drawing.Size(439, 21);
+            cmbSkin.TabIndex = 0;
+            // 
+            // btnClose
+            // 
+            btnClose.Location = new System.Drawing.Point(508, 687);
+            btnClose.Name = "btnClose";
+            btnClose.Size = new System.Drawing.Size(75, 23);
+            btnClose.TabIndex = 17;
+            btnClose.Text = "btnClose";
+            btnClose.Click += new EventHandler(OnCancelClicked);
+            // 
+            // cklbAccounts
+            // 
+            cklbAccounts.CheckOnClick = true;
+            cklbAccounts.FormattingEnabled = true;
+            cklbAccounts.Location = new System.Drawing.Point(10, 46);
+            cklbAccounts.Name = "cklbAccounts";
+            cklbAccounts.Size = new System.Drawing.Size(537, 109);
+            cklbAccounts.TabIndex = 7;
+            // 
+            // lblAccounts
+            // 
+            lblAccounts.AllowHtmlString = true;
+            lblAccounts.Location = new System.Drawing.Point(11, 26);
+            lblAccounts.Name = "lblAccounts";
+            lblAccounts.Size = new System.Drawing.Size(300, 13);
+            lblAccounts.TabIndex = 6;
+            lblAccounts.Text = "The following accounts will be selected for data synchronization.";
+            // 
+            // ckbPromptToCreateContact
+            // 
+            ckbPromptToCreateContact.AutoSize = true;
+            ckbPromptToCreateContact.Location = new System.Drawing.Point(5, 74);
+            ckbPromptToCreateContact.Name = "ckbPromptToCreateContact";
+            ckbPromptToCreateContact.Size = new System.Drawing.Size(367, 17);
+            ckbPromptToCreateContact.TabIndex = 1;
+            ckbPromptToCreateContact.Text = "Prompt the user with a selection window when creating a new contact.";
+            ckbPromptToCreateContact.UseVisualStyleBackColor = true;
+            // 
+            // ckbLinkHistoryToOpp
+            // 
+            ckbLinkHistoryToOpp.AutoSize = true;
+            ckbLinkHistoryToOpp.Location = new System.Drawing.Point(5, 51);
+            ckbLinkHistoryToOpp.Name = "ckbLinkHistoryToOpp";
+            ckbLinkHistoryToOpp.Size = new System.Drawing.Size(411, 17);
+            ckbLinkHistoryToOpp.TabIndex = 1;
+            ckbLinkHistoryToOpp.Text = "Link Outlook Email/Tasks/Appointments as history to nearest opportunity";
+            ckbLinkHistoryToOpp.UseVisualStyleBackColor = true;
+            // 
+            // ckbLinkHistoryToCompany
+            // 
+            ckbLinkHistoryToCompany.AutoSize = true;
+            ckbLinkHistoryToCompany.Location = new System.Drawing.Point(5, 28);
+            ckbLinkHistoryToCompany.Name = "ckbLinkHistoryToCompany";
+            ckbLinkHistoryToCompany.Size = new System.Drawing.Size(368, 17);
+            ckbLinkHistoryToCompany.TabIndex = 0;
+            ckbLinkHistoryToCompany.Text = "Link Outlook Email/Tasks/Appointments as history to nearest company";
+            ckbLinkHistoryToCompany.UseVisualStyleBackColor = true;
+            // 
+            // lblStatus
+            // 
+            lblStatus.AllowHtmlString = true;
+            lblStatus.Location = new System.Drawing.Point(3, 25);
+            lblStatus.Name = "lblStatus";
+            lblStatus.Size = new System.Drawing.Size(252, 13);
+            lblStatus.TabIndex = 11;
+            lblStatus.Text = "lblStatus";
+            // 
+            // lblConnection
+            // 
+            lblConnection.AllowHtmlString = true;
+            lblConnection.Location = new System.Drawing.Point(3, 6);
+            lblConnection.Name = "lblConnection";
+            lblConnection.Size = new System.Drawing.Size(482, 13);
+            lblConnection.TabIndex = 10;
+            lblConnection.Text = "Define the activities that are linked to Outlook Tasks/Appointments/Emails ";
+            // 
+            // btnSaveSettings
+            // 
+            btnSaveSettings.ImageOptions.Image = (System.Drawing.Image)resources.GetObject("btnSaveSettings.ImageOptions.Image");
+            // These two buttons carry only an image, centred, with no Text. Their meaning comes
+            // from the icon and from the handler wired to Click.
+            btnSaveSettings.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+            btnSaveSettings.Location = new System.Drawing.Point(528, 83);
+            btnSaveSettings.Name = "btnSaveSettings";
+            btnSaveSettings.Size = new System.Drawing.Size(34, 28);
+            btnSaveSettings.TabIndex = 9;
+            // This button removes the selected entry from lbIgnoreList. btnClearLog above it adds
+            // an entry.
+            btnSaveSettings.Click += new EventHandler(RemoveSelectedIgnoreItem);
+            // 
+            // btnClearLog
+            // 
+            btnClearLog.ImageOptions.Image = (System.Drawing.Image)resources.GetObject("btnClearLog.ImageOptions.Image");
+            btnClearLog.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+            btnClearLog.Location = new System.Drawing.Point(528, 49);
+            btnClearLog.Name = "btnClearLog";
+            btnClearLog.Size = new System.Drawing.Size(34, 28);
+            btnClearLog.TabIndex = 8;
+            btnClearLog.Click += new EventHandler(PromptAddIgnoreItem);
+            // 
+            // lbIgnoreList
+            // 
+            lbIgnoreList.FormattingEnabled = true;
+            lbIgnoreList.Location = new System.Drawing.Point(3, 49);
+            lbIgnoreList.Name = "lbIgnoreList";
+            lbIgnoreList.Size = new System.Drawing.Size(519, 394);
+            lbIgnoreList.TabIndex = 7;
+            // 
+            // ribbonControl
+            // 
+            ribbonControl.ExpandCollapseItem.Id = 0;
+            // Only items listed here belong to the ribbon's item collection. A BarItem that is not
+            // added cannot be linked into a page group or popup menu. ExpandCollapseItem and
+            // SearchEditItem are built-in items and have to stay in the list.
+            ribbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl.ExpandCollapseItem, ribbonControl.SearchEditItem, barBtnHelp, galleryBarSkins, barBtnEula, barBtnClose, barBtnReset, barBtnExit, barBtnGroup, barBtnAdmin, barBtnDocs });
+            ribbonControl.Location = new System.Drawing.Point(0, 0);
+            // MaxItemId must stay above every item Id in use; the highest here is 14. New items
+            // added in the designer take their Id from this counter. Lowering it could hand out an
+            // Id that is already taken.
+            ribbonControl.MaxItemId = 15;
+            ribbonControl.Name = "ribbonControl";
+            // ribbonPageMain and ribbonPageAbout are built further down but are not in this array,
+            // so the ribbon never shows them.
+            ribbonControl.Pages.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPage[] { ribbonPageSettings });
+            ribbonControl.ShowApplicationButton = DevExpress.Utils.DefaultBoolean.False;
+            ribbonControl.ShowDisplayOptionsMenuButton = DevExpress.Utils.DefaultBoolean.False;
+            ribbonControl.ShowExpandCollapseButton = DevExpress.Utils.DefaultBoolean.False;
+            ribbonControl.ShowFullScreenButton = DevExpress.Utils.DefaultBoolean.False;
+            ribbonControl.ShowMoreCommandsButton = DevExpress.Utils.DefaultBoolean.False;
+            // Page headers are hidden and only ribbonPageSettings is added to Pages. Its three
+            // groups therefore show directly as a toolbar, with no visible tab. Adding a second
+            // page would leave no header for switching to it.
+            ribbonControl.ShowPageHeadersMode = DevExpress.XtraBars.Ribbon.ShowPageHeadersMode.Hide;
+            ribbonControl.ShowQatLocationSelector = false;
+            ribbonControl.ShowToolbarCustomizeItem = false;
+            ribbonControl.Size = new System.Drawing.Size(598, 132);
+            ribbonControl.Toolbar.ShowCustomizeItem = false;
+            // 
+            // barBtnHelp
+            // 
+            barBtnHelp.ActAsDropDown = true;
+            barBtnHelp.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
+            barBtnHelp.Caption = "barBtnHelp";
+            // The help button opens popupContainer, and popupContainer hosts galleryControl. The
+            // dropdown content is therefore a gallery, not a menu.
+            barBtnHelp.DropDownControl = popupContainer;
+            barBtnHelp.Id = 4;
+            barBtnHelp.ImageOptions.Image = (System.Drawing.Image)resources.GetObject("barBtnHelp.ImageOptions.Image");
+            barBtnHelp.ImageOptions.LargeImage = (System.Drawing.Image)resources.GetObject("barBtnHelp.ImageOptions.LargeImage");
+            barBtnHelp.Name = "barBtnHelp";
+            barBtnHelp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnNoOpItemClicked);
+            // 
+            // popupContainer
+            // 
+            popupContainer.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            popupContainer.Controls.Add(galleryControl);
+            popupContainer.Location = new System.Drawing.Point(508, 43);
+            popupContainer.Name = "popupContainer";
+            // Linking the container and the popup menus to ribbonControl lets them take the
+            // ribbon's skin and keyboard handling when they open.
+            popupContainer.Ribbon = ribbonControl;
+            popupContainer.Size = new System.Drawing.Size(152, 74);
+            popupContainer.TabIndex = 16;
+            // The container is added to the form's Controls but starts hidden. It becomes visible
+            // only while it is open as the help button's dropdown.
+            popupContainer.Visible = false;
+            // 
+            // galleryControl
+            // 
+            galleryControl.Controls.Add(galleryClient);
+            galleryControl.Location = new System.Drawing.Point(13, 5);
+            galleryControl.Name = "galleryControl";
+            galleryControl.Size = new System.Drawing.Size(73, 52);
+            galleryControl.TabIndex = 20;
+            galleryControl.Text = "galleryControl";
+            // 
+            // galleryClient
+            // 
+            galleryClient.GalleryControl = galleryControl;
+            galleryClient.Location = new System.Drawing.Point(2, 2);
+            galleryClient.Size = new System.Drawing.Size(52, 48);
+            // 
+            // galleryBarSkins
+            // 
+            galleryBarSkins.Caption = "galleryBarSkins";
+            // The skin gallery starts with a single empty group. Any skin items have to be added
+            // to galleryItemGroup1 at run time.
+            galleryItemGroup1.Caption = "galleryItemGroup1";
+            galleryBarSkins.Gallery.Groups.AddRange(new DevExpress.XtraBars.Ribbon.GalleryItemGroup[] { galleryItemGroup1 });
+            galleryBarSkins.Id = 5;
+            galleryBarSkins.Name = "galleryBarSkins";
+            // 
+            // barBtnEula
+            // 
+            barBtnEula.ActAsDropDown = true;
+            barBtnEula.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
+            barBtnEula.Caption = "barBtnEula";
+            barBtnEula.DropDownControl = popupMenuTools;
+            barBtnEula.Id = 8;
+            barBtnEula.ImageOptions.Image = (System.Drawing.Image)resources.GetObject("barBtnEula.ImageOptions.Image");
+            barBtnEula.ImageOptions.LargeImage = (System.Drawing.Image)resources.GetObject("barBtnEula.ImageOptions.LargeImage");
+            barBtnEula.Name = "barBtnEula";
+            // 
+            // popupMenuTools
+            // 
+            popupMenuTools.ItemLinks.Add(barBtnClose);
+            popupMenuTools.ItemLinks.Add(barBtnExit);
+            popupMenuTools.ItemLinks.Add(barBtnReset);
+            popupMenuTools.Name = "popupMenuTools";
+            popupMenuTools.Ribbon = ribbonControl;
+            // 
+            // barBtnClose
+            // 
+            barBtnClose.Caption = " ";
+            barBtnClose.Id = 9;
+            barBtnClose.Name = "barBtnClose";
+            barBtnClose.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnEulaItemClicked);
+            // 
+            // barBtnExit
+            // 
+            barBtnExit.Caption = "Log Email";
+            barBtnExit.Id = 11;
+            barBtnExit.Name = "barBtnExit";
+            barBtnExit.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OpenAppDataFolder);
+            // 
+            // barBtnReset
+            // 
+            barBtnReset.Caption = "barBtnReset";
+            barBtnReset.Id = 10;
+            barBtnReset.ImageOptions.Image = (System.Drawing.Image)resources.GetObject("barBtnReset.ImageOptions.Image");
+            barBtnReset.Name = "barBtnReset";
+            barBtnReset.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnAboutItemClicked);
+            // 
+            // barBtnGroup
+            // 
+            barBtnGroup.Caption = "Salesforce CRM";
+            barBtnGroup.Id = 12;
+            barBtnGroup.Name = "barBtnGroup";
+            // 
+            // barBtnAdmin
+            // 
+            barBtnAdmin.ActAsDropDown = true;
+            barBtnAdmin.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
+            // The caption is a single space, so the admin button shows its image only.
+            barBtnAdmin.Caption = " ";
+            barBtnAdmin.DropDownControl = popupMenuHelp;
+            barBtnAdmin.Id = 13;
+            barBtnAdmin.ImageOptions.Image = global::BrataVik.OutlookPlugin.Properties.Resources.AdminSmall;
+            barBtnAdmin.ImageOptions.LargeImage = global::BrataVik.OutlookPlugin.Properties.Resources.AdminLarge;
+            barBtnAdmin.Name = "barBtnAdmin";
+            // 
+            // popupMenuHelp
+            // 
+            popupMenuHelp.ItemLinks.Add(barBtnDocs);
+            popupMenuHelp.Name = "popupMenuHelp";
+            popupMenuHelp.Ribbon = ribbonControl;
+            // 
+            // barBtnDocs
+            // 
+            barBtnDocs.Caption = "Auto-create contact";
+            barBtnDocs.Id = 14;
+            barBtnDocs.ImageOptions.Image = global::BrataVik.OutlookPlugin.Properties.Resources.DocsSmall;
+            barBtnDocs.ImageOptions.LargeImage = global::BrataVik.OutlookPlugin.Properties.Resources.DocsLarge;
+            barBtnDocs.Name = "barBtnDocs";
+            barBtnDocs.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(LaunchExternalTool);
+            // 
+            // ribbonPageSettings
+            // 
+            ribbonPageSettings.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] { ribbonGroupGeneral, ribbonGroupAccounts, ribbonGroupAdmin });
+            ribbonPageSettings.Name = "ribbonPageSettings";
+            ribbonPageSettings.Text = "ribbonPageSettings";
+            // 
+            // ribbonGroupGeneral
+            // 
+            ribbonGroupGeneral.ItemLinks.Add(barBtnHelp);
+            ribbonGroupGeneral.Name = "ribbonGroupGeneral";
+            ribbonGroupGeneral.Text = "Install Logo";
+            // 
+            // ribbonGroupAccounts
+            // 
+            ribbonGroupAccounts.ItemLinks.Add(barBtnEula);
+            ribbonGroupAccounts.Name = "ribbonGroupAccounts";
+            ribbonGroupAccounts.Text = "Configuration";
+            // 
+            // ribbonGroupAdmin
+            // 
+            ribbonGroupAdmin.ItemLinks.Add(barBtnAdmin);
+            ribbonGroupAdmin.Name = "ribbonGroupAdmin";
+            ribbonGroupAdmin.Text = "Import";
+            // 
+            // popupMenuAdmin
+            // 
+            popupMenuAdmin.Name = "popupMenuAdmin";
+            popupMenuAdmin.Ribbon = ribbonControl;
+            // 
+            // ribbonPageMain
+            // 
+            ribbonPageMain.Name = "ribbonPageMain";
+            ribbonPageMain.Text = "ribbonPageMain";
+            // 
+            // ribbonPageAbout
+            // 
+            ribbonPageAbout.Name = "ribbonPageAbout";
+            ribbonPageAbout.Text = "ribbonPageAbout";
+            // 
+            // barBtnAbout
+            // 
+            barBtnAbout.Caption = "barBtnAbout";
+            barBtnAbout.Id = 6;
+            barBtnAbout.ImageOptions.LargeImage = (System.Drawing.Image)resources.GetObject("barBtnAbout.ImageOptions.LargeImage");
+            barBtnAbout.Name = "barBtnAbout";
+            // 
+            // lblHistory
+            // 
+            lblHistory.AllowHtmlString = true;
+            // Vertical auto-size keeps the width at 568 and lets the height grow as the HTML text
+            // wraps. Longer text pushes the label down toward tabMain at Y 178.
+            lblHistory.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            lblHistory.Location = new System.Drawing.Point(12, 147);
+            lblHistory.Name = "lblHistory";
+            lblHistory.Size = new System.Drawing.Size(568, 13);
+            lblHistory.TabIndex = 20;
+            lblHistory.Text = "Groupware import features";
+            // 
+            // tabMain
+            // 
+            tabMain.Location = new System.Drawing.Point(12, 178);
+            tabMain.Name = "tabMain";
+            // The selected page must be one of the pages added to TabPages below, or the setting
+            // has no effect.
+            tabMain.SelectedTabPage = tabGeneral;
+            tabMain.Size = new System.Drawing.Size(569, 503);
+            tabMain.TabIndex = 16;
+            // The order here is the tab order shown: General, Advanced, then the ignore-list page.
+            tabMain.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] { tabGeneral, tabAdvanced, tabLinks });
+            // 
+            // tabGeneral
+            // 
+            tabGeneral.Controls.Add(grpGeneral);
+            tabGeneral.Name = "tabGeneral";
+            tabGeneral.Size = new System.Drawing.Size(567, 478);
+            tabGeneral.Text = "tabGeneral";
+            // 
+            // grpGeneral
+            // 
+            grpGeneral.Controls.Add(btnBrowse);
+            grpGeneral.Controls.Add(lblEmailFormat);
+            grpGeneral.Controls.Add(btnOk);
+            grpGeneral.Controls.Add(lblAutoSave);
+            grpGeneral.Controls.Add(TertiaryTextBox);
+            grpGeneral.Controls.Add(PrimaryTextBox);
+            grpGeneral.Controls.Add(SecondaryTextBox);
+            grpGeneral.Controls.Add(lblLanguage);
+            grpGeneral.Location = new System.Drawing.Point(3, 3);
+            grpGeneral.Name = "grpGeneral";
+            grpGeneral.Size = new System.Drawing.Size(548, 156);
+            grpGeneral.TabIndex = 0;
+            grpGeneral.Text = "grpGeneral";
+            // 
+            // tabAdvanced
+            // 
+            tabAdvanced.Controls.Add(grpSkin);
+            tabAdvanced.Controls.Add(grpHistory);
+            tabAdvanced.Controls.Add(grpLinks);
+            tabAdvanced.Name = "tabAdvanced";
+            tabAdvanced.Size = new System.Drawing.Size(567, 478);
+            tabAdvanced.Text = "tabAdvanced";
+            // 
+            // grpSkin
+            // 
+            grpSkin.Controls.Add(cklbAccounts);
+            grpSkin.Controls.Add(lblAccounts);
+            // grpLinks (Y 5, height 186), grpHistory (Y 197, height 100) and grpSkin (Y 303,
+            // height 172) are stacked by absolute position. For example, grpSkin starts at
+            // 5+186+6+100+6 = 303. Resizing one group means moving the groups below it by hand.
+            grpSkin.Location = new System.Drawing.Point(3, 303);
+            grpSkin.Name = "grpSkin";
+            grpSkin.Size = new System.Drawing.Size(550, 172);
+            grpSkin.TabIndex = 2;
+            grpSkin.Text = "grpSkin";
+            // 
+            // grpHistory
+            // 
+            grpHistory.Controls.Add(ckbPromptToCreateContact);
+            grpHistory.Controls.Add(ckbLinkHistoryToCompany);
+            grpHistory.Controls.Add(ckbLinkHistoryToOpp);
+            grpHistory.Location = new System.Drawing.Point(3, 197);
+            grpHistory.Name = "grpHistory";
+            grpHistory.Size = new System.Drawing.Size(550, 100);
+            grpHistory.TabIndex = 1;
+            grpHistory.Text = "grpHistory";
+            // 
+            // grpLinks
+            // 
+            grpLinks.Controls.Add(btnReset);
+            grpLinks.Controls.Add(lblSkinNote);
+            grpLinks.Controls.Add(cmbSecondary);
+            grpLinks.Controls.Add(ckbAttachAllSent);
+            grpLinks.Controls.Add(ckbAttachIncoming);
+            grpLinks.Controls.Add(lblDescription);
+            grpLinks.Controls.Add(ckbChangeIcon);
+            grpLinks.Controls.Add(cmbSkin);
+            grpLinks.Controls.Add(lblRelation);
+            grpLinks.Controls.Add(chkEnableSync);
+            grpLinks.Controls.Add(chkAutoRelate);
+            grpLinks.Location = new System.Drawing.Point(3, 5);
+            grpLinks.Name = "grpLinks";
+            grpLinks.Size = new System.Drawing.Size(550, 186);
+            grpLinks.TabIndex = 0;
+            grpLinks.Text = "grpLinks";
+            // 
+            // btnReset
+            // 
+            btnReset.Location = new System.Drawing.Point(469, 51);
+            btnReset.Name = "btnReset";
+            btnReset.Size = new System.Drawing.Size(75, 23);
+            btnReset.TabIndex = 10;
+            btnReset.Text = "btnReset";
+            btnReset.Click += new EventHandler(SaveSettings);
+            // 
+            // lblSkinNote
+            // 
+            lblSkinNote.Location = new System.Drawing.Point(7, 56);
+            lblSkinNote.Name = "lblSkinNote";
+            lblSkinNote.Size = new System.Drawing.Size(62, 13);
+            lblSkinNote.TabIndex = 9;
+            lblSkinNote.Text = "Salesforce CRM";
+            // 
+            // cmbSecondary
+            // 
+            cmbSecondary.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // The combo starts disabled. It stays read-only until something turns Enabled on.
+            cmbSecondary.Enabled = false;
+            cmbSecondary.FormattingEnabled = true;
+            cmbSecondary.Location = new System.Drawing.Point(108, 53);
+            cmbSecondary.Name = "cmbSecondary";
+            cmbSecondary.Size = new System.Drawing.Size(355, 21);
+            // Sorted reorders items alphabetically as they are added. An index in this list need
+            // not match the order the items were inserted.
+            cmbSecondary.Sorted = true;
+            cmbSecondary.TabIndex = 8;
+            // 
+            // tabLinks
+            // 
+            tabLinks.Controls.Add(lblNote);
+            tabLinks.Controls.Add(lblStatus);
+            tabLinks.Controls.Add(lblConnection);
+            tabLinks.Controls.Add(lbIgnoreList);
+            tabLinks.Controls.Add(btnSaveSettings);
+            tabLinks.Controls.Add(btnClearLog);
+            tabLinks.Name = "tabLinks";
+            tabLinks.Size = new System.Drawing.Size(567, 478);
+            tabLinks.Text = "Local Paths";
+            // 
+            // lblNote
+            // 
+            lblNote.AllowHtmlString = true;
+            lblNote.Location = new System.Drawing.Point(3, 449);
+            lblNote.Name = "lblNote";
+            lblNote.Size = new System.Drawing.Size(465, 13);
+            lblNote.TabIndex = 12;
+            lblNote.Text = "Save record attachments in OneDrive with secured sharing (authentication)";
+            // 
+            // SettingsForm
+            // 
+            AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
+            AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            ClientSize = new System.Drawing.Size(598, 722);
+            Controls.Add(tabMain);
+            Controls.Add(lblHistory);
+            Controls.Add(popupContainer);
+            Controls.Add(btnClose);
+            Controls.Add(btnCancel);
+            Controls.Add(ribbonControl);
+            // The border is fixed and maximise/minimise are off because every control is placed at
+            // absolute coordinates. There are no anchors, so resizing would not reflow the layout.
+            FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "SettingsForm";
+            // Assigning Ribbon lets the RibbonForm draw the ribbon merged with its title bar.
+            Ribbon = ribbonControl;
+            // CenterParent takes effect when the form is shown with an owner, as with
+            // ShowDialog(owner).
+            StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            Text = "SettingsForm";
+            // Load runs after this method has finished, so the handler can rely on every control
+            // above existing.
+            Load += new EventHandler(ApplyLocalization);
+            ((System.ComponentModel.ISupportInitialize)ribbonControl).EndInit();
+            ((System.ComponentModel.ISupportInitialize)popupContainer).EndInit();
+            popupContainer.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)galleryControl).EndInit();
+            galleryControl.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)popupMenuTools).EndInit();
+            ((System.ComponentModel.ISupportInitialize)popupMenuHelp).EndInit();
+            ((System.ComponentModel.ISupportInitialize)popupMenuAdmin).EndInit();
+            ((System.ComponentModel.ISupportInitialize)tabMain).EndInit();
+            tabMain.ResumeLayout(false);
+            tabGeneral.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)grpGeneral).EndInit();
+            grpGeneral.ResumeLayout(false);
+            // PerformLayout after ResumeLayout(false) applies the auto-sized children (checkboxes
+            // with AutoSize) in one pass per container. The layout is not redone for every
+            // control.
+            grpGeneral.PerformLayout();
+            tabAdvanced.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)grpSkin).EndInit();
+            grpSkin.ResumeLayout(false);
+            grpSkin.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistory).EndInit();
+            grpHistory.ResumeLayout(false);
+            grpHistory.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpLinks).EndInit();
+            grpLinks.ResumeLayout(false);
+            grpLinks.PerformLayout();
+            tabLinks.ResumeLayout(false);
+            tabLinks.PerformLayout();
+            // Resuming with false and then calling PerformLayout once avoids a second layout pass
+            // over the whole form.
+            ResumeLayout(false);
+            PerformLayout();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+#pragma warning disable
+using Lang = BrataVik.Lang.Language;
+
+namespace BrataVik.OutlookPlugin
+{
+    partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
+    {
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
+#pragma warning restore

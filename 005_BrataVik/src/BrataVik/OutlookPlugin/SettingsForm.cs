@@ -1,0 +1,459 @@
+using System;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
+using BrataVik.Shared;
+using BrataVik.Lang;
+using Microsoft.Office.Tools.Ribbon;
+
+#pragma warning disable CS0618, CS0618, IDE1006
+
+namespace BrataVik.OutlookPlugin;
+
+public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
+{
+    private BrataVik.ActEngine.ActProcessor? actProcessor;
+
+    private LoaderForm loaderForm;
+
+    private LanguageSelector languageSelector;
+
+    private string skinName;
+
+    private string sentHistoryType;
+
+    private System.ComponentModel.IContainer components;
+
+    private DevExpress.XtraEditors.SimpleButton btnCancel;
+
+    private DevExpress.XtraEditors.SimpleButton btnOk;
+
+    private DevExpress.XtraEditors.LabelControl lblLanguage;
+
+    private DevExpress.XtraEditors.LabelControl lblAutoSave;
+
+    private DevExpress.XtraEditors.LabelControl lblEmailFormat;
+
+    internal System.Windows.Forms.TextBox PrimaryTextBox;
+
+    internal System.Windows.Forms.TextBox SecondaryTextBox;
+
+    internal System.Windows.Forms.TextBox TertiaryTextBox;
+
+    private DevExpress.XtraEditors.LabelControl lblDescription;
+
+    internal System.Windows.Forms.ComboBox cmbSkin;
+
+    private DevExpress.XtraEditors.SimpleButton btnConnect;
+
+    internal System.Windows.Forms.CheckBox chkEnableSync;
+
+    private DevExpress.XtraEditors.SimpleButton btnBrowse;
+
+    internal System.Windows.Forms.CheckBox chkAutoRelate;
+
+    protected internal System.Windows.Forms.CheckBox ckbAttachAllSent;
+
+    private DevExpress.XtraEditors.LabelControl lblRelation;
+
+    protected internal System.Windows.Forms.CheckBox ckbLinkHistoryToOpp;
+
+    protected internal System.Windows.Forms.CheckBox ckbLinkHistoryToCompany;
+
+    private DevExpress.XtraEditors.LabelControl lblAccounts;
+
+    protected internal System.Windows.Forms.CheckedListBox cklbAccounts;
+
+    protected internal System.Windows.Forms.CheckBox ckbChangeIcon;
+
+    protected internal System.Windows.Forms.CheckBox ckbPromptToCreateContact;
+
+    private DevExpress.XtraBars.FormAssistant formAssistant;
+
+    private DevExpress.XtraBars.Ribbon.RibbonControl ribbonControl;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageMain;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnHelp;
+
+    private DevExpress.XtraBars.RibbonGalleryBarItem galleryBarSkins;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageSettings;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupGeneral;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageAbout;
+
+    private DevExpress.XtraBars.PopupControlContainer popupContainer;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnAbout;
+
+    private DevExpress.XtraBars.Ribbon.GalleryControl galleryControl;
+
+    private DevExpress.XtraBars.Ribbon.GalleryControlClient galleryClient;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnEula;
+
+    private DevExpress.XtraBars.PopupMenu popupMenuTools;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupAccounts;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnClose;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnReset;
+
+    private DevExpress.XtraEditors.SimpleButton btnSaveSettings;
+
+    private DevExpress.XtraEditors.SimpleButton btnClearLog;
+
+    protected internal System.Windows.Forms.ListBox lbIgnoreList;
+
+    protected internal System.Windows.Forms.CheckBox ckbAttachIncoming;
+
+    private DevExpress.XtraEditors.LabelControl lblHistory;
+
+    private DevExpress.XtraEditors.LabelControl lblConnection;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnExit;
+
+    private DevExpress.XtraEditors.LabelControl lblStatus;
+
+    private DevExpress.XtraTab.XtraTabControl tabMain;
+
+    private DevExpress.XtraTab.XtraTabPage tabGeneral;
+
+    private DevExpress.XtraEditors.GroupControl grpGeneral;
+
+    private DevExpress.XtraTab.XtraTabPage tabAdvanced;
+
+    private DevExpress.XtraEditors.GroupControl grpSkin;
+
+    private DevExpress.XtraEditors.GroupControl grpHistory;
+
+    private DevExpress.XtraEditors.GroupControl grpLinks;
+
+    private DevExpress.XtraTab.XtraTabPage tabLinks;
+
+    private DevExpress.XtraEditors.LabelControl lblNote;
+
+    private DevExpress.XtraEditors.LabelControl lblSkinNote;
+
+    internal System.Windows.Forms.ComboBox cmbHistoryType;
+
+    private DevExpress.XtraEditors.SimpleButton btnReset;
+
+    private DevExpress.XtraBars.BarButtonGroup barBtnGroup;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnAdmin;
+
+    private DevExpress.XtraBars.PopupMenu popupMenuAdmin;
+
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupAdmin;
+
+    private DevExpress.XtraBars.PopupMenu popupMenuHelp;
+
+    private DevExpress.XtraBars.BarButtonItem barBtnDocs;
+
+    /// <summary>
+    /// Shared with the caller, which is expected to assign it before the connect button is used;
+    /// OnConnectClicked dereferences it without a null check.
+    /// </summary>
+    public BrataVik.ActEngine.ActProcessor Processor
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        get
+        {
+            return actProcessor;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        set
+        {
+            actProcessor = value;
+        }
+    }
+
+    public string SkinName
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        get
+        {
+            return skinName;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        set
+        {
+            skinName = value;
+        }
+    }
+
+    public string SentHistoryType
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        get
+        {
+            return sentHistoryType;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        set
+        {
+            sentHistoryType = value;
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public SettingsForm()
+    {
+        languageSelector = new LanguageSelector();
+        BuildLayout();
+        // The skin kept on Ribbon1 is applied to the default look and feel, which affects every
+        // DevExpress control in the process, not just this form; an empty or null value leaves the
+        // current skin in place.
+        if (!string.IsNullOrEmpty(BrataVik.OutlookAddin.Ribbon1.SKIN_NAME))
+        {
+            UserLookAndFeel.Default.SetSkinStyle(BrataVik.OutlookAddin.Ribbon1.SKIN_NAME);
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnOkClicked(object sender, EventArgs e)
+    {
+        if (string.IsNullOrEmpty(cmbSkin.Text))
+        {
+            MessageBox.Show(SkinRequiredMessage(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return;
+        }
+        SkinName = UserLookAndFeel.Default.SkinName;
+        // Setting DialogResult closes a modally shown form and reports OK to the caller.
+        base.DialogResult = DialogResult.OK;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnBrowseFileClicked(object sender, EventArgs e)
+    {
+        // The dialog is never disposed here. Because DereferenceLinks is true, choosing a shortcut
+        // returns the path of its target rather than the .lnk file.
+        OpenFileDialog openFileDialog = new OpenFileDialog();
+        openFileDialog.Title = "<unreadable>";
+        openFileDialog.DereferenceLinks = true;
+        if (openFileDialog.ShowDialog() == DialogResult.OK)
+        {
+            this.TertiaryTextBox.Text = openFileDialog.FileName;
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnAboutButtonClicked(object sender, EventArgs e)
+    {
+        // The dialog is owned by this form so it stays above it; unlike OnAboutItemClicked, this
+        // form is not disposed afterwards.
+        AboutForm aboutForm = new AboutForm();
+        aboutForm.Owner = this;
+        aboutForm.ShowDialog();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void ApplyLocalization(object sender, EventArgs e)
+    {
+        this.Text = FormTitleText();
+        lblEmailFormat.Text = languageSelector.GetTranslation(1310);
+        lblAutoSave.Text = languageSelector.GetTranslation(1326);
+        lblLanguage.Text = languageSelector.GetTranslation(1342);
+        btnBrowse.Text = languageSelector.GetTranslation(1358);
+        btnCancel.Text = languageSelector.GetTranslation(1374);
+        chkEnableSync.Text = languageSelector.GetTranslation(1390);
+        ckbAttachIncoming.Text = languageSelector.GetTranslation(1406);
+        chkAutoRelate.Text = languageSelector.GetTranslation(1422);
+        chkAutoRelate.Text = languageSelector.GetTranslation(1440);
+        lblRelation.Text = languageSelector.GetTranslation(1458);
+        ckbLinkHistoryToCompany.Text = languageSelector.GetTranslation(1476);
+        ckbLinkHistoryToOpp.Text = languageSelector.GetTranslation(1494);
+        barBtnHelp.Caption = HelpButtonText();
+        ribbonGroupGeneral.Text = GeneralGroupText();
+        ribbonGroupAccounts.Text = AccountsGroupText();
+        barBtnEula.Caption = EulaButtonText();
+        barBtnClose.Caption = CloseButtonText();
+        barBtnExit.Caption = ExitButtonText();
+        barBtnReset.Caption = ResetBarButtonText();
+        tabGeneral.Text = GeneralTabText();
+        grpGeneral.Text = GeneralGroupBoxText();
+        lblHistory.Text = HistoryLabelText();
+        tabAdvanced.Text = AdvancedTabText();
+        lblDescription.Text = DescriptionLabelText();
+        lblSkinNote.Text = SkinNoteText();
+        btnReset.Text = ResetButtonText();
+        ckbChangeIcon.Text = ChangeIconText();
+        grpLinks.Text = LinksGroupText();
+        grpHistory.Text = HistoryGroupText();
+        ckbPromptToCreateContact.Text = PromptToCreateContactText();
+        grpSkin.Text = SkinGroupText();
+        lblAccounts.Text = AccountsLabelText();
+        tabLinks.Text = LinksTabText();
+        lblConnection.Text = ConnectionLabelText();
+        lblStatus.Text = StatusLabelText();
+        lblNote.Text = NoteLabelText();
+        btnConnect.Text = ConnectButtonText();
+        UpdateSkinGallery();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void UpdateSkinGallery()
+    {
+        galleryControl.Gallery.AutoSize = DevExpress.XtraBars.Ribbon.GallerySizeMode.Default;
+        popupContainer.AutoSize = true;
+        popupContainer.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+        galleryControl.PerformLayout();
+        galleryControl.Gallery.ColumnCount = 6;
+        galleryControl.Gallery.RowCount = 6;
+        // With no skin chosen the name falls back to "DefaultSkin" and is written back to
+        // SkinName, so later reads see the fallback.
+        if (string.IsNullOrEmpty(SkinName))
+        {
+            SkinName = "DefaultSkin";
+        }
+        UserLookAndFeel.Default.SetSkinStyle(SkinName);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnCancelClicked(object sender, EventArgs e)
+    {
+        Close();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnConnectClicked(object sender, EventArgs e)
+    {
+        ShowLoader();
+        try
+        {
+            Processor.Disconnect();
+        }
+        catch
+        {
+        }
+        try
+        {
+            // Arguments go in the order file path, then secondary text, then primary text; the
+            // file path comes from TertiaryTextBox, which the browse dialog fills.
+            Processor.Connect(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+            // The loader is hidden before each message box so the modal message is not left behind
+            // a running loader window. On success HideLoader therefore runs twice, once here and
+            // once at the end, so it must tolerate repeated calls.
+            HideLoader();
+            // This success message is shown with the information icon even though the caption
+            // reads "Error".
+            MessageBox.Show(languageSelector.GetTranslation(1556), "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+        catch (Exception ex)
+        {
+            HideLoader();
+            // Only the exception message is shown; the return skips the final HideLoader because
+            // it has already run.
+            MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return;
+        }
+        HideLoader();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void HideLoader()
+    {
+        try
+        {
+            LoaderForm? loader = loaderForm;
+            if (loader != null)
+            {
+                loader.Stop();
+            }
+            Application.DoEvents();
+            Cursor.Show();
+        }
+        catch
+        {
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void ShowLoader()
+    {
+        try
+        {
+            loaderForm = new LoaderForm();
+            loaderForm.Show();
+        }
+        catch
+        {
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnAboutClicked(object sender, EventArgs e)
+    {
+        AboutForm aboutForm = new AboutForm();
+        aboutForm.Owner = this;
+        aboutForm.ShowDialog();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnEulaClicked(object sender, EventArgs e)
+    {
+        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        // A modally shown form is not disposed when it closes, so it is released explicitly here.
+        // The null check always passes because the variable was just assigned.
+        try
+        {
+            eULAForm.ShowDialog();
+        }
+        finally
+        {
+            if (eULAForm != null)
+            {
+                eULAForm.Dispose();
+            }
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnNoOpClicked(object sender, EventArgs e)
+    {
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnNoOpItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+    {
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnEulaItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+    {
+        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        try
+        {
+            eULAForm.ShowDialog();
+        }
+        finally
+        {
+            if (eULAForm != null)
+            {
+                eULAForm.Dispose();
+            }
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private void OnAboutItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+    {
+        AboutForm aboutForm = new AboutForm();
+        try
+        {
+            aboutForm.Owner = this;
+            aboutForm.ShowDialog();
+        }
+        finally
+        {
+            if (aboutForm != null)
+            {
+                aboutForm.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BrataVik.Server
+{
+    public enum FormType
+    {
+        SendActivities = 0,
+        SendContacts = 1
+    }
+}

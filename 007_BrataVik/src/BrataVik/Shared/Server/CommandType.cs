@@ -1,0 +1,13 @@
+namespace BrataVik.Shared.Server
+{
+    public enum CommandType
+    {
+        /// <summary>
+        /// None is 0, the value an unset command field holds.
+        /// </summary>
+        None,
+        OpenMessage,
+        LookupContacts,
+        GoToContact
+    }
+}

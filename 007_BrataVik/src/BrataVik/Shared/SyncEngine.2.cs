@@ -1,0 +1,204 @@
+using System;
+using System.Threading;
+using System.Collections.Generic;
+using System.Linq;
+using Act.Framework.Activities;
+using Act.Framework.CalendarDelegates;
+using Act.Framework.Contacts;
+using Act.Framework.Database;
+using Act.Framework.Lookups;
+using Act.Shared.Collections;
+
+namespace BrataVik.Shared
+{
+
+  public sealed partial class SyncEngine
+  {
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
+    {
+      ActivityTemplate activity = null;
+      if (activityId != Guid.Empty)
+      {
+        var existingActivity = dNCLWGhvAm.Activities.GetActivityListFromIDs(new Guid[] { activityId });
+        if (existingActivity != null && existingActivity.Count > 0)
+        {
+          var a1 = (Activity)existingActivity[0];
+          // The activity was changed more recently in Act, keep it as it is
+          if (a1.EditDate > a.LastModified)
+          {
+            ncvLPK22Lo.Log(a.Subject + ": the activity is newer in Act and is not updated.", LogLevel.WARNING);
+            return a1.ActivityID;
+          }
+
+          // Cleared or recurring activities are not edited in place; control falls through and a
+          // new activity is created instead, returning a different ID.
+          if (!a1.IsCleared && !a1.IsRecurring)
+          {
+            CalendarDelegateGrantor delegateGrantor = null;
+            // A HashSet keeps a contact that matches several recipient addresses from being added
+            // twice.
+            var existingAttendeeIDs = new HashSet<Guid>();
+            delegateGrantor = dNCLWGhvAm.CalendarDelegates.GetCalendarDelegateGrantor(dNCLWGhvAm.CurrentUser.ID);
+            a1.CalendarDelegateGrantor = delegateGrantor;
+            a1.StartTime = a.Start;
+            a1.EndTime = a.End;
+            a1.IsTimeless = a.IsAllDay;
+            a1.Regarding = a.Subject;
+            a1.Details = a.Notes;
+            a1.Location = a.Location;
+            // Duration is copied only on update; a new activity gets StartTime and EndTime alone.
+            a1.Duration = a.Duration;
+
+            // Attendees
+            foreach (var address in a.Recipients)
+            {
+              if (!string.IsNullOrEmpty(address))
+              {
+                var contacts = GetContacts(address);
+                if (contacts != null)
+                {
+                  foreach (Contact contact in contacts)
+                    existingAttendeeIDs.Add(contact.ID);
+                }
+              }
+            }
+            // An activity always gets at least one contact: the current user's contact when no
+            // recipient address matched a contact.
+            if (existingAttendeeIDs.Count == 0)
+              a1.Contacts.Add(dNCLWGhvAm.CurrentUser.Contact);
+            else
+            {
+              foreach (var id in existingAttendeeIDs)
+                a1.Contacts.Add(dNCLWGhvAm.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+            }
+
+            a1.Priority = a.Priority;
+            a1.IsPrivate = a.IsPrivate;
+            ncvLPK22Lo.Log("Saving activity.");
+            a1.Update();
+            return a1.ActivityID;
+          }
+
+          ncvLPK22Lo.Log("The existing activity cannot be updated, a new activity is created.");
+        }
+      }
+
+      // Prepare properties
+      activity = dNCLWGhvAm.Activities.CreateActivityTemplate();
+      CalendarDelegateGrantor calendarDelegateGrantor = null;
+      var attendeeIDs = new HashSet<Guid>();
+      calendarDelegateGrantor = dNCLWGhvAm.CalendarDelegates.GetCalendarDelegateGrantor(dNCLWGhvAm.CurrentUser.ID);
+      activity.CalendarDelegateGrantor = calendarDelegateGrantor;
+      activity.StartTime = a.Start;
+      activity.EndTime = a.End;
+      activity.IsTimeless = a.IsAllDay;
+      activity.Regarding = a.Subject;
+      activity.Details = a.Notes;
+      activity.Location = a.Location;
+
+      // Attendees
+      foreach (var address in a.Recipients)
+      {
+        if (!string.IsNullOrEmpty(address))
+        {
+          var contacts = GetContacts(address);
+          if (contacts != null)
+          {
+            foreach (Contact contact in contacts)
+              attendeeIDs.Add(contact.ID);
+          }
+        }
+      }
+      if (attendeeIDs.Count == 0)
+        activity.Contacts.Add(dNCLWGhvAm.CurrentUser.Contact);
+      else
+      {
+        foreach (var id in attendeeIDs)
+          activity.Contacts.Add(dNCLWGhvAm.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+      }
+
+      activity.Priority = a.Priority;
+      activity.IsPrivate = a.IsPrivate;
+
+      // Type resolution order: the mapped name, then the standard Meeting type for "Meeting", then
+      // the first type the database returns.
+      var type = dNCLWGhvAm.Activities.GetActivityType(tfNLTUTeGb(a.ActivityType));
+      if (type == null)
+      {
+        if (a.ActivityType == "Meeting")
+          type = dNCLWGhvAm.Activities.GetActivityType(StandardActivityType.Meeting);
+        else
+          type = dNCLWGhvAm.Activities.GetActivityTypes()[0];
+      }
+      activity.ActivityType = type;
+
+      // Save activity
+      ncvLPK22Lo.Log("Saving activity.");
+      activity.Update();
+      ncvLPK22Lo.Log("Activity saved.");
+      try
+      {
+        var savedActivity = dNCLWGhvAm.Activities.GetActivityListFromIDs(new Guid[] { activity.ID })[0];
+      }
+      catch
+      {
+        ncvLPK22Lo.Log("The saved activity could not be loaded again.", LogLevel.ERROR);
+      }
+      return activity.ID;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private ContactList GetContacts(string email)
+    {
+      if (string.IsNullOrEmpty(email))
+        return null;
+
+      // Search the address in every e-mail field of the contacts
+      var criteria = new List<Criteria>();
+      ContactFieldDescriptor[] fields = dNCLWGhvAm.Contacts.GetContactFieldDescriptors();
+      for (int i = 0; i < fields.Length; i++)
+      {
+        var field = fields[i];
+        if (field.ACTFieldType == FieldDataType.Email)
+          criteria.Add(new Criteria(LogicalOperator.Or, 0, 0, dNCLWGhvAm.Lookups.GetCriteriaColumn(field), OperatorEnum.EqualTo, email));
+      }
+      // With no e-mail field descriptors the list is empty and indexing Count - 1 throws; with one
+      // or more, the last criterion closes the OR chain.
+      criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.End;
+      return dNCLWGhvAm.Lookups.LookupContactsReplace(criteria.ToArray(), true, true).GetContacts(new SortCriteria[0]);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void ActivitySyncActToOutlook(DateTime fromDate, DateTime toDate, string activityType, bool syncNewOnly, CancellationToken ct, Action<int> progressCallback)
+    {
+      ncvLPK22Lo.Log("-----------------------------------------" + Environment.NewLine +
+                          "Synchronizing Act --> Outlook" + Environment.NewLine +
+                          "-----------------------------------------" + Environment.NewLine);
+      ncvLPK22Lo.Log($"From date: {fromDate}");
+      ncvLPK22Lo.Log($"To date: {toDate}");
+
+      // Only activities scheduled for the current user are pushed; activityType is not applied to
+      // this filter.
+      var acts = new IActivityFilterCriteria[] { new ActivityStaticTextFilterCriteria($"?aus_person_id='{dNCLWGhvAm.CurrentUser.ID}'") };
+      var resultTable = dNCLWGhvAm.Activities.GetTaskListItems(null, acts.ToArray(), fromDate, toDate, FirstInstanceRestriction.ActivityOnly, true);
+      if (resultTable == null)
+        return;
+        int progress = 0;
+      foreach (Activity activity in resultTable)
+      {
+        // Cancellation is checked before each item, so items already sent stay in the calendar.
+        if (ct.IsCancellationRequested)
+          return;
+        // Progress is a running count of activities handled, starting at 1, not a percentage.
+        progress++;
+        if (progressCallback != null) progressCallback(progress);
+        // Only one-time activities are sent; recurring ones are logged and skipped.
+        if (activity.RecurPeriod == ActivityRecurPeriod.OneTime)
+          SendActivityToOutlook(activity, syncNewOnly);
+        else
+          Logger.Instance.Log(activity.Regarding + " is a recurring activity. It is currently not possible to exchange recurring activities with torrovik.", LogLevel.WARNING);
+      }
+    }
+  }
+}
