@@ -15,7 +15,7 @@ namespace BrataVik.DataStruct
             var o = new ActDataObject();
             // The "goto" request uses LookupContact, while the e-mail lookup below uses
             // LookupContactEmail; keep the two command types distinct.
-            o.Command = CommandType.LookupContact;
+            o.Command = Shared.Server.CommandType.LookupContact;
             // User and domain are read from the current Windows session each call, so requests
             // always carry the caller's identity.
             o.Username = Environment.UserName;
@@ -32,7 +32,7 @@ namespace BrataVik.DataStruct
         public static ActDataObject CreateLookupContactObject(string[] ContactIDs)
         {
             var o = new ActDataObject();
-            o.Command = CommandType.LookupContactEmail;
+            o.Command = Shared.Server.CommandType.LookupContactEmail;
             o.Username = Environment.UserName;
             o.Domain = Environment.UserDomainName;
             o.Args = ContactIDs;
@@ -46,7 +46,7 @@ namespace BrataVik.DataStruct
         public static ActDataObject CreateOpenMessageObject(string[] messageIds)
         {
             var o = new ActDataObject();
-            o.Command = CommandType.OpenOutlookMailItem;
+            o.Command = Shared.Server.CommandType.OpenOutlookMailItem;
             o.Username = Environment.UserName;
             o.Domain = Environment.UserDomainName;
             o.Args = messageIds;

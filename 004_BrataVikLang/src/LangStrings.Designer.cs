@@ -1485,5 +1485,35 @@ namespace BrataVik.Lang {
                 return ResourceManager.GetString("SyncSettingsForm_LoadStrings_Sync_Now", resourceCulture);
             }
         }
+        
+        public static string CAPTION_ERROR {
+            get {
+                return ResourceManager.GetString("CAPTION_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string CAPTION_INFORMATION {
+            get {
+                return ResourceManager.GetString("CAPTION_INFORMATION", resourceCulture);
+            }
+        }
+        
+        public static string SyncNowForm_OnSyncComplete_Sync_process_failed__ {
+            get {
+                return ResourceManager.GetString("SyncNowForm_OnSyncComplete_Sync_process_failed__", resourceCulture);
+            }
+        }
+        
+        public static string No_Process_Found {
+            get {
+                return ResourceManager.GetString("No_Process_Found", resourceCulture);
+            }
+        }
+        
+        public static string No_Stage_Found {
+            get {
+                return ResourceManager.GetString("No_Stage_Found", resourceCulture);
+            }
+        }
     }
 }

@@ -52,10 +52,10 @@ namespace ZenraVex
 			{
 				// The 64-bit key is tried first; only a null or empty result falls back to the
 				// Wow6432Node key.
-				string text = GetRegistryValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PrivovanSoft\\DocumentCore14", "Path");
+				string text = GetRegistryValue("SOFTWARE\\PrivovanSoft\\DocumentCore14", "Path");
 				if (string.IsNullOrEmpty(text))
 				{
-					text = GetRegistryValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\PrivovanSoft\\DocumentCore14", "Path");
+					text = GetRegistryValue("SOFTWARE\\Wow6432Node\\PrivovanSoft\\DocumentCore14", "Path");
 					if (string.IsNullOrEmpty(text))
 					{
 						Console.WriteLine("There is no an installed PrivovanSoft.Document library.");
@@ -69,9 +69,10 @@ namespace ZenraVex
 				{
 					throw new Exception("Privovan.Core14.x64.dll is not found.");
 				}
-				// Loading the file yields the full name, which carries version and public key
-				// token, so the GAC check matches this exact build.
-				string assemblyName = Assembly.LoadFrom(silentDllPath).FullName;
+				// The full name carries version and public key token, so the GAC check matches this
+				// exact build; it is read without loading the file, so the load below can find the
+				// GAC copy.
+				string assemblyName = AssemblyName.GetAssemblyName(silentDllPath).FullName;
 				if (IsDllInstalledInGac(assemblyName))
 				{
 					lblRegistre.ForeColor = Color.Green;

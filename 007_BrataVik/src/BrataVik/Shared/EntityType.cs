@@ -8,6 +8,19 @@ namespace BrataVik.Shared
         Contact,
         Company,
         Group,
-        Opportunity
+        Opportunity,
+        CONTACT = Contact,
+        Contacts = Contact,
+        ENTITY_CONTACT = Contact,
+        COMPANY = Company,
+        Companies = Company,
+        ENTITY_COMPANY = Company,
+        Account = Company,
+        GROUP = Group,
+        Groups = Group,
+        ENTITY_GROUP = Group,
+        OPPORTUNITY = Opportunity,
+        Opportunities = Opportunity,
+        ENTITY_OPPORTUNITY = Opportunity
     }
 }

@@ -9,6 +9,14 @@ namespace BrataVik.Shared
         INFO = 1,
         WARNING = 2,
         ERROR = 3,
-        FATAL = 4
+        FATAL = 4,
+        Debug = DEBUG,
+        Info = INFO,
+        Warning = WARNING,
+        Error = ERROR,
+        Exception = ERROR,
+        EXCEPTION = ERROR,
+        Severe = ERROR,
+        CriticalError = FATAL
     }
 }

@@ -7,6 +7,9 @@ namespace BrataVik.Shared
         /// </summary>
         None,
         Overwrite,
-        OverwriteIfBlank
+        OverwriteIfBlank,
+        DONT_OVERWRITE = Overwrite,
+        OVERWRITE_NULL = OverwriteIfBlank,
+        OverwriteOnlyNotEmptyValues = OverwriteIfBlank
     }
 }

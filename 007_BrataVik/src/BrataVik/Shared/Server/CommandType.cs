@@ -8,6 +8,15 @@ namespace BrataVik.Shared.Server
         None,
         OpenMessage,
         LookupContacts,
-        GoToContact
+        GoToContact,
+        LookupContact,
+        LookupContactEmail,
+        OpenOutlookMailItem,
+        GoToContactByID,
+        Data,
+        Completed,
+        Open,
+        Search,
+        ACTCONTACT
     }
 }

@@ -1,0 +1,51 @@
+using BrataVik.Shared;
+using Newtonsoft.Json;
+
+namespace BrataVik.Config
+{
+    /// <summary>
+    /// The add-in's settings, as ConfigManager stores them.
+    /// </summary>
+    public class ConfigurationItem
+    {
+        public string DatabaseName { get; set; }
+        public string Username { get; set; }
+        /// <summary>
+        /// Kept encrypted (SimpleAES).
+        /// </summary>
+        public string Password { get; set; }
+        public ContactFieldMap ContactMap { get; set; }
+        public ActivitySyncSettings ActivitySyncSettings { get; set; } = new ActivitySyncSettings();
+        public ContactSyncSettings ContactSyncSettings { get; set; } = new ContactSyncSettings();
+
+        public string ToJson()
+        {
+            return JsonConvert.SerializeObject(this);
+        }
+
+        /// <summary>
+        /// Maps the Outlook contact fields to the Act! fields of the same meaning.
+        /// </summary>
+        public void SeedContactMap()
+        {
+            ContactMap = new ContactFieldMap
+            {
+                FullName = "Contact",
+                Company = "Company",
+                Email1 = "E-mail",
+                JobTitle = "Title",
+                Department = "Department",
+                PrimaryPhone = "Phone",
+                MobilePhone = "Mobile Phone",
+                HomePhone = "Home Phone",
+                FaxPhone = "Fax Phone",
+                Website = "Web Site",
+                BusAddress = "Address 1",
+                BusCity = "City",
+                BusProvince = "State",
+                BusPostalCode = "ZIP Code",
+                BusCountry = "Country"
+            };
+        }
+    }
+}
