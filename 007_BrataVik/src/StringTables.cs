@@ -1,0 +1,28 @@
+// Stand-ins for the obfuscator's string tables that the code reads its hidden strings through.
+// The strings stay hidden: each lookup gives only a marker made from the id ("#38" for 38).
+
+namespace Localization
+{
+    public static class ResourceLookup
+    {
+        public static string T5F2Uyxasr(int id) => "#" + id;
+
+        public static string GetString(int id) => "#" + id;
+    }
+}
+
+namespace ResourceData
+{
+    public static class ResourceLookup
+    {
+        public static string p3nlHMJCdX(int id) => "#" + id;
+    }
+}
+
+namespace ResourceHost
+{
+    public static class StringLookup
+    {
+        public static string qm7l0CLvK(int id) => "#" + id;
+    }
+}
