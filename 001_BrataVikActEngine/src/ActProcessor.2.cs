@@ -22,8 +22,8 @@ namespace BrataVik.ActEngine
         {
             #region LOG
 
-            logger.Write("Descriptor: " + GetDisplayName(descriptor));
-            logger.Write("Data: " + data);
+            logger.Log("Descriptor: " + GetDisplayName(descriptor));
+            logger.Log("Data: " + data);
             #endregion
 
             try
@@ -49,7 +49,7 @@ namespace BrataVik.ActEngine
                         }
                         catch (Exception ex)
                         {
-                            logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                            logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
                         }
 
                         break;
@@ -70,7 +70,7 @@ namespace BrataVik.ActEngine
                         }
                         catch (Exception ex)
                         {
-                            logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                            logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
                         }
                         break;
 
@@ -86,7 +86,7 @@ namespace BrataVik.ActEngine
                         }
                         catch (Exception ex)
                         {
-                            logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                            logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
                         }
                         break;
 
@@ -101,7 +101,7 @@ namespace BrataVik.ActEngine
                         }
                         catch (Exception ex)
                         {
-                            logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                            logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
                         }
                         break;
 
@@ -121,14 +121,14 @@ namespace BrataVik.ActEngine
                         }
                         catch (Exception ex)
                         {
-                            logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                            logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                logger.Write("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
+                logger.Log("Failed to copy field " + descriptor + ":" + ex.Message, LogLevel.Error);
             }
         }
 
@@ -139,7 +139,7 @@ namespace BrataVik.ActEngine
             List<Criteria> criteria;
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])ListContactFieldDescriptors(GetContacts2(GetFramework2()));
+            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             // Query the email address fields
             foreach (var emailfield in descriptors)
@@ -152,7 +152,7 @@ namespace BrataVik.ActEngine
                       LogicalOperator.Or
                       , 0
                       , 0
-                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookups(GetFramework2()), emailfield)
+                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookupManager(GetFramework()), emailfield)
                       , OperatorEnum.Equal
                       , emailAddress
                     ));
@@ -160,12 +160,12 @@ namespace BrataVik.ActEngine
             }
 
             // Remove last OR 
-            criteria[criteria.Count - 1].LogicalOp = LogicalOperator.None;
+            criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.None;
 
             Criteria[] criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookups(GetFramework2()), criterias, true, true), null);
+            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
             return contacts;
         }
 
@@ -177,7 +177,7 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])ListContactFieldDescriptors(GetContacts2(GetFramework2()));
+            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             string domain = emailAddress.Split(new char[] { '@' })[1];
 
@@ -190,7 +190,7 @@ namespace BrataVik.ActEngine
                       LogicalOperator.Or
                       , 0
                       , 0
-                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookups(GetFramework2()), emailfield)
+                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookupManager(GetFramework()), emailfield)
                       , OperatorEnum.Like
                       , domain
                     ));
@@ -198,12 +198,12 @@ namespace BrataVik.ActEngine
             }
 
             // Remove last OR
-            criteria[criteria.Count - 1].LogicalOp = LogicalOperator.None;
+            criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.None;
 
             criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookups(GetFramework2()), criterias, true, true), null);
+            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
             return contacts;
         }
 
@@ -284,7 +284,7 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            descriptors = (ContactFieldDescriptor[])ListContactFieldDescriptors(GetContacts2(GetFramework2()));
+            descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             for (i = 0; i < descriptors.Length; i++)
             {
@@ -294,7 +294,7 @@ namespace BrataVik.ActEngine
                       LogicalOperator.Or
                       , 0
                       , 0
-                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookups(GetFramework2()), descriptors[i])
+                      , (CriteriaColumn)GetContactCriteriaColumn(GetLookupManager(GetFramework()), descriptors[i])
                       , OperatorEnum.Equal
                       , emailAddress
                     ));
@@ -303,13 +303,13 @@ namespace BrataVik.ActEngine
 
             // Same rule as the other finders: an empty criteria list throws here, and the last
             // criterion must end the Or chain.
-            criteria[criteria.Count - 1].LogicalOp = LogicalOperator.None;
+            criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.None;
 
             // Do the query
             ContactList contacts;
             // Passes an empty sort array where the other finders pass null; both request unsorted
             // results from the fetch.
-            contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookups(GetFramework2()), criteria.ToArray(), true, true), new SortCriteria[0]);
+            contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criteria.ToArray(), true, true), new SortCriteria[0]);
             return contacts;
         }
 

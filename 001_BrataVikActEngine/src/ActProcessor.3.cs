@@ -30,9 +30,9 @@ namespace BrataVik.ActEngine
             HashSet<Guid> hashSet2;
             ActivityType activityType2;
 
-            if (GuidNotEqual(activityId, Guid.Empty))
+            if (GuidsDiffer(activityId, Guid.Empty))
             {
-                activityList = (ActivityList)FetchActivityInstances(GetActivities(GetFramework2()), new Guid[] { activityId });
+                activityList = (ActivityList)GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { activityId });
                 if (activityList != null && GetActivityCount(activityList) != 0)
                 {
                     activity = (Activity)GetActivityAt(activityList, 0);
@@ -44,18 +44,18 @@ namespace BrataVik.ActEngine
                         // recipients, or twice by one recipient, is added to the activity only
                         // once.
                         hashSet2 = new HashSet<Guid>();
-                        calendarDelegateGrantor2 = (CalendarDelegateGrantor)GetGrantorByAccessorId(GetCalendarDelegates(GetFramework2()), GetUserId(GetCurrentUser(GetFramework2())));
+                        calendarDelegateGrantor2 = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
                         SetActivityOrganizer(activity, calendarDelegateGrantor2);
-                        SetStartTime(activity, GetStartTime(a));
-                        SetEndTime(activity, GetEndTime(a));
-                        SetIsTimeless(activity, IsActivityTimeless(a));
-                        SetActivityRegarding(activity, GetRegarding(a));
+                        SetActivityStartTime(activity, GetFieldDataStartTime(a));
+                        SetActivityEndTime(activity, GetFieldDataEndTime(a));
+                        SetActivityTimeless(activity, IsFieldDataTimeless(a));
+                        SetActivityRegarding(activity, GetFieldDataRegarding(a));
                         SetActivityDetails(activity, GetFieldDataDetails(a));
                         SetActivityIsPrivate(activity, GetFieldDataIsPrivate(a));
                         SetActivityLocation(activity, GetFieldDataLocation(a));
                         foreach (string recipient in a.Recipients)
                         {
-                            if (IsNullOrEmptyString(recipient))
+                            if (IsNullOrEmpty(recipient))
                             {
                                 continue;
                             }
@@ -88,7 +88,7 @@ namespace BrataVik.ActEngine
                         // linked, so the activity always has at least one contact.
                         if (GetGuidSetCount(hashSet2) == 0)
                         {
-                            AddActivityContact(GetActivityContacts(activity), GetUserContact(GetCurrentUser(GetFramework2())));
+                            AddActivityContact(GetActivityContacts(activity), GetUserContact(GetCurrentUser(GetFramework())));
                         }
                         else
                         {
@@ -96,12 +96,12 @@ namespace BrataVik.ActEngine
                             {
                                 // Each id came from a contact that was just found, so the lookup
                                 // is expected to return at least one contact and index 0 is read.
-                                AddActivityContact(GetActivityContacts(activity), GetContactAt(GetContactsById(GetContacts2(GetFramework2()), new SortCriteria[0], new Guid[] { contactId }), 0));
+                                AddActivityContact(GetActivityContacts(activity), GetContactAt(GetContactsById(GetContactManager(GetFramework()), new SortCriteria[0], new Guid[] { contactId }), 0));
                             }
                         }
                         SetActivityIsAlarmed(activity, GetFieldDataIsAlarmed(a));
                         SetActivityLeadMinutes(activity, GetFieldDataAlarmDuration(a));
-                        activityType2 = (ActivityType)GetActivityTypeByName(GetActivities(GetFramework2()), ValueToString(GetFieldDataActivityType(a)));
+                        activityType2 = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
                         // On update, the type changes only when the name resolves and differs from
                         // the current one. An unknown type name leaves the existing type
                         // unchanged.
@@ -111,7 +111,7 @@ namespace BrataVik.ActEngine
                         }
                         LogMessage(logger, GetResourceString(2522));
                         UpdateActivity(activity);
-                        LogMessage(logger, GetLanguageString(GetLanguageSelector(), GetResourceString(2562)));
+                        LogMessage(logger, (string)GetLanguageString(GetLanguageSelector(), GetResourceString(2562)));
                         return GetActivityId(activity);
                     }
                     LogMessage(logger, GetResourceString(2326));
@@ -120,20 +120,20 @@ namespace BrataVik.ActEngine
 
             // Create path, used when there is no usable existing activity. It sets the same fields
             // as the update path, but uses the template setters for privacy, location and alarm.
-            activityTemplate = (ActivityTemplate)CreateNewActivity(GetActivities(GetFramework2()));
+            activityTemplate = (ActivityTemplate)CreateActivity(GetActivityManager(GetFramework()));
             hashSet = new HashSet<Guid>();
-            calendarDelegateGrantor = (CalendarDelegateGrantor)GetGrantorByAccessorId(GetCalendarDelegates(GetFramework2()), GetUserId(GetCurrentUser(GetFramework2())));
+            calendarDelegateGrantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
             SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
-            SetStartTime(activityTemplate, GetStartTime(a));
-            SetEndTime(activityTemplate, GetEndTime(a));
-            SetIsTimeless(activityTemplate, IsActivityTimeless(a));
-            SetActivityRegarding(activityTemplate, GetRegarding(a));
+            SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
+            SetActivityEndTime(activityTemplate, GetFieldDataEndTime(a));
+            SetActivityTimeless(activityTemplate, IsFieldDataTimeless(a));
+            SetActivityRegarding(activityTemplate, GetFieldDataRegarding(a));
             SetActivityDetails(activityTemplate, GetFieldDataDetails(a));
             SetTemplateIsPrivate(activityTemplate, GetFieldDataIsPrivate(a));
             SetTemplateLocation(activityTemplate, GetFieldDataLocation(a));
             foreach (string recipient in a.Recipients)
             {
-                if (IsNullOrEmptyString(recipient))
+                if (IsNullOrEmpty(recipient))
                 {
                     continue;
                 }
@@ -162,18 +162,18 @@ namespace BrataVik.ActEngine
             }
             if (GetGuidSetCount(hashSet) == 0)
             {
-                AddActivityContact(GetActivityContacts(activityTemplate), GetUserContact(GetCurrentUser(GetFramework2())));
+                AddActivityContact(GetActivityContacts(activityTemplate), GetUserContact(GetCurrentUser(GetFramework())));
             }
             else
             {
                 foreach (Guid contactId in hashSet)
                 {
-                    AddActivityContact(GetActivityContacts(activityTemplate), GetContactAt(GetContactsById(GetContacts2(GetFramework2()), new SortCriteria[0], new Guid[] { contactId }), 0));
+                    AddActivityContact(GetActivityContacts(activityTemplate), GetContactAt(GetContactsById(GetContactManager(GetFramework()), new SortCriteria[0], new Guid[] { contactId }), 0));
                 }
             }
             SetTemplateIsAlarmed(activityTemplate, GetFieldDataIsAlarmed(a));
             SetTemplateLeadMinutes(activityTemplate, GetFieldDataAlarmDuration(a));
-            activityType = (ActivityType)GetActivityTypeByName(GetActivities(GetFramework2()), ValueToString(GetFieldDataActivityType(a)));
+            activityType = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
             // A new activity must have a type. When the name does not resolve, one matching name
             // maps to a standard type. Any other name takes the first type in the list, which
             // assumes the list is not empty.
@@ -181,11 +181,11 @@ namespace BrataVik.ActEngine
             {
                 if (StringEquals(GetFieldDataActivityType(a), GetResourceString(2580)))
                 {
-                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivities(GetFramework2()), (StandardActivityType)2);
+                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivityManager(GetFramework()), (StandardActivityType)2);
                 }
                 else
                 {
-                    activityType = (ActivityType)((object[])GetActivityTypes2(GetActivities(GetFramework2())))[0];
+                    activityType = (ActivityType)((object[])GetActivityTypes2(GetActivityManager(GetFramework())))[0];
                 }
             }
             SetActivityBaseType(activityTemplate, activityType);
@@ -196,11 +196,11 @@ namespace BrataVik.ActEngine
             // fetched. The id is returned even when the read-back fails.
             try
             {
-                GetActivityAt(FetchActivityInstances(GetActivities(GetFramework2()), new Guid[] { GetTemplateId(activityTemplate) }), 0);
+                GetActivityAt(GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { GetTemplateId(activityTemplate) }), 0);
             }
             catch
             {
-                LogMessageWithLevel(logger, GetResourceString(2658), LogLevel.Error);
+                LogMessage(logger, GetResourceString(2658), LogLevel.Error);
             }
             return GetTemplateId(activityTemplate);
         }

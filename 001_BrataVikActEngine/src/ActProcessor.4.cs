@@ -49,14 +49,14 @@ namespace BrataVik.ActEngine
             }
             // If no user matched, userID stays Guid.Empty and that is what the grantor lookup
             // receives.
-            grantor = (CalendarDelegateGrantor)GetGrantorByAccessorId(GetCalendarDelegates(GetFramework()), userID);
+            grantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), userID);
             // The organizer is the grantor found for the scheduled user, not necessarily the
             // current user.
             SetActivityOrganizer(activityTemplate, grantor);
-            SetStartTime(activityTemplate, GetStartTime(a));
-            SetEndTime(activityTemplate, GetEndTime(a));
-            SetIsTimeless(activityTemplate, IsActivityTimeless(a));
-            SetActivityRegarding(activityTemplate, GetRegarding(a));
+            SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
+            SetActivityEndTime(activityTemplate, GetFieldDataEndTime(a));
+            SetActivityTimeless(activityTemplate, IsFieldDataTimeless(a));
+            SetActivityRegarding(activityTemplate, GetFieldDataRegarding(a));
             SetActivityDetails(activityTemplate, GetFieldDataDetails(a));
             SetTemplateIsPrivate(activityTemplate, GetFieldDataIsPrivate(a));
             SetTemplateLocation(activityTemplate, GetFieldDataLocation(a));
@@ -95,7 +95,7 @@ namespace BrataVik.ActEngine
             }
             if (list.Count > 0)
             {
-                SetTemplateOpportunities(activityTemplate, GetOpportunitiesById(GetOpportunityManager(GetFramework()), new SortCriteria[0], list.ToArray()));
+                SetTemplateOpportunities(activityTemplate, GetOpportunitiesById(GetFrameworkOpportunities(GetFramework()), new SortCriteria[0], list.ToArray()));
             }
             SetTemplateIsAlarmed(activityTemplate, GetFieldDataIsAlarmed(a));
             SetTemplateLeadMinutes(activityTemplate, GetFieldDataAlarmDuration(a));

@@ -268,7 +268,7 @@ namespace BrataVik.ActEngine
                     // untouched.
                     foreach (Group g in grpObj)
                     {
-                        AppendStaticContacts2(g, GetContactAsList(GetContacts2(GetFramework2()), c));
+                        AppendStaticContacts2(g, GetContactAsList(GetContactManager(GetFramework()), c));
                         UpdateEntity(g);
                     }
                 }
@@ -288,7 +288,7 @@ namespace BrataVik.ActEngine
             }
             catch (Exception e)
             {
-                LogMessageWithLevel(logger, e.ToString(), LogLevel.CriticalError);
+                LogMessage(logger, e.ToString(), LogLevel.CriticalError);
             }            
         }
     }

@@ -45,11 +45,11 @@ namespace BrataVik.ActEngine
                 // With OverwriteOnlyNotEmptyValues, a field that already holds a non-empty value
                 // is left as it is, and UpdateEntity is not reached. So in this mode only empty
                 // fields are ever written.
-                if (updateMode == UpdateType.OverwriteOnlyNotEmptyValues && currentValue != null && !StringsEqual(currentValue, "")) {
+                if (updateMode == UpdateType.OverwriteOnlyNotEmptyValues && currentValue != null && !StringEquals(currentValue, "")) {
                     return;
                 }
 
-                switch (GetFieldDataType(fdColumn)) {
+                switch (GetFieldType(fdColumn)) {
                     case FieldDataType.Character:
                     case FieldDataType.InitialCaps:
                     case FieldDataType.Lowercase:
@@ -67,7 +67,7 @@ namespace BrataVik.ActEngine
                         } catch (Exception ex) {
                             // A failed write is logged per field, and the method continues to
                             // UpdateEntity.
-                            LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                            LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
                         }
 
                         break;
@@ -82,11 +82,11 @@ namespace BrataVik.ActEngine
                             // An empty current value always forces a write. Otherwise both sides
                             // are parsed and compared, so a different text format of the same date
                             // does not cause a write.
-                            if (IsNullOrEmptyString(currentValue) || restrictDate != ParseDateTime(currentValue)) {
+                            if (IsNullOrEmpty(currentValue) || restrictDate != ParseDateTime(currentValue)) {
                                 SetPropertyValue(fdColumn, o, restrictDate);
                             }
                         } catch (Exception ex) {
-                            LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                            LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
                         }
                         break;
 
@@ -97,11 +97,11 @@ namespace BrataVik.ActEngine
 
                             // Comparing parsed values means "1.50" and "1.5" count as equal, and
                             // no write happens.
-                            if (IsNullOrEmptyString(currentValue) || decvalue != ParseDecimal(currentValue)) {
+                            if (IsNullOrEmpty(currentValue) || decvalue != ParseDecimal(currentValue)) {
                                 SetPropertyValue(fdColumn, o, decvalue);
                             }
                         } catch (Exception ex) {
-                            LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                            LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
                         }
                         break;
 
@@ -111,11 +111,11 @@ namespace BrataVik.ActEngine
 
                             // Empty current forces a write. Otherwise the write happens only if
                             // the parsed integers differ.
-                            if (IsNullOrEmptyString(currentValue) || intvalue != ParseInt(currentValue)) {
+                            if (IsNullOrEmpty(currentValue) || intvalue != ParseInt(currentValue)) {
                                 SetPropertyValue(fdColumn, o, intvalue);
                             }
                         } catch (Exception ex) {
-                            LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                            LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
                         }
                         break;
 
@@ -124,20 +124,20 @@ namespace BrataVik.ActEngine
                             // Any of three resource strings counts as "yes". The first two are
                             // compared against the upper-cased input, the third against the input
                             // exactly as given.
-                            if (StringsEqual(ToUpperString(newValue), GetResourceString(2290))
-                                || StringsEqual(ToUpperString(newValue), GetResourceString(2300))
-                                || StringsEqual(newValue, GetResourceString(2312))) {
+                            if (StringEquals(ToUpperString(newValue), GetResourceString(2290))
+                                || StringEquals(ToUpperString(newValue), GetResourceString(2300))
+                                || StringEquals(newValue, GetResourceString(2312))) {
                                 // The true value is skipped when the current value, upper-cased,
                                 // already matches resource 2300.
-                                if (!StringsEqual(ToUpperString(currentValue), GetResourceString(2300))) {
+                                if (!StringEquals(ToUpperString(currentValue), GetResourceString(2300))) {
                                     SetPropertyValue(fdColumn, o, true);
                                 }
-                            } else if (!StringsEqual(ToUpperString(currentValue), GetResourceString(3838))
-                                && !StringsEqual(ToUpperString(currentValue), "")) {
+                            } else if (!StringEquals(ToUpperString(currentValue), GetResourceString(3838))
+                                && !StringEquals(ToUpperString(currentValue), "")) {
                                 SetPropertyValue(fdColumn, o, false);
                             }
                         } catch (Exception ex) {
-                            LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                            LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
                         }
 
                         break;
@@ -151,7 +151,7 @@ namespace BrataVik.ActEngine
             } catch (Exception ex) {
                 // Errors from reading the current value or from UpdateEntity end up here. They are
                 // logged and not rethrown, so a caller cannot tell whether the write succeeded.
-                LogMessageWithLevel(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
+                LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
             }
         }
 
@@ -303,7 +303,7 @@ namespace BrataVik.ActEngine
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetActFwkAsObject()
         {
-            return GetFramework2();
+            return GetFramework();
         }
 
         /// <summary>
@@ -334,10 +334,10 @@ namespace BrataVik.ActEngine
         {
             // A logoff failure is ignored so that DisposeFramework still runs.
             try {
-                LogOffFramework(GetFramework2());
+                LogOffFramework(GetFramework());
             } catch {
             }
-            DisposeFramework(GetFramework2());
+            DisposeFramework(GetFramework());
         }
         #endregion
     }

@@ -104,13 +104,13 @@ namespace BrataVik.ActEngine
             Process processSelected = GetFramework().StageManager.ActiveProcesses.FirstOrDefault(p => p.Name.Equals(proc));
             if (processSelected == null)
             {
-                throw new Exception(Lang.No_Process_Found + proc);
+                throw new Exception(Lang.LangStrings.No_Process_Found + proc);
             }
 
             Stage stageSelected = processSelected.Stages.FirstOrDefault(s => s.Name.Equals(stage));
             if (stageSelected == null)
             {
-                throw new Exception(Lang.No_Stage_Found + stage);
+                throw new Exception(Lang.LangStrings.No_Stage_Found + stage);
             }
 
             // Only the first entry of selectedContacts is linked to the opportunity; any others

@@ -6,8 +6,11 @@ using System.IO;
 
 using Act.Framework;
 using Act.Framework.Activities;
+using Act.Framework.CalendarDelegates;
 using Act.Framework.Companies;
 using Act.Framework.Contacts;
+using Act.Framework.Database;
+using Act.Framework.Entities;
 using Act.Framework.Groups;
 using Act.Framework.Histories;
 using Act.Framework.Opportunities;
@@ -490,6 +493,251 @@ namespace BrataVik.ActEngine
 		internal static object GetLogger()
 		{
 			return Logger.Instance;
+		}
+
+		/// <summary>
+		/// string.Concat treats a null argument as an empty string, so this never throws on null
+		/// input.
+		/// </summary>
+		internal static string ConcatStrings(string first, string second)
+		{
+			return string.Concat(first, second);
+		}
+
+		internal static void LogMessage(Logger logger, string message, LogLevel level)
+		{
+			logger.Log(message, level);
+		}
+
+		internal static void LogMessage(Logger logger, string message)
+		{
+			logger.Log(message);
+		}
+
+		internal static bool IsNullOrEmpty(string value)
+		{
+			return string.IsNullOrEmpty(value);
+		}
+
+		internal static bool GuidsDiffer(Guid first, Guid second)
+		{
+			return first != second;
+		}
+
+		internal static DateTime GetFieldDataStartTime(ActivityFieldData fieldData)
+		{
+			return fieldData.StartTime;
+		}
+
+		internal static DateTime GetFieldDataEndTime(ActivityFieldData fieldData)
+		{
+			return fieldData.EndTime;
+		}
+
+		internal static string GetFieldDataRegarding(ActivityFieldData fieldData)
+		{
+			return fieldData.Regarding;
+		}
+
+		internal static bool IsFieldDataTimeless(ActivityFieldData fieldData)
+		{
+			return fieldData.IsTimeless;
+		}
+
+		/// <summary>
+		/// The wrappers in this region forward to the Act! framework unchanged and add no checks of
+		/// their own.
+		/// </summary>
+		internal static ActivityManager GetActivityManager(ActFramework framework)
+		{
+			return framework.Activities;
+		}
+
+		internal static ActivityList GetActivityInstancesByActivityId(ActivityManager manager, Guid[] activityIds)
+		{
+			return manager.GetActivityInstancesByActivityId(activityIds);
+		}
+
+		internal static int GetActivityCount(ActivityList activities)
+		{
+			return activities.Count;
+		}
+
+		internal static Activity CreateActivity(ActivityManager manager)
+		{
+			return manager.CreateActivity();
+		}
+
+		internal static Activity GetActivityAt(ActivityList activities, int index)
+		{
+			return activities[index];
+		}
+
+		internal static bool IsActivityDeleted(Activity activity)
+		{
+			return activity.IsDeleted;
+		}
+
+		internal static bool IsActivityCleared(Activity activity)
+		{
+			return activity.IsCleared;
+		}
+
+		internal static CalendarDelegateManager GetCalendarDelegateManager(ActFramework framework)
+		{
+			return framework.CalendarDelegates;
+		}
+
+		internal static User GetCurrentUser(ActFramework framework)
+		{
+			return framework.CurrentUser;
+		}
+
+		internal static Guid GetUserId(User user)
+		{
+			return user.ID;
+		}
+
+		internal static Contact GetUserContact(User user)
+		{
+			return user.Contact;
+		}
+
+		/// <summary>
+		/// The lookup goes by accessor id. Passing the current user's ID finds the grantor entry
+		/// under which that user schedules.
+		/// </summary>
+		internal static CalendarDelegateGrantor GetDelegateGrantor(CalendarDelegateManager manager, Guid accessorId)
+		{
+			return manager.GetCalendarDelegateGrantorByAccessorId(accessorId);
+		}
+
+		internal static void SetActivityOrganizer(ActivityBase activity, CalendarDelegateGrantor organizer)
+		{
+			activity.Organizer = organizer;
+		}
+
+		internal static void SetActivityStartTime(ActivityBase activity, DateTime value)
+		{
+			activity.StartTime = value;
+		}
+
+		internal static void SetActivityEndTime(ActivityBase activity, DateTime value)
+		{
+			activity.EndTime = value;
+		}
+
+		internal static void SetActivityTimeless(ActivityBase activity, bool value)
+		{
+			activity.IsTimeless = value;
+		}
+
+		internal static Guid GetEntityId(Entity entity)
+		{
+			return entity.ID;
+		}
+
+		internal static ContactManager GetContactManager(ActFramework framework)
+		{
+			return framework.Contacts;
+		}
+
+		internal static ContactFieldDescriptor[] GetContactFieldDescriptors(ContactManager manager)
+		{
+			return manager.GetContactFieldDescriptors();
+		}
+
+		internal static FieldDataType GetFieldType(DBFieldDescriptor descriptor)
+		{
+			return descriptor.ACTFieldType;
+		}
+
+		internal static Act.Framework.Lookups.LookupManager GetLookupManager(ActFramework framework)
+		{
+			return framework.Lookups;
+		}
+
+		/// <summary>
+		/// The helpers below were written for the calls that had no helper under any name.
+		/// </summary>
+		internal static string GetResourceString(int id)
+		{
+			return global::Localization.ResourceLookup.T5F2Uyxasr(id);
+		}
+
+		internal static string GetDisplayName(object propertyDescriptor)
+		{
+			return ((PropertyDescriptor) propertyDescriptor).DisplayName;
+		}
+
+		internal static void SetPropertyValue(object propertyDescriptor, object component, object value)
+		{
+			((PropertyDescriptor) propertyDescriptor).SetValue(component, value);
+		}
+
+		internal static string ConcatFourStrings(string first, string second, string third, string fourth)
+		{
+			return string.Concat(first, second, third, fourth);
+		}
+
+		internal static string GetExceptionMessage(Exception exception)
+		{
+			return exception.Message;
+		}
+
+		internal static object ToUpperString(object text)
+		{
+			return ((string) text).ToUpper();
+		}
+
+		internal static DateTime ParseDateTime(string text)
+		{
+			return DateTime.Parse(text);
+		}
+
+		internal static decimal ParseDecimal(string text)
+		{
+			return decimal.Parse(text);
+		}
+
+		internal static int ParseInt(string text)
+		{
+			return int.Parse(text);
+		}
+
+		internal static object GetContactCriteriaColumn(object lookupManager, object descriptor)
+		{
+			return ((Act.Framework.Lookups.LookupManager) lookupManager).GetCriteriaColumn((ContactFieldDescriptor) descriptor);
+		}
+
+		internal static object ReplaceContactLookup(object lookupManager, object criteria, bool includePrivate, bool includeUsers)
+		{
+			return ((Act.Framework.Lookups.LookupManager) lookupManager).LookupContactsReplace((Act.Framework.Lookups.Criteria[]) criteria, includePrivate, includeUsers);
+		}
+
+		internal static object FetchContacts(object contactLookup, object sortCriteria)
+		{
+			return ((Act.Framework.Lookups.ContactLookup) contactLookup).GetContacts((SortCriteria[]) sortCriteria);
+		}
+
+		internal static object GetCompanyManager(object framework)
+		{
+			return ((ActFramework) framework).Companies;
+		}
+
+		internal static void LinkContactToCompany(object contact, object company)
+		{
+			((Contact) contact).LinkToCompany((Company) company);
+		}
+
+		internal static void UpdateEntity(object entity)
+		{
+			((Act.Framework.MutableEntities.MutableEntity) entity).Update();
+		}
+
+		internal static void LogOffFramework(object framework)
+		{
+			((ActFramework) framework).LogOff();
 		}
 	}
 }

@@ -214,30 +214,30 @@ namespace BrataVik.ActEngine
                 // The flag stays true for the whole sign-in attempt and is cleared in the finally
                 // block, so it never stays set after a failure.
                 this.IsLoggingIn = true;
-                logger.WriteLog("Using Database: " + DB);
+                logger.Log("Using Database: " + DB);
                 GetFramework().LogOn(DB, Username, Password);
-                logger.WriteLog("LogIn Success");
+                logger.Log("LogIn Success");
             }
             catch (LockedDatabaseException)
             {
                 string msg = "Signing into this database has exceeded the maximum number of allowed users.";
-                logger.WriteLog(msg, LogLevel.EXCEPTION);
+                logger.Log(msg, LogLevel.EXCEPTION);
                 throw new Exception(msg);
             }
             catch (ActVersionMismatchException x)
             {
                 string msg = "The Database to which you are attempting to login is older " +
                              "than this version of BrataVik, or Act is not installed properly.";
-                logger.WriteLog("Database: " + x.Database.Version);
-                logger.WriteLog("Required Version: " + x.RequiredVersion);
-                logger.WriteLog(x.ToString(), LogLevel.EXCEPTION);
+                logger.Log("Database: " + x.Database.Version);
+                logger.Log("Required Version: " + x.RequiredVersion);
+                logger.Log(x.ToString(), LogLevel.EXCEPTION);
                 throw new Exception(msg);
             }
             catch (CumulativeUserCountException)
             {
                 string x = "The current user count on this database is already " +
                            "exceeding the license level for Act.";
-                logger.WriteLog(x, LogLevel.EXCEPTION);
+                logger.Log(x, LogLevel.EXCEPTION);
                 throw new Exception(x);
             }
             catch (Exception e)
@@ -248,13 +248,13 @@ namespace BrataVik.ActEngine
                 if (DB == null)
                 {
                     x = "No database selected";
-                    logger.WriteLog(x, LogLevel.EXCEPTION);
+                    logger.Log(x, LogLevel.EXCEPTION);
                     throw new Exception(x);
                 }
                 else
                 {
                     x = "Could not connect to Act database.\n\nError:" + e.ToString();
-                    logger.WriteLog(x, LogLevel.EXCEPTION);
+                    logger.Log(x, LogLevel.EXCEPTION);
                     throw new Exception(x);
                 }
             }
@@ -360,7 +360,7 @@ namespace BrataVik.ActEngine
             // The contact is saved before any company work, so field edits persist even when no
             // company is linked or the company lookup fails.
             c.Update();
-            logger.WriteLog("Contact updated");
+            logger.Log("Contact updated");
 
             // Without the flag, or with an empty company name, only the contact save above
             // happens.

@@ -17,6 +17,10 @@ namespace BrataVik.Config
         public ContactFieldMap ContactMap { get; set; }
         public ActivitySyncSettings ActivitySyncSettings { get; set; } = new ActivitySyncSettings();
         public ContactSyncSettings ContactSyncSettings { get; set; } = new ContactSyncSettings();
+        /// <summary>
+        /// The Act! history type name incoming mail is filed under; empty for the system e-mail type.
+        /// </summary>
+        public string historyType { get; set; }
 
         public string ToJson()
         {

@@ -243,7 +243,7 @@ namespace BrataVik.OutlookAddin
 
                 // The stored password is decrypted only for this call and passed straight to login
                 // validation.
-                actProcessor.ValidateLogin(configItem.UserName, configItem.DatabaseName, new SimpleAES().DecryptToString(configItem.Password));
+                actProcessor.LogIn(configItem.DatabaseName, configItem.UserName, new SimpleAES().DecryptToString(configItem.Password));
                 bSuccess = actProcessor.IsLoggedIn;
                 // Uses the non-short-circuit '&', so both sides are evaluated. Addresses are only
                 // collected once per instance, after the first successful login.

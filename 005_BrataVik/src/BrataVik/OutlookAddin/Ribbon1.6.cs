@@ -179,7 +179,7 @@ namespace BrataVik.OutlookAddin
                     LogMessage(logger, GetResourceString(22590));
                     return;
                 }
-                Guid gd = actProcessor.CreateActivity(data, gdRecipient);
+                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
                 int linkPropertyIndex = 0;
                 // UserProperties is 1-based. The link property is searched again by index because
                 // Remove takes a position, not a name.
@@ -200,7 +200,7 @@ namespace BrataVik.OutlookAddin
             {
                 // The first send creates an activity with no existing link and stores its id, so a
                 // later send takes the branch above.
-                gdRecipient = actProcessor.CreateActivity(data, Guid.Empty);
+                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
                 ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
             }
             // Without Save the stored activity id would be lost when the item is closed.
@@ -272,7 +272,7 @@ namespace BrataVik.OutlookAddin
 
             if (gdRecipient != Guid.Empty)
             {
-                Guid gd = actProcessor.CreateActivity(data, gdRecipient);
+                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
                 int linkPropertyIndex = 0;
                 for (int i = 1; i <= ai.UserProperties.Count; i++)
                 {
@@ -287,7 +287,7 @@ namespace BrataVik.OutlookAddin
             }
             else
             {
-                gdRecipient = actProcessor.CreateActivity(data, Guid.Empty);
+                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
                 ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
             }
             ai.Save();

@@ -73,21 +73,21 @@ namespace BrataVik.OutlookPlugin
                 // A failed logoff is ignored so the new credentials are still applied.
                 try
                 {
-                    Processor.Logoff();
+                    Processor.LogOff();
                 }
                 catch
                 {
                 }
                 try
                 {
-                    Processor.SetRecordLogonCredentials(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+                    Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
 
                     HideLoader();
 
                     // Runs only after new credentials are applied, so the list and default reflect
                     // the newly connected CRM.
                     string[] item = (string[])Processor.getAllHistoryType();
-                    string defaultHistoryType = (string)Processor.SentHistoryType;
+                    string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
 
                     cboHistoryType.Items.Clear();
                     cboHistoryType.Items.AddRange(item);

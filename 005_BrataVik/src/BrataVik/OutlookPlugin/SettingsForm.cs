@@ -325,7 +325,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         ShowLoader();
         try
         {
-            Processor.Disconnect();
+            Processor.LogOff();
         }
         catch
         {
@@ -334,7 +334,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         {
             // Arguments go in the order file path, then secondary text, then primary text; the
             // file path comes from TertiaryTextBox, which the browse dialog fills.
-            Processor.Connect(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+            Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
             // The loader is hidden before each message box so the modal message is not left behind
             // a running loader window. On success HideLoader therefore runs twice, once here and
             // once at the end, so it must tolerate repeated calls.

@@ -69,25 +69,6 @@ namespace BrataVik.Shared
         }
 
         /// <summary>
-        /// string.Concat treats a null argument as an empty string, so this never throws on null
-        /// input.
-        /// </summary>
-        internal static string ConcatStrings(string first, string second)
-        {
-            return string.Concat(first, second);
-        }
-
-        internal static void LogMessage(Logger logger, string message, LogLevel level)
-        {
-            logger.Log(message, level);
-        }
-
-        internal static void LogMessage(Logger logger, string message)
-        {
-            logger.Log(message);
-        }
-
-        /// <summary>
         /// Callers must call MoveNext before the first Current read. Current is undefined once
         /// MoveNext has returned false.
         /// </summary>
@@ -124,11 +105,6 @@ namespace BrataVik.Shared
             return string.IsNullOrWhiteSpace(value);
         }
 
-        internal static bool IsNullOrEmpty(string value)
-        {
-            return string.IsNullOrEmpty(value);
-        }
-
         /// <summary>
         /// string.StartsWith(string) compares using the current culture, so results can differ
         /// between machines. A null value throws NullReferenceException.
@@ -154,11 +130,6 @@ namespace BrataVik.Shared
         internal static Guid ParseGuid(string value)
         {
             return Guid.Parse(value);
-        }
-
-        internal static bool GuidsDiffer(Guid first, Guid second)
-        {
-            return first != second;
         }
 
         /// <summary>
@@ -335,19 +306,9 @@ namespace BrataVik.Shared
             fieldData.StartTime = value;
         }
 
-        internal static DateTime GetFieldDataStartTime(ActivityFieldData fieldData)
-        {
-            return fieldData.StartTime;
-        }
-
         internal static void SetFieldDataEndTime(ActivityFieldData fieldData, DateTime value)
         {
             fieldData.EndTime = value;
-        }
-
-        internal static DateTime GetFieldDataEndTime(ActivityFieldData fieldData)
-        {
-            return fieldData.EndTime;
         }
 
         internal static void SetFieldDataLocation(ActivityFieldData fieldData, string value)
@@ -365,19 +326,9 @@ namespace BrataVik.Shared
             fieldData.Regarding = value;
         }
 
-        internal static string GetFieldDataRegarding(ActivityFieldData fieldData)
-        {
-            return fieldData.Regarding;
-        }
-
         internal static void SetFieldDataTimeless(ActivityFieldData fieldData, bool value)
         {
             fieldData.IsTimeless = value;
-        }
-
-        internal static bool IsFieldDataTimeless(ActivityFieldData fieldData)
-        {
-            return fieldData.IsTimeless;
         }
 
         internal static void SetFieldDataAlarmed(ActivityFieldData fieldData, bool value)
@@ -442,35 +393,6 @@ namespace BrataVik.Shared
         #endregion
 
         #region ACT activities
-        /// <summary>
-        /// The wrappers in this region forward to the Act! framework unchanged and add no checks of
-        /// their own.
-        /// </summary>
-        internal static ActivityManager GetActivityManager(ActFramework framework)
-        {
-            return framework.Activities;
-        }
-
-        internal static ActivityList GetActivityInstancesByActivityId(ActivityManager manager, Guid[] activityIds)
-        {
-            return manager.GetActivityInstancesByActivityId(activityIds);
-        }
-
-        internal static int GetActivityCount(ActivityList activities)
-        {
-            return activities.Count;
-        }
-
-        internal static Activity CreateActivity(ActivityManager manager)
-        {
-            return manager.CreateActivity();
-        }
-
-        internal static Activity GetActivityAt(ActivityList activities, int index)
-        {
-            return activities[index];
-        }
-
         internal static DateTime GetActivityEditDate(Activity activity)
         {
             return activity.EditDate;
@@ -479,65 +401,6 @@ namespace BrataVik.Shared
         internal static Guid GetActivityId(Activity activity)
         {
             return activity.ActivityId;
-        }
-
-        internal static bool IsActivityDeleted(Activity activity)
-        {
-            return activity.IsDeleted;
-        }
-
-        internal static bool IsActivityCleared(Activity activity)
-        {
-            return activity.IsCleared;
-        }
-
-        internal static CalendarDelegateManager GetCalendarDelegateManager(ActFramework framework)
-        {
-            return framework.CalendarDelegates;
-        }
-
-        internal static User GetCurrentUser(ActFramework framework)
-        {
-            return framework.CurrentUser;
-        }
-
-        internal static Guid GetUserId(User user)
-        {
-            return user.ID;
-        }
-
-        internal static Contact GetUserContact(User user)
-        {
-            return user.Contact;
-        }
-
-        /// <summary>
-        /// The lookup goes by accessor id. Passing the current user's ID finds the grantor entry
-        /// under which that user schedules.
-        /// </summary>
-        internal static CalendarDelegateGrantor GetDelegateGrantor(CalendarDelegateManager manager, Guid accessorId)
-        {
-            return manager.GetCalendarDelegateGrantorByAccessorId(accessorId);
-        }
-
-        internal static void SetActivityOrganizer(ActivityBase activity, CalendarDelegateGrantor organizer)
-        {
-            activity.Organizer = organizer;
-        }
-
-        internal static void SetActivityStartTime(ActivityBase activity, DateTime value)
-        {
-            activity.StartTime = value;
-        }
-
-        internal static void SetActivityEndTime(ActivityBase activity, DateTime value)
-        {
-            activity.EndTime = value;
-        }
-
-        internal static void SetActivityTimeless(ActivityBase activity, bool value)
-        {
-            activity.IsTimeless = value;
         }
 
         internal static void SetActivityRegarding(ActivityBase activity, string value)
@@ -626,11 +489,6 @@ namespace BrataVik.Shared
             return list.GetEnumerator();
         }
 
-        internal static Guid GetEntityId(Entity entity)
-        {
-            return entity.ID;
-        }
-
         /// <summary>
         /// A HashSet holds each id once, so this counts distinct contacts even when the same
         /// contact was added several times.
@@ -643,11 +501,6 @@ namespace BrataVik.Shared
         internal static ActivityContactCollection GetActivityContacts(ActivityBase activity)
         {
             return activity.ActivityContacts;
-        }
-
-        internal static ContactManager GetContactManager(ActFramework framework)
-        {
-            return framework.Contacts;
         }
 
         internal static ACTContactList GetContactsById(ContactManager manager, SortCriteria[] sortCriteria, Guid[] contactIds)
@@ -669,20 +522,6 @@ namespace BrataVik.Shared
             return activityContacts.Add(contact);
         }
 
-        internal static ContactFieldDescriptor[] GetContactFieldDescriptors(ContactManager manager)
-        {
-            return manager.GetContactFieldDescriptors();
-        }
-
-        internal static FieldDataType GetFieldType(DBFieldDescriptor descriptor)
-        {
-            return descriptor.ACTFieldType;
-        }
-
-        internal static Act.Framework.Lookups.LookupManager GetLookupManager(ActFramework framework)
-        {
-            return framework.Lookups;
-        }
         #endregion
     }
 }

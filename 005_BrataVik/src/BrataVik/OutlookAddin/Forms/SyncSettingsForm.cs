@@ -217,7 +217,7 @@ namespace BrataVik.OutlookAddin.Forms
         {
             // Assigned on a background thread and read only in the continuation, which runs after
             // this task completes.
-            groupNames = ActProcessor.Instance.GetAllGroupNames();
+            groupNames = ActProcessor.GetInstance.GetAllGroupNames();
         }
 
         private void OnGroupsLoaded(Task task)
