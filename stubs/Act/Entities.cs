@@ -75,8 +75,8 @@ namespace Act.Framework.MutableEntities
 
 namespace Act.Shared.Collections
 {
-    /// <summary>A list of records; FieldDescriptors names the columns a window shows for it.</summary>
-    public abstract class DataList : IEnumerable<IData>
+    /// <summary>A read-only list of records; bound to a grid, its FieldDescriptors are the columns.</summary>
+    public abstract class DataList : IEnumerable<IData>, IList, System.ComponentModel.ITypedList
     {
         internal readonly List<IData> Items = new List<IData>();
 
@@ -85,6 +85,24 @@ namespace Act.Shared.Collections
 
         public IEnumerator<IData> GetEnumerator() => Items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        System.ComponentModel.PropertyDescriptorCollection System.ComponentModel.ITypedList.GetItemProperties(System.ComponentModel.PropertyDescriptor[] accessors) =>
+            new System.ComponentModel.PropertyDescriptorCollection(FieldDescriptors.Where(d => d != null).ToArray());
+        string System.ComponentModel.ITypedList.GetListName(System.ComponentModel.PropertyDescriptor[] accessors) => GetType().Name;
+
+        object IList.this[int index] { get => Items[index]; set => throw new NotSupportedException(); }
+        bool IList.IsReadOnly => true;
+        bool IList.IsFixedSize => true;
+        bool IList.Contains(object value) => ((IList)Items).Contains(value);
+        int IList.IndexOf(object value) => ((IList)Items).IndexOf(value);
+        int IList.Add(object value) => throw new NotSupportedException();
+        void IList.Insert(int index, object value) => throw new NotSupportedException();
+        void IList.Remove(object value) => throw new NotSupportedException();
+        void IList.RemoveAt(int index) => throw new NotSupportedException();
+        void IList.Clear() => throw new NotSupportedException();
+        void ICollection.CopyTo(Array array, int index) => ((IList)Items).CopyTo(array, index);
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => this;
     }
 
     public class SortCriteria
