@@ -137,8 +137,8 @@ namespace Act.Framework.Contacts
 {
     public static class ActContact
     {
-        public const string FullNameField = "Contact";
-        public const string AccountName = "Company";
+        public const string FullNameField = "Full Name";
+        public const string AccountName = "Organisation";
         public const string PrimaryEmailAddressField = "E-mail";
     }
 

@@ -116,10 +116,11 @@ namespace Act.Framework.Persistence
 
         public static T Copy<T>(T o) => JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(o));
 
-        /// <summary>The standard fields of each record kind; Name is also the display name.</summary>
+        /// <summary>The standard fields of each record kind; the display name is the name but for the
+        /// contact's full name ("Full Name", shown as "Contact") and company ("Organisation", shown as "Company").</summary>
         private static readonly Dictionary<string, (string, FieldDataType)[]> Standard = new Dictionary<string, (string, FieldDataType)[]>
         {
-            ["Contact"] = new[] { ("Contact", FieldDataType.Character), ("Company", FieldDataType.Character), ("E-mail", FieldDataType.Email),
+            ["Contact"] = new[] { ("Full Name", FieldDataType.Character), ("Organisation", FieldDataType.Character), ("E-mail", FieldDataType.Email),
                 ("Title", FieldDataType.Character), ("Department", FieldDataType.Character), ("Phone", FieldDataType.Phone),
                 ("Mobile Phone", FieldDataType.Phone), ("Home Phone", FieldDataType.Phone), ("Fax Phone", FieldDataType.Phone),
                 ("Web Site", FieldDataType.URL), ("Address 1", FieldDataType.Character), ("City", FieldDataType.Character),
@@ -132,8 +133,10 @@ namespace Act.Framework.Persistence
                 ("Process", FieldDataType.Character), ("Stage", FieldDataType.Character), ("Estimated Close Date", FieldDataType.Date) },
         };
 
+        private static readonly Dictionary<string, string> Shown = new Dictionary<string, string> { ["Full Name"] = "Contact", ["Organisation"] = "Company" };
+
         public IEnumerable<FieldDef> FieldDefs(string kind) =>
-            Standard[kind].Select(f => new FieldDef { Name = f.Item1, DisplayName = f.Item1, Type = f.Item2 })
+            Standard[kind].Select(f => new FieldDef { Name = f.Item1, DisplayName = Shown.TryGetValue(f.Item1, out string shown) ? shown : f.Item1, Type = f.Item2 })
                 .Concat(Fields.TryGetValue(kind, out var more) ? more.Select(f => { f.DisplayName = f.DisplayName ?? f.Name; return f; }) : Enumerable.Empty<FieldDef>());
     }
 }

@@ -49,9 +49,9 @@ namespace BrataVik.Tests
                 },
                 Contacts = new[]
                 {
-                    Rec(Me, new Dictionary<string, string> { ["Contact"] = "Chris Cole", ["E-mail"] = "chris@crm.test", ["Name"] = "Cole" }),
-                    Rec(Ann, new Dictionary<string, string> { ["Contact"] = "Ann Lee", ["E-mail"] = "ann@acme.test", ["Name"] = "Lee", ["Company"] = "Acme" }, new[] { Acme }),
-                    Rec(Bob, new Dictionary<string, string> { ["Contact"] = "Bob Ray", ["E-mail"] = "bob@acme.test", ["Exclude"] = "Yes" }),
+                    Rec(Me, new Dictionary<string, string> { ["Full Name"] = "Chris Cole", ["E-mail"] = "chris@crm.test", ["Name"] = "Cole" }),
+                    Rec(Ann, new Dictionary<string, string> { ["Full Name"] = "Ann Lee", ["E-mail"] = "ann@acme.test", ["Name"] = "Lee", ["Organisation"] = "Acme" }, new[] { Acme }),
+                    Rec(Bob, new Dictionary<string, string> { ["Full Name"] = "Bob Ray", ["E-mail"] = "bob@acme.test", ["Exclude"] = "Yes" }),
                 },
                 Companies = new[] { Rec(Acme, new Dictionary<string, string> { ["Company"] = "Acme", ["AKTZEILE1"] = "Acme" }) },
                 Groups = new[] { new { Id = Vip, Fields = new Dictionary<string, string> { ["Group"] = "VIP", ["GROUPNAME"] = "VIP" }, ContactIds = new[] { Ann } } },
@@ -302,7 +302,7 @@ namespace BrataVik.Tests
             Assert.Equal(new[] { "VIP" }, act.GetAllGroupNames());
 
             var picked = (ContactList)act.GetEntityListFromObjectList(new List<object> { ContactOf(act, Ann) }, EntityType.Contacts);
-            Assert.Equal(new[] { "Contact", "Company", "E-mail" }, picked.FieldDescriptors.Select(d => d.Name));
+            Assert.Equal(new[] { "Contact", "Company", "E-mail" }, picked.FieldDescriptors.Select(d => d.DisplayName));
             Assert.Equal("Ann Lee; Chris Cole", act.GetContactNames(act.AppendMyContact(new List<object> { picked[0] })));
         }
 
