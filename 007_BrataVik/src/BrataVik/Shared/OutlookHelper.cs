@@ -91,7 +91,7 @@ namespace BrataVik.Shared
                 // The PropertyAccessor is released in every path so the COM reference is not held
                 // until garbage collection.
                 if (PA != null) {
-                    Marshal.ReleaseComObject(PA);
+                    ReleaseComObject(PA);
                     PA = null;
                 }
             }
