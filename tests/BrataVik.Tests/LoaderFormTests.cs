@@ -1,0 +1,26 @@
+using System.Threading;
+using BrataVik.OutlookPlugin;
+using DevExpress.XtraWaitForm;
+using Xunit;
+
+namespace BrataVik.Tests
+{
+    public class LoaderFormTests
+    {
+        [Fact]
+        public void LoaderShowsItsTextUntilStopped()
+        {
+            var loader = new LoaderForm();
+            loader.Start();
+            Assert.True(SpinWait.SpinUntil(() => loader.Visible && loader.IsHandleCreated, 5000));
+
+            loader.SetText("Connecting");
+            var panel = (ProgressPanel)loader.Controls[0];
+            Assert.True(SpinWait.SpinUntil(() => panel.Caption == "Connecting", 5000));
+
+            loader.Stop();
+            Assert.True(SpinWait.SpinUntil(() => !loader.Visible, 5000));
+            loader.BeginInvoke(new System.Action(loader.Close));
+        }
+    }
+}
