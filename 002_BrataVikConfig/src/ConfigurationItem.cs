@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BrataVik.Shared;
 using Newtonsoft.Json;
 
@@ -51,5 +52,39 @@ namespace BrataVik.Config
                 BusCountry = "Country"
             };
         }
+
+        // SettingsForm (Ribbon1.OnSettingsClicked).
+        public string SentEmailHistoryType { get; set; }
+        public bool AttachToUsers { get; set; }
+        public bool AttachIncomingEmails { get; set; }
+        public bool AttachAllSentEmails { get; set; }
+        public bool MakeHistoryPrivate { get; set; }
+        public bool LinkEmailsToCompanies { get; set; }
+        public bool LinkEmailsToOpps { get; set; }
+        public bool ChangeMailIcon { get; set; }
+        public bool PromptToCreateContact { get; set; }
+        public string SkinName { get; set; }
+        public HistoryRecordType HistoryRecordType { get; set; }
+        public List<string> DomainsToIgnore { get; set; } = new List<string>();
+        public HashSet<string> AccountsToIgnore { get; set; } = new HashSet<string>();
+
+        // ContactFieldMapperForm (Ribbon1.OnMappingClicked); CreateActivityForm and CreateOppForm
+        // read the activity and opportunity defaults.
+        public HashSet<string> FieldsToDupeCheck { get; set; } = new HashSet<string>();
+        public string OverwriteAction { get; set; }
+        public string ActivityType { get; set; }
+        public bool AutoActivityCreation { get; set; }
+        public bool AlwaysAttachEmailToActivity { get; set; }
+        public string ActExclusionField { get; set; }
+        public string ActExclusionValue { get; set; }
+        public string OppProcess { get; set; }
+        public string OppStage { get; set; }
+        public string OppProduct { get; set; }
+        public int OppQuantity { get; set; }
+        /// <summary>
+        /// Days from today.
+        /// </summary>
+        public int OppEstimatedCloseDate { get; set; }
+        public bool MappingSet { get; set; }
     }
 }

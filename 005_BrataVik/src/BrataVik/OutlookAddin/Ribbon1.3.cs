@@ -139,9 +139,8 @@ namespace BrataVik.OutlookAddin
             frmCFM.filterCombo.SelectedIndex =
                 frmCFM.filterCombo.FindStringExact((string) GetActExclusionField(configItem));
             frmCFM.searchBox.Text = (string) GetActExclusionValue(configItem);
-            frmCFM.FieldMap = GetContactMap(configItem);
+            frmCFM.Map = GetContactMap(configItem);
             frmCFM.FieldToDupeCheck = configItem.FieldsToDupeCheck;
-            frmCFM.CustomFields = GetCustomFields(configItem);
             frmCFM.activityCombo.Text = GetActivityType(configItem);
             frmCFM.autoCreateCheck.Checked = GetAutoActivityCreation(configItem);
             frmCFM.overwriteCheck.Checked = GetAlwaysAttachEmailToActivity(configItem);

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using BrataVik.OutlookPlugin.Properties;
+using BrataVik.OutlookAddin.Properties;
 
 #endregion
 
@@ -17,12 +17,6 @@ namespace BrataVik.OutlookPlugin
 {
     public partial class ContactFieldMapperForm : DevExpress.XtraEditors.XtraForm
     {
-        public ContactFieldMap Map { get; set; }
-        public List<String> ActFields { get; set; }
-        public HashSet<string> FieldToDupeCheck { get; set; }
-        public string OverwriteAction { get; set; }
-        public ActProcessor Act { get; set; }
-
         private void ActFieldMapper_Load(Object sender, EventArgs e)
 		{
             mappingGrid.Rows.Clear();
@@ -37,7 +31,7 @@ namespace BrataVik.OutlookPlugin
 			// target field, then the duplicate-check flag. GetMapValuePrep and the OK handler read
 			// cells by these indexes.
 			try { mappingGrid.Rows.Add(Resources.address_workHomeOther_CompanyName, Map.Company, disabledDupeCheck(Map.Company)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localImAddress, Map.ImAddress, disabledDupeCheck(Map.ImAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localImAddress, Map.IMAddress, disabledDupeCheck(Map.IMAddress)); } catch { }
             try { mappingGrid.Rows.Add(Resources.localDepartment, Map.Department, disabledDupeCheck(Map.Department)); } catch { }
             try { mappingGrid.Rows.Add(Resources.localBirthday, Map.Birthday, disabledDupeCheck(Map.Birthday)); } catch { }
             try { mappingGrid.Rows.Add(Resources.Web, Map.Website, disabledDupeCheck(Map.Website)); } catch { }
@@ -111,7 +105,7 @@ namespace BrataVik.OutlookPlugin
         /// </summary>
         private bool disabledDupeCheck(String a)
         {
-            if (a.IsNullOrWhiteSpace())
+            if (string.IsNullOrWhiteSpace(a))
             {
                 return false;
             }
@@ -126,17 +120,17 @@ namespace BrataVik.OutlookPlugin
         {
             // An activity is required. Returning early leaves the dialog open and keeps Map and
             // FieldToDupeCheck unchanged.
-            if (activityCombo.Text.IsNullOrWhiteSpace())
+            if (string.IsNullOrWhiteSpace(activityCombo.Text))
             {
                 MessageBox.Show(Resources.msgActivityRequired, Resources.appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                wgU8dASEWX.Show();
+                activityTab.Show();
                 return;
             }
 
             // Save to map
             var f = new ContactFieldMap();
             f.Company = GetMapValuePrep(Resources.address_workHomeOther_CompanyName);
-            f.ImAddress = GetMapValuePrep(Resources.localImAddress);
+            f.IMAddress = GetMapValuePrep(Resources.localImAddress);
             f.Department = GetMapValuePrep(Resources.localDepartment);
             f.Birthday = GetMapValuePrep(Resources.localBirthday);
             f.Website = GetMapValuePrep(Resources.Web);
@@ -224,6 +218,14 @@ namespace BrataVik.OutlookPlugin
 		}
 
 		private void cbStage_SelectedIndexChanged(object sender, EventArgs e)
+		{
+		}
+
+		private void cbProduct_SelectedIndexChanged(object sender, EventArgs e)
+		{
+		}
+
+		private void historyGroup_Enter(object sender, EventArgs e)
 		{
 		}
 

@@ -103,7 +103,7 @@ namespace BrataVik.OutlookPlugin
             this.mappingGrid.RowHeadersVisible = false;
             this.mappingGrid.Size = new System.Drawing.Size(554, 328);
             this.mappingGrid.TabIndex = 0;
-            this.mappingGrid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvData_DataError);
+            this.mappingGrid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dataGridView1_DataError);
             // 
             // crmFieldColumn
             // 
@@ -143,7 +143,7 @@ namespace BrataVik.OutlookPlugin
             this.btnOK.Size = new System.Drawing.Size(75, 23);
             this.btnOK.TabIndex = 2;
             this.btnOK.Text = "OK";
-            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
+            this.btnOK.Click += new System.EventHandler(this.simpleButtonOK_Click);
             // 
             // cancelButton
             // 
@@ -153,7 +153,7 @@ namespace BrataVik.OutlookPlugin
             this.cancelButton.Size = new System.Drawing.Size(75, 23);
             this.cancelButton.TabIndex = 3;
             this.cancelButton.Text = "Cancel";
-            this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
+            this.cancelButton.Click += new System.EventHandler(this.simpleButtonCancel_Click);
             // 
             // mappingGroup
             // 

@@ -22,52 +22,8 @@ namespace BrataVik.OutlookPlugin
         private List<string> historyTypeList;
         private string overwriteAction;
         private ActProcessor act;
-        private readonly LanguageSelector languageSelector = new LanguageSelector();
+        private readonly LanguageSelector languageSelector = LanguageSelector.GetInstance;
         private IContainer components;
-        private DataGridView mappingGrid;
-        private LabelControl titleLabel;
-        private SimpleButton okButton;
-        private SimpleButton cancelButton;
-        private DataGridViewTextBoxColumn crmFieldColumn;
-        private DataGridViewComboBoxColumn actFieldColumn;
-        private DataGridViewCheckBoxColumn dupeCheckColumn;
-        private GroupControl mappingGroup;
-        private GroupControl optionsGroup;
-        private LabelControl hintLabel;
-        private ComboBox overwriteCombo;
-        private TabControl tabControl;
-        private TabPage fieldsTab;
-        private TabPage activityTab;
-        private GroupControl activityGroup;
-        private LabelControl activityLabel;
-        internal ComboBox activityCombo;
-        private TabPage dupeTab;
-        private GroupControl historyGroup;
-        private LabelControl historyLabel;
-        internal ComboBox historyCombo;
-        private TabPage historyTab;
-        private GroupControl searchGroup;
-        internal TextBox searchBox;
-        internal ComboBox filterCombo;
-        private LabelControl noteLabel;
-        private LabelControl closeDateLabel;
-        private LabelControl warningLabel;
-        private FormAssistant helpAssistant;
-        internal CheckEdit overwriteCheck;
-        private TabPage processTab;
-        private LabelControl overwriteLabel;
-        private LabelControl matchLabel;
-        private LabelControl typeLabel;
-        protected internal ComboBoxEdit cbProcess;
-        protected internal ComboBoxEdit cbStage;
-        private LabelControl processLabel;
-        protected internal ComboBoxEdit cbProduct;
-        private LabelControl productLabel;
-        private LabelControl stageLabel;
-        private LabelControl quantityLabel;
-        protected internal SpinEdit spnQuantity;
-        protected internal SpinEdit spnCloseDate;
-        internal CheckEdit autoCreateCheck;
 
         /// <summary>
         /// The settings properties hand out the caller's own objects. Changes made through the
@@ -135,12 +91,12 @@ namespace BrataVik.OutlookPlugin
         }
 
         /// <summary>
-        /// Event handler that runs PrepareForm before the combos and labels are filled, then
+        /// Event handler that runs ActFieldMapper_Load (the grid) before the combos and labels are filled, then
         /// replaces every visible caption with the selected language's text.
         /// </summary>
         private void ApplyLanguage(object sender, EventArgs e)
         {
-            this.PrepareForm();
+            this.ActFieldMapper_Load(sender, e);
             // The items are appended without clearing first, so each run of this handler adds
             // three more entries. The default index and the IndexOf lookup rely on these being the
             // first three.
@@ -179,7 +135,7 @@ namespace BrataVik.OutlookPlugin
             this.hintLabel.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7064));
             this.activityGroup.Text = GetLocalizedString(this.languageSelector, GetLookupValue(6952));
             this.activityLabel.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7080));
-            this.okButton.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7096));
+            this.btnOK.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7096));
             this.cancelButton.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7112));
             this.autoCreateCheck.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7144));
             this.dupeTab.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7162));
@@ -188,7 +144,7 @@ namespace BrataVik.OutlookPlugin
             this.overwriteCheck.Text = GetAlwaysAttachEmailLabel();
             this.historyTab.Text = GetContactExclusionSettingsLabel();
             this.noteLabel.Text = GetIgnoreHistoryLabel();
-            this.warningLabel.Text = GetActFieldLabel();
+            this.searchLabel.Text = GetActFieldLabel();
             this.closeDateLabel.Text = GetValueLabel();
             this.processTab.Text = GetOpportunitySettingsLabel();
             this.overwriteLabel.Text = GetOpportunityDefaultsLabel();
@@ -239,5 +195,25 @@ namespace BrataVik.OutlookPlugin
             this.historyCombo.Items.Clear();
             this.historyCombo.Items.AddRange(this.HistoryTypes.ToArray());
         }
+
+        // The string-table and LangStrings look-ups the load handler calls. A key LangStrings lacks
+        // (the hidden ones, "#6872") stays as it is, so the combo items are never null.
+        private static string GetLookupValue(int id) => Localization.ResourceLookup.GetString(id);
+        private static string GetLocalizedString(LanguageSelector selector, string key) => selector.GetString(key) ?? key;
+        private static string GetAlwaysAttachEmailLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Always_attach_email_to_Activity;
+        private static string GetContactExclusionSettingsLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Contact_Exclusion_Settings;
+        private static string GetIgnoreHistoryLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Ignore_automatic_history_recording_for_Act_Contacts_that_contain_the_following_value_in_the_selected_field;
+        private static string GetActFieldLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Act_Field_;
+        private static string GetValueLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Value_;
+        private static string GetOpportunitySettingsLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Opportunity_Settings;
+        private static string GetOpportunityDefaultsLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_When_creating_Opportunity_from_Act__set_the_following_default_values;
+        private static string GetProcessLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Process;
+        private static string GetStageLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Stage;
+        private static string GetProductLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Product;
+        private static string GetQuantityLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Quantity;
+        private static string GetEstimatedCloseDateLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_Estimated_Close_Date;
+        private static string GetDaysInFutureLabel() => LangStrings.ContactFieldMapperForm_ContactFieldMapperForm_Load_days_in_future;
+        // The grid's own background (the designer's BackgroundColor).
+        private static Color GetHighlightColor() => Color.White;
     }
 }

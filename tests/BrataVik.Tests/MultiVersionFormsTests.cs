@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrataVik.ActEngine;
+using BrataVik.Config;
+using BrataVik.OutlookPlugin;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace BrataVik.Tests
+{
+    /// <summary>
+    /// The forms with several versions and the forms that were missing, opened the way Ribbon1
+    /// opens them, on a stand-in Act! database of their own, driven through their handlers.
+    /// </summary>
+    public class MultiVersionFormsTests
+    {
+        private static readonly Guid Me = Guid.NewGuid(), Ann = Guid.NewGuid();
+
+        /// <summary>
+        /// The user Chris (contact Chris Cole), Ann Lee, an activity type, a process, a product.
+        /// </summary>
+        private static ActProcessor LoggedIn()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, JsonConvert.SerializeObject(new
+            {
+                Version = "1",
+                Users = new[] { new { Name = "Chris", Password = "pw", ContactId = Me } },
+                Contacts = new[]
+                {
+                    new { Id = Me, Fields = new Dictionary<string, string> { ["Full Name"] = "Chris Cole", ["E-mail"] = "chris@crm.test" } },
+                    new { Id = Ann, Fields = new Dictionary<string, string> { ["Full Name"] = "Ann Lee", ["E-mail"] = "ann@acme.test" } },
+                },
+                Processes = new[] { new { Name = "Sales", Stages = new[] { "Lead", "Won" } } },
+                Products = new[] { new { Name = "Widget", Cost = 2m, Price = 5m } },
+                ActivityTypes = new[] { new { Name = "Call", Regarding = new[] { "Follow up" } } },
+                Priorities = new[] { "Low", "High" },
+                HistoryTypes = new[] { "Call Completed" },
+            }));
+            ActProcessor act = ActProcessor.GetInstance;
+            act.LogIn(path, "Chris", "pw");
+            return act;
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
+
+        [Fact]
+        public void FieldMapperSavesTheMapAndOpportunityDefaults()
+        {
+            ActProcessor act = LoggedIn();
+            var config = new ConfigurationItem { ActivityType = "Call", OppQuantity = 2, OppEstimatedCloseDate = 30 };
+            config.SeedContactMap();
+            config.FieldsToDupeCheck.Add("E-mail");
+
+            // As Ribbon1.OnMappingClicked fills it.
+            var form = new ContactFieldMapperForm(act);
+            form.ActFields = act.GetActFields();
+            form.activityCombo.Items.AddRange(act.GetActivityTypes().ToArray());
+            form.historyCombo.Items.AddRange(act.getAllHistoryType().ToArray());
+            form.Map = config.ContactMap;
+            form.FieldToDupeCheck = config.FieldsToDupeCheck;
+            form.activityCombo.Text = config.ActivityType;
+            form.spnQuantity.Value = config.OppQuantity;
+            form.spnCloseDate.Value = config.OppEstimatedCloseDate;
+            form.Show();
+
+            DataGridViewRow title = form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "localJobTitle");
+            Assert.Equal("Title", title.Cells[1].Value);
+            Assert.True((bool)form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "E-mail").Cells[2].Value);
+            title.Cells[1].Value = "Department";
+            title.Cells[2].Value = true;
+            form.cbProcess.SelectedIndex = form.cbProcess.Items.IndexOf("Sales");
+            Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
+            form.cbStage.Text = "Won";
+            Find<Button>(form, "btnOK").PerformClick();
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+
+            // As Ribbon1.OnMappingClicked saves it.
+            config.ContactMap = form.Map;
+            config.FieldsToDupeCheck = form.FieldToDupeCheck;
+            config.OverwriteAction = form.OverwriteAction;
+            config.OppProcess = form.cbProcess.Text;
+            config.OppStage = form.cbStage.Text;
+            config.OppQuantity = (int)form.spnQuantity.Value;
+            ConfigManager manager = Manager();
+            manager.SaveConfig(config);
+            ConfigurationItem saved = manager.LoadConfig();
+            Assert.Equal("Department", saved.ContactMap.JobTitle);
+            Assert.Equal("Phone", saved.ContactMap.PrimaryPhone);
+            Assert.Equal(new[] { "Department", "E-mail" }, saved.FieldsToDupeCheck.OrderBy(f => f));
+            Assert.Equal(("Sales", "Won", 2), (saved.OppProcess, saved.OppStage, saved.OppQuantity));
+            Assert.False(string.IsNullOrEmpty(saved.OverwriteAction));
+            form.Close();
+        }
+    }
+}
