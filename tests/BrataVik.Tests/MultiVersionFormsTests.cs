@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BrataVik.ActEngine;
 using BrataVik.Config;
+using BrataVik.Lang;
 using BrataVik.OutlookPlugin;
 using Newtonsoft.Json;
 using Xunit;
@@ -22,9 +23,11 @@ namespace BrataVik.Tests
         /// <summary>
         /// The user Chris (contact Chris Cole), Ann Lee, an activity type, a process, a product.
         /// </summary>
-        private static ActProcessor LoggedIn()
+        private static ActProcessor LoggedIn() => LoggedIn(out _);
+
+        private static ActProcessor LoggedIn(out string path)
         {
-            string path = Path.GetTempFileName();
+            path = Path.GetTempFileName();
             File.WriteAllText(path, JsonConvert.SerializeObject(new
             {
                 Version = "1",
@@ -47,7 +50,48 @@ namespace BrataVik.Tests
 
         private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
+        /// <summary>Clicks the button, bringing its tab to the front first as the user would.</summary>
+        private static void Press(Control form, string name)
+        {
+            var button = Find<Button>(form, name);
+            for (Control c = button; c != null; c = c.Parent)
+                if (c is TabPage page)
+                    ((TabControl)page.Parent).SelectedTab = page;
+            button.PerformClick();
+        }
+
+        /// <summary>The ribbon's or a ribbon menu's entry with this caption.</summary>
+        private static ToolStripItem MenuItem(Control form, string caption)
+        {
+            IEnumerable<ToolStripItem> All(ToolStripItemCollection items) => items.Cast<ToolStripItem>()
+                .SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? All(d.DropDownItems) : new ToolStripItem[0]));
+            return form.Controls.OfType<ToolStrip>().SelectMany(t => All(t.Items)).First(i => i.Text == caption);
+        }
+
         private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
+
+        /// <summary>
+        /// Runs show, answering the modal dialog it opens (a message or input box) from a UI timer;
+        /// gives the dialog's caption, or null when none opened.
+        /// </summary>
+        private static string Answering(Action show, Action<Form> answer = null)
+        {
+            string caption = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                caption = dialog.Text;
+                (answer ?? (d => d.Close()))(dialog);
+            };
+            timer.Start();
+            show();
+            timer.Dispose();
+            return caption;
+        }
 
         [Fact]
         public void FieldMapperSavesTheMapAndOpportunityDefaults()
@@ -77,7 +121,7 @@ namespace BrataVik.Tests
             form.cbProcess.SelectedIndex = form.cbProcess.Items.IndexOf("Sales");
             Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
             form.cbStage.Text = "Won";
-            Find<Button>(form, "btnOK").PerformClick();
+            Press(form, "btnOK");
             Assert.Equal(DialogResult.OK, form.DialogResult);
 
             // As Ribbon1.OnMappingClicked saves it.

@@ -75,13 +75,13 @@ namespace BrataVik.OutlookAddin
                         }
                     }
 
-                    settingsForm.ActProcessor = actProcessor;
-                    settingsForm.SentEmailHistoryType = configItem.SentEmailHistoryType;
-                    settingsForm.TertiaryTextBox.Text = configItem.ActDabaseServer;
-                    settingsForm.SecondaryTextBox.Text = configItem.ActDabaseUsername;
+                    settingsForm.Processor = actProcessor;
+                    settingsForm.SentHistoryType = configItem.SentEmailHistoryType;
+                    settingsForm.TertiaryTextBox.Text = configItem.DatabaseName;
+                    settingsForm.SecondaryTextBox.Text = configItem.Username;
                     // The stored password is kept encrypted and is only decrypted for display. It
                     // is encrypted again on save, so the field always holds ciphertext.
-                    settingsForm.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(configItem.ActDabasePassword);
+                    settingsForm.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(configItem.Password);
                     SetCheckBoxChecked(settingsForm.chkEnableSync, GetAttachToUsers(configItem));
                     SetCheckBoxChecked(settingsForm.ckbAttachIncoming, configItem.AttachIncomingEmails);
                     SetCheckBoxChecked(settingsForm.chkAutoRelate, IsHistoryPrivate(configItem));
@@ -93,7 +93,7 @@ namespace BrataVik.OutlookAddin
 
                     // The first entry is added as is, and the other five go through the language
                     // selector. All six must stay in this order to match the index mapping.
-                    settingsForm.cmbSkin.Properties.Items.AddRange(
+                    settingsForm.cmbSkin.Items.AddRange(
                         new object[]
                         {
                             GetResourceString(22694),
@@ -142,10 +142,10 @@ namespace BrataVik.OutlookAddin
 
                 if (settingsForm.ShowDialog() == DialogResult.OK)
                 {
-                    configItem.SentEmailHistoryType = settingsForm.SentEmailHistoryType;
-                    configItem.ActDabaseServer = settingsForm.TertiaryTextBox.Text;
-                    configItem.ActDabaseUsername = settingsForm.SecondaryTextBox.Text;
-                    configItem.ActDabasePassword = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString(settingsForm.PrimaryTextBox.Text);
+                    configItem.SentEmailHistoryType = settingsForm.SentHistoryType;
+                    configItem.DatabaseName = settingsForm.TertiaryTextBox.Text;
+                    configItem.Username = settingsForm.SecondaryTextBox.Text;
+                    configItem.Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString(settingsForm.PrimaryTextBox.Text);
                     configItem.AttachToUsers = settingsForm.chkEnableSync.Checked;
 
                     // The list is replaced rather than cleared and is refilled from the list box
@@ -153,15 +153,15 @@ namespace BrataVik.OutlookAddin
                     configItem.DomainsToIgnore = new List<string>();
 
                     configItem.AttachIncomingEmails = settingsForm.ckbAttachIncoming.Checked;
-                    configItem.HistoryPrivate = settingsForm.chkAutoRelate.Checked;
+                    configItem.MakeHistoryPrivate = settingsForm.chkAutoRelate.Checked;
                     configItem.AttachAllSentEmails = settingsForm.ckbAttachAllSent.Checked;
                     configItem.LinkEmailsToCompanies = settingsForm.ckbLinkHistoryToCompany.Checked;
                     configItem.LinkEmailsToOpps = settingsForm.ckbLinkHistoryToOpp.Checked;
                     configItem.ChangeMailIcon = settingsForm.ckbChangeIcon.Checked;
                     configItem.PromptToCreateContact = settingsForm.ckbPromptToCreateContact.Checked;
-                    // A null or whitespace-only entry falls back to the form's SkinName, which was
-                    // seeded from the current config above.
-                    configItem.SkinName = IsBlankString(settingsForm.puikF3bDOS.Text) ? settingsForm.SkinName : settingsForm.puikF3bDOS.Text;
+                    // The form's SkinName was seeded from the current config above and takes the
+                    // skin chosen in the form on OK.
+                    configItem.SkinName = settingsForm.SkinName;
 
                     for (var j = 0; j < settingsForm.lbIgnoreList.Items.Count; ++j)
                     {
@@ -173,27 +173,27 @@ namespace BrataVik.OutlookAddin
                     // old value.
                     if (settingsForm.cmbSkin.SelectedIndex == 0)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Interactions;
+                        configItem.HistoryRecordType = HistoryRecordType.Interactions;
                     }
                     else if (settingsForm.cmbSkin.SelectedIndex == 1)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Emails;
+                        configItem.HistoryRecordType = HistoryRecordType.Emails;
                     }
                     else if (settingsForm.cmbSkin.SelectedIndex == 2)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Appointments;
+                        configItem.HistoryRecordType = HistoryRecordType.Appointments;
                     }
                     else if (settingsForm.cmbSkin.SelectedIndex == 3)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Literature;
+                        configItem.HistoryRecordType = HistoryRecordType.Literature;
                     }
                     else if (settingsForm.cmbSkin.SelectedIndex == 4)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Letters;
+                        configItem.HistoryRecordType = HistoryRecordType.Letters;
                     }
                     else if (settingsForm.cmbSkin.SelectedIndex == 5)
                     {
-                        configItem.IncomingWordDocumentAttachmentHistoryRecordType = HistoryRecordType.Tasks;
+                        configItem.HistoryRecordType = HistoryRecordType.Tasks;
                     }
 
                     // The ignore set is rebuilt only from the accounts the session lists now. A

@@ -17,7 +17,7 @@ using System.Windows.Forms;
 
 
 
-using Lang = BrataVik.Lang.Language;
+using BrataVik.Lang;
 
 #endregion
 
@@ -35,7 +35,7 @@ namespace BrataVik.OutlookPlugin
 
         private void PromptAddIgnoreItem(object sender, EventArgs e)
         {
-            string result = XtraInputBox.Show(Lang.GetPropertyOf("AddEnterEmailAddress"), "", "", MessageBoxButtons.OKCancel);
+            string result = XtraInputBox.Show(LangStrings.SettingsForm_btnAdd_Click_Please_enter_the_domain_name_or_email_address__For_example__user_domain_com_or_simply__domain_com, "", "", MessageBoxButtons.OKCancel);
 
             // Cancel and an empty entry both come back empty, so nothing is added.
             if (string.IsNullOrEmpty(result))
@@ -86,35 +86,35 @@ namespace BrataVik.OutlookPlugin
 
                     // Runs only after new credentials are applied, so the list and default reflect
                     // the newly connected CRM.
-                    string[] item = (string[])Processor.getAllHistoryType();
+                    string[] item = Processor.getAllHistoryType().ToArray();
                     string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
 
-                    cboHistoryType.Items.Clear();
-                    cboHistoryType.Items.AddRange(item);
+                    cmbSecondary.Items.Clear();
+                    cmbSecondary.Items.AddRange(item);
 
                     // A saved history type takes precedence; with none saved, the CRM's
                     // sent-history default is shown.
                     if (string.IsNullOrEmpty(SentHistoryType))
                     {
-                        cboHistoryType.Text = defaultHistoryType;
+                        cmbSecondary.Text = defaultHistoryType;
                     }
                     else
                     {
                         // FindStringExact returns -1 when the saved type is absent from the
                         // freshly loaded list, so the CRM default is used instead.
-                        int historyTypeIndex = cboHistoryType.FindStringExact(SentHistoryType);
+                        int historyTypeIndex = cmbSecondary.FindStringExact(SentHistoryType);
                         if (historyTypeIndex >= 0)
                         {
-                            cboHistoryType.SelectedIndex = historyTypeIndex;
+                            cmbSecondary.SelectedIndex = historyTypeIndex;
                         }
                         else
                         {
-                            cboHistoryType.Text = defaultHistoryType;
+                            cmbSecondary.Text = defaultHistoryType;
                         }
                     }
 
                     // The box is enabled only once a connection has loaded its items.
-                    cboHistoryType.Enabled = true;
+                    cmbSecondary.Enabled = true;
 
                 }
                 catch (Exception exception)
@@ -152,7 +152,7 @@ namespace BrataVik.OutlookPlugin
             // Warns only when switched on; switching off stays silent.
             if (ckbAttachAllSent.Checked == true)
             {
-                MessageBox.Show(Lang.GetPropertyOf("SetAttachAllSentToActWarning"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(LangStrings.SettingsForm_ckbAttachAllSent_Click_If_you_are_setting_up_BrataVik_on_multiple_machines_that_have_the_same_email_addresses__please_ensure_this_option_is_only_enabled_on_one_machine__Otherwise__duplicate_Histories_will_be_created_, "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

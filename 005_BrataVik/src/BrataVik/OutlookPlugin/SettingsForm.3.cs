@@ -132,7 +132,7 @@ namespace BrataVik.OutlookPlugin
             btnCancel.Size = new System.Drawing.Size(129, 23);
             btnCancel.TabIndex = 13;
             btnCancel.Text = "btnCancel";
-            btnCancel.Click += new EventHandler(btnCancel_Click);
+            btnCancel.Click += new EventHandler(OnOkClicked);
             // 
             // PrimaryTextBox
             // 
@@ -528,8 +528,8 @@ namespace BrataVik.OutlookPlugin
             barBtnAdmin.Caption = " ";
             barBtnAdmin.DropDownControl = popupMenuHelp;
             barBtnAdmin.Id = 13;
-            barBtnAdmin.ImageOptions.Image = global::BrataVik.OutlookPlugin.Properties.Resources.AdminSmall;
-            barBtnAdmin.ImageOptions.LargeImage = global::BrataVik.OutlookPlugin.Properties.Resources.AdminLarge;
+            barBtnAdmin.ImageOptions.Image = global::BrataVik.OutlookAddin.Properties.Resources.AdminSmall;
+            barBtnAdmin.ImageOptions.LargeImage = global::BrataVik.OutlookAddin.Properties.Resources.AdminLarge;
             barBtnAdmin.Name = "barBtnAdmin";
             // 
             // popupMenuHelp
@@ -542,8 +542,8 @@ namespace BrataVik.OutlookPlugin
             // 
             barBtnDocs.Caption = "Auto-create contact";
             barBtnDocs.Id = 14;
-            barBtnDocs.ImageOptions.Image = global::BrataVik.OutlookPlugin.Properties.Resources.DocsSmall;
-            barBtnDocs.ImageOptions.LargeImage = global::BrataVik.OutlookPlugin.Properties.Resources.DocsLarge;
+            barBtnDocs.ImageOptions.Image = global::BrataVik.OutlookAddin.Properties.Resources.DocsSmall;
+            barBtnDocs.ImageOptions.LargeImage = global::BrataVik.OutlookAddin.Properties.Resources.DocsLarge;
             barBtnDocs.Name = "barBtnDocs";
             barBtnDocs.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(LaunchExternalTool);
             // 

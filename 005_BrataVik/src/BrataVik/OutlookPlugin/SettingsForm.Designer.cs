@@ -1,5 +1,5 @@
 #pragma warning disable
-using Lang = BrataVik.Lang.Language;
+using BrataVik.Lang;
 
 namespace BrataVik.OutlookPlugin
 {

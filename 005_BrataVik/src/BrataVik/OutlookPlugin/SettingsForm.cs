@@ -44,7 +44,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     internal System.Windows.Forms.ComboBox cmbSkin;
 
-    private DevExpress.XtraEditors.SimpleButton btnConnect;
+    private DevExpress.XtraEditors.SimpleButton btnClose;
 
     internal System.Windows.Forms.CheckBox chkEnableSync;
 
@@ -138,7 +138,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.LabelControl lblSkinNote;
 
-    internal System.Windows.Forms.ComboBox cmbHistoryType;
+    internal System.Windows.Forms.ComboBox cmbSecondary;
 
     private DevExpress.XtraEditors.SimpleButton btnReset;
 
@@ -203,7 +203,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public SettingsForm()
     {
-        languageSelector = new LanguageSelector();
+        languageSelector = LanguageSelector.GetInstance;
         BuildLayout();
         // The skin kept on Ribbon1 is applied to the default look and feel, which affects every
         // DevExpress control in the process, not just this form; an empty or null value leaves the
@@ -223,6 +223,12 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
             return;
         }
         SkinName = UserLookAndFeel.Default.SkinName;
+        // The history type list is filled (and enabled) by the Load button; until then the saved
+        // type stays.
+        if (cmbSecondary.Enabled)
+        {
+            SentHistoryType = cmbSecondary.Text;
+        }
         // Setting DialogResult closes a modally shown form and reports OK to the caller.
         base.DialogResult = DialogResult.OK;
     }
@@ -255,18 +261,18 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private void ApplyLocalization(object sender, EventArgs e)
     {
         this.Text = FormTitleText();
-        lblEmailFormat.Text = languageSelector.GetTranslation(1310);
-        lblAutoSave.Text = languageSelector.GetTranslation(1326);
-        lblLanguage.Text = languageSelector.GetTranslation(1342);
-        btnBrowse.Text = languageSelector.GetTranslation(1358);
-        btnCancel.Text = languageSelector.GetTranslation(1374);
-        chkEnableSync.Text = languageSelector.GetTranslation(1390);
-        ckbAttachIncoming.Text = languageSelector.GetTranslation(1406);
-        chkAutoRelate.Text = languageSelector.GetTranslation(1422);
-        chkAutoRelate.Text = languageSelector.GetTranslation(1440);
-        lblRelation.Text = languageSelector.GetTranslation(1458);
-        ckbLinkHistoryToCompany.Text = languageSelector.GetTranslation(1476);
-        ckbLinkHistoryToOpp.Text = languageSelector.GetTranslation(1494);
+        lblEmailFormat.Text = languageSelector.GetString(GetLookupValue(1310));
+        lblAutoSave.Text = languageSelector.GetString(GetLookupValue(1326));
+        lblLanguage.Text = languageSelector.GetString(GetLookupValue(1342));
+        btnBrowse.Text = languageSelector.GetString(GetLookupValue(1358));
+        btnCancel.Text = languageSelector.GetString(GetLookupValue(1374));
+        chkEnableSync.Text = languageSelector.GetString(GetLookupValue(1390));
+        ckbAttachIncoming.Text = languageSelector.GetString(GetLookupValue(1406));
+        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1422));
+        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1440));
+        lblRelation.Text = languageSelector.GetString(GetLookupValue(1458));
+        ckbLinkHistoryToCompany.Text = languageSelector.GetString(GetLookupValue(1476));
+        ckbLinkHistoryToOpp.Text = languageSelector.GetString(GetLookupValue(1494));
         barBtnHelp.Caption = HelpButtonText();
         ribbonGroupGeneral.Text = GeneralGroupText();
         ribbonGroupAccounts.Text = AccountsGroupText();
@@ -291,7 +297,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         lblConnection.Text = ConnectionLabelText();
         lblStatus.Text = StatusLabelText();
         lblNote.Text = NoteLabelText();
-        btnConnect.Text = ConnectButtonText();
+        btnClose.Text = ConnectButtonText();
         UpdateSkinGallery();
     }
 
@@ -341,7 +347,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
             HideLoader();
             // This success message is shown with the information icon even though the caption
             // reads "Error".
-            MessageBox.Show(languageSelector.GetTranslation(1556), "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(languageSelector.GetString(GetLookupValue(1556)), "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         catch (Exception ex)
         {
@@ -455,5 +461,41 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
                 aboutForm.Dispose();
             }
         }
+    }
+
+    // The string-table and LangStrings look-ups the load handler calls. Captions LangStrings has no
+    // key for are marker-only, like the hidden strings.
+    private static string GetLookupValue(int id) => Localization.ResourceLookup.GetString(id);
+    private static string SkinRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
+    private static string FormTitleText() => "#" + nameof(FormTitleText);
+    private static string HelpButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Skin_Selector;
+    private static string GeneralGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
+    private static string AccountsGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
+    private static string EulaButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
+    private static string CloseButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA;
+    private static string ExitButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_View_logs;
+    private static string ResetBarButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_About_BrataVik;
+    private static string GeneralTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
+    private static string GeneralGroupBoxText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
+    private static string HistoryLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
+    private static string AdvancedTabText() => "#" + nameof(AdvancedTabText);
+    private static string DescriptionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
+    private static string SkinNoteText() => "#" + nameof(SkinNoteText);
+    private static string ResetButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
+    private static string ChangeIconText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Change_icon_for_mail_messages_that_are_attached_successfully;
+    private static string LinksGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
+    private static string HistoryGroupText() => "#" + nameof(HistoryGroupText);
+    private static string PromptToCreateContactText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_When_sending_emails__prompt_to_create_Contact__if_not_found_in_database;
+    private static string SkinGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
+    private static string AccountsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Ignore__b__automatic_history_recording_from_the_following_accounts_;
+    private static string LinksTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Exclusions;
+    private static string ConnectionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
+    private static string StatusLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
+    private static string NoteLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_This_applies_to_both_outgoing_and_incoming_messages;
+    private static string ConnectButtonText() => LangStrings.CAPTION_CLOSE;
+
+    private static void OpenFileExplorer(string folder)
+    {
+        System.Diagnostics.Process.Start(folder);
     }
 }
