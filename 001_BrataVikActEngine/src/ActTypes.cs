@@ -35,5 +35,10 @@ namespace BrataVik.ActEngine
     {
         public string Name { get; set; }
         public decimal Price { get; set; }
+
+        /// <summary>
+        /// The product lists (ContactFieldMapperForm, CreateOppForm) show the name.
+        /// </summary>
+        public override string ToString() => Name;
     }
 }

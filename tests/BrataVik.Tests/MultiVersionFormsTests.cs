@@ -6,8 +6,12 @@ using System.Windows.Forms;
 using BrataVik.ActEngine;
 using BrataVik.Config;
 using BrataVik.Lang;
+using BrataVik.OutlookAddin.Forms;
 using BrataVik.OutlookPlugin;
+using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
+using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace BrataVik.Tests
@@ -139,6 +143,36 @@ namespace BrataVik.Tests
             Assert.Equal(new[] { "Department", "E-mail" }, saved.FieldsToDupeCheck.OrderBy(f => f));
             Assert.Equal(("Sales", "Won", 2), (saved.OppProcess, saved.OppStage, saved.OppQuantity));
             Assert.False(string.IsNullOrEmpty(saved.OverwriteAction));
+            form.Close();
+        }
+
+        [Fact]
+        public void AnOpportunityIsCreatedForTheMailsSender()
+        {
+            ActProcessor act = LoggedIn(out string database);
+            var config = new ConfigurationItem { OppProcess = "Sales", OppStage = "Won", OppProduct = "Widget", OppQuantity = 3, OppEstimatedCloseDate = 10 };
+            var mail = (MailItem)new OutlookStandIn.OutlookApplication().CreateItem(OlItemType.olMailItem);
+            mail.Subject = "Big deal";
+
+            // As Ribbon1.CreateOppInAct opens it.
+            var form = new CreateOppForm
+            {
+                Act = act, Config = config, Subject = mail.Subject, MailItem = mail,
+                SelectedContacts = act.GetContactsListByEmails(new List<string> { "ann@acme.test" }, true, "", ""),
+            };
+            form.Show();
+            Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
+            Assert.Equal(("Won", 3m), (form.cbStage.Text, form.spnQuantity.Value));
+            Press(form, "btnCreate");
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+
+            JObject stored = JObject.Parse(File.ReadAllText(database));
+            JToken opportunity = stored["Opportunities"].Single();
+            Assert.Equal("Big deal", (string)opportunity["Fields"]["Opportunity Name"]);
+            Assert.Equal(Ann, (Guid)opportunity["ContactIds"].Single());
+            Assert.Equal(DateTime.Today.AddDays(10), DateTime.Parse((string)opportunity["Fields"]["Estimated Close Date"]));
+            JToken line = stored["OpportunityProducts"].Single();
+            Assert.Equal(("Widget", 3m, 15m), ((string)line["Name"], (decimal)line["Quantity"], (decimal)line["Total"]));
             form.Close();
         }
     }

@@ -241,11 +241,11 @@ namespace BrataVik.OutlookAddin
                 }
                 using (BrataVik.OutlookAddin.Forms.CreateOppForm objForm = new BrataVik.OutlookAddin.Forms.CreateOppForm())
                 {
-                    objForm._act = actProcessor;
+                    objForm.Act = actProcessor;
                     objForm.SelectedContacts = contactGuids;
-                    objForm.conf_Item = configItem;
-                    objForm.setEmailSubject(subject);
-                    objForm.setMailItem(mailItem);
+                    objForm.Config = configItem;
+                    objForm.Subject = subject;
+                    objForm.MailItem = mailItem;
                     objForm.ShowDialog();
                 }
                 return;
