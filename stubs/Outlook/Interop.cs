@@ -37,6 +37,7 @@ namespace Microsoft.Office.Interop.Outlook
         Accounts Accounts { get; }
         MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
         Recipient CreateRecipient(string RecipientName);
+        dynamic GetItemFromID(string EntryIDItem, object EntryIDStore = null);
     }
 
     public interface Accounts : IEnumerable

@@ -141,6 +141,14 @@ namespace OutlookStandIn
 
         public Recipient CreateRecipient(string RecipientName) => new OutlookRecipient(this, null, RecipientName);
 
+        // The filed item with that entry id, in whichever folder it is (one store, so the store id
+        // is not needed).
+        public dynamic GetItemFromID(string EntryIDItem, object EntryIDStore = null)
+        {
+            return folders.Values.SelectMany(f => f.Snapshot()).FirstOrDefault(i => i.EntryID == EntryIDItem)
+                ?? throw Mailbox.Error("The operation failed. An object could not be found.");
+        }
+
         // Host side: a mail arrives from outside and lands unread in the Inbox.
         public void Deliver(MailItem mail)
         {

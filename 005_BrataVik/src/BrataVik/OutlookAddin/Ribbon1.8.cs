@@ -307,7 +307,7 @@ namespace BrataVik.OutlookAddin
         }
         internal static bool CheckLicenseActivated(object manager)
         {
-            return ((QLicenseManager)manager).IsLicenseActivated;
+            return ((QLicenseManager)manager).IsLicenseActivated();
         }
         internal static bool CheckLoggedIn(object processor)
         {

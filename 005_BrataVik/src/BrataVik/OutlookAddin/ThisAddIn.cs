@@ -208,7 +208,7 @@ namespace BrataVik.OutlookAddin
                 if (appointment != null)
                 {
                     // License
-                    if (!QLicenseManager.GetInstance.IsLicenseActivated)
+                    if (!QLicenseManager.GetInstance.IsLicenseActivated())
                     {
                         return;
                     }
@@ -255,7 +255,7 @@ namespace BrataVik.OutlookAddin
         public void CreateActivityInActFromMeetingItem(AppointmentItem appointment)
         {
             CreateActivityForm form = new CreateActivityForm(configItem);
-            if (!QLicenseManager.GetInstance.IsLicenseActivated)
+            if (!QLicenseManager.GetInstance.IsLicenseActivated())
             {
                 return;
             }
@@ -362,7 +362,7 @@ namespace BrataVik.OutlookAddin
                     logger.Log(GetResourceString(25336));
 
                     // Licensing
-                    if (!QLicenseManager.GetInstance.IsLicenseActivated)
+                    if (!QLicenseManager.GetInstance.IsLicenseActivated())
                     {
                         logger.Log(GetResourceString(23378), LogLevel.Warning);
                         return;
@@ -393,7 +393,7 @@ namespace BrataVik.OutlookAddin
         private void SentItems_ItemAdd(object Item)
         {
             // Licensing
-            if (!QLicenseManager.GetInstance.IsLicenseActivated)
+            if (!QLicenseManager.GetInstance.IsLicenseActivated())
             {
                 logger.Log(GetResourceString(23378), LogLevel.Warning);
                 return;
@@ -663,7 +663,7 @@ namespace BrataVik.OutlookAddin
 
                 logger.Log(GetResourceString(24448) + item.Subject);
 
-                if (!QLicenseManager.GetInstance.IsLicenseActivated)
+                if (!QLicenseManager.GetInstance.IsLicenseActivated())
                 {
                     logger.Log(GetResourceString(24516), LogLevel.Warning);
                     return;

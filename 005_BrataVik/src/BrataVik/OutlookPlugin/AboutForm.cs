@@ -204,6 +204,7 @@ namespace BrataVik.OutlookPlugin
             this.lblLicenseDetails.ReadOnly = true;
             this.lblLicenseDetails.Size = new System.Drawing.Size(224, 21);
             this.lblLicenseDetails.TabIndex = 0;
+            this.lblLicenseDetails.DoubleClick += new System.EventHandler(this.cmdCheckLicense_Click);
             // 
             // lblLicenseNo
             // 

@@ -7,6 +7,7 @@ using System.Text;
 using BrataVik.Shared;
 using BrataVik.Shared.Server;
 using BrataVik.DataStruct;
+using CommandType = BrataVik.Shared.Server.CommandType;
 using System.Windows.Forms;
 
 namespace BrataVik.OutlookAddin.Classes.Server
