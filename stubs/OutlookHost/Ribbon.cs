@@ -88,8 +88,16 @@ namespace OutlookHost
             {
                 if (!loaded.TryGetValue(ribbonId, out XElement ui))
                 {
-                    string xml = ((IRibbonExtensibility)extensibility).GetCustomUI(ribbonId);
-                    ui = string.IsNullOrEmpty(xml) ? null : XElement.Parse(xml);
+                    // A ribbon XML that fails to come or to parse is left out, as Office does.
+                    try
+                    {
+                        string xml = ((IRibbonExtensibility)extensibility).GetCustomUI(ribbonId);
+                        ui = string.IsNullOrEmpty(xml) ? null : XElement.Parse(xml);
+                    }
+                    catch (Exception e)
+                    {
+                        report("GetCustomUI(" + ribbonId + "): " + e.Message);
+                    }
                     loaded[ribbonId] = ui;
                     string onLoad = (string)ui?.Attribute("onLoad");
                     if (onLoad != null) Call(onLoad, new RibbonUI());
