@@ -97,6 +97,27 @@ namespace BrataVik.Tests
             return caption;
         }
 
+        /// <summary>SettingsForm filled from the config as Ribbon1.OnSettingsClicked fills it.</summary>
+        private static SettingsForm Settings(ActProcessor act, ConfigurationItem config, params string[] accounts)
+        {
+            var form = new SettingsForm();
+            form.cklbAccounts.Items.AddRange(accounts);
+            for (int i = 0; i < accounts.Length; i++)
+                form.cklbAccounts.SetItemChecked(i, config.AccountsToIgnore.Contains(accounts[i]));
+            form.Processor = act;
+            form.SentHistoryType = config.SentEmailHistoryType;
+            form.TertiaryTextBox.Text = config.DatabaseName;
+            form.SecondaryTextBox.Text = config.Username;
+            form.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
+            form.ckbAttachIncoming.Checked = config.AttachIncomingEmails;
+            form.ckbLinkHistoryToOpp.Checked = config.LinkEmailsToOpps;
+            form.cmbSkin.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });
+            form.cmbSkin.SelectedIndex = (int)config.HistoryRecordType;
+            form.SkinName = config.SkinName;
+            form.lbIgnoreList.Items.AddRange(config.DomainsToIgnore.ToArray());
+            return form;
+        }
+
         [Fact]
         public void FieldMapperSavesTheMapAndOpportunityDefaults()
         {
@@ -143,6 +164,79 @@ namespace BrataVik.Tests
             Assert.Equal(new[] { "Department", "E-mail" }, saved.FieldsToDupeCheck.OrderBy(f => f));
             Assert.Equal(("Sales", "Won", 2), (saved.OppProcess, saved.OppStage, saved.OppQuantity));
             Assert.False(string.IsNullOrEmpty(saved.OverwriteAction));
+            form.Close();
+        }
+
+        [Fact]
+        public void SettingsAreSavedToTheConfigAndLoadBack()
+        {
+            ActProcessor act = LoggedIn(out string database);
+            var config = new ConfigurationItem
+            {
+                DatabaseName = database, Username = "Chris", Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString("pw"),
+                SentEmailHistoryType = "Call Completed", HistoryRecordType = BrataVik.Shared.HistoryRecordType.Emails,
+                DomainsToIgnore = { "spam.test" }, AccountsToIgnore = { "home@crm.test" },
+            };
+            SettingsForm form = Settings(act, config, "home@crm.test", "work@crm.test");
+            form.Show();
+
+            // Load: logs in again with the form's values and lists the history types.
+            Press(form, "btnReset");
+            Assert.True(form.cmbSecondary.Enabled);
+            Assert.Equal("Call Completed", form.cmbSecondary.Text);
+            form.cmbSecondary.SelectedItem = "E-mail Sent";
+            form.ckbLinkHistoryToOpp.Checked = true;
+            form.cmbSkin.SelectedIndex = 5;
+            form.cklbAccounts.SetItemChecked(1, true);
+            Answering(() => Press(form, "btnClearLog"), d => { d.Controls.OfType<TextBox>().Single().Text = "ads.test"; d.AcceptButton.PerformClick(); });
+            form.lbIgnoreList.SelectedIndex = 0;
+            Press(form, "btnSaveSettings");
+            Press(form, "btnCancel");
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+
+            // As Ribbon1.OnSettingsClicked saves it.
+            config.SentEmailHistoryType = form.SentHistoryType;
+            config.LinkEmailsToOpps = form.ckbLinkHistoryToOpp.Checked;
+            config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbSkin.SelectedIndex;
+            config.SkinName = form.SkinName;
+            config.DomainsToIgnore = form.lbIgnoreList.Items.Cast<string>().ToList();
+            config.AccountsToIgnore = new HashSet<string>(form.cklbAccounts.CheckedItems.Cast<string>());
+            ConfigManager manager = Manager();
+            manager.SaveConfig(config);
+            ConfigurationItem saved = manager.LoadConfig();
+            Assert.Equal("E-mail Sent", saved.SentEmailHistoryType);
+            Assert.True(saved.LinkEmailsToOpps);
+            Assert.Equal(BrataVik.Shared.HistoryRecordType.Tasks, saved.HistoryRecordType);
+            Assert.Equal(new[] { "ads.test" }, saved.DomainsToIgnore);
+            Assert.Equal(new[] { "home@crm.test", "work@crm.test" }, saved.AccountsToIgnore.OrderBy(a => a));
+            Assert.Equal("pw", new Norreren.Utilities.Outlook.SimpleAES().DecryptString(saved.Password));
+            Assert.False(string.IsNullOrEmpty(saved.SkinName));
+            form.Close();
+        }
+
+        [Fact]
+        public void SettingsWithoutAHistoryTypeAreNotSaved()
+        {
+            ActProcessor act = LoggedIn();
+            var config = new ConfigurationItem { Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString("") };
+            SettingsForm form = Settings(act, config);
+            form.Show();
+            form.cmbSkin.SelectedIndex = -1;
+            Assert.NotNull(Answering(() => Press(form, "btnCancel")));
+            Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            form.Close();
+        }
+
+        [Fact]
+        public void SettingsHelpMenuOpensTheEula()
+        {
+            SettingsForm form = Settings(LoggedIn(), new ConfigurationItem { Password = "" });
+            form.Show();
+            string eula = null;
+            string title = Answering(() => MenuItem(form, LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA).PerformClick(),
+                d => { eula = d.Controls.OfType<RichTextBox>().Single().Text; d.Close(); });
+            Assert.Equal(LangStrings.EULAForm_EULAForm_Load_End_user_License_Agreement, title);
+            Assert.Equal(LangStrings.eula, eula);
             form.Close();
         }
 
