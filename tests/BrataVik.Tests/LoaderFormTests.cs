@@ -20,7 +20,8 @@ namespace BrataVik.Tests
 
             loader.Stop();
             Assert.True(SpinWait.SpinUntil(() => !loader.Visible, 5000));
-            loader.BeginInvoke(new System.Action(loader.Close));
+            // Under Mono hiding a dialog may end its loop and take its handle with it.
+            try { loader.BeginInvoke(new System.Action(loader.Close)); } catch (System.InvalidOperationException) { }
         }
     }
 }

@@ -287,7 +287,7 @@ namespace BrataVik.OutlookAddin
                     if (selection.Count == 0) return;
                     mailItem = selection[1] as MailItem;
                 }
-                objForm.txtAppSub.Text = mailItem.Subject;
+                objForm.InitialRegarding = mailItem.Subject;
 
                 List<string> emailAddresses = new List<string>();
                 string senderAddress = mailItem.getSenderEmailAddress();
@@ -301,17 +301,17 @@ namespace BrataVik.OutlookAddin
                 {
                     emailAddresses.Add(r.getAddress());
                 }
-                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.UserName, configItem.LoginPasswordDecrypted);
+                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.SelectedContacts = guids;
-                objForm.setMailItem(mailItem);
+                objForm.MailItem = mailItem;
                 objForm.txtDetails.Text = mailItem.Body;
 
                 // The form is shown only when the sender is not blocked; it is shown modeless, so
                 // the method returns at once.
                 if (!objForm.CheckIfInBlackListOrNot())
                 {
-                    objForm.txtActAppUser.Text = mailItem.SenderName;
-                    objForm.setSenderEmailInfo(senderAddress);
+                    objForm.ContactName = mailItem.SenderName;
+                    objForm.ContactEmailAddress = senderAddress;
                     objForm.Show();
                 }
                 return;
@@ -329,9 +329,9 @@ namespace BrataVik.OutlookAddin
             try
             {
                 var objForm = new BrataVik.OutlookPlugin.CreateActivityForm(configItem);
-                objForm.createActiveFromAppointment = true;
+                objForm.IsLoading = true;
                 objForm._act = actProcessor;
-                objForm.txtAppSub.Text = appointment.Subject;
+                objForm.InitialRegarding = appointment.Subject;
                 List<string> emailAddresses = new List<string>();
                 if (appointment.Recipients != null)
                 {
@@ -340,7 +340,7 @@ namespace BrataVik.OutlookAddin
                         emailAddresses.Add(r.getAddress());
                     }
                 }
-                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.UserName, configItem.LoginPasswordDecrypted);
+                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.SelectedContacts = guids;
                 objForm.txtDetails.Text = appointment.Body;
                 // The end and start time pickers are given the opposite appointment times, start

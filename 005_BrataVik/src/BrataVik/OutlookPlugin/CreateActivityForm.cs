@@ -949,7 +949,7 @@ namespace BrataVik.OutlookPlugin
         {
             // This sanitizes the subject for use as a file name; a null subject is passed through
             // to the sanitizer as is.
-            return FileNameSanitizing.FileNameSanitizer.SanitizeFileName(a);
+            return Helpers.MakeValidFileName((string)a);
         }
 
         internal static object ConcatStrings(object a, object b)
