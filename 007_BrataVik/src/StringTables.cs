@@ -26,3 +26,18 @@ namespace ResourceHost
         public static string qm7l0CLvK(int id) => "#" + id;
     }
 }
+
+// SyncSettingsForm's tables: a dictionary by id, and caption keys ("APPKEY_007") read through an
+// extension; both give only the marker.
+public static class InterfaceDictionary
+{
+    public static string GetDictionary(int id) => "#" + id;
+}
+
+namespace BrataVik.Lang
+{
+    public static class LanguageKeys
+    {
+        public static string GetLanguageString(this string key) => "#" + key;
+    }
+}

@@ -99,7 +99,7 @@ namespace BrataVik.OutlookAddin
             var vfrmSyncSettings = new Forms.SyncSettingsForm();
             try
             {
-                vfrmSyncSettings.OutlookApplication = GetOutlookApp();
+                vfrmSyncSettings.OutlookApp = GetOutlookApp();
                 vfrmSyncSettings.ShowDialog();
             }
             finally

@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using BrataVik.Act;
+using BrataVik.ActEngine;
 using BrataVik.Config;
 using BrataVik.Lang;
 using BrataVik.Shared;
@@ -12,6 +12,10 @@ namespace BrataVik.OutlookAddin.Forms
 {
 	public partial class SyncSettingsForm : XtraForm
     {
+		// The minutes and days the entries of the interval and date-range lists name, in their order.
+		private static readonly int[] IntervalMinutes = { 5, 10, 30, 60, 120, 240, 360, 480, 720, 1440 };
+		private static readonly int[] RangeDays = { 1, 7, 14, 30, 60, 180, 365 };
+
 		/// <summary>
 		/// Each pair of combos shares one option list, so both combos in a pair offer the same
 		/// choices in the same order.
@@ -21,32 +25,32 @@ namespace BrataVik.OutlookAddin.Forms
 			//	Prepare some data
 			string[] modeOptions = new string[]
 							   {
-								   Localization.ModeOption1,
-								   Localization.ModeOption2,
-								   Localization.ModeOption3
+								   LangStrings.SyncSettingsForm_LoadCombos_Outlook_to_Act_,
+								   LangStrings.SyncSettingsForm_LoadCombos_Act__to_Outlook,
+								   LangStrings.SyncSettingsForm_LoadCombos__2_way_sync
 							   };
 			string[] rangeOptions = new string[]
 							   {
-								   Localization.RangeOption1,
-								   Localization.RangeOption2,
-								   Localization.RangeOption3,
-								   Localization.RangeOption4,
-								   Localization.RangeOption5,
-								   Localization.RangeOption6,
-								   Localization.RangeOption7,
-								   Localization.RangeOption8,
-								   Localization.RangeOption9,
-								   Localization.RangeOption10
+								   LangStrings.SyncSettingsForm_LoadCombos__5_minutes,
+								   LangStrings.SyncSettingsForm_LoadCombos__10_minutes,
+								   LangStrings.SyncSettingsForm_LoadCombos__30_minutes,
+								   LangStrings.SyncSettingsForm_LoadCombos__1_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__2_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__4_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__6_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__8_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__12_hours,
+								   LangStrings.SyncSettingsForm_LoadCombos__24_hours
 							   };
 			string[] intervalOptions = new string[]
 							   {
-								   Localization.IntervalOption1,
-								   Localization.IntervalOption2,
-								   Localization.IntervalOption3,
-								   Localization.IntervalOption4,
-								   Localization.IntervalOption5,
-								   Localization.IntervalOption6,
-								   Localization.IntervalOption7
+								   LangStrings.SyncSettingsForm_LoadCombos__1_day,
+								   LangStrings.SyncSettingsForm_LoadCombos__7_days,
+								   LangStrings.SyncSettingsForm_LoadCombos__14_days,
+								   LangStrings.SyncSettingsForm_LoadCombos__1_months,
+								   LangStrings.SyncSettingsForm_LoadCombos__2_months,
+								   LangStrings.SyncSettingsForm_LoadCombos__6_months,
+								   LangStrings.SyncSettingsForm_LoadCombos__1_year
 							   };
 
 			calendarCombo.Properties.Items.AddRange( modeOptions );
@@ -76,7 +80,7 @@ namespace BrataVik.OutlookAddin.Forms
                 if (settingsTabs.SelectedTabPageIndex == 1
                     && string.IsNullOrEmpty(mailboxCombo.EditValue as string))
                 {
-                    MessageBox.Show(Localization.IErrSettingsSave,
+                    MessageBox.Show(LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_,
                         InterfaceDictionary.GetDictionary(38),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -85,28 +89,28 @@ namespace BrataVik.OutlookAddin.Forms
 
                 ConfigManager configManager = new ConfigManager();
                 // When no configuration is stored yet, a fresh item is filled and saved instead.
-                ConfigurationItem configuration = configManager.GetConfigurationItem() ?? new ConfigurationItem();
+                ConfigurationItem configuration = configManager.LoadConfig() ?? new ConfigurationItem();
 
-				// OUTGOING DB
-				configuration.OwsClient.SyncLockOnDbOpen = ACZOW5tRqO.Checked;
-				// The combo Text is stored, not the index, so the saved value is the localized
-				// display string.
-				configuration.OwsClient.MainDatabaseOperation = calendarCombo.Text;
-				configuration.OwsClient.MainDatabaseID = calendarCombo2.Text;
-				configuration.OwsClient.MainDatabaseUserName = intervalCombo.Text;
-				configuration.OwsClient.MainDatabaseUserPassword = logCombo.Text;
-				configuration.OwsClient.MainDatabaseSyncConfig = autoStartCheck.Checked;
+				// ACTIVITIES
+				configuration.ActivitySyncSettings.Enabled = enableSyncCheck.Checked;
+				// The direction is stored as its list index, the interval and the date ranges as
+				// the minutes and days their entries name.
+				configuration.ActivitySyncSettings.SyncDirection = calendarCombo.SelectedIndex;
+				configuration.ActivitySyncSettings.SyncIntervalMinutes = IntervalMinutes[calendarCombo2.SelectedIndex];
+				configuration.ActivitySyncSettings.FutureDays = RangeDays[intervalCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.PastDays = RangeDays[logCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.SyncNewRecordsOnly = autoStartCheck.Checked;
 
-				// INCOMING DB
-				configuration.OwsClient_EMailIN.SyncLockOnDbOpen = confirmCheck.Checked;
-				configuration.OwsClient_EMailIN.MainDatabaseOperation = dateRangeCombo.Text;
-				configuration.OwsClient_EMailIN.MainDatabaseID = languageCombo.Text;
-				configuration.OwsClient_EMailIN.MainDatabaseSyncConfig = includeArchivedCheck.Checked;
-				configuration.OwsClient_EMailIN.MainDatabaseUserApplicationID = mailboxCombo.EditValue as string;
+				// CONTACTS
+				configuration.ContactSyncSettings.Enabled = confirmCheck.Checked;
+				configuration.ContactSyncSettings.SyncDirection = dateRangeCombo.SelectedIndex;
+				configuration.ContactSyncSettings.SyncIntervalMinutes = IntervalMinutes[languageCombo.SelectedIndex];
+				configuration.ContactSyncSettings.SyncNewRecordsOnly = includeArchivedCheck.Checked;
+				configuration.ContactSyncSettings.GroupName = mailboxCombo.EditValue as string;
 
-				configManager.SaveConfigurationItem(configuration);
+				configManager.SaveConfig(configuration);
 
-                MessageBox.Show(Localization.ISettingsSaved,
+                MessageBox.Show(LangStrings.SyncSettingsForm_btnSave_Click_Settings_saved_successfully__Please_restart_Outlook_to_apply_the_changes_,
                     InterfaceDictionary.GetDictionary(38),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Information);
@@ -117,7 +121,7 @@ namespace BrataVik.OutlookAddin.Forms
             }
 			catch( Exception ex )
 			{
-				LogManager.GetLogger().Log( ex.ToString(), LogLevel.Error );
+				Logger.Instance.Log( ex.ToString(), LogLevel.Error );
 				MessageBox.Show( ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error );
 			}
         }
@@ -125,7 +129,7 @@ namespace BrataVik.OutlookAddin.Forms
 		private void btnSync_Click( object sender, EventArgs e)
 		{
             // No is the default button, so pressing Enter does not start a sync.
-            if (MessageBox.Show(Localization.IQuestionStartSync,
+            if (MessageBox.Show(LangStrings.SyncSettingsForm_btnClearCalendar_Click_Do_you_really_wish_to_delete_all_Calendar_entries_in_Outlook_,
                     InterfaceDictionary.GetDictionary(38),
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question,
@@ -185,7 +189,7 @@ namespace BrataVik.OutlookAddin.Forms
 
             if (task.IsCanceled)
             {
-                MessageBox.Show(Localization.ISyncCancelled,
+                MessageBox.Show(LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_,
                     InterfaceDictionary.GetDictionary(38),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Exclamation);

@@ -8,18 +8,16 @@ using System.Windows.Forms;
 
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 
 using Microsoft.Office.Tools.Outlook;
 
-using BrataVik.Act;
+using BrataVik.ActEngine;
 using BrataVik.Config;
-using BrataVik.DataStruct.Contacts;
+using BrataVik.DataStruct;
 using BrataVik.Shared;
-using BrataVik.Lang.Properties;
+using BrataVik.Lang;
 using DevExpress.XtraTab;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
@@ -79,7 +77,7 @@ namespace BrataVik.OutlookAddin.Forms
                     vItem.Delete();
                     // Each item is released right after Delete so that no COM reference to a
                     // deleted item stays held while the loop runs on.
-                    Marshal.ReleaseComObject(vItem);
+                    OutlookHelper.ReleaseComObject(vItem);
                     olItemsLast--;
                 }
             }
@@ -90,17 +88,17 @@ namespace BrataVik.OutlookAddin.Forms
 				// before an exception or early return.
 				if (olItems != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(olItems);
+					OutlookHelper.ReleaseComObject(olItems);
 					olItems = null;
 				}
 				if (outlookFolder != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(outlookFolder);
+					OutlookHelper.ReleaseComObject(outlookFolder);
 					outlookFolder = null;
 				}
 				if (outlookNS != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(outlookNS);
+					OutlookHelper.ReleaseComObject(outlookNS);
 					outlookNS = null;
 				}
 			}
@@ -143,7 +141,7 @@ namespace BrataVik.OutlookAddin.Forms
                     // With Count 3, indices 3, 2 and 1 are removed in turn.
                     Outlook.ContactItem contact = olItems[olItemsLast];
                     contact.Delete();
-                    Marshal.ReleaseComObject(contact);
+                    OutlookHelper.ReleaseComObject(contact);
                    olItemsLast--;
                 }
             }
@@ -151,17 +149,17 @@ namespace BrataVik.OutlookAddin.Forms
 			{
 				if (olItems != null)
 				{
-					Marshal.ReleaseComObject(olItems);
+					OutlookHelper.ReleaseComObject(olItems);
 					olItems = null;
 				}
 				if (outlookFolder != null)
 				{
-					Marshal.ReleaseComObject(outlookFolder);
+					OutlookHelper.ReleaseComObject(outlookFolder);
 					outlookFolder = null;
 				}
 				if (outlookNS != null)
 				{
-					Marshal.ReleaseComObject(outlookNS);
+					OutlookHelper.ReleaseComObject(outlookNS);
 					outlookNS = null;
 				}
 			}
@@ -221,7 +219,7 @@ namespace BrataVik.OutlookAddin.Forms
 		{
 			// The second button, No, is the default, so pressing Enter does not start the bulk
 			// deletion.
-			if (MessageBox.Show(Resources.MsgConfirmSync, AppResources.AppName,
+			if (MessageBox.Show(LangStrings.SyncSettingsForm_btnClearContacts_Click_Do_you_really_wish_to_delete_all_Contact_entries_in_Outlook_, InterfaceDictionary.GetDictionary(38),
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
 			{
 				return;
@@ -254,19 +252,19 @@ namespace BrataVik.OutlookAddin.Forms
 					? task.Exception.InnerException
 					: task.Exception;
 				MessageBox.Show(string.Format("Synchronization failed: {0}", error != null ? error.Message : null),
-					AppResources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					InterfaceDictionary.GetDictionary(38), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 
 			// A faulted task is not cancelled, so after the error message this branch also shows
 			// the completed message.
 			if (task.IsCanceled)
 			{
-				MessageBox.Show(Resources.MsgSyncCancelled, AppResources.AppName,
+				MessageBox.Show(LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			else
 			{
-				MessageBox.Show(Resources.MsgSyncCompleted, AppResources.AppName,
+				MessageBox.Show(LangStrings.SyncSettingsForm_ClearContactsFinish_Data_cleared_successfully_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 
@@ -288,13 +286,13 @@ namespace BrataVik.OutlookAddin.Forms
                 if (File.Exists(csConfig.sConfigPath))
                 {
                     File.Delete(csConfig.sConfigPath);
-                    MessageBox.Show(Resources.MsgClearRegistration, AppResources.AppName,
+                    MessageBox.Show(LangStrings.SyncSettingsForm_btnClearLastSyncContact_Click_Last_sync_date_has_been_cleared__Your_next_sync_will_sync_all_available_records_, InterfaceDictionary.GetDictionary(38),
 						MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.Message, AppResources.AppName,
+				MessageBox.Show(ex.Message, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
         }
@@ -306,20 +304,20 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
 		private void OnSyncNowClick(object sender, EventArgs e)
 		{
-			// Index 0 means ACT to Outlook. Any other index, including 2 and -1, opens the dialog
-			// in the Outlook to ACT direction.
+			// Index 1 means ACT to Outlook and 2 both ways. Any other index, including 0 and -1,
+			// opens the dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								dateRangeCombo.SelectedIndex == 0 ? SyncType.syncContactsActToOutlook : SyncType.syncContactsOutlookToAct,
-								config.SyncSettings.OutlookCalContDefaultFolder);
+								dateRangeCombo.SelectedIndex == 1 ? SyncType.ContactSyncActToOutlook : dateRangeCombo.SelectedIndex == 2 ? SyncType.TwoWayContactSync : SyncType.ContactSyncOutlookToAct,
+								config.ContactSyncSettings.SyncNewRecordsOnly);
 
 			// The dialog is disposed in finally, so its handle is freed even when setting options
 			// or ShowDialog throws.
 			try
 			{
-				frmSync.TimeFrame = config.SyncTimeFrame;
-				frmSync.MatchCase = config.MatchCase;
+				frmSync.ContactFieldMap = config.ContactMap;
+				frmSync.OverwriteAction = config.OverwriteAction;
 				frmSync.FieldsToDupeCheck = config.FieldsToDupeCheck;
-				frmSync.UseAND = config.UseAND;
+				frmSync.GroupName = config.ContactSyncSettings.GroupName;
 				frmSync.ShowDialog();
 			}
 			finally
@@ -338,19 +336,19 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
 		private void OnScheduleSyncClick(object sender, EventArgs e)
 		{
-			DateTime dateFrom = config.SyncSettings.DateFrom;
-			DateTime dateTo = config.SyncSettings.DateTo;
-			// Index 0 means ACT to Outlook. Any other index opens the calendar dialog in the
-			// Outlook to ACT direction.
+			DateTime dateFrom = config.ActivitySyncSettings.GetPastActivityDate();
+			DateTime dateTo = config.ActivitySyncSettings.GetFutureActivityDate();
+			// Index 1 means ACT to Outlook and 2 both ways. Any other index opens the calendar
+			// dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								calendarCombo.SelectedIndex == 0 ? SyncType.syncCalendarActToOutlook : SyncType.syncCalendarOutlookToAct,
-								config.SyncSettings.OutlookCalContDefaultFolder);
+								calendarCombo.SelectedIndex == 1 ? SyncType.ActivitySyncActToOutlook : calendarCombo.SelectedIndex == 2 ? SyncType.TwoWayActivitySync : SyncType.ActivitySyncOutlookToAct,
+								config.ActivitySyncSettings.SyncNewRecordsOnly);
 
 			try
 			{
-				frmSync.DateFrom = dateFrom;
-				frmSync.DateTo = dateTo;
-				frmSync.CalendarOptions = config.CalendarOptions;
+				frmSync.FromDate = dateFrom;
+				frmSync.ToDate = dateTo;
+				frmSync.ActivityType = config.ActivityType;
 				frmSync.ShowDialog();
 			}
 			finally
@@ -373,7 +371,7 @@ namespace BrataVik.OutlookAddin.Forms
 			// controls. Index 2 is the calendar direction choice that gets the warning.
 			if (calendarCombo.SelectedIndex == 2 && GetLoaded())
 			{
-				MessageBox.Show(Resources.MsgCalSyncSettingError, AppResources.AppName,
+				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Calendar_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
@@ -389,19 +387,19 @@ namespace BrataVik.OutlookAddin.Forms
 			// values does not trigger it.
 			if (dateRangeCombo.SelectedIndex == 2 && GetLoaded())
 			{
-				MessageBox.Show(Resources.MsgSyncSettingError, AppResources.AppName,
+				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Contacts_list_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 
-			// Indices 1 and 2 show tab 1. Every other index, including 0 and -1 with no selection,
-			// shows tab 2.
+			// Indices 1 and 2 show tab 1 (the Act! group). Every other index, including 0 and -1
+			// with no selection, shows tab 0.
 			if (dateRangeCombo.SelectedIndex == 1 || dateRangeCombo.SelectedIndex == 2)
 			{
 				settingsTabs.SelectedTabPageIndex = 1;
 			}
 			else
 			{
-				settingsTabs.SelectedTabPageIndex = 2;
+				settingsTabs.SelectedTabPageIndex = 0;
 			}
 		}
 

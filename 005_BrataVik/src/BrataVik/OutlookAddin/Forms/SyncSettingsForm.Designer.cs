@@ -485,7 +485,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.browseButton.Size = new System.Drawing.Size(160, 23);
             this.browseButton.TabIndex = 0;
             this.browseButton.Text = "Browse...";
-            this.browseButton.Click += new System.EventHandler(this.OnBrowseClick);
+            this.browseButton.Click += new System.EventHandler(this.btnSync_Click);
             // 
             // buttonGroup
             // 
@@ -546,6 +546,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.cancelButton.Size = new System.Drawing.Size(75, 23);
             this.cancelButton.TabIndex = 24;
             this.cancelButton.Text = "Close";
+            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cancelButton.Click += new System.EventHandler(this.OnFormLoad);
             // 
             // progressBar

@@ -37,7 +37,7 @@ namespace BrataVik.OutlookAddin.Forms
         private XtraTabPage advancedTab;
         private SimpleButton applyButton;
         private SimpleButton cancelButton;
-        private CheckEdit useProxyCheck;
+        private CheckEdit enableSyncCheck;
         private ComboBoxEdit calendarCombo;
         private LabelControl statusLabel;
         private ComboBoxEdit calendarCombo2;
@@ -60,24 +60,24 @@ namespace BrataVik.OutlookAddin.Forms
         private XtraTabPage logTab;
         private GroupControl buttonGroup;
         private SimpleButton testButton;
-        private LabelControl noteLabel;
+        private LabelControl logInfoLabel;
         private GroupControl footerGroup;
         private SimpleButton browseButton;
         private PanelControl bottomPanel;
         private ProgressPanel loadingPanel;
         private SimpleButton refreshButton;
         private XtraTabControl settingsTabs;
-        private XtraTabPage groupsTab;
+        private XtraTabPage optionsTab;
         private XtraTabPage filterTab;
         private GroupControl filterGroup;
         private LabelControl mailboxLabel;
         private ComboBoxEdit mailboxCombo;
         private LabelControl emptyLabel;
-        private SimpleButton defaultButton;
+        private SimpleButton resetConfigButton;
         private MarqueeProgressBarControl loadingBar;
-        private MarqueeProgressBarControl filterLoadingBar;
+        private MarqueeProgressBarControl progressBar;
         private SimpleButton resetButton;
-        private SimpleButton resetFilterButton;
+        private SimpleButton scheduleSyncButton;
         private LabelControl versionLabel;
 
         public OutlookApp OutlookApp
@@ -128,7 +128,7 @@ namespace BrataVik.OutlookAddin.Forms
                 settingsTabs.ShowTabHeader = DefaultBoolean.False;
                 // Brings the filter loading bar above the filter controls while the group list is
                 // still loading.
-                filterLoadingBar.BringToFront();
+                progressBar.BringToFront();
 
                 LoadControlDefaults();
                 LoadConfiguration();
@@ -144,7 +144,7 @@ namespace BrataVik.OutlookAddin.Forms
             {
                 // Any setup failure is logged with its full stack trace and shown to the user, so
                 // the form still opens instead of failing to show.
-                EventLogger.Log("FORM", ex.ToString(), LogLevel.Error);
+                Logger.Instance.Log(ex.ToString(), LogLevel.Error);
                 MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             // The form is marked loaded even when setup throws, so the flag means "load handler
@@ -169,7 +169,7 @@ namespace BrataVik.OutlookAddin.Forms
             // text.
             statusLabel.Text = "APPKEY_211".GetLanguageString();
             hintLabel.Text = "APPKEY_213".GetLanguageString();
-            noteLabel.Text = "APPKEY_227".GetLanguageString();
+            logInfoLabel.Text = "APPKEY_227".GetLanguageString();
             headerLabel.Text = "APPKEY_425".GetLanguageString();
             // GroupControl 언어 설정
             syncGroup.Text = "APPKEY_212".GetLanguageString();
@@ -184,8 +184,8 @@ namespace BrataVik.OutlookAddin.Forms
             advancedTab.Text = "APPKEY_231".GetLanguageString();
 
             // SimpleButton 언어 설정
-            defaultButton.Text = "APPKEY_232".GetLanguageString();
-            resetFilterButton.Text = "APPKEY_233".GetLanguageString();
+            resetConfigButton.Text = "APPKEY_232".GetLanguageString();
+            scheduleSyncButton.Text = "APPKEY_233".GetLanguageString();
             // Both reset buttons share one caption key.
             resetButton.Text = "APPKEY_233".GetLanguageString();
             browseButton.Text = "APPKEY_123".GetLanguageString();
@@ -193,7 +193,7 @@ namespace BrataVik.OutlookAddin.Forms
             refreshButton.Text = "APPKEY_374".GetLanguageString();
 
             // CheckEdit 언어 설정
-            useProxyCheck.Text = "APPKEY_269".GetLanguageString();
+            enableSyncCheck.Text = "APPKEY_269".GetLanguageString();
             confirmCheck.Text = "APPKEY_270".GetLanguageString();
             includeArchivedCheck.Text = "APPKEY_314".GetLanguageString();
             autoStartCheck.Text = "APPKEY_261".GetLanguageString();
@@ -205,7 +205,7 @@ namespace BrataVik.OutlookAddin.Forms
             {
                 // The caption is a format string, and itemIndex fills its {0} placeholder. Errors
                 // are swallowed so that a failed caption update never stops the timer loop.
-                SwitchFilterControl.SwitchLoadringWaitDialog(loadingPanel, string.Format("APPKEY_343".GetLanguageString(), itemIndex));
+                loadingPanel.Description = string.Format("APPKEY_343".GetLanguageString(), itemIndex);
             }
             catch (Exception)
             {
@@ -224,7 +224,7 @@ namespace BrataVik.OutlookAddin.Forms
         {
             loadingBar.Visible = false;
             mailboxCombo.Enabled = true;
-            filterLoadingBar.Visible = false;
+            progressBar.Visible = false;
 
             // A null or empty list leaves the combo without items and without a selection instead
             // of throwing on SelectedIndex = 0.
@@ -236,12 +236,12 @@ namespace BrataVik.OutlookAddin.Forms
 
             // Only a saved group name overrides the default first-item selection; with none saved,
             // the first group stays selected.
-            if (string.IsNullOrEmpty(config.FilterGroupName))
+            if (string.IsNullOrEmpty(config.ContactSyncSettings.GroupName))
                 return;
 
             // Setting Text instead of SelectedIndex lets a saved name show even when the fetched
             // list no longer contains it.
-            mailboxCombo.Text = config.FilterGroupName;
+            mailboxCombo.Text = config.ContactSyncSettings.GroupName;
         }
 
         private void LoadConfiguration()
@@ -249,21 +249,21 @@ namespace BrataVik.OutlookAddin.Forms
             var item = new ConfigManager();
             // A missing or unreadable saved configuration falls back to a default
             // ConfigurationItem, so config is never null after this line.
-            config = item.LoadLib() ?? new ConfigurationItem();
-            useProxyCheck.Checked = Convert.ToBoolean(config.UseProxyServer);
+            config = item.LoadConfig() ?? new ConfigurationItem();
+            enableSyncCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.Enabled);
 
-            // Each saved value is used directly as a list index, so it must lie within the combo's
-            // item range. For example, a stored value of 3 needs at least four items in that
-            // combo.
-            intervalCombo.SelectedIndex = Convert.ToInt32(config.LanguageType);
-            calendarCombo.SelectedIndex = Convert.ToInt32(config.SendType);
-            languageCombo.SelectedIndex = Convert.ToInt32(config.HistorySaveType);
-            logCombo.SelectedIndex = Convert.ToInt32(config.ThemeType);
-            autoStartCheck.Checked = Convert.ToBoolean(config.BatchSave);
-            calendarCombo2.SelectedIndex = Convert.ToInt32(config.CalendarType);
-            includeArchivedCheck.Checked = Convert.ToBoolean(config.UseCompanyFilter);
-            confirmCheck.Checked = Convert.ToBoolean(config.UseGroupFilter);
-            dateRangeCombo.SelectedIndex = Convert.ToInt32(config.AutoSyncType);
+            // The directions are list indexes (SyncSettings.OutlookToAct, ActToOutlook,
+            // BothDirections); intervals and date ranges are found in their lists by value, and
+            // a value no list has leaves its combo without a selection.
+            intervalCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.FutureDays);
+            calendarCombo.SelectedIndex = Convert.ToInt32(config.ActivitySyncSettings.SyncDirection);
+            languageCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ContactSyncSettings.SyncIntervalMinutes);
+            logCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.PastDays);
+            autoStartCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.SyncNewRecordsOnly);
+            calendarCombo2.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ActivitySyncSettings.SyncIntervalMinutes);
+            includeArchivedCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.SyncNewRecordsOnly);
+            confirmCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.Enabled);
+            dateRangeCombo.SelectedIndex = Convert.ToInt32(config.ContactSyncSettings.SyncDirection);
         }
     }
 }

@@ -45,6 +45,7 @@ namespace BrataVik.OutlookAddin.Properties
         internal static global::System.Drawing.Bitmap AdminSmall => (global::System.Drawing.Bitmap)ResourceManager.GetObject("AdminSmall", Culture);
         internal static global::System.Drawing.Bitmap AdminLarge => (global::System.Drawing.Bitmap)ResourceManager.GetObject("AdminLarge", Culture);
         internal static global::System.Drawing.Bitmap DocsSmall => (global::System.Drawing.Bitmap)ResourceManager.GetObject("DocsSmall", Culture);
+        internal static global::System.Drawing.Bitmap AppIcon => (global::System.Drawing.Bitmap)ResourceManager.GetObject("AppIcon", Culture);
         internal static global::System.Drawing.Bitmap DocsLarge => (global::System.Drawing.Bitmap)ResourceManager.GetObject("DocsLarge", Culture);
     }
 }
