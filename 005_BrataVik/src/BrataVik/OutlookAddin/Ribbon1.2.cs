@@ -307,8 +307,8 @@ namespace BrataVik.OutlookAddin
             dialog.Left = rectangle.Right - dialog.Width;
             dialog.Top = rectangle.Bottom - dialog.Height;
             dialog.UseWaitCursor = true;
-            dialog.StartDate = syncFrom;
-            dialog.EndDate = syncTo;
+            dialog.FromDate = syncFrom;
+            dialog.ToDate = syncTo;
             dialog.AutoClose = configItem.AutoCloseSyncWindow;
             // Shown modeless, so this handler returns while the sync window stays open.
             dialog.Show();

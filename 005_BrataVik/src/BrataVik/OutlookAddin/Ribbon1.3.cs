@@ -80,7 +80,7 @@ namespace BrataVik.OutlookAddin
             vfrmSyncNow.Left = rectArea.Left + rectArea.Width - vfrmSyncNow.Width;
             vfrmSyncNow.Top = rectArea.Top + rectArea.Height - vfrmSyncNow.Height;
             vfrmSyncNow.LoadHistoryData = true;
-            vfrmSyncNow.ContactMap = GetContactMap(configItem);
+            vfrmSyncNow.ContactFieldMap = (Shared.ContactFieldMap)GetContactMap(configItem);
             vfrmSyncNow.CustomFields = GetCustomFields(configItem);
             vfrmSyncNow.FieldsToDupeCheck = configItem.FieldsToDupeCheck;
             vfrmSyncNow.RecordsToSync = GetRecordsToSync(GetContactSyncDirection(configItem));

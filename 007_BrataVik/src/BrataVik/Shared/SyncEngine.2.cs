@@ -20,14 +20,14 @@ namespace BrataVik.Shared
       ActivityTemplate activity = null;
       if (activityId != Guid.Empty)
       {
-        var existingActivity = dNCLWGhvAm.Activities.GetActivityListFromIDs(new Guid[] { activityId });
+        var existingActivity = mActFramework.Activities.GetActivityListFromIDs(new Guid[] { activityId });
         if (existingActivity != null && existingActivity.Count > 0)
         {
           var a1 = (Activity)existingActivity[0];
           // The activity was changed more recently in Act, keep it as it is
-          if (a1.EditDate > a.LastModified)
+          if (a1.EditDate > a.ModifiedDate)
           {
-            ncvLPK22Lo.Log(a.Subject + ": the activity is newer in Act and is not updated.", LogLevel.WARNING);
+            mLogger.Log(a.Regarding + ": the activity is newer in Act and is not updated.", LogLevel.WARNING);
             return a1.ActivityID;
           }
 
@@ -39,13 +39,13 @@ namespace BrataVik.Shared
             // A HashSet keeps a contact that matches several recipient addresses from being added
             // twice.
             var existingAttendeeIDs = new HashSet<Guid>();
-            delegateGrantor = dNCLWGhvAm.CalendarDelegates.GetCalendarDelegateGrantor(dNCLWGhvAm.CurrentUser.ID);
+            delegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
             a1.CalendarDelegateGrantor = delegateGrantor;
-            a1.StartTime = a.Start;
-            a1.EndTime = a.End;
-            a1.IsTimeless = a.IsAllDay;
-            a1.Regarding = a.Subject;
-            a1.Details = a.Notes;
+            a1.StartTime = a.StartTime;
+            a1.EndTime = a.EndTime;
+            a1.IsTimeless = a.IsTimeless;
+            a1.Regarding = a.Regarding;
+            a1.Details = a.Details;
             a1.Location = a.Location;
             // Duration is copied only on update; a new activity gets StartTime and EndTime alone.
             a1.Duration = a.Duration;
@@ -66,35 +66,35 @@ namespace BrataVik.Shared
             // An activity always gets at least one contact: the current user's contact when no
             // recipient address matched a contact.
             if (existingAttendeeIDs.Count == 0)
-              a1.Contacts.Add(dNCLWGhvAm.CurrentUser.Contact);
+              a1.Contacts.Add(mActFramework.CurrentUser.Contact);
             else
             {
               foreach (var id in existingAttendeeIDs)
-                a1.Contacts.Add(dNCLWGhvAm.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+                a1.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
             }
 
-            a1.Priority = a.Priority;
+            a1.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
             a1.IsPrivate = a.IsPrivate;
-            ncvLPK22Lo.Log("Saving activity.");
+            mLogger.Log("Saving activity.");
             a1.Update();
             return a1.ActivityID;
           }
 
-          ncvLPK22Lo.Log("The existing activity cannot be updated, a new activity is created.");
+          mLogger.Log("The existing activity cannot be updated, a new activity is created.");
         }
       }
 
       // Prepare properties
-      activity = dNCLWGhvAm.Activities.CreateActivityTemplate();
+      activity = mActFramework.Activities.CreateActivityTemplate();
       CalendarDelegateGrantor calendarDelegateGrantor = null;
       var attendeeIDs = new HashSet<Guid>();
-      calendarDelegateGrantor = dNCLWGhvAm.CalendarDelegates.GetCalendarDelegateGrantor(dNCLWGhvAm.CurrentUser.ID);
+      calendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
       activity.CalendarDelegateGrantor = calendarDelegateGrantor;
-      activity.StartTime = a.Start;
-      activity.EndTime = a.End;
-      activity.IsTimeless = a.IsAllDay;
-      activity.Regarding = a.Subject;
-      activity.Details = a.Notes;
+      activity.StartTime = a.StartTime;
+      activity.EndTime = a.EndTime;
+      activity.IsTimeless = a.IsTimeless;
+      activity.Regarding = a.Regarding;
+      activity.Details = a.Details;
       activity.Location = a.Location;
 
       // Attendees
@@ -111,39 +111,39 @@ namespace BrataVik.Shared
         }
       }
       if (attendeeIDs.Count == 0)
-        activity.Contacts.Add(dNCLWGhvAm.CurrentUser.Contact);
+        activity.Contacts.Add(mActFramework.CurrentUser.Contact);
       else
       {
         foreach (var id in attendeeIDs)
-          activity.Contacts.Add(dNCLWGhvAm.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+          activity.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
       }
 
-      activity.Priority = a.Priority;
+      activity.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
       activity.IsPrivate = a.IsPrivate;
 
       // Type resolution order: the mapped name, then the standard Meeting type for "Meeting", then
       // the first type the database returns.
-      var type = dNCLWGhvAm.Activities.GetActivityType(tfNLTUTeGb(a.ActivityType));
+      var type = mActFramework.Activities.GetActivityType(ToString(a.ActivityType));
       if (type == null)
       {
         if (a.ActivityType == "Meeting")
-          type = dNCLWGhvAm.Activities.GetActivityType(StandardActivityType.Meeting);
+          type = mActFramework.Activities.GetActivityType(StandardActivityType.Meeting);
         else
-          type = dNCLWGhvAm.Activities.GetActivityTypes()[0];
+          type = mActFramework.Activities.GetActivityTypes()[0];
       }
       activity.ActivityType = type;
 
       // Save activity
-      ncvLPK22Lo.Log("Saving activity.");
+      mLogger.Log("Saving activity.");
       activity.Update();
-      ncvLPK22Lo.Log("Activity saved.");
+      mLogger.Log("Activity saved.");
       try
       {
-        var savedActivity = dNCLWGhvAm.Activities.GetActivityListFromIDs(new Guid[] { activity.ID })[0];
+        var savedActivity = mActFramework.Activities.GetActivityListFromIDs(new Guid[] { activity.ID })[0];
       }
       catch
       {
-        ncvLPK22Lo.Log("The saved activity could not be loaded again.", LogLevel.ERROR);
+        mLogger.Log("The saved activity could not be loaded again.", LogLevel.ERROR);
       }
       return activity.ID;
     }
@@ -156,32 +156,32 @@ namespace BrataVik.Shared
 
       // Search the address in every e-mail field of the contacts
       var criteria = new List<Criteria>();
-      ContactFieldDescriptor[] fields = dNCLWGhvAm.Contacts.GetContactFieldDescriptors();
+      ContactFieldDescriptor[] fields = mActFramework.Contacts.GetContactFieldDescriptors();
       for (int i = 0; i < fields.Length; i++)
       {
         var field = fields[i];
         if (field.ACTFieldType == FieldDataType.Email)
-          criteria.Add(new Criteria(LogicalOperator.Or, 0, 0, dNCLWGhvAm.Lookups.GetCriteriaColumn(field), OperatorEnum.EqualTo, email));
+          criteria.Add(new Criteria(LogicalOperator.Or, 0, 0, mActFramework.Lookups.GetCriteriaColumn(field), OperatorEnum.EqualTo, email));
       }
       // With no e-mail field descriptors the list is empty and indexing Count - 1 throws; with one
       // or more, the last criterion closes the OR chain.
       criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.End;
-      return dNCLWGhvAm.Lookups.LookupContactsReplace(criteria.ToArray(), true, true).GetContacts(new SortCriteria[0]);
+      return mActFramework.Lookups.LookupContactsReplace(criteria.ToArray(), true, true).GetContacts(new SortCriteria[0]);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ActivitySyncActToOutlook(DateTime fromDate, DateTime toDate, string activityType, bool syncNewOnly, CancellationToken ct, Action<int> progressCallback)
     {
-      ncvLPK22Lo.Log("-----------------------------------------" + Environment.NewLine +
+      mLogger.Log("-----------------------------------------" + Environment.NewLine +
                           "Synchronizing Act --> Outlook" + Environment.NewLine +
                           "-----------------------------------------" + Environment.NewLine);
-      ncvLPK22Lo.Log($"From date: {fromDate}");
-      ncvLPK22Lo.Log($"To date: {toDate}");
+      mLogger.Log($"From date: {fromDate}");
+      mLogger.Log($"To date: {toDate}");
 
       // Only activities scheduled for the current user are pushed; activityType is not applied to
       // this filter.
-      var acts = new IActivityFilterCriteria[] { new ActivityStaticTextFilterCriteria($"?aus_person_id='{dNCLWGhvAm.CurrentUser.ID}'") };
-      var resultTable = dNCLWGhvAm.Activities.GetTaskListItems(null, acts.ToArray(), fromDate, toDate, FirstInstanceRestriction.ActivityOnly, true);
+      var acts = new IActivityFilterCriteria[] { new ActivityStaticTextFilterCriteria($"?aus_person_id='{mActFramework.CurrentUser.ID}'") };
+      var resultTable = mActFramework.Activities.GetTaskListItems(null, acts.ToArray(), fromDate, toDate, FirstInstanceRestriction.ActivityOnly, true);
       if (resultTable == null)
         return;
         int progress = 0;

@@ -60,14 +60,14 @@ namespace BrataVik.Shared
          if (activity.IsCleared || activity.IsDeleted)
          {
             item.Delete();
-            Marshal.FinalReleaseComObject(item);
+            OutlookHelper.ReleaseComObject(item);
             return;
          } // if
 
          // the Outlook item was changed after the activity
          if (item.LastModificationTime > activity.EditDate && exists)
          {
-            Logger.Default.Write(activity.Regarding + "", LogLevel.WARNING);
+            Logger.Default.Log(activity.Regarding + "", LogLevel.WARNING);
             return;
          } // if
 
@@ -116,11 +116,11 @@ namespace BrataVik.Shared
          // done all
          item.Save();
 
-         Logger.Default.Flow("" + item.EntryID);
+         Logger.Default.Log("" + item.EntryID);
 
          // The item is released here, after Save, and again before the early return on delete; the
          // early return on a newer Outlook edit does not release it.
-         Marshal.FinalReleaseComObject(item);
+         OutlookHelper.ReleaseComObject(item);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
@@ -191,18 +191,18 @@ namespace BrataVik.Shared
                // namespace are released only when nothing matches.
                foreach (AppointmentItem result in found)
                {
-                  Logger.Default.Flow("SyncEngine.GetActivityInOutlookById " + result.EntryID + ":" + result.Start);
+                  Logger.Default.Log("SyncEngine.GetActivityInOutlookById " + result.EntryID + ":" + result.Start);
                   return result;
                }
             }
 
             // cleanup
             if (found != null)
-               Marshal.FinalReleaseComObject(found);
+               OutlookHelper.ReleaseComObject(found);
 
-            Marshal.FinalReleaseComObject(items);
-            Marshal.FinalReleaseComObject(folder);
-            Marshal.FinalReleaseComObject(ns);
+            OutlookHelper.ReleaseComObject(items);
+            OutlookHelper.ReleaseComObject(folder);
+            OutlookHelper.ReleaseComObject(ns);
          }
          catch { }
 
@@ -257,7 +257,7 @@ namespace BrataVik.Shared
          }
          catch (System.Exception ex)
          {
-            ncvLPK22Lo.Write("Unable to retrieve mail item from " + folder.FolderPath + ": " + ex, LogLevel.ERROR);
+            mLogger.Log("Unable to retrieve mail item from " + folder.FolderPath + ": " + ex, LogLevel.ERROR);
          }
 
          return null;
@@ -276,19 +276,19 @@ namespace BrataVik.Shared
             MailItem result = items.Find(filter) as MailItem;
             if (result != null)
             {
-               ncvLPK22Lo.Flow("Found match for " + result.Subject + " in " + folder.FolderPath);
+               mLogger.Log("Found match for " + result.Subject + " in " + folder.FolderPath);
                return result;
             }
          } catch (System.Exception exception)
          {
-            ncvLPK22Lo.Write("Unable to retrieve mail item from " + folder.FolderPath + ": " + exception.ToString(), LogLevel.ERROR);
+            mLogger.Log("Unable to retrieve mail item from " + folder.FolderPath + ": " + exception.ToString(), LogLevel.ERROR);
          }
          finally
          {
             // Items is released on every path, while a found mail is returned to the caller
             // unreleased.
             if (items != null)
-               Marshal.FinalReleaseComObject(items);
+               OutlookHelper.ReleaseComObject(items);
          }
 
          return null;
@@ -358,29 +358,29 @@ namespace BrataVik.Shared
             // namespace before the caller receives it.
             foreach (ContactItem result in items.Restrict(filter))
             {
-               Logger.Default.Flow("SyncEngine.GetContactInOutlookById -> " + result.EntryID);
+               Logger.Default.Log("SyncEngine.GetContactInOutlookById -> " + result.EntryID);
                return result;
             }
          }
          catch (System.Exception ex)
          {
-            Logger.Default.Write(ex.ToString(), LogLevel.ERROR);
+            Logger.Default.Log(ex.ToString(), LogLevel.ERROR);
          }
          finally
          {
             if (items != null)
             {
-               Marshal.FinalReleaseComObject(items);
+               OutlookHelper.ReleaseComObject(items);
             }
 
             if (folder != null)
             {
-               Marshal.FinalReleaseComObject(folder);
+               OutlookHelper.ReleaseComObject(folder);
             }
 
             if (ns != null)
             {
-               Marshal.FinalReleaseComObject(ns);
+               OutlookHelper.ReleaseComObject(ns);
             }
          }
 

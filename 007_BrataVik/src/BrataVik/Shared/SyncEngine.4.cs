@@ -24,14 +24,14 @@ namespace BrataVik.Shared
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ContactSyncActToOutlook(DateTime originalLastSync, string groupName, bool syncNew, ContactFieldMap map, HashSet<string> fieldsToDupeCheck, string overwriteAction, CancellationToken token, Action<int> progressCallback)
         {
-            ncvLPK22Lo.Log(null);
-            var dateField = dNCLWGhvAm.Contacts.GetContactFieldDescriptor(null, true);
+            mLogger.Log(null);
+            var dateField = mActFramework.Contacts.GetContactFieldDescriptor(null, true);
             // A never-synced state arrives as DateTime.MinValue. It is replaced with a fixed early
             // date so the edit-date comparison still treats every contact as changed.
             if (originalLastSync == DateTime.MinValue)
                 originalLastSync = new DateTime(1990, 1, 1);
 
-            var group = dNCLWGhvAm.Groups.GetGroups(null).OfType<Act.Framework.Groups.Group>()
+            var group = mActFramework.Groups.GetGroups(null).OfType<Act.Framework.Groups.Group>()
                                           .FirstOrDefault(x => x.Name == groupName);
 
             // An unknown group name is a hard error rather than an empty sync, because the caller
@@ -55,7 +55,7 @@ namespace BrataVik.Shared
                         if (token.IsCancellationRequested) return;
                         // The contact is fetched again by ID rather than using the group
                         // enumeration item, and all field reads below come from this fetched copy.
-                        Act.Framework.Contacts.Contact c = dNCLWGhvAm.Contacts.GetContactsByID(null, cg.ID).FirstOrDefault() as Act.Framework.Contacts.Contact;
+                        Act.Framework.Contacts.Contact c = mActFramework.Contacts.GetContactsByID(null, cg.ID).FirstOrDefault() as Act.Framework.Contacts.Contact;
 
                         // Only contacts whose edit date falls after the last sync are counted and
                         // sent. The progress count therefore reflects changed contacts, not the
@@ -72,7 +72,7 @@ namespace BrataVik.Shared
                         var isNew = false;
                         if (o == null)
                         {
-                            ncvLPK22Lo.Log(null);
+                            mLogger.Log(null);
                             // A missing Outlook item means this Act contact has never been linked,
                             // so a new Outlook contact is created and isNew marks it for the
                             // checks below.
@@ -92,8 +92,8 @@ namespace BrataVik.Shared
                         // creation time would otherwise always be later than the Act edit.
                         if (o.LastModificationTime > c.LastModified && !isNew)
                         {
-                            ncvLPK22Lo.Log(null);
-                            ncvLPK22Lo.Log(null + o.FullName);
+                            mLogger.Log(null);
+                            mLogger.Log(null + o.FullName);
                             continue;
                         }
 
@@ -101,38 +101,38 @@ namespace BrataVik.Shared
                         o.LastName = c.LastName;
                         o.FullName = c.FullName;
 
-                        o.IMAddress = GetFieldValueByMap(c, map.IMAddress, dNCLWGhvAm);
-                        o.Department = GetFieldValueByMap(c, map.Department, dNCLWGhvAm);
-                        o.WebPage = GetFieldValueByMap(c, map.Website, dNCLWGhvAm);
-                        o.BusinessTelephoneNumber = GetFieldValueByMap(c, map.PrimaryPhone, dNCLWGhvAm);
-                        o.HomeTelephoneNumber = GetFieldValueByMap(c, map.HomePhone, dNCLWGhvAm);
-                        o.MobileTelephoneNumber = GetFieldValueByMap(c, map.MobilePhone, dNCLWGhvAm);
-                        o.BusinessFaxNumber = GetFieldValueByMap(c, map.FaxPhone, dNCLWGhvAm);
-                        o.OtherTelephoneNumber = GetFieldValueByMap(c, map.OtherPhone, dNCLWGhvAm);
-                        o.Email1Address = GetFieldValueByMap(c, map.Email1, dNCLWGhvAm);
-                        o.Email2Address = GetFieldValueByMap(c, map.Email2, dNCLWGhvAm);
-                        o.Email3Address = GetFieldValueByMap(c, map.Email3, dNCLWGhvAm);
+                        o.IMAddress = GetContactFieldValue(c, map.IMAddress, mActFramework);
+                        o.Department = GetContactFieldValue(c, map.Department, mActFramework);
+                        o.WebPage = GetContactFieldValue(c, map.Website, mActFramework);
+                        o.BusinessTelephoneNumber = GetContactFieldValue(c, map.PrimaryPhone, mActFramework);
+                        o.HomeTelephoneNumber = GetContactFieldValue(c, map.HomePhone, mActFramework);
+                        o.MobileTelephoneNumber = GetContactFieldValue(c, map.MobilePhone, mActFramework);
+                        o.BusinessFaxNumber = GetContactFieldValue(c, map.FaxPhone, mActFramework);
+                        o.OtherTelephoneNumber = GetContactFieldValue(c, map.OtherPhone, mActFramework);
+                        o.Email1Address = GetContactFieldValue(c, map.Email1, mActFramework);
+                        o.Email2Address = GetContactFieldValue(c, map.Email2, mActFramework);
+                        o.Email3Address = GetContactFieldValue(c, map.Email3, mActFramework);
 
-                        o.BusinessAddressStreet = GetFieldValueByMap(c, map.BusAddress, dNCLWGhvAm);
-                        o.BusinessAddressCity = GetFieldValueByMap(c, map.BusCity, dNCLWGhvAm);
-                        o.BusinessAddressState = GetFieldValueByMap(c, map.BusProvince, dNCLWGhvAm);
-                        o.BusinessAddressPostalCode = GetFieldValueByMap(c, map.BusPostalCode, dNCLWGhvAm);
-                        o.BusinessAddressCountry = GetFieldValueByMap(c, map.BusCountry, dNCLWGhvAm);
+                        o.BusinessAddressStreet = GetContactFieldValue(c, map.BusAddress, mActFramework);
+                        o.BusinessAddressCity = GetContactFieldValue(c, map.BusCity, mActFramework);
+                        o.BusinessAddressState = GetContactFieldValue(c, map.BusProvince, mActFramework);
+                        o.BusinessAddressPostalCode = GetContactFieldValue(c, map.BusPostalCode, mActFramework);
+                        o.BusinessAddressCountry = GetContactFieldValue(c, map.BusCountry, mActFramework);
 
-                        o.HomeAddressStreet = GetFieldValueByMap(c, map.HomeAddress, dNCLWGhvAm);
-                        o.HomeAddressCity = GetFieldValueByMap(c, map.HomeCity, dNCLWGhvAm);
-                        o.HomeAddressState = GetFieldValueByMap(c, map.HomeProvince, dNCLWGhvAm);
-                        o.HomeAddressPostalCode = GetFieldValueByMap(c, map.HomePostalCode, dNCLWGhvAm);
-                        o.HomeAddressCountry = GetFieldValueByMap(c, map.HomeCountry, dNCLWGhvAm);
+                        o.HomeAddressStreet = GetContactFieldValue(c, map.HomeAddress, mActFramework);
+                        o.HomeAddressCity = GetContactFieldValue(c, map.HomeCity, mActFramework);
+                        o.HomeAddressState = GetContactFieldValue(c, map.HomeProvince, mActFramework);
+                        o.HomeAddressPostalCode = GetContactFieldValue(c, map.HomePostalCode, mActFramework);
+                        o.HomeAddressCountry = GetContactFieldValue(c, map.HomeCountry, mActFramework);
 
-                        o.OtherAddressStreet = GetFieldValueByMap(c, map.OtherAddress, dNCLWGhvAm);
-                        o.OtherAddressCity = GetFieldValueByMap(c, map.OtherCity, dNCLWGhvAm);
-                        o.OtherAddressState = GetFieldValueByMap(c, map.OtherProvince, dNCLWGhvAm);
-                        o.OtherAddressPostalCode = GetFieldValueByMap(c, map.OtherPostalCode, dNCLWGhvAm);
-                        o.OtherAddressCountry = GetFieldValueByMap(c, map.OtherCountry, dNCLWGhvAm);
+                        o.OtherAddressStreet = GetContactFieldValue(c, map.OtherAddress, mActFramework);
+                        o.OtherAddressCity = GetContactFieldValue(c, map.OtherCity, mActFramework);
+                        o.OtherAddressState = GetContactFieldValue(c, map.OtherProvince, mActFramework);
+                        o.OtherAddressPostalCode = GetContactFieldValue(c, map.OtherPostalCode, mActFramework);
+                        o.OtherAddressCountry = GetContactFieldValue(c, map.OtherCountry, mActFramework);
 
-                        o.JobTitle = GetFieldValueByMap(c, map.JobTitle, dNCLWGhvAm);
-                        o.CompanyName = GetFieldValueByMap(c, map.Company, dNCLWGhvAm);
+                        o.JobTitle = GetContactFieldValue(c, map.JobTitle, mActFramework);
+                        o.CompanyName = GetContactFieldValue(c, map.Company, mActFramework);
 
                         // Reminders are turned off so that writing a contact never creates a
                         // reminder in Outlook.
@@ -147,13 +147,13 @@ namespace BrataVik.Shared
                         // The COM reference is released on every pass so Outlook items do not pile
                         // up during large groups. If an exception is thrown earlier, this line is
                         // skipped.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(o);
+                        OutlookHelper.ReleaseComObject(o);
                     }
                     catch (System.Exception im)
                     {
                         // A failure on one contact is logged and the loop moves on, so one bad
                         // record does not stop the rest of the group.
-                        ncvLPK22Lo.Log(null + im.Message, LogLevel.ERROR);
+                        mLogger.Log(null + im.Message, LogLevel.ERROR);
                     }
                 }
             }
@@ -169,7 +169,7 @@ namespace BrataVik.Shared
         public void ContactSyncOutlookToAct(DateTime lastSyncTime, bool syncNew, ContactFieldMap map, HashSet<string> fieldsToDupeCheck, string overwriteAction, CancellationToken token, Action<int> progressCallback)
         {
 
-            ncvLPK22Lo.Log(null);
+            mLogger.Log(null);
             try
             {
                 var current = OutlookApp.GetNamespace(null);
@@ -203,10 +203,10 @@ namespace BrataVik.Shared
 
                         SendContactItemToAct(contact, syncNew, map, fieldsToDupeCheck, overwriteAction);
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_contacts);
+                    OutlookHelper.ReleaseComObject(_contacts);
                 }
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(outlook);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(current);
+                OutlookHelper.ReleaseComObject(outlook);
+                OutlookHelper.ReleaseComObject(current);
             }
             catch
             {
@@ -302,13 +302,13 @@ namespace BrataVik.Shared
             }
 
             //compare dates by UID
-            var origDate = dNCLWGhvAm.Contacts.GetContactsByID(new Act.Shared.Collections.SortCriteria[0], dupeContacts.ToArray())[0].LastModified;
+            var origDate = mActFramework.Contacts.GetContactsByID(new Act.Shared.Collections.SortCriteria[0], dupeContacts.ToArray())[0].LastModified;
             var currDate = contact.LastModificationTime;
             // If the Act record was edited after the Outlook copy, Act wins and this direction
             // does not overwrite it.
             if (origDate > currDate)
             {
-                ncvLPK22Lo.Log(null);
+                mLogger.Log(null);
                 return;
             }
 
@@ -359,7 +359,7 @@ namespace BrataVik.Shared
             // Guid.Parse throws when the stored value is not a valid GUID text, so a corrupted
             // property raises an error to the caller instead of returning null.
             Guid cid = Guid.Parse(fldValue.ToString());
-            Act.Framework.Contacts.ContactList c = dNCLWGhvAm.Contacts.GetContactsByID(new Act.Shared.Collections.SortCriteria[0], cid);
+            Act.Framework.Contacts.ContactList c = mActFramework.Contacts.GetContactsByID(new Act.Shared.Collections.SortCriteria[0], cid);
             if (c == null || c.Count == 0)
             {
                 return null;
@@ -378,11 +378,11 @@ namespace BrataVik.Shared
         [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> CreateEmptyContact(string fullName)
         {
-            ncvLPK22Lo.Log(null + fullName);
-            Act.Framework.Contacts.Contact newCont = dNCLWGhvAm.Contacts.CreateContact();
+            mLogger.Log(null + fullName);
+            Act.Framework.Contacts.Contact newCont = mActFramework.Contacts.CreateContact();
             newCont.FullName = fullName;
             newCont.Update();
-            ncvLPK22Lo.Log(null + newCont.ID.ToString());
+            mLogger.Log(null + newCont.ID.ToString());
             return new HashSet<Guid> { newCont.ID };
         }
         /// <summary>
@@ -408,9 +408,9 @@ namespace BrataVik.Shared
                     // records is not a List of object, and that error is caught and logged below.
                     List<object> objs = (List<object>)records;
                     //link the Contact to the Company
-                    LinkContactToCompany(contact, (Act.Framework.Companies.Company)objs[0]);
+                    ActEngine.ActProcessor.LinkContactToCompany(contact, (Act.Framework.Companies.Company)objs[0]);
                     //Update the edited Date(to trigger the sync)
-                    MarkRecordAsModified(contact);
+                    ActEngine.ActProcessor.UpdateEntity(contact);
                 }
                 else if (recordType == Act.Framework.RecordType.Group) //Group Filter
                 {
@@ -418,10 +418,10 @@ namespace BrataVik.Shared
                     foreach (Act.Framework.Groups.Group g in (List<object>)records)
                     {
                         //Link the Contact to the Group using the new method
-                        LinkContactToGroup(g, GetOrCreateContactIDGroupUsingGroupIDAPI(dNCLWGhvAm, contact));
+                        ActEngine.ActProcessor.AppendStaticContacts2(g, ActEngine.ActProcessor.GetContactAsList(mActFramework.Contacts, contact));
 
                         //Update the edited Date (to trigger the sync)
-                        MarkRecordAsModified(g);
+                        ActEngine.ActProcessor.UpdateEntity(g);
                     }
                 }
                 else if (recordType == Act.Framework.RecordType.Opportunity) //Opportunity Filter
@@ -430,10 +430,10 @@ namespace BrataVik.Shared
                     foreach (Act.Framework.Opportunities.Opportunity p in (List<object>)records)
                     {
                         //2-way Sync
-                        LinkContactToOppSerial(p, new Guid[] { GetContactIDsFromContact(contact) }, new Guid[] { });
+                        ActEngine.ActProcessor.UpdateOpportunityContacts(p, new Guid[] { contact.ID }, new Guid[] { });
 
                         //Update the edited Date (to trigger the sync)
-                        MarkRecordAsModified(p);
+                        ActEngine.ActProcessor.UpdateEntity(p);
                     }
                 }
             }
@@ -441,7 +441,7 @@ namespace BrataVik.Shared
             {
                 // A failed link is logged and swallowed, so the caller's sync carries on even if
                 // linking fails partway through the list.
-                ncvLPK22Lo.Log(z.ToString(), LogLevel.ERROR);
+                mLogger.Log(z.ToString(), LogLevel.ERROR);
             }
         }
     }

@@ -36,14 +36,14 @@ namespace BrataVik.Shared
                 return;
             }
 
-            log.Log("Updating: " + field.DisplayName);
-            log.Log("    Value: " + value);
+            mLogger.Log("Updating: " + field.DisplayName);
+            mLogger.Log("    Value: " + value);
 
             try
             {
                 // The old value is read once, before branching. It serves both the blank rule and
                 // the change check in each type branch.
-                string oldDataString = ToSafeString(field.GetValue(entity));
+                string oldDataString = ToString(field.GetValue(entity));
                 // With OverwriteIfBlank, a field that already holds any text is left alone. Only a
                 // null or empty old value counts as blank, so a value of just spaces still blocks
                 // the write.
@@ -73,7 +73,7 @@ namespace BrataVik.Shared
                         }
                         catch (Exception ex)
                         {
-                            log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                            mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
                         }
 
                         break;
@@ -94,14 +94,14 @@ namespace BrataVik.Shared
                             // of 1 March 2020 stays when the source gives 15 February 2020. If
                             // either string does not parse as a date, the exception is logged and
                             // the field keeps its value.
-                            if (oldDataString.IsNullOrEmptyString() || x > Convert.ToDateTime(oldDataString))
+                            if (string.IsNullOrEmpty(oldDataString) || x > Convert.ToDateTime(oldDataString))
                             {
                                 field.SetValue(entity, x);
                             }
                         }
                         catch (Exception ex)
                         {
-                            log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                            mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
                         }
 
                         break;
@@ -113,14 +113,14 @@ namespace BrataVik.Shared
 
                             // Decimals are compared as numbers, so "5.0" against a stored "5" is
                             // not rewritten. Convert.ToDecimal turns a null value into 0.
-                            if (oldDataString.IsNullOrEmptyString() || x != Convert.ToDecimal(oldDataString))
+                            if (string.IsNullOrEmpty(oldDataString) || x != Convert.ToDecimal(oldDataString))
                             {
                                 field.SetValue(entity, x);
                             }
                         }
                         catch (Exception ex)
                         {
-                            log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                            mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
                         }
 
                         break;
@@ -131,14 +131,14 @@ namespace BrataVik.Shared
                             // Integers are compared as numbers, so "012" equals "12". Text such as
                             // "1.5" throws a FormatException, which is logged and leaves the field
                             // unchanged.
-                            if (oldDataString.IsNullOrEmptyString() || x != Convert.ToInt32(oldDataString))
+                            if (string.IsNullOrEmpty(oldDataString) || x != Convert.ToInt32(oldDataString))
                             {
                                 field.SetValue(entity, x);
                             }
                         }
                         catch (Exception ex)
                         {
-                            log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                            mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
                         }
 
                         break;
@@ -148,24 +148,24 @@ namespace BrataVik.Shared
                             // Only the exact strings "Yes", "True" and "1" count as yes. Any other
                             // text, including "yes" or "true" in lower case, goes down the no
                             // path.
-                            if (InteropHelper.ConvertToString(value) == "Yes"
-                                || InteropHelper.ConvertToString(value) == "True"
+                            if (ToString(value) == "Yes"
+                                || ToString(value) == "True"
                                 || value == "1")
                             {
-                                if (InteropHelper.ConvertToString(oldDataString) != "True")
+                                if (ToString(oldDataString) != "True")
                                 {
                                     field.SetValue(entity, true);
                                 }
                             }
-                            else if (InteropHelper.ConvertToString(oldDataString) != "False"
-                                && InteropHelper.ConvertToString(oldDataString) != string.Empty)
+                            else if (ToString(oldDataString) != "False"
+                                && ToString(oldDataString) != string.Empty)
                             {
                                 field.SetValue(entity, false);
                             }
                         }
                         catch (Exception ex)
                         {
-                            log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                            mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
                         }
 
                         break;
@@ -178,7 +178,7 @@ namespace BrataVik.Shared
             }
             catch (Exception ex)
             {
-                log.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToDebugString()), LogLevel.ERROR);
+                mLogger.Log(string.Format(" Exception updating field {0} ... {1}", field, ex.ToString()), LogLevel.ERROR);
             }
         }
 
@@ -201,27 +201,27 @@ namespace BrataVik.Shared
             ContactList contacts;
             Guid id;
             // A null list is logged, and Guid.Empty is returned as the not-found result.
-            if ((contacts = act.Contacts.GetContactsByID(new SortCriteria[0], lstConID.ToArray())) == null)
+            if ((contacts = mActFramework.Contacts.GetContactsByID(new SortCriteria[0], lstConID.ToArray())) == null)
             {
-                log.Log("Error: " + "Failed to find Contact");
+                mLogger.Log("Error: " + "Failed to find Contact");
                 return Guid.Empty;
             }
 
             // Only the first contact returned is updated. Any other IDs in lstConID are not
             // touched.
             Contact contact = contacts[0];
-            log.Log("Contact.GetNotes: " + contact.ToString());
+            mLogger.Log("Contact.GetNotes: " + contact.ToString());
 
             // Organisation, group and opportunity links are checked before any field is written.
-            this.CheckGroup(contact, Company, RecordType.Organisation);
-            this.CheckGroup(contact, GroupList, RecordType.Group);
-            this.CheckGroup(contact, OppList, RecordType.Opportunity);
+            this.LinkContactToRecords(contact, Company, RecordType.Organisation);
+            this.LinkContactToRecords(contact, GroupList, RecordType.Group);
+            this.LinkContactToRecords(contact, OppList, RecordType.Opportunity);
 
             // The FullName and Company mappings are always replaced with the display names of the
             // "Full Name" and "Organisation" fields, whatever the map held. This changes the
             // caller's map object.
-            contactMap.FullName = act.Contacts.GetContactFieldDescriptor("Full Name", true).DisplayName;
-            contactMap.Company = act.Contacts.GetContactFieldDescriptor("Organisation", true).DisplayName;
+            contactMap.FullName = mActFramework.Contacts.GetContactFieldDescriptor("Full Name", true).DisplayName;
+            contactMap.Company = mActFramework.Contacts.GetContactFieldDescriptor("Organisation", true).DisplayName;
             this.UpdateEntity(contactData.FullName, this.GetMapContactFieldDescriptor(contactMap.FullName), contact, updateType);
             // The birthday travels as a current-culture short date string and is parsed back by
             // UpdateEntity in the same culture.
@@ -274,24 +274,24 @@ namespace BrataVik.Shared
         private ContactFieldDescriptor GetMapContactFieldDescriptor(string fieldName)
         {
             // A null or empty name yields null, which UpdateEntity treats as "skip this field".
-            if (fieldName.IsNullOrEmptyString())
+            if (string.IsNullOrEmpty(fieldName))
             {
                 return null;
             }
 
             ContactFieldDescriptor[] conFieldDescrs;
             // The descriptor array is cloned before it is enumerated.
-            foreach (var item in conFieldDescrs = (ContactFieldDescriptor[])act.Contacts.GetContactFieldDescriptors().Clone())
+            foreach (var item in conFieldDescrs = (ContactFieldDescriptor[])mActFramework.Contacts.GetContactFieldDescriptors().Clone())
             {
                 // The match ignores spaces but is case-sensitive, so "Home Phone" matches
                 // "HomePhone" but not "homephone". The first matching descriptor wins.
-                if (item.DisplayName.RemoveSpaces() == fieldName.RemoveSpaces())
+                if (item.DisplayName.Replace(" ", "") == fieldName.Replace(" ", ""))
                 {
                     return item;
                 }
             }
 
-            log.Log("Cannot find contact field for name: " + fieldName, LogLevel.ERROR);
+            mLogger.Log("Cannot find contact field for name: " + fieldName, LogLevel.ERROR);
 
             return null;
         }
@@ -312,7 +312,7 @@ namespace BrataVik.Shared
                 return new HashSet<Guid>();
             }
 
-            var contactFieldDescriptors = act.Contacts.GetContactFieldDescriptors();
+            var contactFieldDescriptors = mActFramework.Contacts.GetContactFieldDescriptors();
 
             /***************************************************************************
              * Assemble Criteria list
@@ -332,143 +332,143 @@ namespace BrataVik.Shared
                         object value = null;
                         // The first map entry whose name equals the field supplies the value. A
                         // field named by no entry leaves value null and adds no criterion.
-                        if (ToSafeString(map.FullName).ToLower() == field.ToLower())
+                        if (ToString(map.FullName).ToLower() == field.ToLower())
                         {
                             value = contactData.FullName;
                         }
-                        else if (ToSafeString(map.Birthday).ToLower() == field.ToLower())
+                        else if (ToString(map.Birthday).ToLower() == field.ToLower())
                         {
                             value = contactData.Birthday;
                         }
-                        else if (ToSafeString(map.IMAddress).ToLower() == field.ToLower())
+                        else if (ToString(map.IMAddress).ToLower() == field.ToLower())
                         {
                             value = contactData.IMAddress;
                         }
-                        else if (ToSafeString(map.Department).ToLower() == field.ToLower())
+                        else if (ToString(map.Department).ToLower() == field.ToLower())
                         {
                             value = contactData.Department;
                         }
-                        else if (ToSafeString(map.Website).ToLower() == field.ToLower())
+                        else if (ToString(map.Website).ToLower() == field.ToLower())
                         {
                             value = contactData.Website;
                         }
-                        else if (ToSafeString(map.Company).ToLower() == field.ToLower())
+                        else if (ToString(map.Company).ToLower() == field.ToLower())
                         {
                             value = contactData.Company;
                         }
-                        else if (ToSafeString(map.Email1).ToLower() == field.ToLower())
+                        else if (ToString(map.Email1).ToLower() == field.ToLower())
                         {
                             value = contactData.Email1;
                         }
-                        else if (ToSafeString(map.Email2).ToLower() == field.ToLower())
+                        else if (ToString(map.Email2).ToLower() == field.ToLower())
                         {
                             value = contactData.Email2;
                         }
-                        else if (ToSafeString(map.Email3).ToLower() == field.ToLower())
+                        else if (ToString(map.Email3).ToLower() == field.ToLower())
                         {
                             value = contactData.Email3;
                         }
-                        else if (ToSafeString(map.BusAddress).ToLower() == field.ToLower())
+                        else if (ToString(map.BusAddress).ToLower() == field.ToLower())
                         {
                             value = contactData.BusAddress;
                         }
-                        else if (ToSafeString(map.HomeAddress).ToLower() == field.ToLower())
+                        else if (ToString(map.HomeAddress).ToLower() == field.ToLower())
                         {
                             value = contactData.HomeAddress;
                         }
-                        else if (ToSafeString(map.MailingAddress).ToLower() == field.ToLower())
+                        else if (ToString(map.MailingAddress).ToLower() == field.ToLower())
                         {
                             value = contactData.MailingAddress;
                         }
-                        else if (ToSafeString(map.OtherAddress).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherAddress).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherAddress;
                         }    
-                        else if (ToSafeString(map.BusCity).ToLower() == field.ToLower())
+                        else if (ToString(map.BusCity).ToLower() == field.ToLower())
                         {
                             value = contactData.BusCity;
                         }
-                        else if (ToSafeString(map.HomeCity).ToLower() == field.ToLower())
+                        else if (ToString(map.HomeCity).ToLower() == field.ToLower())
                         {
                             value = contactData.HomeCity;
                         }
-                        else if (ToSafeString(map.MailingCity).ToLower() == field.ToLower())
+                        else if (ToString(map.MailingCity).ToLower() == field.ToLower())
                         {
                             value = contactData.MailingCity;
                         }   
-                        else if (ToSafeString(map.OtherCity).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherCity).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherCity;
                         }
-                        else if (ToSafeString(map.BusProvince).ToLower() == field.ToLower())
+                        else if (ToString(map.BusProvince).ToLower() == field.ToLower())
                         {
                             value = contactData.BusProvince;
                         }
-                        else if (ToSafeString(map.HomeProvince).ToLower() == field.ToLower())
+                        else if (ToString(map.HomeProvince).ToLower() == field.ToLower())
                         {
                             value = contactData.HomeProvince;
                         }
-                        else if (ToSafeString(map.MailingProvince).ToLower() == field.ToLower())
+                        else if (ToString(map.MailingProvince).ToLower() == field.ToLower())
                         {
                             value = contactData.MailingProvince;
                         }                        
-                        else if (ToSafeString(map.OtherProvince).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherProvince).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherProvince;
                         }
-                        else if (ToSafeString(map.BusPostalCode).ToLower() == field.ToLower())
+                        else if (ToString(map.BusPostalCode).ToLower() == field.ToLower())
                         {
                             value = contactData.BusPostalCode;
                         }
-                        else if (ToSafeString(map.HomePostalCode).ToLower() == field.ToLower())
+                        else if (ToString(map.HomePostalCode).ToLower() == field.ToLower())
                         {
                             value = contactData.HomePostalCode;
                         }
-                        else if (ToSafeString(map.MailingPostalCode).ToLower() == field.ToLower())
+                        else if (ToString(map.MailingPostalCode).ToLower() == field.ToLower())
                         {
                             value = contactData.MailingPostalCode;
                         }
-                        else if (ToSafeString(map.OtherPostalCode).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherPostalCode).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherPostalCode;
                         }
-                        else if (ToSafeString(map.BusCountry).ToLower() == field.ToLower())
+                        else if (ToString(map.BusCountry).ToLower() == field.ToLower())
                         {
                             value = contactData.BusCountry;
                         }
-                        else if (ToSafeString(map.HomeCountry).ToLower() == field.ToLower())
+                        else if (ToString(map.HomeCountry).ToLower() == field.ToLower())
                         {
                             value = contactData.HomeCountry;
                         }
-                        else if (ToSafeString(map.MailingCountry).ToLower() == field.ToLower())
+                        else if (ToString(map.MailingCountry).ToLower() == field.ToLower())
                         {
                             value = contactData.MailingCountry;
                         } 
-                        else if (ToSafeString(map.OtherCountry).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherCountry).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherCountry;
                         }
-                        else if (ToSafeString(map.PrimaryPhone).ToLower() == field.ToLower())
+                        else if (ToString(map.PrimaryPhone).ToLower() == field.ToLower())
                         {
                             value = contactData.PrimaryPhone;
                         }
-                        else if (ToSafeString(map.HomePhone).ToLower() == field.ToLower())
+                        else if (ToString(map.HomePhone).ToLower() == field.ToLower())
                         {
                             value = contactData.HomePhone;
                         }
-                        else if (ToSafeString(map.MobilePhone).ToLower() == field.ToLower())
+                        else if (ToString(map.MobilePhone).ToLower() == field.ToLower())
                         {
                             value = contactData.MobilePhone;
                         }
-                        else if (ToSafeString(map.FaxPhone).ToLower() == field.ToLower())
+                        else if (ToString(map.FaxPhone).ToLower() == field.ToLower())
                         {
                             value = contactData.FaxPhone;
                         } 
-                        else if (ToSafeString(map.OtherPhone).ToLower() == field.ToLower())
+                        else if (ToString(map.OtherPhone).ToLower() == field.ToLower())
                         {
                             value = contactData.OtherPhone;
                         }
-                        else if (ToSafeString(map.JobTitle).ToLower() == field.ToLower())
+                        else if (ToString(map.JobTitle).ToLower() == field.ToLower())
                         {
                             value = contactData.JobTitle;
                         }
@@ -478,7 +478,7 @@ namespace BrataVik.Shared
                         // matches records that are also blank.
                         if (value != null && value.ToString() != string.Empty)
                         {
-                            var criteriaColumn = act.Lookups.GetCriteriaColumn(descr);
+                            var criteriaColumn = mActFramework.Lookups.GetCriteriaColumn(descr);
                             Criteria criteria = null;
 
                             // All subsequent criteria values have an 'Or' logical operator
@@ -512,7 +512,7 @@ namespace BrataVik.Shared
             criteriaList[criteriaList.Count - 1].LogicalOperator = LogicalOperator.And;
 
             // Perform the lookup            
-            var lookupResult = act.Lookups.LookupContactsReplace(criteriaList.ToArray(), true, true);
+            var lookupResult = mActFramework.Lookups.LookupContactsReplace(criteriaList.ToArray(), true, true);
 
             /***************************************************************************
              * Process Results
@@ -545,11 +545,11 @@ namespace BrataVik.Shared
         static SyncEngine()
         {
             // The static constructor runs once per AppDomain. It creates the shared log and leaves
-            // act null, so any lookup made while act is still null throws a
+            // mActFramework null, so any lookup made while mActFramework is still null throws a
             // NullReferenceException.
-            instance = null;
-            log = InteropHelper.Log();
-            act = null;
+            mInstance = null;
+            mLogger = GetLogger();
+            mActFramework = null;
         }
     }
 }

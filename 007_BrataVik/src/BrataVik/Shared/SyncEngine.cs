@@ -57,7 +57,7 @@ namespace BrataVik.Shared
     #region Methods
     private static bool hasRecipients(object ai)
     {
-      return ((IEnumerable<string>)(ai.getRecipientsList())).Any();
+      return OutlookHelper.GetRecipients((Outlook.MailItem)ai).Any();
     }
 
     public void Initialize(object actFwk, Outlook.Application outlookApp)
@@ -114,10 +114,10 @@ namespace BrataVik.Shared
       }
       finally
       {
-        if (filteredItems != null) Marshal.ReleaseComObject(filteredItems);
-        if (outlookItems != null) Marshal.ReleaseComObject(outlookItems);
-        if (calender != null) Marshal.ReleaseComObject(calender);
-        if (ns != null) Marshal.ReleaseComObject(ns);
+        if (filteredItems != null) OutlookHelper.ReleaseComObject(filteredItems);
+        if (outlookItems != null) OutlookHelper.ReleaseComObject(outlookItems);
+        if (calender != null) OutlookHelper.ReleaseComObject(calender);
+        if (ns != null) OutlookHelper.ReleaseComObject(ns);
       }
     }
 
@@ -138,13 +138,14 @@ namespace BrataVik.Shared
       data.StartTime = ai.Start;
       data.EndTime = ai.End;
       data.Duration = ai.Duration;
-      data.Subject = ai.Subject;
+      data.Regarding = ai.Subject;
       data.Location = ai.Location;
       data.Details = ai.Body;
       data.Categories = ai.Categories;
       data.ActivityType = activityType;
       data.Organizer = ai.Organizer;
-      data.Reminder = ai.ReminderSet;
+      data.IsAlarmed = ai.ReminderSet;
+      data.ModifiedDate = ai.LastModificationTime;
 
       // Private and confidential items both map to a private activity. All other levels leave
       // IsPrivate unchanged.
@@ -216,7 +217,7 @@ namespace BrataVik.Shared
 
       // The item must be saved before it is released, or the new "$Guid$" value is lost.
       ai.Save();
-      Marshal.ReleaseComObject(ai);
+      OutlookHelper.ReleaseComObject(ai);
     }
 
     private string ToString(object o)

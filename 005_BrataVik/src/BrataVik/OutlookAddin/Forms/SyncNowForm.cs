@@ -13,6 +13,16 @@ using BrataVik.Shared;
 
 namespace BrataVik.OutlookAddin.Forms
 {
+    /// <summary>The sync a SyncNowForm runs: one direction or both, of contacts or activities.</summary>
+    public enum SyncType
+    {
+        ContactSyncOutlookToAct,
+        ContactSyncActToOutlook,
+        ActivitySyncOutlookToAct,
+        ActivitySyncActToOutlook,
+        TwoWayContactSync,
+        TwoWayActivitySync
+    }
 
     public class SyncNowForm : XtraForm
     {
@@ -160,7 +170,7 @@ namespace BrataVik.OutlookAddin.Forms
                 XtraMessageBox.Show(LangStrings.SyncNowForm_OnSyncComplete_Sync_process_failed__ + ex?.Message, LangStrings.CAPTION_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Logger.Instance.Log(ex?.ToString(), LogLevel.Error);
             }
-            else if (task.IsCanceled)
+            else if (task.IsCanceled || _cancellationTokenSource.IsCancellationRequested)
             {
                 XtraMessageBox.Show(LangStrings.SyncNowForm_OnSyncComplete_Sync_process_has_been_cancelled_, LangStrings.CAPTION_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

@@ -309,7 +309,7 @@ namespace BrataVik.OutlookAddin.Forms
 			// Index 0 means ACT to Outlook. Any other index, including 2 and -1, opens the dialog
 			// in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								dateRangeCombo.SelectedIndex == 0 ? SyncType.syncContactsActToOutlook : SyncType.syncContactsOutlookToAct,
+								dateRangeCombo.SelectedIndex == 0 ? SyncType.ContactSyncActToOutlook : SyncType.ContactSyncOutlookToAct,
 								config.SyncSettings.OutlookCalContDefaultFolder);
 
 			// The dialog is disposed in finally, so its handle is freed even when setting options
@@ -343,13 +343,13 @@ namespace BrataVik.OutlookAddin.Forms
 			// Index 0 means ACT to Outlook. Any other index opens the calendar dialog in the
 			// Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								calendarCombo.SelectedIndex == 0 ? SyncType.syncCalendarActToOutlook : SyncType.syncCalendarOutlookToAct,
+								calendarCombo.SelectedIndex == 0 ? SyncType.ActivitySyncActToOutlook : SyncType.ActivitySyncOutlookToAct,
 								config.SyncSettings.OutlookCalContDefaultFolder);
 
 			try
 			{
-				frmSync.DateFrom = dateFrom;
-				frmSync.DateTo = dateTo;
+				frmSync.FromDate = dateFrom;
+				frmSync.ToDate = dateTo;
 				frmSync.CalendarOptions = config.CalendarOptions;
 				frmSync.ShowDialog();
 			}
