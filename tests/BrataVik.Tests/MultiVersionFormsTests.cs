@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using BrataVik.ActEngine;
 using BrataVik.Config;
@@ -10,6 +13,8 @@ using BrataVik.OutlookAddin.Forms;
 using BrataVik.OutlookPlugin;
 using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
 using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
+using OlDefaultFolders = Microsoft.Office.Interop.Outlook.OlDefaultFolders;
+using Items = Microsoft.Office.Interop.Outlook.Items;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -41,6 +46,7 @@ namespace BrataVik.Tests
                     new { Id = Me, Fields = new Dictionary<string, string> { ["Full Name"] = "Chris Cole", ["E-mail"] = "chris@crm.test" } },
                     new { Id = Ann, Fields = new Dictionary<string, string> { ["Full Name"] = "Ann Lee", ["E-mail"] = "ann@acme.test" } },
                 },
+                Groups = new[] { new { Id = Guid.NewGuid(), Fields = new Dictionary<string, string> { ["Group"] = "VIP" } } },
                 Processes = new[] { new { Name = "Sales", Stages = new[] { "Lead", "Won" } } },
                 Products = new[] { new { Name = "Widget", Cost = 2m, Price = 5m } },
                 ActivityTypes = new[] { new { Name = "Call", Regarding = new[] { "Follow up" } } },
@@ -75,26 +81,37 @@ namespace BrataVik.Tests
         private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
 
         /// <summary>
-        /// Runs show, answering the modal dialog it opens (a message or input box) from a UI timer;
-        /// gives the dialog's caption, or null when none opened.
+        /// Runs show, answering the modal dialog it opens (a message or input box) from a UI timer
+        /// (by default closing it); gives a message box's text or another dialog's caption, or null
+        /// when none opened.
         /// </summary>
         private static string Answering(Action show, Action<Form> answer = null)
         {
-            string caption = null;
-            var timer = new Timer { Interval = 100 };
+            string said = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (dialog == null)
                     return;
                 timer.Stop();
-                caption = dialog.Text;
+                said = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) ?? dialog.Text;
                 (answer ?? (d => d.Close()))(dialog);
             };
             timer.Start();
             show();
             timer.Dispose();
-            return caption;
+            return said;
+        }
+
+        private static void Yes(Form box) => box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
+
+        /// <summary>Lets the form's background work and its continuations run until done.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            for (var waited = Stopwatch.StartNew(); !done() && waited.Elapsed.TotalSeconds < 30; Thread.Sleep(10))
+                Application.DoEvents();
+            Assert.True(done());
         }
 
         /// <summary>SettingsForm filled from the config as Ribbon1.OnSettingsClicked fills it.</summary>
@@ -267,6 +284,83 @@ namespace BrataVik.Tests
             Assert.Equal(DateTime.Today.AddDays(10), DateTime.Parse((string)opportunity["Fields"]["Estimated Close Date"]));
             JToken line = stored["OpportunityProducts"].Single();
             Assert.Equal(("Widget", 3m, 15m), ((string)line["Name"], (decimal)line["Quantity"], (decimal)line["Total"]));
+            form.Close();
+        }
+
+        /// <summary>SyncSettingsForm as Ribbon1.OnSyncClicked opens it, once its Act! groups are listed.</summary>
+        private static SyncSettingsForm SyncSettings(OutlookStandIn.OutlookApplication outlook)
+        {
+            var form = new SyncSettingsForm { OutlookApp = outlook };
+            form.Show();
+            var groups = form.Controls.Find("mailboxCombo", true)[0];
+            Pump(() => groups.Enabled);
+            return form;
+        }
+
+        private static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void SyncSettingsAreSavedAndLoadBack()
+        {
+            LoggedIn();
+            var manager = new ConfigManager();
+            manager.SaveConfig(new ConfigurationItem { Username = "Chris" });
+            SyncSettingsForm form = SyncSettings(new OutlookStandIn.OutlookApplication());
+            Field<CheckBox>(form, "enableSyncCheck").Checked = true;
+            Field<ComboBox>(form, "calendarCombo2").SelectedIndex = 4;
+            Field<ComboBox>(form, "logCombo").SelectedIndex = 2;
+            Field<ComboBox>(form, "intervalCombo").SelectedIndex = 5;
+            var groups = Field<ComboBox>(form, "mailboxCombo");
+            groups.SelectedIndex = -1;
+            Field<ComboBox>(form, "dateRangeCombo").SelectedIndex = 1;
+
+            // Act! to Outlook needs an Act! group.
+            Assert.Equal(LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_, Answering(() => Press(form, "applyButton")));
+            Assert.Null(manager.LoadConfig().ContactSyncSettings.GroupName);
+            groups.SelectedItem = "VIP";
+            Assert.Equal(LangStrings.SyncSettingsForm_btnSave_Click_Settings_saved_successfully__Please_restart_Outlook_to_apply_the_changes_, Answering(() => Press(form, "applyButton")));
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            form.Close();
+
+            ConfigurationItem saved = manager.LoadConfig();
+            Assert.Equal(("Chris", true, 120, 14, 180), (saved.Username, saved.ActivitySyncSettings.Enabled, saved.ActivitySyncSettings.SyncIntervalMinutes, saved.ActivitySyncSettings.PastDays, saved.ActivitySyncSettings.FutureDays));
+            Assert.Equal((BrataVik.Config.SyncSettings.ActToOutlook, "VIP"), (saved.ContactSyncSettings.SyncDirection, saved.ContactSyncSettings.GroupName));
+            form = SyncSettings(new OutlookStandIn.OutlookApplication());
+            Assert.Equal((4, 2, 5, 1, "VIP"), (Field<ComboBox>(form, "calendarCombo2").SelectedIndex, Field<ComboBox>(form, "logCombo").SelectedIndex,
+                Field<ComboBox>(form, "intervalCombo").SelectedIndex, Field<ComboBox>(form, "dateRangeCombo").SelectedIndex, Field<ComboBox>(form, "mailboxCombo").Text));
+            form.Close();
+        }
+
+        [Fact]
+        public void SyncSettingsClearTheLastSyncDateAndOutlooksCalendarAndContacts()
+        {
+            LoggedIn();
+            var outlook = new OutlookStandIn.OutlookApplication();
+            foreach (string subject in new[] { "First", "Second" })
+            {
+                var appointment = (Microsoft.Office.Interop.Outlook.AppointmentItem)outlook.CreateItem(OlItemType.olAppointmentItem);
+                appointment.Subject = subject;
+                appointment.Save();
+            }
+            var contact = (Microsoft.Office.Interop.Outlook.ContactItem)outlook.CreateItem(OlItemType.olContactItem);
+            contact.FullName = "Ann Lee";
+            contact.Save();
+            var lastSync = new ContactSyncConfigManager();
+            lastSync.SaveConfig(new SyncConfigItem { LastSyncTicks = DateTime.Now.Ticks });
+            SyncSettingsForm form = SyncSettings(outlook);
+
+            Assert.Equal(LangStrings.SyncSettingsForm_btnClearLastSyncContact_Click_Last_sync_date_has_been_cleared__Your_next_sync_will_sync_all_available_records_,
+                Answering(() => Press(form, "resetConfigButton")));
+            Assert.Null(lastSync.LoadConfig());
+
+            Items Folder(OlDefaultFolders folder) => outlook.Session.GetDefaultFolder(folder).Items;
+            var buttons = Field<Control>(form, "bottomPanel");
+            Answering(() => Press(form, "browseButton"), Yes);
+            Assert.Equal("#2788", Answering(() => Pump(() => buttons.Enabled)));
+            Assert.Equal(0, Folder(OlDefaultFolders.olFolderCalendar).Count);
+            Answering(() => Press(form, "testButton"), Yes);
+            Assert.Equal(LangStrings.SyncSettingsForm_ClearContactsFinish_Data_cleared_successfully_, Answering(() => Pump(() => buttons.Enabled)));
+            Assert.Equal(0, Folder(OlDefaultFolders.olFolderContacts).Count);
             form.Close();
         }
     }
