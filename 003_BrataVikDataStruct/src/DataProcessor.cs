@@ -13,9 +13,9 @@ namespace BrataVik.DataStruct
         public static ActDataObject CreateGoToContactObject(string[] ContactIDs)
         {
             var o = new ActDataObject();
-            // The "goto" request uses LookupContact, while the e-mail lookup below uses
-            // LookupContactEmail; keep the two command types distinct.
-            o.Command = Shared.Server.CommandType.LookupContact;
+            // The "goto" request uses GoToContactByID, while the lookup below uses
+            // LookupContact; keep the two command types distinct.
+            o.Command = Shared.Server.CommandType.GoToContactByID;
             // User and domain are read from the current Windows session each call, so requests
             // always carry the caller's identity.
             o.Username = Environment.UserName;
@@ -28,11 +28,11 @@ namespace BrataVik.DataStruct
         /// <summary>
         /// create lookup contact data for server
         /// </summary>
-        /// <param name="ContactIDs">contact email address</param>
+        /// <param name="ContactIDs">ActContact Ids</param>
         public static ActDataObject CreateLookupContactObject(string[] ContactIDs)
         {
             var o = new ActDataObject();
-            o.Command = Shared.Server.CommandType.LookupContactEmail;
+            o.Command = Shared.Server.CommandType.LookupContact;
             o.Username = Environment.UserName;
             o.Domain = Environment.UserDomainName;
             o.Args = ContactIDs;

@@ -26,6 +26,14 @@ namespace Act.UI
         internal void Changed() => ViewChanged?.Invoke(this, EventArgs.Empty);
     }
 
+    /// <summary>A plug-in's entry class: Act! creates it and calls OnLoad with its window once the user
+    /// has logged on, and OnUnLoad when it closes.</summary>
+    public interface IPlugin
+    {
+        void OnLoad(ActApplication application);
+        void OnUnLoad();
+    }
+
     public class UILookupManager
     {
         private readonly ActApplication app;

@@ -20,7 +20,8 @@ namespace BrataVik.Tests
 
             loader.Stop();
             Assert.True(SpinWait.SpinUntil(() => !loader.Visible, 5000));
-            loader.BeginInvoke(new System.Action(loader.Close));
+            // Hiding the dialog ends its ShowDialog loop, which then drops the handle.
+            Assert.True(SpinWait.SpinUntil(() => !loader.IsHandleCreated, 5000));
         }
     }
 }

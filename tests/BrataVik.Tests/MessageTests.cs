@@ -14,7 +14,7 @@ namespace BrataVik.Tests
             string json = DataProcessor.SerializeData(DataProcessor.CreateGoToContactObject(new[] { "a", "b" }));
             ActDataObject message = DataProcessor.DeserializeData(json);
 
-            Assert.Equal(CommandType.LookupContact, message.Command);
+            Assert.Equal(CommandType.GoToContactByID, message.Command);
             Assert.Equal(Environment.UserName, message.Username);
             Assert.Equal(new[] { "a", "b" }, message.Args);
         }

@@ -10,6 +10,7 @@ using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
 using BrataVik.OutlookPlugin;
 using BrataVik.Shared;
 using BrataVik.Shared.Server;
+using CommandType = BrataVik.Shared.Server.CommandType;
 
 namespace BrataVik.OutlookAddin
 {
@@ -297,9 +298,9 @@ namespace BrataVik.OutlookAddin
                     }
                 }
 
-                // The matched contact IDs go to the CRM client as a single Search command.
+                // The matched contact IDs go to the CRM client as a single LookupContact command.
                 var vDataObject = new ActDataObject();
-                SetActCommand(vDataObject, CommandType.Search);
+                SetActCommand(vDataObject, CommandType.LookupContact);
                 SetActArgs(vDataObject, strContacts.ToArray());
                 ForwardCommandToAct(frmLookup, vDataObject);
             }

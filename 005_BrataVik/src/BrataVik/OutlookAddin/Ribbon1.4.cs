@@ -9,6 +9,7 @@ using BrataVik.ActEngine;
 using BrataVik.Lang;
 using BrataVik.OutlookPlugin;
 using Microsoft.Office.Core;
+using Newtonsoft.Json;
 
 namespace BrataVik.OutlookAddin
 {
@@ -62,13 +63,13 @@ namespace BrataVik.OutlookAddin
                                 ids.Add(id.ToString());
                             }
 
-                            result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
-                            // The IDs travel as a JSON array of GUID strings inside the ACTCONTACT
+                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            // The IDs travel as a JSON array of GUID strings inside the GoToContact
                             // command.
-                            result.SetActIDs(JsonHelper.Serialize(ids));
+                            result.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
 
-                            a.GotoActContact(result);
+                            a.SendCommandToAct(result);
 
                             logger.Log("requested.");
                         }
@@ -129,10 +130,10 @@ namespace BrataVik.OutlookAddin
                             {
                                 ids.Add(id.ToString());
                             }
-                            result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
-                            result.SetActIDs(JsonHelper.Serialize(ids));
+                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            result.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
-                            a.GotoActContact(result);
+                            a.SendCommandToAct(result);
                             logger.Log("requested.");
                         }
 
@@ -214,9 +215,9 @@ namespace BrataVik.OutlookAddin
                     {
                         ids.Add(id.ToString());
                     }
-                    result.SetActDataCommand(Shared.Server.CommandType.ACTCONTACT);
-                    result.SetActIDs(JsonHelper.Serialize(ids));
-                    a.GotoActContact(result);
+                    result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                    result.SetActIDs(JsonConvert.SerializeObject(ids));
+                    a.SendCommandToAct(result);
                 }
             }
             catch (System.Net.Sockets.SocketException se)

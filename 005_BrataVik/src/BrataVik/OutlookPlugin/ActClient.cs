@@ -1,5 +1,6 @@
 using BrataVik.DataStruct;
 using BrataVik.Shared.Server;
+using CommandType = BrataVik.Shared.Server.CommandType;
 using System;
 using System.IO;
 using System.Management;
@@ -118,16 +119,16 @@ namespace BrataVik.OutlookPlugin
         {
             try
             {
-                string configFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Realtime\BrataVik\";
+                string configFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BrataVik.Server\\";
                 if (!Directory.Exists(configFolder))
                 {
-                    // Creating the folder does not create PortInfo.txt, so a first run still fails
+                    // Creating the folder does not create serverport.txt, so a first run still fails
                     // in the read below.
                     Directory.CreateDirectory(configFolder);
                 }
 
-                // Read the port info (in case ACT is not running under the same user as outlook)
-                return int.Parse(File.ReadAllText(configFolder + "PortInfo.txt"));
+                // Read the port the Act! plug-in (ServerProcessor) wrote
+                return int.Parse(File.ReadAllText(configFolder + "serverport.txt"));
             }
             catch (Exception exception)
             {

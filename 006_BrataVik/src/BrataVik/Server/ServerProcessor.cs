@@ -13,6 +13,7 @@ using Act.Framework.Contacts;
 using System.IO;
 using BrataVik.Shared.Server;
 using Act.Shared.Collections;
+using CommandType = BrataVik.Shared.Server.CommandType;
 
 
 namespace BrataVik.Server
@@ -135,7 +136,7 @@ namespace BrataVik.Server
                         break;
                 }
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is ThreadAbortException))
             {
                 MessageBox.Show(ex.ToString(), "BrataVik", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Act.Framework;
+using Act.UI;
+using ActHost;
+using BrataVik.ActEngine;
+using BrataVik.DataStruct;
+using BrataVik.OutlookPlugin;
+using BrataVik.Server;
+using Newtonsoft.Json;
+using Xunit;
+using CommandType = BrataVik.Shared.Server.CommandType;
+
+namespace BrataVik.Tests
+{
+    /// <summary>
+    /// The Act! plug-in loaded by ActHost on a stand-in database, sent the add-in's messages through
+    /// ActClient as the ribbon's callbacks build them.
+    /// </summary>
+    public class PluginTests
+    {
+        private static readonly Guid Ann = Guid.NewGuid(), Bob = Guid.NewGuid();
+
+        private static readonly string PortFile =
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BrataVik.Server", "serverport.txt");
+
+        private static string NewDatabase()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, JsonConvert.SerializeObject(new
+            {
+                Version = "1",
+                Users = new[] { new { Name = "Chris", Password = "pw" } },
+                Contacts = new[]
+                {
+                    new { Id = Ann, Fields = new Dictionary<string, string> { ["Full Name"] = "Ann Lee", ["E-mail"] = "ann@acme.test" } },
+                    new { Id = Bob, Fields = new Dictionary<string, string> { ["Full Name"] = "Bob Ray", ["E-mail"] = "bob@acme.test" } },
+                },
+            }));
+            return path;
+        }
+
+        /// <summary>Runs the test with ActHost's window open and the plug-in's server listening.</summary>
+        private static void WithActHost(Action<ActWindow> test)
+        {
+            string database = NewDatabase();
+            ActProcessor.GetInstance.LogIn(database, "Chris", "pw");
+            if (File.Exists(PortFile)) File.Delete(PortFile);
+            var framework = new ActFramework();
+            framework.LogOn(database, "Chris", "pw");
+            using (var host = new ActWindow(framework, new[] { typeof(ActPlugin).Assembly.Location }))
+            {
+                host.Show();
+                try
+                {
+                    Until(() => File.Exists(PortFile) && int.TryParse(File.ReadAllText(PortFile), out _));
+                    test(host);
+                }
+                finally
+                {
+                    if (!host.IsDisposed) host.Close();
+                }
+            }
+        }
+
+        /// <summary>Keeps the window's messages going (the server shows through Invoke) until the condition holds.</summary>
+        private static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 1000 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(condition());
+        }
+
+        /// <summary>As GoToContact and GoToDomain send the contacts found for the sender.</summary>
+        private static void GoToContact(IEnumerable<Guid> contactIds)
+        {
+            var result = new ActDataObject();
+            result.SetActDataCommand(CommandType.GoToContact);
+            result.SetActIDs(JsonConvert.SerializeObject(contactIds.Select(id => id.ToString()).ToList()));
+            new ActClient().SendCommandToAct(result);
+        }
+
+        private static Guid[] Shown(ActApplication app) => app.UILookupManager.CurrentContacts.Select(c => c.ID).OrderBy(id => id == Bob).ToArray();
+
+        [Fact]
+        public void GoToContactShowsTheSendersContactAndGoToDomainTheList()
+        {
+            WithActHost(host =>
+            {
+                UIContactManager ui = host.ActApplication.UIContactManager;
+
+                GoToContact(ActProcessor.GetInstance.LookupContactIDsByEmail("ann@acme.test"));
+                Until(() => ui.CurrentView == ContactView.Detail);
+                Assert.Equal(Ann, ui.CurrentContact.ID);
+
+                GoToContact(ActProcessor.GetInstance.LookupContactIDsByDomain("someone@acme.test"));
+                Until(() => ui.CurrentView == ContactView.List);
+                Assert.Equal(new[] { Ann, Bob }, Shown(host.ActApplication));
+            });
+        }
+
+        [Fact]
+        public void LookupShowsTheListEvenForOneContact()
+        {
+            WithActHost(host =>
+            {
+                // As CreateLookupInAct sends it.
+                var lookup = new ActDataObject { Command = CommandType.LookupContact, Args = new[] { Bob.ToString() } };
+                new ActClient().SendCommandToAct(lookup);
+
+                Until(() => host.ActApplication.UIContactManager.CurrentView == ContactView.List);
+                Assert.Equal(new[] { Bob }, Shown(host.ActApplication));
+            });
+        }
+
+        [Fact]
+        public void MessagesForAnotherUserOrDomainAreIgnored()
+        {
+            WithActHost(host =>
+            {
+                var views = new List<ContactView>();
+                host.ActApplication.ViewChanged += (s, e) => views.Add(host.ActApplication.UIContactManager.CurrentView);
+                foreach (ActDataObject message in new[] { DataProcessor.CreateLookupContactObject(new[] { Ann.ToString() }), DataProcessor.CreateLookupContactObject(new[] { Bob.ToString() }) })
+                {
+                    if (message.Args[0] == Ann.ToString()) message.Username += "-other"; else message.Domain += "-other";
+                    using (var client = new TcpClient("127.0.0.1", new ActClient().GetServerPort()))
+                    {
+                        byte[] bytes = Encoding.ASCII.GetBytes(DataProcessor.SerializeData(message));
+                        client.GetStream().Write(bytes, 0, bytes.Length);
+                    }
+                }
+
+                // The server takes one message after another: once this one shows, the others were read.
+                GoToContact(new[] { Ann });
+                Until(() => host.ActApplication.UIContactManager.CurrentView == ContactView.Detail);
+                Assert.DoesNotContain(ContactView.List, views);
+            });
+        }
+
+        [Fact]
+        public void ClosingActUnloadsThePluginAndStopsTheServer()
+        {
+            WithActHost(host =>
+            {
+                GoToContact(new[] { Ann });
+                Thread.Sleep(200); // the server now waits for the window to show the contact
+                host.Close();
+                Assert.Throws<SocketException>(() => GoToContact(new[] { Ann }));
+            });
+        }
+    }
+}
