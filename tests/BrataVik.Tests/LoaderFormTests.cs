@@ -20,8 +20,8 @@ namespace BrataVik.Tests
 
             loader.Stop();
             Assert.True(SpinWait.SpinUntil(() => !loader.Visible, 5000));
-            // Under Mono hiding a dialog may end its loop and take its handle with it.
-            try { loader.BeginInvoke(new System.Action(loader.Close)); } catch (System.InvalidOperationException) { }
+            // Hiding the dialog ends its ShowDialog loop, which then drops the handle.
+            Assert.True(SpinWait.SpinUntil(() => !loader.IsHandleCreated, 5000));
         }
     }
 }
