@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BrataVik.Shared;
 using Newtonsoft.Json;
 
@@ -21,6 +22,22 @@ namespace BrataVik.Config
         /// The Act! history type name incoming mail is filed under; empty for the system e-mail type.
         /// </summary>
         public string historyType { get; set; }
+        public HistoryRecordType HistoryRecordType { get; set; }
+        public bool MakeHistoryPrivate { get; set; }
+        public bool ChangeMailIcon { get; set; }
+        /// <summary>
+        /// The Act! contact field and value that mark a contact to be left out of filing.
+        /// </summary>
+        public string ActExclusionField { get; set; }
+        public string ActExclusionValue { get; set; }
+        public HashSet<string> FieldsToDupeCheck { get; set; }
+        public string OverwriteAction { get; set; }
+        /// <summary>
+        /// The Act! contact fields (display names) CreateContactForm shows, in order, and those
+        /// ContactFieldSelectForm offers besides them.
+        /// </summary>
+        public List<string> SelectedContactField { get; set; } = new List<string>();
+        public List<string> originalContactField { get; set; } = new List<string>();
 
         public string ToJson()
         {

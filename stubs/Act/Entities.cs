@@ -22,6 +22,12 @@ namespace Act.Framework.Entities
 
         public Guid ID => Rec.Id;
 
+        /// <summary>Lists fetched apart hold copies of a record: two entities of one kind and id are
+        /// the same record (the link dialog finds a selected record again in a new list).</summary>
+        public override bool Equals(object obj) => obj is Entity other && other.Kind == Kind && other.ID == ID;
+
+        public override int GetHashCode() => ID.GetHashCode();
+
         internal string Get(string field) => Rec.Fields.TryGetValue(field, out string v) ? v : null;
         internal void Set(string field, string value) { if (value == null) Rec.Fields.Remove(field); else Rec.Fields[field] = value; }
 

@@ -25,7 +25,7 @@ namespace BrataVik.OutlookAddin
         }
 
         private void cmdOk_Click(object sender, System.EventArgs e) { DialogResult = DialogResult.OK; }
-        private void cmdAll_Click(object sender, System.EventArgs e) { Close(); }
+        private void cmdAll_Click(object sender, System.EventArgs e) { DialogResult = DialogResult.Retry; }
         private void cmdSkip_Click(object sender, System.EventArgs e) { DialogResult = DialogResult.Abort; }
         protected override void Dispose(bool disposing) { if (disposing && (components != null)) { components.Dispose(); } base.Dispose(disposing); }
 

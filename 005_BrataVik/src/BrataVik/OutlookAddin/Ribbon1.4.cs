@@ -249,23 +249,23 @@ namespace BrataVik.OutlookAddin
                 // The using block disposes the dialog once ShowDialog returns.
                 using (SendToActForm addMergeForm = new SendToActForm())
                 {
-                    addMergeForm.SetColor(configItem);
+                    addMergeForm.config = configItem;
 
-                    // SelectedRecords is filled before InitialWindows is called, so the form can
-                    // prepare those records before it shows.
+                    // SelectedRecords is filled before the form shows; its Load matches the
+                    // senders to contacts.
                     addMergeForm.SelectedRecords = GetSelectedItems(sel);
                     addMergeForm.IsImportingMail = true;
-                    addMergeForm.ActProcessor = actProcessor;
+                    addMergeForm._act = actProcessor;
 
-                    addMergeForm.InitialWindows(Globals.ThisAddIn.Application);
+                    addMergeForm.OutlookApp = Globals.ThisAddIn.Application;
 
-                    // Each assignment replaces the previous one before the form is shown, so only
-                    // the last text is visible when the dialog opens.
-                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_loading"];
-                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_apply_ssystem"];
-                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_load_contact"];
-                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_send_setting"];
-                    addMergeForm.historyTypeComboBox.Text = languageSelector["sendemail_waitact"];
+                    // The history types the form's Load picks from by index, as SendAndLinkEmailToAct
+                    // lists them.
+                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21760)));
+                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21776)));
+                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21792)));
+                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21808)));
+                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21824)));
 
                     addMergeForm.ShowDialog();
                 }

@@ -38,7 +38,7 @@ namespace BrataVik.OutlookAddin
                 // closed before a new one is shown.
                 if (attachProgress != null)
                 {
-                    attachProgress.Close(); attachProgress = new QuickAttachProgress(); attachProgress.Show();
+                    attachProgress.CloseForm = true; attachProgress.Close(); attachProgress = new QuickAttachProgress(); attachProgress.Show();
                 }
                 else
                 {
@@ -46,20 +46,20 @@ namespace BrataVik.OutlookAddin
                     attachProgress.Show();
                 }
 
-                attachProgress.Start(selection.Count);
-                attachProgress.ShowProgress(0);
+                attachProgress.SetMaximum(selection.Count);
+                attachProgress.SetProgress(0);
                 foreach (var o in selection)
                 {
                     MailItem mailItem = o as MailItem;
                     index++;
-                    attachProgress.ShowProgress(index);
+                    attachProgress.SetProgress(index);
                     // Non-mail items in the selection (tasks, meetings and so on) are logged and
                     // skipped, but still advance the progress index.
                     if (mailItem == null)
                     {
                         logger.LogString(Lang.resources.str_message_related_items_need_Mail, LogLevel.Error); continue;
                     }
-                    attachProgress.StepTo(mailItem.Subject);
+                    attachProgress.SetText(mailItem.Subject);
                     string activeUserEmail = mailItem.getSenderEmailAddress();
                     List<string> emailsToProcess = new List<string>();
                     bool bInternal = false;
@@ -105,8 +105,7 @@ namespace BrataVik.OutlookAddin
 
                                         objForm._act = actProcessor;
                                         objForm.conf_Item = configItem;
-                                        objForm.userControlContactAdd1.NewContactEmail = email;
-                                        objForm.userControlContactAdd1.setRelatedCompany("");
+                                        objForm.ContactEmailAddress = email;
                                         objForm.ShowDialog();
                                     }
                                 }

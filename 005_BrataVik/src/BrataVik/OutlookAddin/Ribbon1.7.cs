@@ -327,6 +327,7 @@ namespace BrataVik.OutlookAddin
         /// </summary>
         private void CloseAndDisposeProgress()
         {
+            attachProgress.CloseForm = true;
             CloseForm(attachProgress);
             attachProgress.Dispose();
         }

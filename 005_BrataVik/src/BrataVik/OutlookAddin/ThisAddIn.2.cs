@@ -306,11 +306,11 @@ namespace BrataVik.OutlookAddin
 					sendToActForm.IsImportingMail = true;
 					sendToActForm._act = SRrNjOOeR2;
 					sendToActForm.OutlookApp = _outlookApplication;
-					sendToActForm.YvM6ssP1Nf.Items.Add(PIqN19IkeO.GetString(Str(22226)));
-					sendToActForm.YvM6ssP1Nf.Items.Add(PIqN19IkeO.GetString(Str(22242)));
-					sendToActForm.YvM6ssP1Nf.Items.Add(PIqN19IkeO.GetString(Str(22258)));
-					sendToActForm.YvM6ssP1Nf.Items.Add(PIqN19IkeO.GetString(Str(22274)));
-					sendToActForm.YvM6ssP1Nf.Items.Add(PIqN19IkeO.GetString(Str(22290)));
+					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22226)));
+					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22242)));
+					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22258)));
+					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22274)));
+					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22290)));
 					sendToActForm.ShowDialog();
 				}
 				finally

@@ -279,10 +279,11 @@ namespace BrataVik.OutlookPlugin
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // By this point every edit has already been saved, so this writes _ci again and hides
-            // the form instead of closing it.
+            // By this point every edit has already been saved, so this writes _ci again. Close, not
+            // Hide, gives the calling form its input back (under Mono a modal dialog ended by Hide
+            // leaves it disabled).
             this._config.SaveConfig(this._ci);
-            this.Hide();
+            this.Close();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -50,7 +50,6 @@ namespace BrataVik.OutlookPlugin
         {
             this.OriginalSelectedRecords = new List<object>();
             this.languageSelector = LanguageSelector.GetInstance;
-            G3kvwMvAHktH54nxk9U(this);
             InitializeComponent();
 
             if (!string.IsNullOrEmpty(Ribbon1.SKIN_NAME))

@@ -16,6 +16,7 @@ namespace BrataVik.OutlookPlugin
 
 		public LoaderForm()
 		{
+			InitializeComponent();
 		}
 
 		private void AfterShown(object sender, EventArgs e)
@@ -44,7 +45,6 @@ namespace BrataVik.OutlookPlugin
 			{
 				Task.Run((Action)delegate
 				{
-					InitializeComponent();
 					// ShowDialog blocks this task's thread and runs its message loop, so the
 					// form's handle lives on this thread until the dialog closes.
 					ShowDialog();
@@ -61,8 +61,9 @@ namespace BrataVik.OutlookPlugin
 		{
 			try
 			{
-				// Hide keeps the dialog's loop alive.
-				BeginInvoke(new Action(Hide));
+				// Close ends the dialog's loop and gives the windows it disabled back their input;
+				// a modal dialog ended by Hide leaves them disabled under Mono.
+				BeginInvoke(new Action(Close));
 			}
 			catch
 			{

@@ -280,7 +280,7 @@ namespace BrataVik.OutlookPlugin
                         fn.Birthday = oi.Birthday;
                         fn.IMAddress = oi.IMAddress;
                         fn.Department = oi.Department;
-                        fn.Website = fn.Website;
+                        fn.Website = oi.WebPage;
                         fn.Company = oi.CompanyName;
                         fn.Email1 = oi.Email1Address;
 
