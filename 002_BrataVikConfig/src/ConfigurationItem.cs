@@ -22,6 +22,22 @@ namespace BrataVik.Config
         /// The Act! history type name incoming mail is filed under; empty for the system e-mail type.
         /// </summary>
         public string historyType { get; set; }
+        public HistoryRecordType HistoryRecordType { get; set; }
+        public bool MakeHistoryPrivate { get; set; }
+        public bool ChangeMailIcon { get; set; }
+        /// <summary>
+        /// The Act! contact field and value that mark a contact to be left out of filing.
+        /// </summary>
+        public string ActExclusionField { get; set; }
+        public string ActExclusionValue { get; set; }
+        public HashSet<string> FieldsToDupeCheck { get; set; } = new HashSet<string>();
+        public string OverwriteAction { get; set; }
+        /// <summary>
+        /// The Act! contact fields (display names) CreateContactForm shows, in order, and those
+        /// ContactFieldSelectForm offers besides them.
+        /// </summary>
+        public List<string> SelectedContactField { get; set; } = new List<string>();
+        public List<string> originalContactField { get; set; } = new List<string>();
 
         public string ToJson()
         {
@@ -58,25 +74,18 @@ namespace BrataVik.Config
         public bool AttachToUsers { get; set; }
         public bool AttachIncomingEmails { get; set; }
         public bool AttachAllSentEmails { get; set; }
-        public bool MakeHistoryPrivate { get; set; }
         public bool LinkEmailsToCompanies { get; set; }
         public bool LinkEmailsToOpps { get; set; }
-        public bool ChangeMailIcon { get; set; }
         public bool PromptToCreateContact { get; set; }
         public string SkinName { get; set; }
-        public HistoryRecordType HistoryRecordType { get; set; }
         public List<string> DomainsToIgnore { get; set; } = new List<string>();
         public HashSet<string> AccountsToIgnore { get; set; } = new HashSet<string>();
 
         // ContactFieldMapperForm (Ribbon1.OnMappingClicked); CreateActivityForm and CreateOppForm
         // read the activity and opportunity defaults.
-        public HashSet<string> FieldsToDupeCheck { get; set; } = new HashSet<string>();
-        public string OverwriteAction { get; set; }
         public string ActivityType { get; set; }
         public bool AutoActivityCreation { get; set; }
         public bool AlwaysAttachEmailToActivity { get; set; }
-        public string ActExclusionField { get; set; }
-        public string ActExclusionValue { get; set; }
         public string OppProcess { get; set; }
         public string OppStage { get; set; }
         public string OppProduct { get; set; }

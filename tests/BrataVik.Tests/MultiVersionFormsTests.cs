@@ -1,43 +1,42 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using BrataVik.ActEngine;
 using BrataVik.Config;
 using BrataVik.Lang;
+using BrataVik.OutlookAddin;
 using BrataVik.OutlookAddin.Forms;
 using BrataVik.OutlookPlugin;
-using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
-using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
-using OlDefaultFolders = Microsoft.Office.Interop.Outlook.OlDefaultFolders;
-using Items = Microsoft.Office.Interop.Outlook.Items;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using OutlookStandIn;
 using Xunit;
+using static BrataVik.Tests.FormUi;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace BrataVik.Tests
 {
     /// <summary>
-    /// The forms with several versions and the forms that were missing, opened the way Ribbon1
-    /// opens them, on a stand-in Act! database of their own, driven through their handlers.
+    /// The forms with several versions and the forms that were missing, each set up and opened as
+    /// its caller in Ribbon1 or ThisAddIn does, on a stand-in Act! database of its own, driven
+    /// through their handlers.
     /// </summary>
     public class MultiVersionFormsTests
     {
         private static readonly Guid Me = Guid.NewGuid(), Ann = Guid.NewGuid();
 
-        /// <summary>
-        /// The user Chris (contact Chris Cole), Ann Lee, an activity type, a process, a product.
-        /// </summary>
-        private static ActProcessor LoggedIn() => LoggedIn(out _);
+        private readonly string database = Path.GetTempFileName();
+        private readonly ActProcessor act = ActProcessor.GetInstance;
 
-        private static ActProcessor LoggedIn(out string path)
+        /// <summary>
+        /// The user Chris (contact Chris Cole), Ann Lee, the group VIP, an activity type, a process,
+        /// a product.
+        /// </summary>
+        public MultiVersionFormsTests()
         {
-            path = Path.GetTempFileName();
-            File.WriteAllText(path, JsonConvert.SerializeObject(new
+            File.WriteAllText(database, JsonConvert.SerializeObject(new
             {
                 Version = "1",
                 Users = new[] { new { Name = "Chris", Password = "pw", ContactId = Me } },
@@ -53,17 +52,17 @@ namespace BrataVik.Tests
                 Priorities = new[] { "Low", "High" },
                 HistoryTypes = new[] { "Call Completed" },
             }));
-            ActProcessor act = ActProcessor.GetInstance;
-            act.LogIn(path, "Chris", "pw");
-            return act;
+            act.LogIn(database, "Chris", "pw");
         }
 
-        private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+        private JObject Stored => JObject.Parse(File.ReadAllText(database));
+
+        private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
 
         /// <summary>Clicks the button, bringing its tab to the front first as the user would.</summary>
         private static void Press(Control form, string name)
         {
-            var button = Find<Button>(form, name);
+            var button = (Button)form.Controls.Find(name, true)[0];
             for (Control c = button; c != null; c = c.Parent)
                 if (c is TabPage page)
                     ((TabControl)page.Parent).SelectedTab = page;
@@ -78,44 +77,79 @@ namespace BrataVik.Tests
             return form.Controls.OfType<ToolStrip>().SelectMany(t => All(t.Items)).First(i => i.Text == caption);
         }
 
-        private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
-
         /// <summary>
-        /// Runs show, answering the modal dialog it opens (a message or input box) from a UI timer
-        /// (by default closing it); gives a message box's text or another dialog's caption, or null
-        /// when none opened.
+        /// Answers the message boxes that show from now on, in turn: Yes to those yes picks, the
+        /// others closed; keeps their texts.
         /// </summary>
-        private static string Answering(Action show, Action<Form> answer = null)
+        private static List<string> AnswerYes(Func<string, bool> yes)
         {
-            string said = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            var texts = new List<string>();
+            Form Box() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+            void Next() => When(() => Box() != null, () =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                said = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) ?? dialog.Text;
-                (answer ?? (d => d.Close()))(dialog);
-            };
-            timer.Start();
-            show();
-            timer.Dispose();
-            return said;
+                Form box = Box();
+                texts.Add(Field<string>(box, "msgbox_text"));
+                Next();
+                if (yes(texts.Last()))
+                    box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
+                else
+                    box.Close();
+            });
+            Next();
+            return texts;
         }
 
-        private static void Yes(Form box) => box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
-
-        /// <summary>Lets the form's background work and its continuations run until done.</summary>
-        private static void Pump(Func<bool> done)
+        [Fact]
+        public void FieldMapperSavesTheMapAndOpportunityDefaults()
         {
-            for (var waited = Stopwatch.StartNew(); !done() && waited.Elapsed.TotalSeconds < 30; Thread.Sleep(10))
-                Application.DoEvents();
-            Assert.True(done());
+            var config = new ConfigurationItem { ActivityType = "Call", OppQuantity = 2, OppEstimatedCloseDate = 30 };
+            config.SeedContactMap();
+            config.FieldsToDupeCheck.Add("E-mail");
+            Run(() =>
+            {
+                // As Ribbon1.OnMappingClicked fills it.
+                var form = new ContactFieldMapperForm(act);
+                form.ActFields = act.GetActFields();
+                form.activityCombo.Items.AddRange(act.GetActivityTypes().ToArray());
+                form.historyCombo.Items.AddRange(act.getAllHistoryType().ToArray());
+                form.Map = config.ContactMap;
+                form.FieldToDupeCheck = config.FieldsToDupeCheck;
+                form.activityCombo.Text = config.ActivityType;
+                form.spnQuantity.Value = config.OppQuantity;
+                form.spnCloseDate.Value = config.OppEstimatedCloseDate;
+                Assert.Equal(DialogResult.OK, ShowDialog(form, () =>
+                {
+                    DataGridViewRow title = form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "localJobTitle");
+                    Assert.Equal("Title", title.Cells[1].Value);
+                    Assert.True((bool)form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "E-mail").Cells[2].Value);
+                    title.Cells[1].Value = "Department";
+                    title.Cells[2].Value = true;
+                    form.cbProcess.SelectedIndex = form.cbProcess.Items.IndexOf("Sales");
+                    Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
+                    form.cbStage.Text = "Won";
+                    Press(form, "btnOK");
+                }));
+
+                // As Ribbon1.OnMappingClicked saves it.
+                config.ContactMap = form.Map;
+                config.FieldsToDupeCheck = form.FieldToDupeCheck;
+                config.OverwriteAction = form.OverwriteAction;
+                config.OppProcess = form.cbProcess.Text;
+                config.OppStage = form.cbStage.Text;
+                config.OppQuantity = (int)form.spnQuantity.Value;
+            });
+            ConfigManager manager = Manager();
+            manager.SaveConfig(config);
+            ConfigurationItem saved = manager.LoadConfig();
+            Assert.Equal("Department", saved.ContactMap.JobTitle);
+            Assert.Equal("Phone", saved.ContactMap.PrimaryPhone);
+            Assert.Equal(new[] { "Department", "E-mail" }, saved.FieldsToDupeCheck.OrderBy(f => f));
+            Assert.Equal(("Sales", "Won", 2), (saved.OppProcess, saved.OppStage, saved.OppQuantity));
+            Assert.False(string.IsNullOrEmpty(saved.OverwriteAction));
         }
 
         /// <summary>SettingsForm filled from the config as Ribbon1.OnSettingsClicked fills it.</summary>
-        private static SettingsForm Settings(ActProcessor act, ConfigurationItem config, params string[] accounts)
+        private SettingsForm Settings(ConfigurationItem config, params string[] accounts)
         {
             var form = new SettingsForm();
             form.cklbAccounts.Items.AddRange(accounts);
@@ -136,88 +170,47 @@ namespace BrataVik.Tests
         }
 
         [Fact]
-        public void FieldMapperSavesTheMapAndOpportunityDefaults()
-        {
-            ActProcessor act = LoggedIn();
-            var config = new ConfigurationItem { ActivityType = "Call", OppQuantity = 2, OppEstimatedCloseDate = 30 };
-            config.SeedContactMap();
-            config.FieldsToDupeCheck.Add("E-mail");
-
-            // As Ribbon1.OnMappingClicked fills it.
-            var form = new ContactFieldMapperForm(act);
-            form.ActFields = act.GetActFields();
-            form.activityCombo.Items.AddRange(act.GetActivityTypes().ToArray());
-            form.historyCombo.Items.AddRange(act.getAllHistoryType().ToArray());
-            form.Map = config.ContactMap;
-            form.FieldToDupeCheck = config.FieldsToDupeCheck;
-            form.activityCombo.Text = config.ActivityType;
-            form.spnQuantity.Value = config.OppQuantity;
-            form.spnCloseDate.Value = config.OppEstimatedCloseDate;
-            form.Show();
-
-            DataGridViewRow title = form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "localJobTitle");
-            Assert.Equal("Title", title.Cells[1].Value);
-            Assert.True((bool)form.mappingGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "E-mail").Cells[2].Value);
-            title.Cells[1].Value = "Department";
-            title.Cells[2].Value = true;
-            form.cbProcess.SelectedIndex = form.cbProcess.Items.IndexOf("Sales");
-            Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
-            form.cbStage.Text = "Won";
-            Press(form, "btnOK");
-            Assert.Equal(DialogResult.OK, form.DialogResult);
-
-            // As Ribbon1.OnMappingClicked saves it.
-            config.ContactMap = form.Map;
-            config.FieldsToDupeCheck = form.FieldToDupeCheck;
-            config.OverwriteAction = form.OverwriteAction;
-            config.OppProcess = form.cbProcess.Text;
-            config.OppStage = form.cbStage.Text;
-            config.OppQuantity = (int)form.spnQuantity.Value;
-            ConfigManager manager = Manager();
-            manager.SaveConfig(config);
-            ConfigurationItem saved = manager.LoadConfig();
-            Assert.Equal("Department", saved.ContactMap.JobTitle);
-            Assert.Equal("Phone", saved.ContactMap.PrimaryPhone);
-            Assert.Equal(new[] { "Department", "E-mail" }, saved.FieldsToDupeCheck.OrderBy(f => f));
-            Assert.Equal(("Sales", "Won", 2), (saved.OppProcess, saved.OppStage, saved.OppQuantity));
-            Assert.False(string.IsNullOrEmpty(saved.OverwriteAction));
-            form.Close();
-        }
-
-        [Fact]
         public void SettingsAreSavedToTheConfigAndLoadBack()
         {
-            ActProcessor act = LoggedIn(out string database);
             var config = new ConfigurationItem
             {
                 DatabaseName = database, Username = "Chris", Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString("pw"),
                 SentEmailHistoryType = "Call Completed", HistoryRecordType = BrataVik.Shared.HistoryRecordType.Emails,
                 DomainsToIgnore = { "spam.test" }, AccountsToIgnore = { "home@crm.test" },
             };
-            SettingsForm form = Settings(act, config, "home@crm.test", "work@crm.test");
-            form.Show();
+            Run(() =>
+            {
+                SettingsForm form = Settings(config, "home@crm.test", "work@crm.test");
+                Assert.Equal(DialogResult.OK, ShowDialog(form, () =>
+                {
+                    // Load: logs in again with the form's values and lists the history types.
+                    Press(form, "btnReset");
+                    Assert.True(form.cmbSecondary.Enabled);
+                    Assert.Equal("Call Completed", form.cmbSecondary.Text);
+                    form.cmbSecondary.SelectedItem = "E-mail Sent";
+                    form.ckbLinkHistoryToOpp.Checked = true;
+                    form.cmbSkin.SelectedIndex = 5;
+                    form.cklbAccounts.SetItemChecked(1, true);
+                    When(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal && f != form), () =>
+                    {
+                        Form input = Application.OpenForms.Cast<Form>().Last(f => f.Modal);
+                        input.Controls.OfType<TextBox>().Single().Text = "ads.test";
+                        input.AcceptButton.PerformClick();
+                    });
+                    Press(form, "btnClearLog");
+                    form.lbIgnoreList.SelectedIndex = 0;
+                    Press(form, "btnSaveSettings");
+                    Press(form, "btnCancel");
+                }));
 
-            // Load: logs in again with the form's values and lists the history types.
-            Press(form, "btnReset");
-            Assert.True(form.cmbSecondary.Enabled);
-            Assert.Equal("Call Completed", form.cmbSecondary.Text);
-            form.cmbSecondary.SelectedItem = "E-mail Sent";
-            form.ckbLinkHistoryToOpp.Checked = true;
-            form.cmbSkin.SelectedIndex = 5;
-            form.cklbAccounts.SetItemChecked(1, true);
-            Answering(() => Press(form, "btnClearLog"), d => { d.Controls.OfType<TextBox>().Single().Text = "ads.test"; d.AcceptButton.PerformClick(); });
-            form.lbIgnoreList.SelectedIndex = 0;
-            Press(form, "btnSaveSettings");
-            Press(form, "btnCancel");
-            Assert.Equal(DialogResult.OK, form.DialogResult);
-
-            // As Ribbon1.OnSettingsClicked saves it.
-            config.SentEmailHistoryType = form.SentHistoryType;
-            config.LinkEmailsToOpps = form.ckbLinkHistoryToOpp.Checked;
-            config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbSkin.SelectedIndex;
-            config.SkinName = form.SkinName;
-            config.DomainsToIgnore = form.lbIgnoreList.Items.Cast<string>().ToList();
-            config.AccountsToIgnore = new HashSet<string>(form.cklbAccounts.CheckedItems.Cast<string>());
+                // As Ribbon1.OnSettingsClicked saves it.
+                config.SentEmailHistoryType = form.SentHistoryType;
+                config.LinkEmailsToOpps = form.ckbLinkHistoryToOpp.Checked;
+                config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbSkin.SelectedIndex;
+                config.SkinName = form.SkinName;
+                config.DomainsToIgnore = form.lbIgnoreList.Items.Cast<string>().ToList();
+                config.AccountsToIgnore = new HashSet<string>(form.cklbAccounts.CheckedItems.Cast<string>());
+            });
             ConfigManager manager = Manager();
             manager.SaveConfig(config);
             ConfigurationItem saved = manager.LoadConfig();
@@ -228,140 +221,223 @@ namespace BrataVik.Tests
             Assert.Equal(new[] { "home@crm.test", "work@crm.test" }, saved.AccountsToIgnore.OrderBy(a => a));
             Assert.Equal("pw", new Norreren.Utilities.Outlook.SimpleAES().DecryptString(saved.Password));
             Assert.False(string.IsNullOrEmpty(saved.SkinName));
-            form.Close();
         }
 
         [Fact]
         public void SettingsWithoutAHistoryTypeAreNotSaved()
         {
-            ActProcessor act = LoggedIn();
-            var config = new ConfigurationItem { Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString("") };
-            SettingsForm form = Settings(act, config);
-            form.Show();
-            form.cmbSkin.SelectedIndex = -1;
-            Assert.NotNull(Answering(() => Press(form, "btnCancel")));
-            Assert.NotEqual(DialogResult.OK, form.DialogResult);
-            form.Close();
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                SettingsForm form = Settings(new ConfigurationItem { Password = "" });
+                Assert.NotEqual(DialogResult.OK, ShowDialog(form, () =>
+                {
+                    form.cmbSkin.SelectedIndex = -1;
+                    Press(form, "btnCancel");
+                    form.Close();
+                }));
+                Assert.Equal(new[] { LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_ }, boxes);
+            });
         }
 
         [Fact]
         public void SettingsHelpMenuOpensTheEula()
         {
-            SettingsForm form = Settings(LoggedIn(), new ConfigurationItem { Password = "" });
-            form.Show();
-            string eula = null;
-            string title = Answering(() => MenuItem(form, LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA).PerformClick(),
-                d => { eula = d.Controls.OfType<RichTextBox>().Single().Text; d.Close(); });
-            Assert.Equal(LangStrings.EULAForm_EULAForm_Load_End_user_License_Agreement, title);
-            Assert.Equal(LangStrings.eula, eula);
-            form.Close();
+            Run(() =>
+            {
+                SettingsForm form = Settings(new ConfigurationItem { Password = "" });
+                string title = null, eula = null;
+                ShowDialog(form, () =>
+                {
+                    WhenShown<EULAForm>(shown =>
+                    {
+                        (title, eula) = (shown.Text, shown.txtEula.Text);
+                        shown.Close();
+                    });
+                    MenuItem(form, LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA).PerformClick();
+                    form.Close();
+                });
+                Assert.Equal((LangStrings.EULAForm_EULAForm_Load_End_user_License_Agreement, LangStrings.eula), (title, eula));
+            });
         }
 
         [Fact]
         public void AnOpportunityIsCreatedForTheMailsSender()
         {
-            ActProcessor act = LoggedIn(out string database);
             var config = new ConfigurationItem { OppProcess = "Sales", OppStage = "Won", OppProduct = "Widget", OppQuantity = 3, OppEstimatedCloseDate = 10 };
-            var mail = (MailItem)new OutlookStandIn.OutlookApplication().CreateItem(OlItemType.olMailItem);
-            mail.Subject = "Big deal";
-
-            // As Ribbon1.CreateOppInAct opens it.
-            var form = new CreateOppForm
+            Run(() =>
             {
-                Act = act, Config = config, Subject = mail.Subject, MailItem = mail,
-                SelectedContacts = act.GetContactsListByEmails(new List<string> { "ann@acme.test" }, true, "", ""),
-            };
-            form.Show();
-            Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
-            Assert.Equal(("Won", 3m), (form.cbStage.Text, form.spnQuantity.Value));
-            Press(form, "btnCreate");
-            Assert.Equal(DialogResult.OK, form.DialogResult);
-
-            JObject stored = JObject.Parse(File.ReadAllText(database));
-            JToken opportunity = stored["Opportunities"].Single();
+                var mail = (Outlook.MailItem)new OutlookApplication().CreateItem(Outlook.OlItemType.olMailItem);
+                mail.Subject = "Big deal";
+                // As Ribbon1.CreateOppInAct opens it.
+                using (var form = new CreateOppForm())
+                {
+                    form.Act = act;
+                    form.SelectedContacts = act.GetContactsListByEmails(new List<string> { "ann@acme.test" }, true, "", "");
+                    form.Config = config;
+                    form.Subject = mail.Subject;
+                    form.MailItem = mail;
+                    Assert.Equal(DialogResult.OK, ShowDialog(form, () =>
+                    {
+                        Assert.Equal(new[] { "Lead", "Won" }, form.cbStage.Items.Cast<string>());
+                        Assert.Equal(("Won", 3m), (form.cbStage.Text, form.spnQuantity.Value));
+                        Press(form, "btnCreate");
+                    }));
+                }
+            });
+            JToken opportunity = Stored["Opportunities"].Single();
             Assert.Equal("Big deal", (string)opportunity["Fields"]["Opportunity Name"]);
             Assert.Equal(Ann, (Guid)opportunity["ContactIds"].Single());
             Assert.Equal(DateTime.Today.AddDays(10), DateTime.Parse((string)opportunity["Fields"]["Estimated Close Date"]));
-            JToken line = stored["OpportunityProducts"].Single();
+            JToken line = Stored["OpportunityProducts"].Single();
             Assert.Equal(("Widget", 3m, 15m), ((string)line["Name"], (decimal)line["Quantity"], (decimal)line["Total"]));
-            form.Close();
         }
 
-        /// <summary>SyncSettingsForm as Ribbon1.OnSyncClicked opens it, once its Act! groups are listed.</summary>
-        private static SyncSettingsForm SyncSettings(OutlookStandIn.OutlookApplication outlook)
+        /// <summary>CreateActivityForm for a mail to Ann, as Ribbon1.CreateActivityInAct opens it.</summary>
+        private CreateActivityForm Activity(List<object> contacts)
         {
-            var form = new SyncSettingsForm { OutlookApp = outlook };
+            var mail = (Outlook.MailItem)new OutlookApplication().CreateItem(Outlook.OlItemType.olMailItem);
+            mail.Subject = "Review";
+            mail.Body = "Agenda";
+            var form = new CreateActivityForm(new ConfigurationItem { ActivityType = "Call", AlwaysAttachEmailToActivity = true })
+            {
+                _act = act, InitialRegarding = mail.Subject, SelectedContacts = contacts, MailItem = mail,
+                ContactName = "Ann Lee", ContactEmailAddress = "ann@acme.test",
+            };
+            form.txtDetails.Text = mail.Body;
             form.Show();
-            var groups = form.Controls.Find("mailboxCombo", true)[0];
-            Pump(() => groups.Enabled);
             return form;
         }
 
-        private static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        [Fact]
+        public void AnActivityIsCreatedFromAMailWithItsLinksAndTheMail()
+        {
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                CreateActivityForm form = Activity(act.GetContactsListByEmails(new List<string> { "ann@acme.test" }, false, null, null));
+                Press(form, "btnLinkMyContact");
+                Assert.Contains("Chris Cole", form.Controls.Find("txtLinkedRecords", true)[0].Text);
+                form.dtpEndTime.Value = new DateTime(2030, 5, 3);
+                form.dtpStartDate.Value = new DateTime(2030, 5, 3, 14, 30, 0);
+                Press(form, "simpleButton1");
+                Assert.Equal(new[] { LangStrings.CreateActivityForm_btnCreate_Click_Activity_created_successfully_ }, boxes);
+                Assert.True(form.IsDisposed);
+            });
+            JToken activity = Stored["Activities"].Single();
+            Assert.Equal(("Call", "Review"), ((string)activity["Type"], (string)activity["Regarding"]));
+            Assert.Equal(new[] { Ann, Me }, activity["ContactIds"].Select(t => (Guid)t).OrderBy(g => g == Me));
+            Assert.Equal((new DateTime(2030, 5, 3, 14, 30, 0), new DateTime(2030, 5, 3, 15, 0, 0)), ((DateTime)activity["Start"], (DateTime)activity["End"]));
+            Assert.StartsWith("Agenda", (string)activity["Details"]);
+            Assert.True(File.Exists((string)activity["Attachment"]["FileName"]));
+        }
+
+        [Fact]
+        public void AnActivityWithoutAContactToLinkIsNotCreated()
+        {
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                CreateActivityForm form = Activity(new List<object>());
+                Press(form, "simpleButton1");
+                Assert.Equal(new[] { LangStrings.CreateActivityForm_btnCreate_Click_Please_select_at_least_1_Contact_to_link_the_Activity_to_ }, boxes);
+                Assert.True(form.Visible);
+                form.Close();
+            });
+            Assert.Null(Stored["Activities"]);
+        }
+
+        /// <summary>
+        /// SyncSettingsForm as Ribbon1.OnSyncClicked opens it; act runs once its Act! groups are
+        /// listed.
+        /// </summary>
+        private static DialogResult SyncSettings(OutlookApplication outlook, Action<SyncSettingsForm> act)
+        {
+            using (var form = new SyncSettingsForm { OutlookApp = outlook })
+                return ShowDialog(form, () =>
+                {
+                    Assert.True(Pump(() => Field<Control>(form, "mailboxCombo").Enabled));
+                    act(form);
+                });
+        }
 
         [Fact]
         public void SyncSettingsAreSavedAndLoadBack()
         {
-            LoggedIn();
             var manager = new ConfigManager();
             manager.SaveConfig(new ConfigurationItem { Username = "Chris" });
-            SyncSettingsForm form = SyncSettings(new OutlookStandIn.OutlookApplication());
-            Field<CheckBox>(form, "enableSyncCheck").Checked = true;
-            Field<ComboBox>(form, "calendarCombo2").SelectedIndex = 4;
-            Field<ComboBox>(form, "logCombo").SelectedIndex = 2;
-            Field<ComboBox>(form, "intervalCombo").SelectedIndex = 5;
-            var groups = Field<ComboBox>(form, "mailboxCombo");
-            groups.SelectedIndex = -1;
-            Field<ComboBox>(form, "dateRangeCombo").SelectedIndex = 1;
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                Assert.Equal(DialogResult.OK, SyncSettings(new OutlookApplication(), form =>
+                {
+                    Field<CheckBox>(form, "enableSyncCheck").Checked = true;
+                    Field<ComboBox>(form, "calendarCombo2").SelectedIndex = 4;
+                    Field<ComboBox>(form, "logCombo").SelectedIndex = 2;
+                    Field<ComboBox>(form, "intervalCombo").SelectedIndex = 5;
+                    Field<ComboBox>(form, "mailboxCombo").SelectedIndex = -1;
+                    Field<ComboBox>(form, "dateRangeCombo").SelectedIndex = 1;
+                    // Act! to Outlook needs an Act! group.
+                    Press(form, "applyButton");
+                    Assert.Null(manager.LoadConfig().ContactSyncSettings.GroupName);
+                    Field<ComboBox>(form, "mailboxCombo").SelectedItem = "VIP";
+                    Press(form, "applyButton");
+                }));
+                Assert.Equal(new[] { LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_,
+                    LangStrings.SyncSettingsForm_btnSave_Click_Settings_saved_successfully__Please_restart_Outlook_to_apply_the_changes_ }, boxes);
 
-            // Act! to Outlook needs an Act! group.
-            Assert.Equal(LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_, Answering(() => Press(form, "applyButton")));
-            Assert.Null(manager.LoadConfig().ContactSyncSettings.GroupName);
-            groups.SelectedItem = "VIP";
-            Assert.Equal(LangStrings.SyncSettingsForm_btnSave_Click_Settings_saved_successfully__Please_restart_Outlook_to_apply_the_changes_, Answering(() => Press(form, "applyButton")));
-            Assert.Equal(DialogResult.OK, form.DialogResult);
-            form.Close();
-
+                SyncSettings(new OutlookApplication(), form =>
+                {
+                    Assert.Equal((4, 2, 5, 1, "VIP"), (Field<ComboBox>(form, "calendarCombo2").SelectedIndex, Field<ComboBox>(form, "logCombo").SelectedIndex,
+                        Field<ComboBox>(form, "intervalCombo").SelectedIndex, Field<ComboBox>(form, "dateRangeCombo").SelectedIndex, Field<ComboBox>(form, "mailboxCombo").Text));
+                    form.Close();
+                });
+            });
             ConfigurationItem saved = manager.LoadConfig();
             Assert.Equal(("Chris", true, 120, 14, 180), (saved.Username, saved.ActivitySyncSettings.Enabled, saved.ActivitySyncSettings.SyncIntervalMinutes, saved.ActivitySyncSettings.PastDays, saved.ActivitySyncSettings.FutureDays));
             Assert.Equal((BrataVik.Config.SyncSettings.ActToOutlook, "VIP"), (saved.ContactSyncSettings.SyncDirection, saved.ContactSyncSettings.GroupName));
-            form = SyncSettings(new OutlookStandIn.OutlookApplication());
-            Assert.Equal((4, 2, 5, 1, "VIP"), (Field<ComboBox>(form, "calendarCombo2").SelectedIndex, Field<ComboBox>(form, "logCombo").SelectedIndex,
-                Field<ComboBox>(form, "intervalCombo").SelectedIndex, Field<ComboBox>(form, "dateRangeCombo").SelectedIndex, Field<ComboBox>(form, "mailboxCombo").Text));
-            form.Close();
         }
 
         [Fact]
         public void SyncSettingsClearTheLastSyncDateAndOutlooksCalendarAndContacts()
         {
-            LoggedIn();
-            var outlook = new OutlookStandIn.OutlookApplication();
-            foreach (string subject in new[] { "First", "Second" })
-            {
-                var appointment = (Microsoft.Office.Interop.Outlook.AppointmentItem)outlook.CreateItem(OlItemType.olAppointmentItem);
-                appointment.Subject = subject;
-                appointment.Save();
-            }
-            var contact = (Microsoft.Office.Interop.Outlook.ContactItem)outlook.CreateItem(OlItemType.olContactItem);
-            contact.FullName = "Ann Lee";
-            contact.Save();
             var lastSync = new ContactSyncConfigManager();
             lastSync.SaveConfig(new SyncConfigItem { LastSyncTicks = DateTime.Now.Ticks });
-            SyncSettingsForm form = SyncSettings(outlook);
-
-            Assert.Equal(LangStrings.SyncSettingsForm_btnClearLastSyncContact_Click_Last_sync_date_has_been_cleared__Your_next_sync_will_sync_all_available_records_,
-                Answering(() => Press(form, "resetConfigButton")));
+            OutlookApplication outlook = null;
+            Outlook.Items Folder(Outlook.OlDefaultFolders folder) => outlook.Session.GetDefaultFolder(folder).Items;
+            Run(() =>
+            {
+                outlook = new OutlookApplication();
+                foreach (string subject in new[] { "First", "Second" })
+                {
+                    var appointment = (Outlook.AppointmentItem)outlook.CreateItem(Outlook.OlItemType.olAppointmentItem);
+                    appointment.Subject = subject;
+                    appointment.Save();
+                }
+                var contact = (Outlook.ContactItem)outlook.CreateItem(Outlook.OlItemType.olContactItem);
+                contact.FullName = "Ann Lee";
+                contact.Save();
+                List<string> boxes = AnswerYes(text => text.StartsWith("Do you really wish"));
+                SyncSettings(outlook, form =>
+                {
+                    Press(form, "resetConfigButton");
+                    var buttons = Field<Control>(form, "bottomPanel");
+                    Press(form, "browseButton");
+                    Assert.True(Pump(() => buttons.Enabled));
+                    Press(form, "testButton");
+                    Assert.True(Pump(() => buttons.Enabled));
+                    form.Close();
+                });
+                Assert.Equal(new[]
+                {
+                    LangStrings.SyncSettingsForm_btnClearLastSyncContact_Click_Last_sync_date_has_been_cleared__Your_next_sync_will_sync_all_available_records_,
+                    LangStrings.SyncSettingsForm_btnClearCalendar_Click_Do_you_really_wish_to_delete_all_Calendar_entries_in_Outlook_, "#2788",
+                    LangStrings.SyncSettingsForm_btnClearContacts_Click_Do_you_really_wish_to_delete_all_Contact_entries_in_Outlook_,
+                    LangStrings.SyncSettingsForm_ClearContactsFinish_Data_cleared_successfully_,
+                }, boxes);
+            });
             Assert.Null(lastSync.LoadConfig());
-
-            Items Folder(OlDefaultFolders folder) => outlook.Session.GetDefaultFolder(folder).Items;
-            var buttons = Field<Control>(form, "bottomPanel");
-            Answering(() => Press(form, "browseButton"), Yes);
-            Assert.Equal("#2788", Answering(() => Pump(() => buttons.Enabled)));
-            Assert.Equal(0, Folder(OlDefaultFolders.olFolderCalendar).Count);
-            Answering(() => Press(form, "testButton"), Yes);
-            Assert.Equal(LangStrings.SyncSettingsForm_ClearContactsFinish_Data_cleared_successfully_, Answering(() => Pump(() => buttons.Enabled)));
-            Assert.Equal(0, Folder(OlDefaultFolders.olFolderContacts).Count);
-            form.Close();
+            Assert.Equal((0, 0), (Folder(Outlook.OlDefaultFolders.olFolderCalendar).Count, Folder(Outlook.OlDefaultFolders.olFolderContacts).Count));
         }
     }
 }
