@@ -95,5 +95,10 @@ namespace BrataVik.Config
         /// </summary>
         public int OppEstimatedCloseDate { get; set; }
         public bool MappingSet { get; set; }
+
+        // Ribbon1: Quick Attach marks the filed mails read; the compose window's Send without
+        // attaching acts (on unless the stored settings turn it off).
+        public bool MarkOutlookEmailAsRead { get; set; }
+        public bool ShowSendingOptionButtonInRibbon { get; set; } = true;
     }
 }

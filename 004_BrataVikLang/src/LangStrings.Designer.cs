@@ -1515,5 +1515,41 @@ namespace BrataVik.Lang {
                 return ResourceManager.GetString("No_Stage_Found", resourceCulture);
             }
         }
+        
+        public static string str_message_related_items_need_Mail {
+            get {
+                return ResourceManager.GetString("str_message_related_items_need_Mail", resourceCulture);
+            }
+        }
+        
+        public static string str_Quick_Attach_Sender_not_in_ACT {
+            get {
+                return ResourceManager.GetString("str_Quick_Attach_Sender_not_in_ACT", resourceCulture);
+            }
+        }
+        
+        public static string str_Quick_Attach_Success {
+            get {
+                return ResourceManager.GetString("str_Quick_Attach_Success", resourceCulture);
+            }
+        }
+        
+        public static string Error_Occur_Quick_Attach {
+            get {
+                return ResourceManager.GetString("Error_Occur_Quick_Attach", resourceCulture);
+            }
+        }
+        
+        public static string str_task_need_to_be_selected_first {
+            get {
+                return ResourceManager.GetString("str_task_need_to_be_selected_first", resourceCulture);
+            }
+        }
+        
+        public static string Error_Occur_Create_Activity_in_ACT {
+            get {
+                return ResourceManager.GetString("Error_Occur_Create_Activity_in_ACT", resourceCulture);
+            }
+        }
     }
 }

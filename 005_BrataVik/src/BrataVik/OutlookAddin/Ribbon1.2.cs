@@ -11,6 +11,7 @@ using BrataVik.OutlookAddin.Forms;
 using BrataVik.Shared;
 using Norreren.Utilities;
 using Norreren.Utilities.Outlook;
+using LogLevel = BrataVik.Shared.LogLevel;
 using Microsoft.Office.Core;
 using Account = Microsoft.Office.Interop.Outlook.Account;
 using Application = Microsoft.Office.Interop.Outlook.Application;
@@ -25,7 +26,7 @@ namespace BrataVik.OutlookAddin
         public void OnLoad(IRibbonUI ribbonUI)
         {
             ribbonUi = ribbonUI;
-            SetUIStrings(((ThisAddIn)Globals.ThisAddIn).DxRibbon);
+            SetOutlookApp(((ThisAddIn)GetThisAddIn()).Application);
             LoadLanguageSettings();
         }
 
@@ -179,10 +180,9 @@ namespace BrataVik.OutlookAddin
         public string GetCustomUI(string ribbonID)
         {
             string languageName;
-            languageSelector = (LanguageSelector)Globals.ThisAddIn.LanguageSelector;
-            // The language ID must be set before IsDefaultLanguage is read.
-            languageSelector.LanguageId = ThisAddIn.LanguageId;
-            if (languageSelector.IsDefaultLanguage)
+            languageSelector = (LanguageSelector)GetLanguageSelector();
+            // The UI culture of the calling thread picks the language.
+            if (!IsFrenchLanguage(languageSelector))
             {
                 languageName = Properties.Resources.LanguageName;
             }
@@ -195,11 +195,11 @@ namespace BrataVik.OutlookAddin
             // language name and the ribbon name. Any other ribbon ID gets an empty string, so no
             // custom UI is added.
             if (ribbonID == "Microsoft.Outlook.Explorer")
-                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon1);
+                return ReadEmbeddedResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon1);
             if (ribbonID == "Microsoft.Outlook.Mail.Read")
-                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon2);
+                return ReadEmbeddedResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon2);
             if (ribbonID == "Microsoft.Outlook.Mail.Compose")
-                return GetResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon3);
+                return ReadEmbeddedResourceText(Properties.Resources.RibbonResourcePrefix + languageName + Properties.Resources.Ribbon3);
             return "";
 
         }
@@ -218,10 +218,10 @@ namespace BrataVik.OutlookAddin
             bool bSuccess = false;
             // Without a configured user name no login is attempted and the check fails quietly,
             // with nothing logged and no message shown.
-            if (string.IsNullOrEmpty(configItem.UserName))
+            if (string.IsNullOrEmpty(configItem.Username))
                 return false;
 
-            if (!ThisAddIn.LicenseManager.IsLicensed)
+            if (!((Lic.QLicenseManager)GetLicenseManager()).IsLicensed)
             {
                 logger.Log(Properties.Resources.LicenseInvalid, LogLevel.Debug);
                 return false;
@@ -239,11 +239,11 @@ namespace BrataVik.OutlookAddin
                 // timeout, so a processor that stays busy keeps this call here indefinitely.
                 do
                 {
-                } while (actProcessor.IsBusy);
+                } while (actProcessor.IsLoggingIn);
 
                 // The stored password is decrypted only for this call and passed straight to login
                 // validation.
-                actProcessor.LogIn(configItem.DatabaseName, configItem.UserName, new SimpleAES().DecryptToString(configItem.Password));
+                actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
                 bSuccess = actProcessor.IsLoggedIn;
                 // Uses the non-short-circuit '&', so both sides are evaluated. Addresses are only
                 // collected once per instance, after the first successful login.
@@ -257,7 +257,7 @@ namespace BrataVik.OutlookAddin
                 // The startup task runs on both the failure and the success path; on failure it
                 // runs before the error box is shown.
                 RunStartupTaskSafely();
-                MessageBox.Show(ex.Message, v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             RunStartupTaskSafely();
@@ -271,45 +271,45 @@ namespace BrataVik.OutlookAddin
             if (!LoginAndLicenseCheck())
                 return;
 
-            switch (configItem.CalendarSync.SyncDirection)
+            switch (ReadSyncDirection(GetActivitySyncSettings(configItem)))
             {
                 case 0:
-                    action = Properties.Resources.SyncOutlookToAct;
+                    action = (string)GetOutlookToActCaption();
                     syncType = SyncType.ActivitySyncOutlookToAct;
                     break;
                 case 1:
-                    action = Properties.Resources.SyncActToOutlook;
+                    action = (string)GetActToOutlookCaption();
                     syncType = SyncType.ActivitySyncActToOutlook;
                     break;
                 case 2:
-                    action = Properties.Resources.SyncTwoWay;
+                    action = (string)GetActAndOutlookCaption();
                     syncType = SyncType.TwoWayActivitySync;
                     break;
                 // Any direction outside 0 to 2 falls back to a contact sync type and leaves the
-                // action text empty, so the confirmation shows only the question prefix.
+                // action text empty, so the confirmation names no direction.
                 default:
                     syncType = SyncType.ContactSyncOutlookToAct;
                     break;
             }
 
-            if (MessageBox.Show(Properties.Resources.WantToSync + action,
-                Properties.Resources.ConfirmSync, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (MessageBox.Show(string.Format((string)GetCalendarSyncPrompt(), action),
+                dialogCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
 
-            var syncFrom = configItem.CalendarSync.SyncFrom;
-            var syncTo = configItem.CalendarSync.SyncTo;
-            var dialog = new SyncNowForm(syncType, configItem.CalendarSync.SyncScope);
+            var syncFrom = ReadPastActivityDate(GetActivitySyncSettings(configItem));
+            var syncTo = ReadFutureActivityDate(GetActivitySyncSettings(configItem));
+            var dialog = new SyncNowForm(syncType, IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)));
             dialog.StartPosition = FormStartPosition.Manual;
-            var rectangle = ThisAddIn.GetActiveRibbon().Screen.WorkingArea;
+            var rectangle = GetWorkingArea(GetScreenFromPoint(GetCursorPosition()));
 
             // Places the sync window in the bottom-right corner of the working area of the screen
-            // that holds the active ribbon, clear of the taskbar.
+            // under the cursor, clear of the taskbar.
             dialog.Left = rectangle.Right - dialog.Width;
             dialog.Top = rectangle.Bottom - dialog.Height;
             dialog.UseWaitCursor = true;
             dialog.FromDate = syncFrom;
             dialog.ToDate = syncTo;
-            dialog.AutoClose = configItem.AutoCloseSyncWindow;
+            SetSyncActivityType(dialog, GetActivityType(configItem));
             // Shown modeless, so this handler returns while the sync window stays open.
             dialog.Show();
         }

@@ -28,27 +28,26 @@ namespace BrataVik.OutlookAddin
             var bVarMsg = "";
             Forms.SyncType bVarSyncType;
 
-            // The default direction picks only the wording of the confirmation; the contact
-            // direction read below picks the sync type and options, so the two settings can
-            // differ. Any value outside 0 to 2 leaves the message empty.
-            switch (Convert.ToInt32(GetDefaultSyncDirection(configItem)))
+            // The contact direction picks the wording of the confirmation and, below, the sync
+            // type. Any value outside 0 to 2 leaves the message empty.
+            switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
                 case 0:
-                    bVarMsg = (string) GetOutlookToActSyncText();
+                    bVarMsg = (string) GetOutlookToActCaption();
                     break;
 
                 case 1:
-                    bVarMsg = (string) GetActToOutlookSyncText();
+                    bVarMsg = (string) GetActToOutlookCaption();
                     break;
 
                 case 2:
-                    bVarMsg = (string) GetTwoWaySyncText();
+                    bVarMsg = (string) GetActAndOutlookCaption();
                     break;
             }
 
             // Values other than 1 or 2 fall back to a one-way sync from Outlook, so a missing or
             // unexpected setting never leaves the sync type unset.
-            switch (Convert.ToInt32(GetContactSyncDirection(configItem)))
+            switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
                 case 1:
                     bVarSyncType = Forms.SyncType.ContactSyncActToOutlook;
@@ -64,14 +63,14 @@ namespace BrataVik.OutlookAddin
             }
 
             // Nothing is built or started unless the user answers Yes to the confirmation.
-            if (MessageBox.Show(string.Format(GetSyncConfirmationMessage(), bVarMsg), GetResourceString(38),
+            if (MessageBox.Show(string.Format((string)GetContactSyncPrompt(), bVarMsg), (string)GetResourceString(38),
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return;
             }
 
             var vfrmSyncNow =
-                new Forms.SyncNowForm(bVarSyncType, GetSyncOptions(GetContactSyncDirection(configItem)));
+                new Forms.SyncNowForm(bVarSyncType, IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)));
             vfrmSyncNow.StartPosition = FormStartPosition.Manual;
 
             // Places the form in the bottom-right corner of the working area of the screen under
@@ -80,11 +79,10 @@ namespace BrataVik.OutlookAddin
             var rectArea = Screen.FromPoint(Cursor.Position).WorkingArea;
             vfrmSyncNow.Left = rectArea.Left + rectArea.Width - vfrmSyncNow.Width;
             vfrmSyncNow.Top = rectArea.Top + rectArea.Height - vfrmSyncNow.Height;
-            vfrmSyncNow.LoadHistoryData = true;
             vfrmSyncNow.ContactFieldMap = (Shared.ContactFieldMap)GetContactMap(configItem);
-            vfrmSyncNow.CustomFields = GetCustomFields(configItem);
+            SetSyncOverwriteAction(vfrmSyncNow, GetOverwriteAction2(configItem));
             vfrmSyncNow.FieldsToDupeCheck = configItem.FieldsToDupeCheck;
-            vfrmSyncNow.RecordsToSync = GetRecordsToSync(GetContactSyncDirection(configItem));
+            SetSyncGroupName(vfrmSyncNow, GetGroupName(GetContactSyncSettings(configItem)));
             // Show is modeless, so this handler returns while the sync form stays open and Outlook
             // stays usable.
             vfrmSyncNow.Show();
@@ -100,7 +98,7 @@ namespace BrataVik.OutlookAddin
             var vfrmSyncSettings = new Forms.SyncSettingsForm();
             try
             {
-                vfrmSyncSettings.OutlookApp = GetOutlookApp();
+                vfrmSyncSettings.OutlookApp = (Microsoft.Office.Interop.Outlook.Application)GetOutlookApp();
                 vfrmSyncSettings.ShowDialog();
             }
             finally
@@ -140,14 +138,14 @@ namespace BrataVik.OutlookAddin
             frmCFM.filterCombo.SelectedIndex =
                 frmCFM.filterCombo.FindStringExact((string) GetActExclusionField(configItem));
             frmCFM.searchBox.Text = (string) GetActExclusionValue(configItem);
-            frmCFM.Map = GetContactMap(configItem);
+            frmCFM.Map = (Shared.ContactFieldMap)GetContactMap(configItem);
             frmCFM.FieldToDupeCheck = configItem.FieldsToDupeCheck;
-            frmCFM.activityCombo.Text = GetActivityType(configItem);
-            frmCFM.autoCreateCheck.Checked = GetAutoActivityCreation(configItem);
-            frmCFM.overwriteCheck.Checked = GetAlwaysAttachEmailToActivity(configItem);
-            frmCFM.cbProcess.Text = GetOppProcess(configItem);
-            frmCFM.cbStage.Text = GetOppStage(configItem);
-            frmCFM.cbProduct.Text = GetOppProduct(configItem);
+            frmCFM.activityCombo.Text = (string) GetActivityType(configItem);
+            frmCFM.autoCreateCheck.Checked = IsAutoActivityCreation(configItem);
+            frmCFM.overwriteCheck.Checked = IsAlwaysAttachEmail(configItem);
+            frmCFM.cbProcess.Text = (string) GetOppProcess(configItem);
+            frmCFM.cbStage.Text = (string) GetOppStage(configItem);
+            frmCFM.cbProduct.Text = (string) GetOppProduct(configItem);
             SetSpinValue(frmCFM.spnQuantity, Convert.ToDecimal(GetOppQuantity(configItem)));
             SetSpinValue(frmCFM.spnCloseDate, Convert.ToDecimal(GetOppEstimatedCloseDate(configItem)));
 
@@ -155,11 +153,11 @@ namespace BrataVik.OutlookAddin
             // instead of an empty combo.
             if (GetHistoryType(configItem) == null || StringsEqual(GetHistoryType(configItem), ""))
             {
-                frmCFM.historyCombo.Text = GetAutoAttachedDisplayName(actProcessor);
+                frmCFM.historyCombo.Text = (string) GetAutoAttachedDisplayName(actProcessor);
             }
             else
             {
-                frmCFM.historyCombo.Text = GetHistoryType(configItem);
+                frmCFM.historyCombo.Text = (string) GetHistoryType(configItem);
             }
 
             // Settings change and are saved only when the dialog closes with OK; cancelling keeps
@@ -201,7 +199,7 @@ namespace BrataVik.OutlookAddin
             // current configuration.
             if (!IsMappingSet(configItem))
             {
-                if (MessageBox.Show(GetNoFieldMappingsMessage(), v1CHIdsV2k, MessageBoxButtons.YesNo,
+                if (MessageBox.Show((string) GetNoFieldMappingsMessage(), dialogCaption, MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // The flag is saved before the mapping dialog opens, so it stays set even if
@@ -307,13 +305,13 @@ namespace BrataVik.OutlookAddin
             {
                 RunStartupTaskSafely();
                 LogWithLevel(logger, ConcatStrings(GetResourceString(20718), socketerror.ToString()), LogLevel.Error);
-                MessageBox.Show(LookupString(languageSelector, GetResourceString(20968)), EQCHO1nPFx,
+                MessageBox.Show((string) LookupString(languageSelector, GetResourceString(20968)), windowCaption,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ConcatStrings(LookupString(languageSelector, GetResourceString(20984)), ex.Message),
-                    v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show((string) ConcatStrings(LookupString(languageSelector, GetResourceString(20984)), ex.Message),
+                    dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -329,11 +327,11 @@ namespace BrataVik.OutlookAddin
             Inspector inspectorItem = control.Context as Inspector;
 
             MailItem vMailItem = null;
-            if (control.Id == GetResourceString(21000))
+            if (control.Id == (string) GetResourceString(21000))
             {
                 vMailItem = inspectorItem.CurrentItem as MailItem;
             }
-            else if (control.Id == GetResourceString(21056))
+            else if (control.Id == (string) GetResourceString(21056))
             {
                 vMailItem = ((_Application) GetOutlookApp()).ActiveExplorer().Selection[1] as MailItem;
             }
@@ -350,8 +348,8 @@ namespace BrataVik.OutlookAddin
             if (conNames != null && GetListCount(conNames) > 0)
             {
                 LogMessage(logger, ConcatStrings(GetResourceString(21124), strEmailAddress));
-                if (MessageBox.Show(string.Format(LookupString(languageSelector, GetResourceString(21206)), strEmailAddress),
-                    v1CHIdsV2k,
+                if (MessageBox.Show(string.Format((string) LookupString(languageSelector, GetResourceString(21206)), strEmailAddress),
+                    dialogCaption,
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question) != DialogResult.Yes)
                 {

@@ -42,7 +42,7 @@ namespace BrataVik.OutlookAddin
                     // method without any message.
                     if (item is MailItem)
                     {
-                        String emailaddress = getSenderEmailAddress(item as MailItem);
+                        String emailaddress = (string)GetSmtpAddress(item as MailItem);
 
                         HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByEmail(emailaddress);
                         logger.Log("Contact IDs from email " + emailaddress);
@@ -50,7 +50,7 @@ namespace BrataVik.OutlookAddin
                         // no request is sent.
                         if (contact_ids == null || contact_ids.Count == 0)
                         {
-                            MessageBox.Show( languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show( languageSelector.GetString("global_msg_cannot_find_email_in_act") + emailaddress, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         else
                         {
@@ -82,13 +82,13 @@ namespace BrataVik.OutlookAddin
                 // again before the error is logged and shown.
                 RunStartupTaskSafely();
                 logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
-                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(languageSelector.GetString("connect_to_db"), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (System.Exception ex)
             {
                 // This message prefixes a literal key and is not looked up through
                 // languageSelector.
-                MessageBox.Show("err_goto_email" + ex.ToString(), _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("err_goto_email" + ex.ToString(), windowCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -114,13 +114,13 @@ namespace BrataVik.OutlookAddin
                     dynamic item = sel[1];
                     if (item is MailItem)
                     {
-                        String emailaddress = getSenderEmailAddress(item as MailItem); ;
+                        String emailaddress = (string)GetSmtpAddress(item as MailItem); ;
                         HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByDomain(emailaddress);
                         logger.Log("Contact IDs from email " + emailaddress);
 
                         if (contact_ids == null || contact_ids.Count == 0)
                         {
-                            MessageBox.Show(languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(languageSelector.GetString("global_msg_cannot_find_email_in_act") + emailaddress, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         else
                         {
@@ -146,11 +146,11 @@ namespace BrataVik.OutlookAddin
                 // The log text names GoToContact although this is GoToDomain, so log searches by
                 // method name need both entries.
                 logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
-                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(languageSelector.GetString("connect_to_db"), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show("err_goto_email" + ex.ToString(), _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("err_goto_email" + ex.ToString(), windowCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -199,13 +199,13 @@ namespace BrataVik.OutlookAddin
                 ActClient a = new ActClient();
                 // mailitem can be null from the default case or a non-mail item; whatever that
                 // causes inside the try reaches the general catch.
-                String emailaddress = getSenderEmailAddress(mailitem);
+                String emailaddress = (string)GetSmtpAddress(mailitem);
 
                 HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByEmail(emailaddress);
 
                 if (contact_ids == null || contact_ids.Count == 0)
                 {
-                    MessageBox.Show(languageSelector["global_msg_cannot_find_email_in_act"] + emailaddress, _title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(languageSelector.GetString("global_msg_cannot_find_email_in_act") + emailaddress, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 else
                 {
@@ -224,13 +224,13 @@ namespace BrataVik.OutlookAddin
             {
                 RunStartupTaskSafely();
                 logger.Log("Error in GoToContact (SocketException) : " + se.ToString(), Shared.LogLevel.Error);
-                MessageBox.Show(languageSelector["connect_to_db"], _title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(languageSelector.GetString("connect_to_db"), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (System.Exception ex)
             {
                 // Only the innermost exception's message is shown here, unlike the full ToString
                 // in the two Explorer handlers.
-                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message , _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message , windowCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -273,7 +273,7 @@ namespace BrataVik.OutlookAddin
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message, _title2, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("err_goto_email" + ex.GetBaseException().Message, windowCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #endregion

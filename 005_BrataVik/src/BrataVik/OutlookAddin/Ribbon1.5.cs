@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ActFactory;
-using BrataVik.ActEngine.DataStructures;
 using BrataVik.Config;
 using BrataVik.Shared;
 using BrataVik.OutlookPlugin;
@@ -11,15 +9,12 @@ using Exception = System.Exception;
 using Task = System.Threading.Tasks.Task;
 using Microsoft.Office.Tools.Ribbon;
 using BrataVik.Lang;
-using CustomPropDesc = BrataVik.Shared.CustomPropDesc;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
-using BrataVik.Act;
 using System.Runtime.InteropServices;
 using Microsoft.CSharp.RuntimeBinder;
 using BrataVik.OutlookAddin.Forms;
 using BrataVik.OutlookAddin;
-using BrataVik.Shared.Win32;
 
 namespace BrataVik.OutlookAddin
 {
@@ -57,10 +52,10 @@ namespace BrataVik.OutlookAddin
                     // skipped, but still advance the progress index.
                     if (mailItem == null)
                     {
-                        logger.LogString(Lang.resources.str_message_related_items_need_Mail, LogLevel.Error); continue;
+                        logger.Log(LangStrings.str_message_related_items_need_Mail, LogLevel.Error); continue;
                     }
                     attachProgress.SetText(mailItem.Subject);
-                    string activeUserEmail = mailItem.getSenderEmailAddress();
+                    string activeUserEmail = (string)GetSmtpAddress(mailItem);
                     List<string> emailsToProcess = new List<string>();
                     bool bInternal = false;
                     // Direction is decided by the sender: if the sender is not one of the user's
@@ -85,7 +80,7 @@ namespace BrataVik.OutlookAddin
                     {
                         // Each address is checked on its own so the prompt can name the exact
                         // missing contact.
-                        List<object> guids = actProcessor.GetContactsListByEmails(new List<string>() { email }, true, configItem.UserName, configItem.LoginPasswordDecrypted);
+                        List<object> guids = actProcessor.GetContactsListByEmails(new List<string>() { email }, true, configItem.ActExclusionField, configItem.ActExclusionValue);
                         if (guids == null || guids.Count == 0)
                         {
                             // Choosing Abort in the prompt suppresses further missing-contact
@@ -93,7 +88,7 @@ namespace BrataVik.OutlookAddin
                             if (!bMsgShow)
                             {
                                 ContactCheckSkipForm msg = new ContactCheckSkipForm();
-                                msg.lblPrompt.Text = String.Format(Lang.resources.str_contact_not_exit_Act_Prompt, email);
+                                msg.lblPrompt.Text = String.Format((string)GetContactNotFoundMessage(), email);
                                 var dres = msg.ShowDialog();
                                 if (dres == DialogResult.Abort)
                                 {
@@ -113,26 +108,26 @@ namespace BrataVik.OutlookAddin
                         }
                     }
 
-                    logger.LogString(String.Format(@"start attach mail:{0}", mailItem.Subject));
-                    string tempPath = Os.getTempPath();
+                    logger.Log(String.Format(@"start attach mail:{0}", mailItem.Subject));
+                    string tempPath = (string)GetTempFolder();
                     // Path.Combine gets a single argument here, so the file name is appended
                     // directly to the temp path with an underscore, e.g. a subject "Quote" gives
                     // tempPath + "_Quote.msg". Mails with the same subject reuse the same file,
                     // hence the delete before saving.
                     string tmpFilePath = System.IO.Path.Combine(tempPath + "_" + ToValidFileName(mailItem.Subject) + ".msg");
-                    if (Os.IsFileExisted(tmpFilePath)) Os.deleteFile(tmpFilePath);
+                    if (FileExists(tmpFilePath)) DeleteFile(tmpFilePath);
                     mailItem.SaveAs(tmpFilePath);
 
 
                     // The lookup is repeated after the prompts so that contacts created in the
-                    // dialog above are included. Whether the user's own company is excluded
-                    // follows the configuration here, unlike the per-address check.
-                    List<object> selectedGuids = actProcessor.GetContactsListByEmails(emailsToProcess, configItem.QuickAttachExcludeMyCompany, configItem.UserName, configItem.LoginPasswordDecrypted);
+                    // dialog above are included. Whether contacts of Act! users count follows the
+                    // configuration here, unlike the per-address check.
+                    List<object> selectedGuids = actProcessor.GetContactsListByEmails(emailsToProcess, GetAttachToUsers(configItem), configItem.ActExclusionField, configItem.ActExclusionValue);
                     // A mail with no matching contact is skipped without being counted; its temp
                     // file is left in place.
                     if (selectedGuids == null || selectedGuids.Count == 0)
                     {
-                        logger.LogString(Lang.resources.str_Quick_Attach_Sender_not_in_ACT);
+                        logger.Log(LangStrings.str_Quick_Attach_Sender_not_in_ACT);
                         continue;
 
                     }
@@ -153,16 +148,16 @@ namespace BrataVik.OutlookAddin
                     Guid id = actProcessor.AttachEmailToAct(tmpFilePath, mailItem.Subject, mailItem.Body, mailItem.SentOn, selectedGuids, null, null, null, GetHistoryRecordType(configItem), bHasAttach, bInternal, IsHistoryPrivate(configItem), IsLinkEmailsToCompanies(configItem), IsLinkEmailsToOpps(configItem));
                     // The returned history id is stored on the mail so later code can tell it has
                     // already been filed.
-                    mailItem.setAttachedActHistoryGuid(id);
+                    SaveMailHistoryId(mailItem, id);
                     if (configItem.MarkOutlookEmailAsRead) {
-                        mailItem.markAsRead();
+                        mailItem.UnRead = false;
                     }
                     count++;
                     // The temp file is only a transfer copy; failing to delete it must not stop
                     // the rest of the batch.
                     try
                     {
-                        Os.deleteFile(tmpFilePath);
+                        DeleteFile(tmpFilePath);
                     }catch
                     {
                     }
@@ -170,13 +165,13 @@ namespace BrataVik.OutlookAddin
                 }
                 CloseProgressSafely();
                 if (count > 0)
-                    Ms.ShowMessageBoxSuceess(string.Format(Lang.resources.str_Quick_Attach_Success, count), "", Lang.LanguageSelector.GetButtonTextOk(languageSelector));
+                    ShowMessageBox(string.Format(LangStrings.str_Quick_Attach_Success, count), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
-                    Ms.ShowMessageBoxSuceess(string.Format(Lang.resources.str_Quick_Attach_Success, count), "", Lang.LanguageSelector.GetButtonTextOk(languageSelector));
+                    ShowMessageBox(string.Format(LangStrings.str_Quick_Attach_Success, count), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }catch(Exception ex)
             {
-                logger.LogString(ex.ToString(), LogLevel.Exception_);
-                Ms.ShowMessageBoxWarning(Lang.resources.Error_Occur_Quick_Attach + Exp.GetExceptionInfo(ex), languageSelector);
+                logger.Log(ex.ToString(), LogLevel.Exception);
+                ShowMessageBox(LangStrings.Error_Occur_Quick_Attach + GetExceptionMessage(ex), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }
@@ -185,7 +180,7 @@ namespace BrataVik.OutlookAddin
         public void SendEmailWithoutAttaching(Microsoft.Office.Core.IRibbonControl control)
         {
             // The button acts only when the configuration enables it in the ribbon.
-            if (!Instances.ConfigMgr.LoadConf().ShowSendingOptionButtonInRibbon) return;
+            if (!configItem.ShowSendingOptionButtonInRibbon) return;
             MailItem mailItem = (control.Context as Inspector).CurrentItem as MailItem;
             // This flag is set before Send so the add-in's send handling can tell this send was
             // started from this button and should not be filed.
@@ -208,13 +203,13 @@ namespace BrataVik.OutlookAddin
                 }
                 else
                 {
-                    Ms.ShowMessageBoxInformation(LanguageSelector.GetResourceTextOfSpecificCultureInfo(Lang.resources.str_task_need_to_be_selected_first, languageSelector));
+                    ShowMessageBox(LangStrings.str_task_need_to_be_selected_first, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
             }
             catch (System.Exception ex)
             {
-                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+                ShowMessageBox(LangStrings.Error_Occur_Create_Activity_in_ACT + " " + GetExceptionMessage(ex), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -229,13 +224,13 @@ namespace BrataVik.OutlookAddin
                 // catch reports it.
                 mailItem = selection[1] as MailItem;
                 string subject = mailItem.Subject;
-                string senderEmailAddress = mailItem.getSenderEmailAddress();
+                string senderEmailAddress = (string)GetSmtpAddress(mailItem);
 
                 // Unlike the other lookups, this one passes empty credentials.
                 List<object> contactGuids = actProcessor.GetContactsListByEmails(new List<string>() { senderEmailAddress }, true, "", "");
                 if (contactGuids == null || contactGuids.Count == 0)
                 {
-                    Ms.ShowMessageBoxInformation(String.Format(Lang.resources.str_contact_not_exit_Act_Prompt, senderEmailAddress));
+                    ShowMessageBox(String.Format((string)GetContactNotFoundMessage(), senderEmailAddress), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
                 using (BrataVik.OutlookAddin.Forms.CreateOppForm objForm = new BrataVik.OutlookAddin.Forms.CreateOppForm())
@@ -251,15 +246,15 @@ namespace BrataVik.OutlookAddin
             }
             catch (System.Exception ex)
             {
-                logger.LogString(ex.ToString(), LogLevel.Exception_);
-                Ms.ShowMessageBoxWarning(Exp.GetExceptionInfo(ex), "");
+                logger.Log(ex.ToString(), LogLevel.Exception);
+                ShowMessageBox(GetExceptionMessage(ex), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             finally
             {   // *** 在这里释放非托管资源 ***
 
-                if (mailItem != null) Marshal.FinalReleaseComObject(mailItem);
-                if (selection != null) Marshal.FinalReleaseComObject(selection);
+                if (mailItem != null) ReleaseComObjectRef(mailItem);
+                if (selection != null) ReleaseComObjectRef(selection);
             }
         }
 
@@ -289,7 +284,7 @@ namespace BrataVik.OutlookAddin
                 objForm.InitialRegarding = mailItem.Subject;
 
                 List<string> emailAddresses = new List<string>();
-                string senderAddress = mailItem.getSenderEmailAddress();
+                string senderAddress = (string)GetSmtpAddress(mailItem);
                 if (!string.IsNullOrEmpty(senderAddress))
                 {
                     emailAddresses.Add(senderAddress);
@@ -298,7 +293,7 @@ namespace BrataVik.OutlookAddin
                 // Recipient addresses are added without an empty check, unlike the sender's.
                 foreach(Recipient r in mailItem.Recipients)
                 {
-                    emailAddresses.Add(r.getAddress());
+                    emailAddresses.Add((string)GetSmtpAddressFromRecipient(r));
                 }
                 List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.SelectedContacts = guids;
@@ -307,7 +302,7 @@ namespace BrataVik.OutlookAddin
 
                 // The form is shown only when the sender is not blocked; it is shown modeless, so
                 // the method returns at once.
-                if (!objForm.CheckIfInBlackListOrNot())
+                if (!actProcessor.IsContactIgnored(senderAddress, configItem.ActExclusionField, configItem.ActExclusionValue))
                 {
                     objForm.ContactName = mailItem.SenderName;
                     objForm.ContactEmailAddress = senderAddress;
@@ -317,7 +312,7 @@ namespace BrataVik.OutlookAddin
             }
             catch (System.Exception ex)
             {
-                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+                ShowMessageBox(LangStrings.Error_Occur_Create_Activity_in_ACT + " " + GetExceptionMessage(ex), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
         }
@@ -336,7 +331,7 @@ namespace BrataVik.OutlookAddin
                 {
                     foreach (Recipient r in appointment.Recipients)
                     {
-                        emailAddresses.Add(r.getAddress());
+                        emailAddresses.Add((string)GetSmtpAddressFromRecipient(r));
                     }
                 }
                 List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
@@ -348,7 +343,7 @@ namespace BrataVik.OutlookAddin
                 objForm.dtpEndDate.Value = appointment.EndInEndTimeZone;
                 objForm.dtpStartDate.Value = appointment.StartInStartTimeZone;
                 objForm.dtpStartTime.Value = appointment.EndInEndTimeZone;
-                objForm.chkTimeless.Checked = appointment.getAppAllDayEvent();
+                objForm.chkTimeless.Checked = appointment.AllDayEvent;
                 // Private and confidential meetings set the timeless box regardless of the all-day
                 // value above.
                 if (appointment.Sensitivity == OlSensitivity.olPrivate || appointment.Sensitivity == OlSensitivity.olConfidential)
@@ -362,7 +357,7 @@ namespace BrataVik.OutlookAddin
             }
             catch (System.Exception ex)
             {
-                Ms.ShowMessageBoxExcpetion(Lang.resources.Error_Occur_Create_Activity_in_ACT + " " + Exp.GetExceptionInfo(ex), "");
+                ShowMessageBox(LangStrings.Error_Occur_Create_Activity_in_ACT + " " + GetExceptionMessage(ex), "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -67,7 +67,7 @@ namespace BrataVik.OutlookAddin
             {
                 MessageBox.Show(
                     GetUnexpectedErrorMessage() + exc.ToString()
-                    , this.v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    , this.dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -103,13 +103,13 @@ namespace BrataVik.OutlookAddin
                 }
                 // The confirmation is shown even when the selection is null or held no
                 // appointments or tasks.
-                MessageBox.Show((string)GetActivitySentMessage(), this.v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show((string)GetActivitySentMessage(), this.dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (System.Exception exc)
             {
                 MessageBox.Show(
                     GetUnexpectedErrorMessage() + exc.ToString()
-                    , this.v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    , this.dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -128,7 +128,7 @@ namespace BrataVik.OutlookAddin
             SetActivityIsTimeless(data, ai.AllDayEvent);
             SetActivityIsAlarmed(data, ai.ReminderSet);
             SetActivityAlarmDuration(data, ai.ReminderMinutesBeforeStart);
-            SetActivityFieldType(data, configItem.DefaultActAppointmentActivity);
+            SetActivityFieldType(data, GetActivityType(configItem));
             SetActivityDetails(data, ai.Body);
             // Private and confidential both mark the activity private; other sensitivities leave
             // the field unset.

@@ -34,11 +34,11 @@ namespace BrataVik.OutlookAddin
         {
             try
             {
-                if (!IsInitialized())
+                if (!IsInitialized)
                 {
                     // Without initialization the dialog is never opened, and no setting can change
                     // until initialization succeeds.
-                    MessageBox.Show(Shared.Helpers.GetLocalizedStringTest(LangStringNames.LicenceExpire), (string)GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(LangStrings.Ribbon1_OnSettingsClicked_BrataVik_is_not_yet_fully_initialized__Please_wait_a_few_seconds_and_try_again_, (string)GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
 
@@ -216,7 +216,7 @@ namespace BrataVik.OutlookAddin
                     // manager actually stored rather than the values typed in the form.
                     configItem = configManager.LoadConfig();
 
-                    MessageBox.Show(Shared.Helpers.GetLocalizedStringTest(LangStringNames.ReloadOutlook), (string)GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(LangStrings.Ribbon1_OnSettingsClicked_Settings_saved_successfully__Please_restart_Outlook_to_apply_the_changes_, (string)GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             catch (System.Exception ex)
@@ -224,7 +224,7 @@ namespace BrataVik.OutlookAddin
                 // Any failure while reading or saving settings ends up here. The full exception
                 // text is shown to the user, and the config may be partly updated if the failure
                 // happened midway.
-                MessageBox.Show((string)GetResourceString(22706) + ex, v1CHIdsV2k, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show((string)GetResourceString(22706) + ex, dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

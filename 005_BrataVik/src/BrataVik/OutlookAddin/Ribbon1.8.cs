@@ -180,7 +180,7 @@ namespace BrataVik.OutlookAddin
         }
         internal static object GetThisAddIn()
         {
-            return AddInHost.ThisAddIn;
+            return Globals.ThisAddIn;
         }
         internal static void SetOutlookApp(object application)
         {
@@ -188,60 +188,12 @@ namespace BrataVik.OutlookAddin
             // Application used by all of them.
             OutlookApp = (Outlook.Application)application;
         }
-        internal static object GetConfigurationService()
-        {
-            return ServiceHub.z4Qv1uAchU();
-        }
         /// <summary>
         /// ToBitmap creates a new Bitmap that the caller must dispose.
         /// </summary>
         internal static object ConvertIconToBitmap(object icon)
         {
             return ((Icon)icon).ToBitmap();
-        }
-        internal static object GetSyncService()
-        {
-            return ServiceHub.CuHvfJxxbC();
-        }
-        internal static object GetContactService()
-        {
-            return ServiceHub.RTfvEqS2sc();
-        }
-        internal static object GetActivityService()
-        {
-            return ServiceHub.DnHvZFBAbV();
-        }
-        internal static object GetLicenseService()
-        {
-            return ServiceHub.Hdrvj4S0Gd();
-        }
-        internal static object GetUserService()
-        {
-            return ServiceHub.jPEvPbmK0F();
-        }
-        internal static object GetLanguageService()
-        {
-            return ServiceHub.rh1vMe9reL();
-        }
-        internal static object GetDataService()
-        {
-            return ServiceHub.aZ3vWSJA7H();
-        }
-        internal static object GetFieldMapService()
-        {
-            return ServiceHub.AHWvY5F2Gv();
-        }
-        internal static object GetReportService()
-        {
-            return ServiceHub.buCvbhQQJB();
-        }
-        internal static object GetProcessService()
-        {
-            return ServiceHub.oBbvIxk4lP();
-        }
-        internal static object GetCacheService()
-        {
-            return ServiceHub.jOJv2OU8Wo();
         }
         /// <summary>
         /// The usual order is to call MoveToNextItem before each GetCurrentItem, because Current is

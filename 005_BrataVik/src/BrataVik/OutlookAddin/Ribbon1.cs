@@ -18,7 +18,7 @@ namespace BrataVik.OutlookAddin
     {
         private const int SyncModeOutlookToAct = 0;
         private const int SyncModeActToOutlook = 1;
-        private const int SyncModeBothDirections = 3;
+        private const int SyncModeBothDirections = 2;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Ribbon1()
@@ -145,24 +145,23 @@ namespace BrataVik.OutlookAddin
                     InitializeLicenseManager(qlicenseManager);
                     logger.Log((string)GetResourceString(19074) + GetLicenseKey(qlicenseManager));
 
-                    // The login and licence check repeats before each sync is enabled; any failure
-                    // here skips the rest, so no sync task starts.
+                    // The login and licence check repeats before each sync starts; a sync whose
+                    // check fails does not start.
                     LoginAndLicenseCheck();
                     InitializeSyncEngine(syncEngine, GetActFrameworkObject(actProcessor), GetOutlookApp());
 
                     if (!IsBlankString(GetSentEmailHistoryType(configItem)))
                     {
                         logger.Log((string)GetResourceString(19206) + GetSentEmailHistoryType(configItem));
-                        SetSentEmailHistoryType(actProcessor, GetSentEmailHistoryType(configItem));
+                        ApplyEmailHistoryType(actProcessor, GetSentEmailHistoryType(configItem));
                     }
                     else
                     {
                         logger.Log((string)GetResourceString(19104));
                     }
 
-                    if (IsSyncEnabled(GetActivitySyncSettings(configItem)))
+                    if (IsSyncEnabled(GetActivitySyncSettings(configItem)) && LoginAndLicenseCheck())
                     {
-                        LoginAndLicenseCheck();
                         var syncConfigManager = new Config.ActivitySyncConfigManager();
 
                         Config.SyncConfigItem config = (Config.SyncConfigItem)LoadActivitySyncConfig(syncConfigManager);
@@ -181,9 +180,8 @@ namespace BrataVik.OutlookAddin
                             () => RunActivitySync(), activitySyncCancellation.Token);
                     }
 
-                    if (IsSyncEnabled(GetContactSyncSettings(configItem)))
+                    if (IsSyncEnabled(GetContactSyncSettings(configItem)) && LoginAndLicenseCheck())
                     {
-                        LoginAndLicenseCheck();
                         var syncconfigManager = new Config.ContactSyncConfigManager();
 
                         Config.SyncConfigItem config = (Config.SyncConfigItem)LoadContactSyncConfig(syncconfigManager);
@@ -229,7 +227,7 @@ namespace BrataVik.OutlookAddin
             {
                 while (true)
                 {
-                    TimeSpan interval = GetSyncInterval(GetActivitySyncSettings(configItem));
+                    TimeSpan interval = ReadSyncInterval(GetActivitySyncSettings(configItem));
 
                     // The interval is re-read every pass, so a changed setting takes effect
                     // without restarting; the wait is polled in 5-minute sleeps, so a run can
@@ -255,35 +253,33 @@ namespace BrataVik.OutlookAddin
 
                         lastActivitySync = DateTime.Now;
 
-                        DateTime startDt = GetSyncStartDate(GetActivitySyncSettings(configItem));
-                        DateTime endDt = GetSyncEndDate(GetActivitySyncSettings(configItem));
+                        DateTime startDt = ReadPastActivityDate(GetActivitySyncSettings(configItem));
+                        DateTime endDt = ReadFutureActivityDate(GetActivitySyncSettings(configItem));
 
-                        // Mode 2 has no branch: it syncs nothing but still logs completion and
-                        // advances the saved time.
-                        int syncMode = (int)GetSyncMode(GetActivitySyncSettings(configItem));
+                        int syncMode = ReadSyncDirection(GetActivitySyncSettings(configItem));
                         if (syncMode == SyncModeOutlookToAct)
                         {
                             syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
-                                (string)GetActivityTarget(configItem),
-                                GetSyncOptions(GetActivitySyncSettings(configItem)),
+                                (string)GetActivityType(configItem),
+                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
                                 activitySyncCancellation.Token, (Action<int>)null);
                         }
                         else if (syncMode == SyncModeActToOutlook)
                         {
                             syncEngine.ActivitySyncActToOutlook(startDt, endDt,
-                                (string)GetActivityTarget(configItem),
-                                GetSyncOptions(GetActivitySyncSettings(configItem)),
+                                (string)GetActivityType(configItem),
+                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
                                 activitySyncCancellation.Token, (Action<int>)null);
                         }
                         else if (syncMode == SyncModeBothDirections)
                         {
                             syncEngine.ActivitySyncActToOutlook(startDt, endDt,
-                                (string)GetActivityTarget(configItem),
-                                GetSyncOptions(GetActivitySyncSettings(configItem)),
+                                (string)GetActivityType(configItem),
+                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
                                 activitySyncCancellation.Token, (Action<int>)null);
                             syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
-                                (string)GetActivityTarget(configItem),
-                                GetSyncOptions(GetActivitySyncSettings(configItem)),
+                                (string)GetActivityType(configItem),
+                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
                                 activitySyncCancellation.Token, (Action<int>)null);
                         }
 
@@ -314,7 +310,7 @@ namespace BrataVik.OutlookAddin
             {
                 do
                 {
-                    TimeSpan interval = GetSyncInterval(GetContactSyncSettings(configItem));
+                    TimeSpan interval = ReadSyncInterval(GetContactSyncSettings(configItem));
 
                     if (lastContactSync.Add(interval) > DateTime.Now)
                     {
@@ -340,29 +336,29 @@ namespace BrataVik.OutlookAddin
 
                         // Any mode other than Outlook-to-CRM, including both-directions, syncs
                         // contacts only from the CRM into Outlook.
-                        if ((int)GetSyncMode(GetContactSyncSettings(configItem)) != SyncModeOutlookToAct)
+                        if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeOutlookToAct)
                         {
                             syncEngine.ContactSyncActToOutlook(startDt,
-                                (string)GetSyncFolderName(GetContactSyncSettings(configItem)),
-                                GetSyncOptions(GetContactSyncSettings(configItem)),
+                                (string)GetGroupName(GetContactSyncSettings(configItem)),
+                                IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                 (Shared.ContactFieldMap)GetContactMap(configItem),
                                 configItem.FieldsToDupeCheck,
-                                (string)GetContactSyncTarget(configItem),
+                                (string)GetOverwriteAction2(configItem),
                                 contactSyncCancellation.Token, (Action<int>)null);
                         }
                         else
                         {
                             syncEngine.ContactSyncOutlookToAct(startDt,
-                                GetSyncOptions(GetContactSyncSettings(configItem)),
+                                IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                 (Shared.ContactFieldMap)GetContactMap(configItem),
                                 configItem.FieldsToDupeCheck,
-                                (string)GetContactSyncTarget(configItem),
+                                (string)GetOverwriteAction2(configItem),
                                 contactSyncCancellation.Token, (Action<int>)null);
                         }
 
                         logger.Log("Contact sync schedule task completed");
                     }
-                } while (!IsTaskCompleted(contactSyncTask));
+                } while (!GetCancellationToken(contactSyncCancellation).IsCancellationRequested);
             }
             catch (Exception ex)
             {
@@ -401,6 +397,7 @@ namespace BrataVik.OutlookAddin
         private QuickAttachProgress attachProgress;
         private Lang.LanguageSelector languageSelector;
         private static ActEngine.ActProcessor actProcessor;
+        private Shared.SyncEngine syncEngine = (Shared.SyncEngine)GetSyncEngineInstance();
         /// <summary>
         /// The dialog and window captions use the same resource string.
         /// </summary>

@@ -47,5 +47,29 @@ namespace BrataVik.OutlookAddin.Properties
         internal static global::System.Drawing.Bitmap DocsSmall => (global::System.Drawing.Bitmap)ResourceManager.GetObject("DocsSmall", Culture);
         internal static global::System.Drawing.Bitmap AppIcon => (global::System.Drawing.Bitmap)ResourceManager.GetObject("AppIcon", Culture);
         internal static global::System.Drawing.Bitmap DocsLarge => (global::System.Drawing.Bitmap)ResourceManager.GetObject("DocsLarge", Culture);
+        // Ribbon1: log texts, the ribbon XML's resource name parts, the buttons' images.
+        internal static string AddedUsers => ResourceManager.GetString("AddedUsers", Culture);
+        internal static string AddingUser => ResourceManager.GetString("AddingUser", Culture);
+        internal static string AlternateLanguageName => ResourceManager.GetString("AlternateLanguageName", Culture);
+        internal static string ContactSync => ResourceManager.GetString("ContactSync", Culture);
+        internal static string ErrorAddingUsers => ResourceManager.GetString("ErrorAddingUsers", Culture);
+        internal static string LanguageName => ResourceManager.GetString("LanguageName", Culture);
+        internal static string LicenseInvalid => ResourceManager.GetString("LicenseInvalid", Culture);
+        internal static string Ribbon1 => ResourceManager.GetString("Ribbon1", Culture);
+        internal static string Ribbon2 => ResourceManager.GetString("Ribbon2", Culture);
+        internal static string Ribbon3 => ResourceManager.GetString("Ribbon3", Culture);
+        internal static string RibbonResourcePrefix => ResourceManager.GetString("RibbonResourcePrefix", Culture);
+        internal static global::System.Drawing.Bitmap addcontact_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("addcontact_big", Culture);
+        internal static global::System.Drawing.Bitmap addmapping => (global::System.Drawing.Bitmap)ResourceManager.GetObject("addmapping", Culture);
+        internal static global::System.Drawing.Bitmap addtodb => (global::System.Drawing.Bitmap)ResourceManager.GetObject("addtodb", Culture);
+        internal static global::System.Drawing.Bitmap appointments_small => (global::System.Drawing.Bitmap)ResourceManager.GetObject("appointments_small", Culture);
+        internal static global::System.Drawing.Bitmap arrow_green => (global::System.Drawing.Bitmap)ResourceManager.GetObject("arrow_green", Culture);
+        internal static global::System.Drawing.Bitmap calendar_sync_icon => (global::System.Drawing.Bitmap)ResourceManager.GetObject("calendar_sync_icon", Culture);
+        internal static global::System.Drawing.Bitmap contact_small => (global::System.Drawing.Bitmap)ResourceManager.GetObject("contact_small", Culture);
+        internal static global::System.Drawing.Bitmap contact_sync_icon => (global::System.Drawing.Bitmap)ResourceManager.GetObject("contact_sync_icon", Culture);
+        internal static global::System.Drawing.Bitmap dbico_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("dbico_big", Culture);
+        internal static global::System.Drawing.Bitmap sendmail_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sendmail_big", Culture);
+        internal static global::System.Drawing.Bitmap sync_up_down => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sync_up_down", Culture);
+        internal static global::System.Drawing.Bitmap sync_up_down_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sync_up_down_big", Culture);
     }
 }
