@@ -89,11 +89,14 @@ namespace BrataVik.Config
         public string OppProcess { get; set; }
         public string OppStage { get; set; }
         public string OppProduct { get; set; }
-        public int OppQuantity { get; set; }
+        /// <summary>
+        /// Both start at 1, the least the mapping form's spin boxes take.
+        /// </summary>
+        public int OppQuantity { get; set; } = 1;
         /// <summary>
         /// Days from today.
         /// </summary>
-        public int OppEstimatedCloseDate { get; set; }
+        public int OppEstimatedCloseDate { get; set; } = 1;
         public bool MappingSet { get; set; }
 
         // Ribbon1: Quick Attach marks the filed mails read; the compose window's Send without

@@ -140,6 +140,38 @@ namespace BrataVik.Tests
             return texts;
         }
 
+        /// <summary>
+        /// Answers the message boxes that show from now on, in turn: Yes to those yes picks, the
+        /// others closed; keeps their texts.
+        /// </summary>
+        public static List<string> AnswerYes(Func<string, bool> yes)
+        {
+            var texts = new List<string>();
+            Form Box() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+            void Next() => When(() => Box() != null, () =>
+            {
+                Form box = Box();
+                texts.Add(Field<string>(box, "msgbox_text"));
+                Next();
+                if (yes(texts.Last()))
+                    box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
+                else
+                    box.Close();
+            });
+            Next();
+            return texts;
+        }
+
+        /// <summary>Clicks the button, bringing its tab to the front first as the user would.</summary>
+        public static void Press(Control form, string name)
+        {
+            var button = (Button)form.Controls.Find(name, true)[0];
+            for (Control c = button; c != null; c = c.Parent)
+                if (c is TabPage page)
+                    ((TabControl)page.Parent).SelectedTab = page;
+            button.PerformClick();
+        }
+
         public static bool Pump(Func<bool> until)
         {
             DateTime end = DateTime.Now.AddSeconds(15);

@@ -59,44 +59,12 @@ namespace BrataVik.Tests
 
         private static ConfigManager Manager() => new ConfigManager { sConfigPath = Path.GetTempFileName() };
 
-        /// <summary>Clicks the button, bringing its tab to the front first as the user would.</summary>
-        private static void Press(Control form, string name)
-        {
-            var button = (Button)form.Controls.Find(name, true)[0];
-            for (Control c = button; c != null; c = c.Parent)
-                if (c is TabPage page)
-                    ((TabControl)page.Parent).SelectedTab = page;
-            button.PerformClick();
-        }
-
         /// <summary>The ribbon's or a ribbon menu's entry with this caption.</summary>
         private static ToolStripItem MenuItem(Control form, string caption)
         {
             IEnumerable<ToolStripItem> All(ToolStripItemCollection items) => items.Cast<ToolStripItem>()
                 .SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? All(d.DropDownItems) : new ToolStripItem[0]));
             return form.Controls.OfType<ToolStrip>().SelectMany(t => All(t.Items)).First(i => i.Text == caption);
-        }
-
-        /// <summary>
-        /// Answers the message boxes that show from now on, in turn: Yes to those yes picks, the
-        /// others closed; keeps their texts.
-        /// </summary>
-        private static List<string> AnswerYes(Func<string, bool> yes)
-        {
-            var texts = new List<string>();
-            Form Box() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
-            void Next() => When(() => Box() != null, () =>
-            {
-                Form box = Box();
-                texts.Add(Field<string>(box, "msgbox_text"));
-                Next();
-                if (yes(texts.Last()))
-                    box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
-                else
-                    box.Close();
-            });
-            Next();
-            return texts;
         }
 
         [Fact]

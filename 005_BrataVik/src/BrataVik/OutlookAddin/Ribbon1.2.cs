@@ -266,10 +266,18 @@ namespace BrataVik.OutlookAddin
 
         public void OnSyncCalendarNowClicked(IRibbonControl control)
         {
-            string action = "";
-            SyncType syncType;
             if (!LoginAndLicenseCheck())
                 return;
+            OnSyncCalendarNowClickedLicensed(control);
+        }
+
+        /// <summary>
+        /// OnSyncCalendarNowClicked behind the licence check.
+        /// </summary>
+        private void OnSyncCalendarNowClickedLicensed(IRibbonControl control)
+        {
+            string action = "";
+            SyncType syncType;
 
             switch (ReadSyncDirection(GetActivitySyncSettings(configItem)))
             {

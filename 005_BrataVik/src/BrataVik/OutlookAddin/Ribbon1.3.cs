@@ -24,6 +24,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            OnSyncContactsNowClickedLicensed(control);
+        }
+
+        /// <summary>
+        /// OnSyncContactsNowClicked behind the licence check.
+        /// </summary>
+        private void OnSyncContactsNowClickedLicensed(Office.IRibbonControl control)
+        {
 
             var bVarMsg = "";
             Forms.SyncType bVarSyncType;
@@ -94,6 +102,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            OnSyncClickedLicensed(control);
+        }
+
+        /// <summary>
+        /// OnSyncClicked behind the licence check.
+        /// </summary>
+        private void OnSyncClickedLicensed(Office.IRibbonControl control)
+        {
 
             var vfrmSyncSettings = new Forms.SyncSettingsForm();
             try
@@ -115,6 +131,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            OnMappingClickedLicensed(control);
+        }
+
+        /// <summary>
+        /// OnMappingClicked behind the licence check.
+        /// </summary>
+        private void OnMappingClickedLicensed(Office.IRibbonControl control)
+        {
 
             var frmCFM = new OutlookPlugin.ContactFieldMapperForm(actProcessor);
 
@@ -194,6 +218,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            SendContactToActLicensed(control);
+        }
+
+        /// <summary>
+        /// SendContactToAct behind the licence check.
+        /// </summary>
+        private void SendContactToActLicensed(Office.IRibbonControl control)
+        {
 
             // If mappings are missing and the user declines, sending still goes ahead with the
             // current configuration.
@@ -206,7 +238,7 @@ namespace BrataVik.OutlookAddin
                     // that dialog is cancelled.
                     SetMappingSet(configItem, true);
                     SaveConfiguration(configManager, configItem);
-                    OnMappingClicked(control);
+                    OnMappingClickedLicensed(control);
                 }
             }
 
@@ -269,6 +301,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            CreateLookupInActLicensed(control);
+        }
+
+        /// <summary>
+        /// CreateLookupInAct behind the licence check.
+        /// </summary>
+        private void CreateLookupInActLicensed(Office.IRibbonControl control)
+        {
 
             try
             {
@@ -321,6 +361,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            CreateContactInActLicensed(control);
+        }
+
+        /// <summary>
+        /// CreateContactInAct behind the licence check.
+        /// </summary>
+        private void CreateContactInActLicensed(Office.IRibbonControl control)
+        {
 
             // The control ID decides where the mail comes from: the open inspector or the first
             // item of the explorer selection, which is indexed from 1.

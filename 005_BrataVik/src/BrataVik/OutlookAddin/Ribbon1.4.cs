@@ -26,6 +26,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            GoToContactLicensed(control);
+        }
+
+        /// <summary>
+        /// GoToContact behind the licence check.
+        /// </summary>
+        private void GoToContactLicensed(IRibbonControl control)
+        {
 
             try
             {
@@ -104,6 +112,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            GoToDomainLicensed(control);
+        }
+
+        /// <summary>
+        /// GoToDomain behind the licence check.
+        /// </summary>
+        private void GoToDomainLicensed(IRibbonControl control)
+        {
             try
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
@@ -161,13 +177,20 @@ namespace BrataVik.OutlookAddin
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToContactFromEmail(IRibbonControl control)
         {
-            Inspector inspector;
-            MailItem mailitem;
-
             if (LoginAndLicenseCheck() == false)
             {
                 return;
             }
+            GoToContactFromEmailLicensed(control);
+        }
+
+        /// <summary>
+        /// GoToContactFromEmail behind the licence check.
+        /// </summary>
+        private void GoToContactFromEmailLicensed(IRibbonControl control)
+        {
+            Inspector inspector;
+            MailItem mailitem;
 
             // The button Id decides where the mail comes from; an Id not listed leaves mailitem
             // null.
@@ -242,6 +265,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            SendEmailToActLicensed(control);
+        }
+
+        /// <summary>
+        /// SendEmailToAct behind the licence check.
+        /// </summary>
+        private void SendEmailToActLicensed(IRibbonControl control)
+        {
             try
             {
                 // For context-menu commands the context is the Explorer Selection; the cast gives

@@ -23,6 +23,14 @@ namespace BrataVik.OutlookAddin
         public void QuickAttach(Microsoft.Office.Core.IRibbonControl control)
         {
             if (!LoginAndLicenseCheck()) return;
+            QuickAttachLicensed(control);
+        }
+
+        /// <summary>
+        /// QuickAttach behind the licence check.
+        /// </summary>
+        private void QuickAttachLicensed(Microsoft.Office.Core.IRibbonControl control)
+        {
             try
             {
                 Selection selection = control.Context as Selection;
@@ -191,6 +199,14 @@ namespace BrataVik.OutlookAddin
         public void CreateActivityFromTaskInAct(Microsoft.Office.Core.IRibbonControl control)
         {
             if (!LoginAndLicenseCheck()) return;
+            CreateActivityFromTaskInActLicensed(control);
+        }
+
+        /// <summary>
+        /// CreateActivityFromTaskInAct behind the licence check.
+        /// </summary>
+        private void CreateActivityFromTaskInActLicensed(Microsoft.Office.Core.IRibbonControl control)
+        {
             try
             {
                 // Only the first selected item is used; Outlook collections are 1-based.
@@ -215,10 +231,18 @@ namespace BrataVik.OutlookAddin
 
         public void CreateOppInAct(Microsoft.Office.Core.IRibbonControl control)
         {
+            if (!LoginAndLicenseCheck()) return;
+            CreateOppInActLicensed(control);
+        }
+
+        /// <summary>
+        /// CreateOppInAct behind the licence check.
+        /// </summary>
+        private void CreateOppInActLicensed(Microsoft.Office.Core.IRibbonControl control)
+        {
             Selection selection = null; MailItem mailItem = null;
             try
             {
-                if (!LoginAndLicenseCheck()) return;
                 selection = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
                 // A non-mail selection leaves mailItem null; the next line then throws and the
                 // catch reports it.
@@ -261,6 +285,14 @@ namespace BrataVik.OutlookAddin
         public void CreateActivityInAct(Microsoft.Office.Core.IRibbonControl control)
         {
             if (!LoginAndLicenseCheck()) return;
+            CreateActivityInActLicensed(control);
+        }
+
+        /// <summary>
+        /// CreateActivityInAct behind the licence check.
+        /// </summary>
+        private void CreateActivityInActLicensed(Microsoft.Office.Core.IRibbonControl control)
+        {
             Inspector inspector = null; MailItem mailItem = null;
             var objForm = new BrataVik.OutlookPlugin.CreateActivityForm(configItem);
             objForm._act = actProcessor;

@@ -16,6 +16,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            SendAndLinkEmailToActLicensed(control);
+        }
+
+        /// <summary>
+        /// SendAndLinkEmailToAct behind the licence check.
+        /// </summary>
+        private void SendAndLinkEmailToActLicensed(IRibbonControl control)
+        {
             try
             {
                 MailItem currentEmail = (control.Context as Inspector).CurrentItem as MailItem;
@@ -77,6 +85,14 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            SendActivityToActLicensed(control);
+        }
+
+        /// <summary>
+        /// SendActivityToAct behind the licence check.
+        /// </summary>
+        private void SendActivityToActLicensed(IRibbonControl control)
+        {
             try
             {
                 Selection currentSelection = control.Context as Selection;

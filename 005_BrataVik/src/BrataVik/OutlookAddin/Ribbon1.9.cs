@@ -223,7 +223,9 @@ namespace BrataVik.OutlookAddin
 
         internal static object LookupString(object selector, object key)
         {
-            return ((LanguageSelector)selector).GetString((string)key);
+            // A text the language has no entry for shows its key (a hidden key its marker), as a
+            // list item must not be null.
+            return ((LanguageSelector)selector).GetString((string)key) ?? key;
         }
 
         /// <summary>
