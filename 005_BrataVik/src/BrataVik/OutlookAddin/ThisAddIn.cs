@@ -7,6 +7,7 @@ using BrataVik.Shared;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
 using Norreren.Utilities.Outlook;
+using BrataVik.OutlookAddin.Classes.Server;
 using Microsoft.Office.Interop.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Exception = System.Exception;
@@ -23,6 +24,8 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Forms;
 using System.Reflection;
+using Logger = BrataVik.Shared.Logger;
+using LogLevel = BrataVik.Shared.LogLevel;
 
 namespace BrataVik.OutlookAddin
 {
@@ -31,6 +34,34 @@ namespace BrataVik.OutlookAddin
     public sealed partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         private Ribbon1 ribbon;
+
+        private static Outlook.Application outlookAppInstance;
+        private static InteropServerProcessor interopServer;
+        private static string messageBoxCaption;
+        public static int LanguageId;
+        private static List<object> pendingItems;
+        public static bool bSendingManually;
+        private static string defaultFolderName;
+
+        private readonly Logger logger = Logger.Instance;
+        private ConfigManager configManager;
+        private ConfigurationItem configItem;
+        private ActProcessor actProcessor;
+        private LanguageSelector languageSelector;
+
+        // Incoming mail waits here until the timer files it (AutoRecord).
+        private readonly Queue<object> mailQueue = new Queue<object>();
+        private System.Timers.Timer mailQueueTimer;
+        private bool isQueueProcessing;
+        private string lastQueuedHash;
+        // Sent mails to file (marked at ItemSend) and to skip (sent manually), by GetUniqueId.
+        private readonly List<string> cQusyxbe9j = new List<string>();
+        private readonly List<string> skippedMailHashes = new List<string>();
+
+        // The Outlook collections whose events are hooked; kept so the hooks stay alive.
+        private Items inboxItems;
+        private Items sentItems;
+        private Items calendarItems;
 
         public static Outlook.Application OutlookApp
         {
@@ -102,6 +133,40 @@ namespace BrataVik.OutlookAddin
                 logger.Log(d, LogLevel.Error);
                 XtraMessageBox.Show(d, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        // Loads the config, keeps Outlook, hooks its events and starts the mail-queue timer and the
+        // interop server (Act!'s Open command).
+        private Task InitializeAddinAsync()
+        {
+            try
+            {
+                LoadConfig();
+                OutlookApp = Application;
+                Navigation.ItemNavigator.Application = Application;
+
+                NameSpace session = Application.Session;
+                inboxItems = session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
+                inboxItems.ItemAdd += SyncMailItem;
+                sentItems = session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items;
+                sentItems.ItemAdd += SentItems_ItemAdd;
+                calendarItems = session.GetDefaultFolder(OlDefaultFolders.olFolderCalendar).Items;
+                calendarItems.ItemAdd += CreateActivityInCall;
+                Application.ItemSend += SendEmailManually;
+                ((ApplicationEvents_11_Event)Application).Quit += QuitAddin;
+
+                mailQueueTimer = new System.Timers.Timer(1000);
+                mailQueueTimer.Elapsed += AutoRecord;
+                mailQueueTimer.Start();
+
+                interopServer = new InteropServerProcessor();
+                interopServer.StartServer();
+            }
+            catch (Exception ex)
+            {
+                logger.Log("Error occured in InitializeAddinAsync. Details: " + ex.ToString(), LogLevel.Error);
+            }
+            return Task.CompletedTask;
         }
 
         static bool CheckIfAnyFilePresent(object folder)
@@ -244,12 +309,28 @@ namespace BrataVik.OutlookAddin
 
         private string GetExtendedRegarding(AppointmentItem a)
         {
-            return a.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/string/{00062002-0000-0000-C000-000000000046}/Extended Regarding") as string;
+            try
+            {
+                return a.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/string/{00062002-0000-0000-C000-000000000046}/Extended Regarding") as string;
+            }
+            catch
+            {
+                // Outlook throws for an appointment without the property.
+                return null;
+            }
         }
 
         private string GetExtendedContactDetails(AppointmentItem a)
         {
-            return a.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/string/{00062002-0000-0000-C000-000000000046}/Extended Contact Details") as string;
+            try
+            {
+                return a.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/string/{00062002-0000-0000-C000-000000000046}/Extended Contact Details") as string;
+            }
+            catch
+            {
+                // Outlook throws for an appointment without the property.
+                return null;
+            }
         }
 
         public void CreateActivityInActFromMeetingItem(AppointmentItem appointment)
@@ -259,6 +340,12 @@ namespace BrataVik.OutlookAddin
             {
                 return;
             }
+            OpenActivityForm(form, appointment);
+        }
+
+        // Behind the licence check: fills the activity form from the meeting and shows it.
+        private void OpenActivityForm(CreateActivityForm form, AppointmentItem appointment)
+        {
             if (!InitializeAdditionalResources())
             {
                 return;
@@ -373,7 +460,7 @@ namespace BrataVik.OutlookAddin
                         return;
                     }
 
-                    if (!configItem.AttachAllSentItems)
+                    if (!configItem.AttachAllSentEmails)
                     {
                         MailItem mail = (MailItem)Item;
                         string id = GetUniqueId(mail);
@@ -399,6 +486,12 @@ namespace BrataVik.OutlookAddin
                 return;
             }
 
+            FileSentEmail(Item);
+        }
+
+        // Behind the licence check: files the sent mail as history on its recipients' Act! contacts.
+        private void FileSentEmail(object Item)
+        {
             try
             {
                 if (Item != null)
@@ -415,7 +508,7 @@ namespace BrataVik.OutlookAddin
                             return;
                         }
 
-                        if (!configItem.AttachAllSentItems)
+                        if (!configItem.AttachAllSentEmails)
                         {
                             bool selected = false;
 
@@ -669,6 +762,18 @@ namespace BrataVik.OutlookAddin
                     return;
                 }
 
+                FileIncomingEmail(item);
+            }
+            catch
+            {
+            }
+        }
+
+        // Behind the licence check: files the mail as history on its sender's Act! contacts.
+        private void FileIncomingEmail(MailItem item)
+        {
+            try
+            {
                 if (!InitializeAdditionalResources())
                 {
                     return;
@@ -813,6 +918,12 @@ namespace BrataVik.OutlookAddin
             catch { }
         }
 
+        private void InternalStartup()
+        {
+            this.Startup += new System.EventHandler(Application_Startup);
+            this.Shutdown += new System.EventHandler(this.ThisAddIn_Shutdown);
+        }
+
         #region VSTO generated code
 
         protected override Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
@@ -884,8 +995,8 @@ namespace BrataVik.OutlookAddin
         protected override void Initialize()
         {
             base.Initialize();
-            this.wd7sORCSY0 = this.GetHostItem<Outlook.Application>(typeof(Outlook.Application), GetResourceString(25668));
-            global::H2VbFcqUx7ylqUsJdV.AddInHost.ThisAddIn = this;
+            this.Application = this.GetHostItem<Outlook.Application>(typeof(Outlook.Application), GetResourceString(25668));
+            Globals.ThisAddIn = this;
             System.Windows.Forms.Application.EnableVisualStyles();
             this.InitializeCachedData();
             this.InitializeControls();
@@ -902,7 +1013,7 @@ namespace BrataVik.OutlookAddin
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected override void FinishInitialization()
         {
-            this.WHWHbcylgU();
+            this.InternalStartup();
             this.OnStartup();
         }
 
@@ -972,7 +1083,7 @@ namespace BrataVik.OutlookAddin
         private void BeginInitialization()
         {
             base.BeginInit();
-            this.IItssOGAwg.BeginInit();
+            this.CTPs.BeginInit();
         }
 
         [DebuggerNonUserCode()]
@@ -980,7 +1091,7 @@ namespace BrataVik.OutlookAddin
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
         private void EndInitialization()
         {
-            this.IItssOGAwg.EndInit();
+            this.CTPs.EndInit();
             base.EndInit();
         }
 
@@ -989,7 +1100,7 @@ namespace BrataVik.OutlookAddin
         [EditorBrowsable(EditorBrowsableState.Never)]
         private void InitializeControls()
         {
-            this.IItssOGAwg = global::H2VbFcqUx7ylqUsJdV.AddInHost.mQaso92GZR().CreateCustomTaskPaneCollection(null, null, GetResourceString(25694), GetResourceString(25694), this);
+            this.CTPs = Globals.Factory.CreateCustomTaskPaneCollection(null, null, GetResourceString(25694), GetResourceString(25694), this);
         }
 
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
@@ -1015,7 +1126,7 @@ namespace BrataVik.OutlookAddin
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
         protected override void OnShutdown()
         {
-            this.IItssOGAwg.Dispose();
+            this.CTPs.Dispose();
             base.OnShutdown();
         }
 
