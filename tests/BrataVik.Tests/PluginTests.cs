@@ -11,9 +11,13 @@ using Act.UI;
 using ActHost;
 using BrataVik.ActEngine;
 using BrataVik.DataStruct;
+using BrataVik.OutlookAddin;
 using BrataVik.OutlookPlugin;
 using BrataVik.Server;
+using MailItem = Microsoft.Office.Interop.Outlook.MailItem;
+using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 using Newtonsoft.Json;
+using OutlookStandIn;
 using Xunit;
 using CommandType = BrataVik.Shared.Server.CommandType;
 
@@ -21,7 +25,7 @@ namespace BrataVik.Tests
 {
     /// <summary>
     /// The Act! plug-in loaded by ActHost on a stand-in database, sent the add-in's messages through
-    /// ActClient as the ribbon's callbacks build them.
+    /// ActClient by the ribbon's callbacks (behind the licence check) or as they build them.
     /// </summary>
     public class PluginTests
     {
@@ -80,7 +84,7 @@ namespace BrataVik.Tests
             Assert.True(condition());
         }
 
-        /// <summary>As GoToContact and GoToDomain send the contacts found for the sender.</summary>
+        /// <summary>As GoToContact sends the contacts found for a mail's sender.</summary>
         private static void GoToContact(IEnumerable<Guid> contactIds)
         {
             var result = new ActDataObject();
@@ -91,34 +95,56 @@ namespace BrataVik.Tests
 
         private static Guid[] Shown(ActApplication app) => app.UILookupManager.CurrentContacts.Select(c => c.ID).OrderBy(id => id == Bob).ToArray();
 
+        /// <summary>The add-in's ribbon loaded in an Outlook whose Inbox holds a mail from each address.</summary>
+        private static (Ribbon1, OutlookApplication, MailItem[]) Ribbon(params string[] senders)
+        {
+            var outlook = new OutlookApplication();
+            MailItem[] mails = senders.Select(from =>
+            {
+                var mail = (MailItem)outlook.CreateItem(OlItemType.olMailItem);
+                mail.Sender = new OutlookAddressEntry(from, from, "SMTP");
+                outlook.Session.Deliver(mail);
+                return mail;
+            }).ToArray();
+            return (RibbonTests.Loaded(outlook, new RibbonTests.Ui()), outlook, mails);
+        }
+
         [Fact]
         public void GoToContactShowsTheSendersContactAndGoToDomainTheList()
         {
             WithActHost(host =>
             {
                 UIContactManager ui = host.ActApplication.UIContactManager;
+                (Ribbon1 ribbon, OutlookApplication outlook, MailItem[] mails) = Ribbon("ann@acme.test");
+                outlook.Explorer.Select(mails);
 
-                GoToContact(ActProcessor.GetInstance.LookupContactIDsByEmail("ann@acme.test"));
+                RibbonTests.OnAction(ribbon, "GoToContact", "GoToContactBtn", outlook.Explorer.Selection);
                 Until(() => ui.CurrentView == ContactView.Detail);
                 Assert.Equal(Ann, ui.CurrentContact.ID);
 
-                GoToContact(ActProcessor.GetInstance.LookupContactIDsByDomain("someone@acme.test"));
+                RibbonTests.OnAction(ribbon, "GoToDomain", "GoToDomainBtn", outlook.Explorer.Selection);
                 Until(() => ui.CurrentView == ContactView.List);
                 Assert.Equal(new[] { Ann, Bob }, Shown(host.ActApplication));
             });
         }
 
         [Fact]
-        public void LookupShowsTheListEvenForOneContact()
+        public void LookupShowsTheListEvenForOneContactAndTheReadingWindowGoesToItsSender()
         {
             WithActHost(host =>
             {
-                // As CreateLookupInAct sends it.
-                var lookup = new ActDataObject { Command = CommandType.LookupContact, Args = new[] { Bob.ToString() } };
-                new ActClient().SendCommandToAct(lookup);
+                UIContactManager ui = host.ActApplication.UIContactManager;
+                (Ribbon1 ribbon, OutlookApplication outlook, MailItem[] mails) = Ribbon("bob@acme.test", "ann@acme.test");
+                outlook.Explorer.Select(mails[0], outlook.CreateItem(OlItemType.olContactItem));
 
-                Until(() => host.ActApplication.UIContactManager.CurrentView == ContactView.List);
+                RibbonTests.OnAction(ribbon, "CreateLookupInAct", "CreateLookupInActBtn", outlook.Explorer.Selection);
+                Until(() => ui.CurrentView == ContactView.List);
                 Assert.Equal(new[] { Bob }, Shown(host.ActApplication));
+
+                ((OutlookItem)mails[1]).Display();
+                RibbonTests.OnAction(ribbon, "GoToContactFromEmail", "cmdGoToActContactFromEmailReader", outlook.ActiveInspector());
+                Until(() => ui.CurrentView == ContactView.Detail);
+                Assert.Equal(Ann, ui.CurrentContact.ID);
             });
         }
 
