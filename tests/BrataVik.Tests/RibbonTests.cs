@@ -103,8 +103,7 @@ namespace BrataVik.Tests
             return mail;
         }
 
-        internal static T Private<T>(object owner, string name) =>
-            (T)typeof(Ribbon1).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).GetValue(owner);
+        private static IEnumerable<T> Open<T>() => System.Windows.Forms.Application.OpenForms.OfType<T>();
 
         [Fact]
         public void TheRibbonXmlOfEachWindowCallsRibbon1AndCarriesTheIdsItsCallbacksCompareWith()
@@ -162,8 +161,8 @@ namespace BrataVik.Tests
         public void WithoutALicenceTheAddinStartsTheButtonsStopAtTheCheckAndNoScheduledSyncRuns()
         {
             Load(c => c.ActivitySyncSettings.Enabled = c.ContactSyncSettings.Enabled = true);
-            Assert.Null(Private<object>(ribbon, "activitySyncTask"));
-            Assert.Null(Private<object>(ribbon, "contactSyncTask"));
+            Assert.Null(Field<object>(ribbon, "activitySyncTask"));
+            Assert.Null(Field<object>(ribbon, "contactSyncTask"));
 
             Select(Mail("Quote", "ann@acme.test"));
             string before = System.IO.File.ReadAllText(Database);
@@ -275,8 +274,6 @@ namespace BrataVik.Tests
                 Assert.Empty(boxes);
             });
         }
-
-        private static IEnumerable<T> Open<T>() => System.Windows.Forms.Application.OpenForms.OfType<T>();
 
         [Fact]
         public void CreateContactTakesTheSenderOfTheSelectedOrOpenMailAndAsksFirstWhenTheContactExists()

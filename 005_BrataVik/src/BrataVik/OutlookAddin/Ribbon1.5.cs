@@ -250,7 +250,7 @@ namespace BrataVik.OutlookAddin
                 string subject = mailItem.Subject;
                 string senderEmailAddress = (string)GetSmtpAddress(mailItem);
 
-                // Unlike the other lookups, this one passes empty credentials.
+                // Unlike the other lookups, this one passes no exclusion field and value.
                 List<object> contactGuids = actProcessor.GetContactsListByEmails(new List<string>() { senderEmailAddress }, true, "", "");
                 if (contactGuids == null || contactGuids.Count == 0)
                 {
