@@ -109,6 +109,14 @@ namespace BrataVik.Tests
             return (RibbonTests.Loaded(outlook, new RibbonTests.Ui()), outlook, mails);
         }
 
+        /// <summary>The callback's work behind the licence check, on the forms' thread, with no message on the way.</summary>
+        private static void OnAction(Ribbon1 ribbon, string callback, string id, object context) => FormUi.Run(() =>
+        {
+            List<string> boxes = FormUi.AnswerMessageBoxes();
+            RibbonTests.OnAction(ribbon, callback, id, context);
+            Assert.Empty(boxes);
+        });
+
         [Fact]
         public void GoToContactShowsTheSendersContactAndGoToDomainTheList()
         {
@@ -118,11 +126,11 @@ namespace BrataVik.Tests
                 (Ribbon1 ribbon, OutlookApplication outlook, MailItem[] mails) = Ribbon("ann@acme.test");
                 outlook.Explorer.Select(mails);
 
-                RibbonTests.OnAction(ribbon, "GoToContact", "GoToContactBtn", outlook.Explorer.Selection);
+                OnAction(ribbon, "GoToContact", "GoToContactBtn", outlook.Explorer.Selection);
                 Until(() => ui.CurrentView == ContactView.Detail);
                 Assert.Equal(Ann, ui.CurrentContact.ID);
 
-                RibbonTests.OnAction(ribbon, "GoToDomain", "GoToDomainBtn", outlook.Explorer.Selection);
+                OnAction(ribbon, "GoToDomain", "GoToDomainBtn", outlook.Explorer.Selection);
                 Until(() => ui.CurrentView == ContactView.List);
                 Assert.Equal(new[] { Ann, Bob }, Shown(host.ActApplication));
             });
@@ -137,12 +145,12 @@ namespace BrataVik.Tests
                 (Ribbon1 ribbon, OutlookApplication outlook, MailItem[] mails) = Ribbon("bob@acme.test", "ann@acme.test");
                 outlook.Explorer.Select(mails[0], outlook.CreateItem(OlItemType.olContactItem));
 
-                RibbonTests.OnAction(ribbon, "CreateLookupInAct", "CreateLookupInActBtn", outlook.Explorer.Selection);
+                OnAction(ribbon, "CreateLookupInAct", "CreateLookupInActBtn", outlook.Explorer.Selection);
                 Until(() => ui.CurrentView == ContactView.List);
                 Assert.Equal(new[] { Bob }, Shown(host.ActApplication));
 
                 ((OutlookItem)mails[1]).Display();
-                RibbonTests.OnAction(ribbon, "GoToContactFromEmail", "cmdGoToActContactFromEmailReader", outlook.ActiveInspector());
+                OnAction(ribbon, "GoToContactFromEmail", "cmdGoToActContactFromEmailReader", outlook.ActiveInspector());
                 Until(() => ui.CurrentView == ContactView.Detail);
                 Assert.Equal(Ann, ui.CurrentContact.ID);
             });
