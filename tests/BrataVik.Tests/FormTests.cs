@@ -316,5 +316,45 @@ namespace BrataVik.Tests
             Assert.Single(ContactsNamed("Nina Ray"));
             Assert.Single(ContactsNamed("Ann Lee"));
         }
+
+        [Fact]
+        public void ConfigureDatabaseTestsTheLogInAsTypedAndClosesOnlyWithADatabase()
+        {
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                // Nothing in the program opens this older settings dialog; it is opened with the
+                // add-in's Act! processor as its Act.
+                var form = new ConfigureDatabaseForm { Act = act };
+                var loggedIn = new List<bool>();
+                DialogResult result = ShowDialog(form, () =>
+                {
+                    form.txtServer.Text = database;
+                    form.txtUserName.Text = "Chris";
+                    foreach (string password in new[] { "pw", "wrong" })
+                    {
+                        form.txtPassword.Text = password;
+                        Click(form, "btnTestConnection");
+                        loggedIn.Add(act.IsLoggedIn);
+                    }
+                    form.lbIgnoreList.Items.AddRange(new object[] { "ann@acme.test", "bob@web.test" });
+                    form.lbIgnoreList.SelectedIndex = 0;
+                    // Its controls' names are hidden strings: the tab is brought up through the field's.
+                    Press(form, Field<Button>(form, "btnRemove").Name);
+                    Click(form, "btnOk");
+                    form.cboDatabase.Items.Add(database);
+                    form.cboDatabase.SelectedIndex = 0;
+                    Click(form, "btnOk");
+                });
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(new[] { true, false }, loggedIn);
+                Assert.Equal(new object[] { "bob@web.test" }, form.lbIgnoreList.Items.Cast<object>());
+                // The success message is a hidden string without a LangStrings entry; the failure
+                // shows the log-in's error; OK without a database its (hidden) message.
+                Assert.Equal(3, boxes.Count);
+                Assert.StartsWith("Could not connect to Act database.", boxes[1]);
+                Assert.Equal("#8190", boxes[2]);
+            });
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace BrataVik.OutlookPlugin
 	{
 		public ActProcessor Act { get; set; }
 		private LoaderForm loaderForm;
-		LanguageSelector ls = LanguageSelector.GetInstance();
+		LanguageSelector ls = LanguageSelector.GetInstance;
 
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Button btnOk;
@@ -431,7 +431,7 @@ namespace BrataVik.OutlookPlugin
 			this.mnuHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.mnuEula,
 			this.mnuAbout});
-			this.mnuHelp.Image = Resources.r7wTbKAG9X();
+			this.mnuHelp.Image = Resources.r7wTbKAG9X;
 			this.mnuHelp.Name = LookupText(9214);
 			this.mnuHelp.Size = new System.Drawing.Size(68, 20);
 			this.mnuHelp.Text = LookupText(7738);

@@ -71,5 +71,7 @@ namespace BrataVik.OutlookAddin.Properties
         internal static global::System.Drawing.Bitmap sendmail_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sendmail_big", Culture);
         internal static global::System.Drawing.Bitmap sync_up_down => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sync_up_down", Culture);
         internal static global::System.Drawing.Bitmap sync_up_down_big => (global::System.Drawing.Bitmap)ResourceManager.GetObject("sync_up_down_big", Culture);
+        // ConfigureDatabaseForm: the Help menu's image.
+        internal static global::System.Drawing.Bitmap r7wTbKAG9X => (global::System.Drawing.Bitmap)ResourceManager.GetObject("r7wTbKAG9X", Culture);
     }
 }
