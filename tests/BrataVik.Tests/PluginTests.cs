@@ -63,7 +63,7 @@ namespace BrataVik.Tests
                 host.Show();
                 try
                 {
-                    Until(() => File.Exists(PortFile) && int.TryParse(File.ReadAllText(PortFile), out _));
+                    Until(() => ThisAddInTests.Written(PortFile));
                     test(host);
                 }
                 finally

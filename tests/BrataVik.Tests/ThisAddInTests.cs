@@ -56,9 +56,23 @@ namespace BrataVik.Tests
             new ConfigManager().SaveConfig(config);
 
             InteropServerProcessor before = Server;
+            if (File.Exists(PortFile)) File.Delete(PortFile);
             addIn = new ThisAddIn();
             addIn.Connect(Outlook);
-            Assert.True(SpinWait.SpinUntil(() => Server != before && Server.Port > 0, 10000));
+            Assert.True(SpinWait.SpinUntil(() => Server != before && Server.Port > 0 && Written(PortFile), 10000));
+        }
+
+        private static readonly string PortFile =
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BrataVik", "localport_desktop.txt");
+
+        /// <summary>
+        /// The server's port file is written and closed: it listens. Stopping it sooner would abort
+        /// its thread inside the write and leave the file open to the next server.
+        /// </summary>
+        internal static bool Written(string file)
+        {
+            try { using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.None)) return true; }
+            catch (IOException) { return false; }
         }
 
         public new void Dispose()
