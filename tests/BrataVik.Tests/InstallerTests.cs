@@ -52,11 +52,16 @@ namespace BrataVik.Tests
 
         private string StatusShown()
         {
-            using (var form = new ZenraVex.MainForm())
+            string status = null;
+            FormUi.Run(() =>
             {
-                form.Show();
-                return form.Controls["lblRegistre"].Text;
-            }
+                using (var form = new ZenraVex.MainForm())
+                {
+                    form.Show();
+                    status = form.Controls["lblRegistre"].Text;
+                }
+            });
+            return status;
         }
 
         [Fact]
@@ -64,12 +69,15 @@ namespace BrataVik.Tests
         {
             Assert.StartsWith("Registre", StatusShown());
 
-            using (var form = new ZenraVex.MainForm())
+            FormUi.Run(() =>
             {
-                form.Show();
-                form.Silent = true; // no message box to answer
-                ((Button)form.Controls["btnRegistre"]).PerformClick();
-            }
+                using (var form = new ZenraVex.MainForm())
+                {
+                    form.Show();
+                    form.Silent = true; // no message box to answer
+                    ((Button)form.Controls["btnRegistre"]).PerformClick();
+                }
+            });
 
             Assert.Contains("Privovan.Core14.x64", Run("gacutil", "-l Privovan.Core14.x64"));
             Assert.Equal("Software component installed.", StatusShown());

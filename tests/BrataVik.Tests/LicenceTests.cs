@@ -13,18 +13,21 @@ namespace BrataVik.Tests
         [Fact]
         public void LicenceLoginIsRefused()
         {
-            using (var login = new PELTERIALoginForm())
+            FormUi.Run(() =>
             {
-                login.Show();
-                Find<TextBox>(login, "txtUser").Text = "ann";
-                Find<TextBox>(login, "txtLicenseKey").Text = "K-123";
-                Find<Button>(login, "btnLogin").PerformClick();
+                using (var login = new PELTERIALoginForm())
+                {
+                    login.Show();
+                    Find<TextBox>(login, "txtUser").Text = "ann";
+                    Find<TextBox>(login, "txtLicenseKey").Text = "K-123";
+                    Find<Button>(login, "btnLogin").PerformClick();
 
-                Assert.True(login.Visible);
-                Assert.Contains("K-123", Find<Label>(login, "lblStatus").Text);
-                Assert.False(QLicenseManager.GetInstance.IsLicenseActivated());
-                Assert.False(QLicenseManager.GetInstance.IsLicensed);
-            }
+                    Assert.True(login.Visible);
+                    Assert.Contains("K-123", Find<Label>(login, "lblStatus").Text);
+                    Assert.False(QLicenseManager.GetInstance.IsLicenseActivated());
+                    Assert.False(QLicenseManager.GetInstance.IsLicensed);
+                }
+            });
             QLicenseManager.GetInstance.Unregister();
         }
 
@@ -33,13 +36,16 @@ namespace BrataVik.Tests
         {
             QLicenseManager.GetInstance.Login("ann", "K-456");
             QLicenseManager.GetInstance.Initialize();
-            using (var about = new AboutForm())
+            FormUi.Run(() =>
             {
-                about.Show();
-                Assert.Equal(Helpers.GetVersion(), Find<TextBox>(about, "lblVersionNo").Text);
-                Assert.Equal("K-456", Find<TextBox>(about, "lblLicenseDetails").Text);
-                Assert.Equal("", Find<TextBox>(about, "lblExpiryDate").Text);
-            }
+                using (var about = new AboutForm())
+                {
+                    about.Show();
+                    Assert.Equal(Helpers.GetVersion(), Find<TextBox>(about, "lblVersionNo").Text);
+                    Assert.Equal("K-456", Find<TextBox>(about, "lblLicenseDetails").Text);
+                    Assert.Equal("", Find<TextBox>(about, "lblExpiryDate").Text);
+                }
+            });
 
             QLicenseManager.GetInstance.Unregister();
             QLicenseManager.GetInstance.Initialize();

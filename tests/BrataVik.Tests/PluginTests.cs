@@ -51,7 +51,7 @@ namespace BrataVik.Tests
         }
 
         /// <summary>Runs the test with ActHost's window open and the plug-in's server listening.</summary>
-        private static void WithActHost(Action<ActWindow> test)
+        private static void WithActHost(Action<ActWindow> test) => FormUi.Run(() =>
         {
             string database = NewDatabase();
             ActProcessor.GetInstance.LogIn(database, "Chris", "pw");
@@ -71,7 +71,7 @@ namespace BrataVik.Tests
                     if (!host.IsDisposed) host.Close();
                 }
             }
-        }
+        });
 
         /// <summary>Keeps the window's messages going (the server shows through Invoke) until the condition holds.</summary>
         private static void Until(Func<bool> condition)

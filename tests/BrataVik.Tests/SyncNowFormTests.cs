@@ -20,7 +20,7 @@ namespace BrataVik.Tests
     {
         private string message, progress;
 
-        private SyncNowForm Show(SyncType type, Action<SyncNowForm> whileOpen = null)
+        private void Show(SyncType type, Action<SyncNowForm> whileOpen = null) => FormUi.Run(() =>
         {
             var form = new SyncNowForm(type, false) { FromDate = Day.AddDays(-1), ToDate = Day.AddDays(2), ActivityType = "Call", GroupName = "Nobody" };
             var opened = Stopwatch.StartNew();
@@ -41,8 +41,7 @@ namespace BrataVik.Tests
                 Application.DoEvents();
             closer.Dispose();
             Assert.True(form.IsDisposed);
-            return form;
-        }
+        });
 
         [Fact]
         public void ItRunsTheSyncAndReportsTheCount()
