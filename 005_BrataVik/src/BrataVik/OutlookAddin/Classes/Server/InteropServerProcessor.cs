@@ -114,7 +114,7 @@ namespace BrataVik.OutlookAddin.Classes.Server
                     Navigation.ItemNavigator.MoveTo(((object[])a.Args)[0]);
                 }
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is ThreadAbortException))
             {
                 MessageBox.Show(e.ToString(), "RecieveData", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
