@@ -74,15 +74,7 @@ namespace BrataVik.Tests
         });
 
         /// <summary>Keeps the window's messages going (the server shows through Invoke) until the condition holds.</summary>
-        private static void Until(Func<bool> condition)
-        {
-            for (int i = 0; i < 1000 && !condition(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(condition());
-        }
+        private static void Until(Func<bool> condition) => Assert.True(FormUi.Pump(condition));
 
         /// <summary>As GoToContact sends the contacts found for a mail's sender.</summary>
         private static void GoToContact(IEnumerable<Guid> contactIds)
