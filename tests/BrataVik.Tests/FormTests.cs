@@ -296,24 +296,14 @@ namespace BrataVik.Tests
             Run(() =>
             {
                 List<string> boxes = AnswerMessageBoxes();
-                // As Ribbon1.SendContactToAct sets the form up.
+                // As InitializeAddin starts SyncEngine, and Ribbon1.SendContactToAct sets the form up.
+                SyncEngine.Instance.Initialize(act.GetActFwkAsObject(), outlook);
                 var form = new SendToActForm { _act = act, SelectedRecords = people, config = config };
-                DialogResult resultBeforeClose = DialogResult.OK;
-                ShowDialog(form, () =>
-                {
-                    Click(form, "btnSend");
-                    When(() => Field<Control>(form, "btnClose").Visible, () =>
-                    {
-                        resultBeforeClose = form.DialogResult;
-                        Click(form, "btnClose");
-                    });
-                });
-                // Filling in the new contact's fields stops at hidden field names (README): the
-                // run ends with its error message, and the form stays open until closed.
+                // A run without errors shows its one message and closes the form with OK.
+                Assert.Equal(DialogResult.OK, ShowDialog(form, () => Click(form, "btnSend")));
                 Assert.Single(boxes);
-                Assert.Equal(DialogResult.None, resultBeforeClose);
             });
-            Assert.Single(ContactsNamed("Nina Ray"));
+            Assert.Equal("nina@web.test", (string)ContactsNamed("Nina Ray").Single()["Fields"]["E-mail"]);
             Assert.Single(ContactsNamed("Ann Lee"));
         }
 

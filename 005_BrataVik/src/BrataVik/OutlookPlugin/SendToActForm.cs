@@ -333,7 +333,7 @@ namespace BrataVik.OutlookPlugin
                             // No dupe is found, export as new contact.
                             this.LogMessage(GetResourceString(16314));
                             Dupes = this._act.CreateEmptyContact(fn.FullName);
-                            this._act.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.DONT_OVERWRITE, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
+                            SyncEngine.Instance.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.DONT_OVERWRITE, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
                             this.LogMessage(GetResourceString(16400) + fn.FullName);
                         }
                         else
@@ -344,12 +344,12 @@ namespace BrataVik.OutlookPlugin
                             string overwriteAction = this.config.OverwriteAction;
                             if (overwriteAction == GetResourceString(16522))
                             {
-                                this._act.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.OVERWRITE_NULL, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
+                                SyncEngine.Instance.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.OVERWRITE_NULL, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
                                 this.LogMessage(GetResourceString(16668));
                             }
                             else if (overwriteAction == GetResourceString(16588))
                             {
-                                this._act.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.DONT_OVERWRITE, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
+                                SyncEngine.Instance.UpdateContact(Dupes, this.config.ContactMap, fn, UpdateType.DONT_OVERWRITE, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities);
                                 this.LogMessage(GetResourceString(16668));
                             }
                             else
