@@ -125,7 +125,7 @@ namespace BrataVik.Tests
             JToken activity = Stored("Activities").Single();
             Assert.Equal(new[] { 1 }, counts);
             Assert.Equal(new[] { "Call Ann", "Call", Ann.ToString() }, new[] { (string)activity["Regarding"], (string)activity["Type"], (string)activity["ContactIds"][0] });
-            Assert.Equal((string)activity["Id"], (string)call.UserProperties.Find("$Guid$").Value);
+            Assert.Equal((string)activity["Id"], (string)call.UserProperties.Find("_Outlook_Generated").Value);
 
             OutlookToAct(false);
             Assert.Single(Stored("Activities"));

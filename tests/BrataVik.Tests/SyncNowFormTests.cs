@@ -57,6 +57,19 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void TwoWaySyncsLinkEachActivityToOneAppointment()
+        {
+            Start(Activity("From Act!", Day.AddHours(9)));
+            Appointment("From Outlook", Day.AddHours(11));
+
+            Show(SyncType.TwoWayActivitySync);
+            Show(SyncType.TwoWayActivitySync);
+
+            Assert.Equal(2, Stored("Activities").Count);
+            Assert.Equal(2, Calendar().Length);
+        }
+
+        [Fact]
         public void AFailedSyncAndAnUnknownSyncTypeAreReported()
         {
             Start();

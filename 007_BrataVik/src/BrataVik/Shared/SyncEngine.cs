@@ -165,7 +165,7 @@ namespace BrataVik.Shared
 
       foreach (Outlook.UserProperty up in ai.UserProperties)
       {
-        if (up.Name == "$Guid$")
+        if (up.Name == "_Outlook_Generated")
         {
           try
           {
@@ -193,11 +193,11 @@ namespace BrataVik.Shared
 
         int index = 0;
         int j = 1;
-        // UserProperties is 1-based. If no "$Guid$" property is found, index stays 0 and is still
+        // UserProperties is 1-based. If no "_Outlook_Generated" property is found, index stays 0 and is still
         // passed to Remove.
         while (j <= ai.UserProperties.Count)
         {
-          if (ai.UserProperties[j].Name == "$Guid$")
+          if (ai.UserProperties[j].Name == "_Outlook_Generated")
           {
             index = j;
             break;
@@ -206,16 +206,16 @@ namespace BrataVik.Shared
         }
         ai.UserProperties.Remove(index);
 
-        ai.UserProperties.Add("$Guid$", Outlook.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedId.ToString();
+        ai.UserProperties.Add("_Outlook_Generated", Outlook.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedId.ToString();
       }
       else
       {
         id = CreateOrUpdateActivity(data, Guid.Empty);
 
-        ai.UserProperties.Add("$Guid$", Outlook.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = id.ToString();
+        ai.UserProperties.Add("_Outlook_Generated", Outlook.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = id.ToString();
       }
 
-      // The item must be saved before it is released, or the new "$Guid$" value is lost.
+      // The item must be saved before it is released, or the new "_Outlook_Generated" value is lost.
       ai.Save();
       OutlookHelper.ReleaseComObject(ai);
     }
