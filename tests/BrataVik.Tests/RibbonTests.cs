@@ -250,6 +250,7 @@ namespace BrataVik.Tests
                     Assert.Equal("Call", mapper.activityCombo.Text);
                     Assert.Equal("Title", mapper.Map.JobTitle);
                     mapper.autoCreateCheck.Checked = true;
+                    Field<ComboBox>(mapper, "overwriteCombo").SelectedIndex = 0;
                     Press(mapper, "btnOK");
                     WhenShown<SendToActForm>(send =>
                     {
@@ -265,14 +266,22 @@ namespace BrataVik.Tests
             Assert.True(saved.AutoActivityCreation);
             Assert.Equal("Call", saved.ActivityType);
 
-            // With a mapping, the contacts go straight to the form.
+            // With a mapping, the contacts go straight to the form; the mapping reopens with the
+            // saved overwrite action, and OK keeps it.
             Run(() =>
             {
                 List<string> boxes = AnswerMessageBoxes();
                 WhenShown<SendToActForm>(send => send.Close());
                 OnAction("SendContactToAct", "SendContactToActBtn", Select(nina));
                 Assert.Empty(boxes);
+                WhenShown<ContactFieldMapperForm>(mapper =>
+                {
+                    Assert.Equal(0, Field<ComboBox>(mapper, "overwriteCombo").SelectedIndex);
+                    Press(mapper, "btnOK");
+                });
+                OnAction("OnMappingClicked", "#19478", Select());
             });
+            Assert.Equal(saved.OverwriteAction, new ConfigManager().LoadConfig().OverwriteAction);
         }
 
         [Fact]

@@ -164,6 +164,7 @@ namespace BrataVik.OutlookAddin
             frmCFM.searchBox.Text = (string) GetActExclusionValue(configItem);
             frmCFM.Map = (Shared.ContactFieldMap)GetContactMap(configItem);
             frmCFM.FieldToDupeCheck = configItem.FieldsToDupeCheck;
+            SetFieldMapperOverwriteAction(frmCFM, GetOverwriteAction2(configItem));
             frmCFM.activityCombo.Text = (string) GetActivityType(configItem);
             frmCFM.autoCreateCheck.Checked = IsAutoActivityCreation(configItem);
             frmCFM.overwriteCheck.Checked = IsAlwaysAttachEmail(configItem);
