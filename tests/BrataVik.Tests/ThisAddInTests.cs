@@ -146,12 +146,17 @@ namespace BrataVik.Tests
         public void SentMailIsFiledOnItsKnownRecipientsAfterAskingAboutAnUnknownOne()
         {
             StartAddIn();
-            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
-            mail.Subject = "Offer";
-            mail.Body = "Terms";
-            mail.Recipients.Add("ann@acme.test");
-            mail.Recipients.Add("bob@new.test");
-            mail.Send();
+            MailItem Send(string subject)
+            {
+                var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
+                mail.Subject = subject;
+                mail.Body = "Terms";
+                mail.Recipients.Add("ann@acme.test");
+                mail.Recipients.Add("bob@new.test");
+                mail.Send();
+                return mail;
+            }
+            MailItem offer = Send("Offer"), reply = Send("Reply");
             Assert.Empty(Histories());
 
             Run(() =>
@@ -159,11 +164,25 @@ namespace BrataVik.Tests
                 List<string> boxes = AnswerMessageBoxes();
                 int asked = 0;
                 WhenShown<ContactCheckSkipForm>(form => { asked++; Click(form, "cmdSkip"); });
-                Call("FileSentEmail", mail);
+                Call("FileSentEmail", offer);
                 Assert.Equal((1, 0), (asked, boxes.Count));
             });
             JToken history = Histories().Single();
             Assert.Equal(("Offer", Ann), ((string)history["Regarding"], (Guid)history["ContactIds"].Single()));
+
+            // Send with the dialog: SendToActForm files it, with its one message.
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                WhenShown<ContactCheckSkipForm>(form =>
+                {
+                    WhenShown<SendToActForm>(send => Click(send, "btnSend"));
+                    Click(form, "cmdAll");
+                });
+                Call("FileSentEmail", reply);
+                Assert.Single(boxes);
+            });
+            Assert.Equal(new[] { "Offer", "Reply" }, Histories().Select(h => (string)h["Regarding"]));
         }
 
         [Fact]

@@ -687,11 +687,11 @@ namespace BrataVik.OutlookAddin
                     form.IsImportingMail = true;
                     form._act = actProcessor;
                     form.OutlookApp = OutlookApp;
-                    form.historyTypeComboBox.Items.Add(languageSelector.GetString(GetResourceString(21760)));
-                    form.historyTypeComboBox.Items.Add(languageSelector.GetString(GetResourceString(21776)));
-                    form.historyTypeComboBox.Items.Add(languageSelector.GetString(GetResourceString(21792)));
-                    form.historyTypeComboBox.Items.Add(languageSelector.GetString(GetResourceString(21808)));
-                    form.historyTypeComboBox.Items.Add(languageSelector.GetString(GetResourceString(21824)));
+                    form.historyTypeComboBox.Items.Add(Ribbon1.LookupString(languageSelector, GetResourceString(21760)));
+                    form.historyTypeComboBox.Items.Add(Ribbon1.LookupString(languageSelector, GetResourceString(21776)));
+                    form.historyTypeComboBox.Items.Add(Ribbon1.LookupString(languageSelector, GetResourceString(21792)));
+                    form.historyTypeComboBox.Items.Add(Ribbon1.LookupString(languageSelector, GetResourceString(21808)));
+                    form.historyTypeComboBox.Items.Add(Ribbon1.LookupString(languageSelector, GetResourceString(21824)));
 
                     form.ShowDialog();
                 }
