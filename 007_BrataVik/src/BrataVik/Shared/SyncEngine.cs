@@ -193,8 +193,8 @@ namespace BrataVik.Shared
 
         int index = 0;
         int j = 1;
-        // UserProperties is 1-based. If no "_Outlook_Generated" property is found, index stays 0 and is still
-        // passed to Remove.
+        // UserProperties is 1-based. If no "_Outlook_Generated" property is found, index stays 0
+        // and is still passed to Remove.
         while (j <= ai.UserProperties.Count)
         {
           if (ai.UserProperties[j].Name == "_Outlook_Generated")
@@ -215,7 +215,8 @@ namespace BrataVik.Shared
         ai.UserProperties.Add("_Outlook_Generated", Outlook.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = id.ToString();
       }
 
-      // The item must be saved before it is released, or the new "_Outlook_Generated" value is lost.
+      // The item must be saved before it is released, or the new "_Outlook_Generated" value is
+      // lost.
       ai.Save();
       OutlookHelper.ReleaseComObject(ai);
     }
