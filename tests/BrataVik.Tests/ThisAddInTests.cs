@@ -5,11 +5,13 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using BrataVik.ActEngine;
 using BrataVik.Config;
 using BrataVik.Lang;
 using BrataVik.OutlookAddin;
 using BrataVik.OutlookAddin.Classes.Server;
 using BrataVik.OutlookPlugin;
+using DevExpress.XtraSplashScreen;
 using Microsoft.Office.Interop.Outlook;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -33,7 +35,7 @@ namespace BrataVik.Tests
             (InteropServerProcessor)typeof(ThisAddIn).GetField("interopServer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
         /// <summary>Chris's mailbox with Ann's accepted meeting; the add-in files incoming and all sent mail.</summary>
-        private void StartAddIn()
+        private void StartAddIn(Action<ConfigurationItem> setup = null)
         {
             Start();
             string mailbox = Path.GetTempFileName();
@@ -53,6 +55,7 @@ namespace BrataVik.Tests
                 AttachIncomingEmails = true, AttachAllSentEmails = true, PromptToCreateContact = true,
             };
             config.SeedContactMap();
+            setup?.Invoke(config);
             new ConfigManager().SaveConfig(config);
 
             InteropServerProcessor before = Server;
@@ -202,6 +205,63 @@ namespace BrataVik.Tests
             JToken activity = Stored("Activities").Single();
             Assert.Equal(("Call", "Review", Ann), ((string)activity["Type"], (string)activity["Regarding"], (Guid)activity["ContactIds"].Single()));
             Assert.Equal((Day.AddHours(10), Day.AddHours(11)), ((DateTime)activity["Start"], (DateTime)activity["End"]));
+        }
+
+        [Fact]
+        public void ArrivingMailIsFiledWhenTheSettingsHaveNoIgnoredDomainList()
+        {
+            StartAddIn(c => c.DomainsToIgnore = null);
+            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
+            mail.Subject = "Quote";
+            mail.Body = "Price";
+            mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
+            Call("FileIncomingEmail", mail);
+            Assert.Equal("Quote", (string)Histories().Single()["Regarding"]);
+        }
+
+        [Fact]
+        public void SentMailIsFiledWhenTheSettingsHaveNoIgnoredDomainList()
+        {
+            StartAddIn(c => c.DomainsToIgnore = null);
+            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
+            mail.Subject = "Offer";
+            mail.Body = "Terms";
+            mail.Recipients.Add("ann@acme.test");
+            mail.Send();
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                Call("FileSentEmail", mail);
+                Assert.Empty(boxes);
+            });
+            Assert.Equal("Offer", (string)Histories().Single()["Regarding"]);
+        }
+
+        [Fact]
+        public void AnArrivingMailThatCannotBeSavedIsLogged()
+        {
+            StartAddIn();
+            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
+            mail.Subject = new string('Q', 300);
+            mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
+            string log = (string)typeof(Logger).GetField("current_log_file", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            int before = File.ReadAllText(log).Length;
+            Call("FileIncomingEmail", mail);
+            Assert.Contains("(ERROR) Error while filing incoming email", File.ReadAllText(log).Substring(before));
+            Assert.Empty(Histories());
+        }
+
+        [Fact]
+        public void TheQueuesSplashClosesWhenItsLoginFails()
+        {
+            StartAddIn(c => c.Password = new SimpleAES().EncryptToString("wrong"));
+            Field<System.Timers.Timer>(addIn, "mailQueueTimer").Stop();
+            ActProcessor.GetInstance.LogOff();
+            Field<Queue<object>>(addIn, "mailQueue").Enqueue(Outlook.CreateItem(OlItemType.olMailItem));
+            Call("AutoRecord", null, null);
+            object splash = typeof(SplashScreenManager).GetField("splash", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            SplashScreenManager.CloseForm();
+            Assert.Null(splash);
         }
     }
 }

@@ -188,8 +188,11 @@ namespace BrataVik.OutlookAddin
 
         private void AutoRecord(object sender, ElapsedEventArgs e)
         {
-            if (isQueueProcessing) { return; }
-            isQueueProcessing = true;
+            lock (mailQueue)
+            {
+                if (isQueueProcessing) { return; }
+                isQueueProcessing = true;
+            }
             try
             {
                 if (mailQueue.Count <= 0)
@@ -204,11 +207,21 @@ namespace BrataVik.OutlookAddin
                 if (!actProcessor.IsLoggedIn)
                 {
                     FinishAutoCreation();
-                    actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
-                    FinishLocalInitializingAfterLogin();
+                    try
+                    {
+                        actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
+                    }
+                    finally
+                    {
+                        FinishLocalInitializingAfterLogin();
+                    }
                 }
 
-                object o = mailQueue.Dequeue();
+                object o;
+                lock (mailQueue)
+                {
+                    o = mailQueue.Dequeue();
+                }
                 ImportIncomingEmail(o);
             }
             catch (Exception ex)
@@ -263,7 +276,7 @@ namespace BrataVik.OutlookAddin
                 {
                     appointment = ai;
                 }
-                if (appointment.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived)
+                if (appointment?.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived)
                 {
                     if (appointment.ResponseStatus != Outlook.OlResponseStatus.olResponseAccepted)
                     {
@@ -373,7 +386,7 @@ namespace BrataVik.OutlookAddin
                 form.chkTimeless.Checked = appointment.AllDayEvent;
                 if (appointment.Sensitivity == Outlook.OlSensitivity.olPrivate || appointment.Sensitivity == Outlook.OlSensitivity.olConfidential)
                 {
-                    form.chkTimeless.Checked = true;
+                    form.chkPrivate.Checked = true;
                 }
                 form.chkAttachEmail.Checked = appointment.ReminderSet;
                 form.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
@@ -405,20 +418,23 @@ namespace BrataVik.OutlookAddin
 
                     string entry2 = GetUniqueId(item);
 
-                    foreach (object a in mailQueue)
+                    lock (mailQueue)
                     {
-                        MailItem mail = a as MailItem;
-
-                        string entry3 = GetUniqueId(mail);
-
-                        if (entry3 == entry2)
+                        foreach (object a in mailQueue)
                         {
-                            logger.Log(GetResourceString(25128) + entry3);
-                            return;
-                        }
-                    }
+                            MailItem mail = a as MailItem;
 
-                    mailQueue.Enqueue(item);
+                            string entry3 = GetUniqueId(mail);
+
+                            if (entry3 == entry2)
+                            {
+                                logger.Log(GetResourceString(25128) + entry3);
+                                return;
+                            }
+                        }
+
+                        mailQueue.Enqueue(item);
+                    }
 
                     logger.Log(GetResourceString(25208) + entry2);
 
@@ -600,7 +616,7 @@ namespace BrataVik.OutlookAddin
                             foreach (string email in actEmail)
                             {
                                 bool bFoundIgnoreDomain = false;
-                                foreach (string ignoreDomainsEntry in configItem.DomainsToIgnore)
+                                foreach (string ignoreDomainsEntry in configItem.DomainsToIgnore ?? new List<string>())
                                 {
                                     if (email.ToLower().EndsWith(ignoreDomainsEntry.ToLower()))
                                     {
@@ -783,7 +799,7 @@ namespace BrataVik.OutlookAddin
 
                 logger.Log(GetResourceString(24644) + user);
 
-                foreach (string email in configItem.DomainsToIgnore)
+                foreach (string email in configItem.DomainsToIgnore ?? new List<string>())
                 {
                     if (user.ToLower().EndsWith(email.ToLower()))
                     {
@@ -832,8 +848,9 @@ namespace BrataVik.OutlookAddin
 
                 File.Delete(path);
             }
-            catch
+            catch (Exception ex)
             {
+                logger.Log("Error while filing incoming email. Details: " + ex.ToString(), LogLevel.Error);
             }
         }
 
