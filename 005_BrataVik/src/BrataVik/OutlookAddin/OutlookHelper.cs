@@ -94,9 +94,9 @@ namespace BrataVik.OutlookAddin
                 // is left unsaved and untouched.
                 if (mailitem.MessageClass.StartsWith("IPM.Note.iPhone"))
                 {
-                    // The fixed value is written to the message's MAPI property before saving, so
-                    // the saved item carries it.
-                    mailitem.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x001A0003", 264);
+                    // The fixed value is written to the message's icon index property before
+                    // saving, so the saved item carries it.
+                    mailitem.PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x10800003", 264);
                     mailitem.Save();
                     // add delay to make sure item is saved to the mailbox prioir to open
                     System.Threading.Thread.Sleep(500);

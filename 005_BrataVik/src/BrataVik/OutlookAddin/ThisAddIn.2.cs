@@ -209,7 +209,7 @@ namespace BrataVik.OutlookAddin
 							foreach (string current in list)
 							{
 								bool flag5 = false;
-								foreach (string text in dLINUbxg1k.DomainsToIgnore)
+								foreach (string text in dLINUbxg1k.DomainsToIgnore ?? new List<string>())
 								{
 									if (current.ToLower().EndsWith(text.ToLower()))
 									{
@@ -374,8 +374,8 @@ namespace BrataVik.OutlookAddin
 		}
 
 		/// <summary>
-		/// Files one unread incoming mail on the contacts matched by its sender. The empty catch
-		/// discards every failure, including those from SaveAs and AttachEmailToAct.
+		/// Files one unread incoming mail on the contacts matched by its sender. Every failure,
+		/// including those from SaveAs and AttachEmailToAct, is logged.
 		/// </summary>
 		private void ProcessIncomingEmail(object item)
 		{
@@ -400,7 +400,7 @@ namespace BrataVik.OutlookAddin
 				nnNNSdr7el.Log(Str(24898) + str1);
 				// Ignored domains are compared case-insensitively against the end of the sender
 				// address.
-				foreach (string domainToIgnore in dLINUbxg1k.DomainsToIgnore)
+				foreach (string domainToIgnore in dLINUbxg1k.DomainsToIgnore ?? new List<string>())
 				{
 					if (str1.ToLower().EndsWith(domainToIgnore.ToLower()))
 					{
@@ -438,8 +438,9 @@ namespace BrataVik.OutlookAddin
 				}
 				File.Delete(str2);
 			}
-			catch
+			catch (Exception ex)
 			{
+				nnNNSdr7el.Log("Error while filing incoming email: " + ex.ToString(), LogLevel.Error);
 			}
 		}
 
@@ -455,7 +456,7 @@ namespace BrataVik.OutlookAddin
 				}
 				// A received meeting request is only processed once it has been accepted.
 				// Organised meetings and other appointments pass this check.
-				if (appointmentItem.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived && appointmentItem.ResponseStatus != Outlook.OlResponseStatus.olResponseAccepted)
+				if (appointmentItem?.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived && appointmentItem.ResponseStatus != Outlook.OlResponseStatus.olResponseAccepted)
 				{
 					return;
 				}
@@ -534,11 +535,10 @@ namespace BrataVik.OutlookAddin
 				createActivityForm.gk9B4cecxQ.Value = appointment.StartInStartTimeZone;
 				createActivityForm.F54BiHykxf.Value = appointment.EndInEndTimeZone;
 				createActivityForm.egwBl8YZeH.Checked = appointment.AllDayEvent;
-				// For private or confidential items, egwBl8YZeH is forced on, overriding the
-				// AllDayEvent value assigned just above.
+				// Private or confidential items make the activity private.
 				if (appointment.Sensitivity == Outlook.OlSensitivity.olPrivate || appointment.Sensitivity == Outlook.OlSensitivity.olConfidential)
 				{
-					createActivityForm.egwBl8YZeH.Checked = true;
+					createActivityForm.chkPrivate.Checked = true;
 				}
 				createActivityForm.rCNBeSKkfN.Checked = appointment.ReminderSet;
 				createActivityForm.teHB0lg3dw.Value = appointment.ReminderMinutesBeforeStart;
@@ -556,11 +556,14 @@ namespace BrataVik.OutlookAddin
 		/// </summary>
 		private void ProcessEmailsQueue(object sender, ElapsedEventArgs e)
 		{
-			if (boTNXyIMTk)
+			lock (r7PNwhbEEF)
 			{
-				return;
+				if (boTNXyIMTk)
+				{
+					return;
+				}
+				boTNXyIMTk = true;
 			}
-			boTNXyIMTk = true;
 			try
 			{
 				if (r7PNwhbEEF.Count <= 0)
@@ -576,10 +579,20 @@ namespace BrataVik.OutlookAddin
 				if (!SRrNjOOeR2.IsLoggedIn)
 				{
 					ShowLoader();
-					SRrNjOOeR2.LogIn(dLINUbxg1k.DatabaseName, dLINUbxg1k.Username, new SimpleAES().DecryptString(dLINUbxg1k.Password));
-					HideLoader();
+					try
+					{
+						SRrNjOOeR2.LogIn(dLINUbxg1k.DatabaseName, dLINUbxg1k.Username, new SimpleAES().DecryptString(dLINUbxg1k.Password));
+					}
+					finally
+					{
+						HideLoader();
+					}
 				}
-				object obj = r7PNwhbEEF.Dequeue();
+				object obj;
+				lock (r7PNwhbEEF)
+				{
+					obj = r7PNwhbEEF.Dequeue();
+				}
 				ProcessIncomingEmail(obj);
 			}
 			catch (Exception ex)
@@ -661,17 +674,20 @@ namespace BrataVik.OutlookAddin
 						return;
 					}
 					string b2 = GetUniqueMessage(mailItem);
-					foreach (object obj in r7PNwhbEEF)
+					lock (r7PNwhbEEF)
 					{
-						Outlook.MailItem mailItem2 = obj as Outlook.MailItem;
-						string text = GetUniqueMessage(mailItem2);
-						if (text == b2)
+						foreach (object obj in r7PNwhbEEF)
 						{
-							nnNNSdr7el.Log(Str(25108) + text);
-							return;
+							Outlook.MailItem mailItem2 = obj as Outlook.MailItem;
+							string text = GetUniqueMessage(mailItem2);
+							if (text == b2)
+							{
+								nnNNSdr7el.Log(Str(25108) + text);
+								return;
+							}
 						}
+						r7PNwhbEEF.Enqueue(mailItem);
 					}
-					r7PNwhbEEF.Enqueue(mailItem);
 					nnNNSdr7el.Log(Str(25188) + b2);
 					GtlNGNhdXx = b;
 				}

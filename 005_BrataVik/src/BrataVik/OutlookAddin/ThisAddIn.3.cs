@@ -82,12 +82,15 @@ namespace BrataVik.OutlookAddin
 
         private void AttachAllInboxItemsTimerOnTimedEvent(Object source, ElapsedEventArgs e)
         {
-            if (LockTimerElapse == true)
+            lock (_attachAllInboxItemsQueue)
             {
-                return;
-            }
+                if (LockTimerElapse == true)
+                {
+                    return;
+                }
 
-            LockTimerElapse = true;
+                LockTimerElapse = true;
+            }
 
             try
             {
@@ -104,11 +107,21 @@ namespace BrataVik.OutlookAddin
                 if (!_ap.IsLoggedIn)
                 {
                     LockMessageBox();
-                    _ap.LogIn(ci.DatabaseName, ci.Username, new SimpleAES().DecryptString(ci.Password));
-                    UnlockMessageBox();
+                    try
+                    {
+                        _ap.LogIn(ci.DatabaseName, ci.Username, new SimpleAES().DecryptString(ci.Password));
+                    }
+                    finally
+                    {
+                        UnlockMessageBox();
+                    }
                 }
 
-                object oObject = _attachAllInboxItemsQueue.Dequeue();
+                object oObject;
+                lock (_attachAllInboxItemsQueue)
+                {
+                    oObject = _attachAllInboxItemsQueue.Dequeue();
+                }
 
                 AttachAllInboxItemsTimerOnTimedEvent1(oObject);
             } catch (Exception ei)
@@ -156,7 +169,7 @@ namespace BrataVik.OutlookAddin
                 string senderEmailAddress = OutlookHelper.GetSMTPAddress(moMail);
                 LogManager.Log("Sent by" + senderEmailAddress);
 
-                foreach (string domain in ci.DomainsToIgnore)
+                foreach (string domain in ci.DomainsToIgnore ?? new List<string>())
                 {
                     if (senderEmailAddress.ToLower().EndsWith(domain.ToLower()))
                     {
@@ -200,9 +213,9 @@ namespace BrataVik.OutlookAddin
 
                 File.Delete(fileName);
             }
-            catch
+            catch (Exception ex)
             {
-
+                LogManager.Log("OutlookAddin:AttachAllInboxItemsTimerOnTimedEvent1 " + ex.ToString(), LogLevel.Error);
             }
         }
 
@@ -249,19 +262,22 @@ namespace BrataVik.OutlookAddin
 
                     string newHash = GetMailItemHash(moMail);
 
-                    foreach (object o in this._attachAllInboxItemsQueue)
+                    lock (_attachAllInboxItemsQueue)
                     {
-                        Outlook.MailItem omi = o as Outlook.MailItem;
-
-                        string hash1 = GetMailItemHash(omi);
-                        if (string.Equals(hash1, newHash))
+                        foreach (object o in this._attachAllInboxItemsQueue)
                         {
-                            LogManager.Log("Item hash: " + hash1);
-                            return;
-                        }
-                    }
+                            Outlook.MailItem omi = o as Outlook.MailItem;
 
-                    _attachAllInboxItemsQueue.Enqueue(moMail);
+                            string hash1 = GetMailItemHash(omi);
+                            if (string.Equals(hash1, newHash))
+                            {
+                                LogManager.Log("Item hash: " + hash1);
+                                return;
+                            }
+                        }
+
+                        _attachAllInboxItemsQueue.Enqueue(moMail);
+                    }
                     LogManager.Log("Item enqueued: " + newHash);
                     _attachAllInboxItemsLastProcessedItemHash = hash;
                 }
@@ -278,7 +294,7 @@ namespace BrataVik.OutlookAddin
             {
                 Outlook.AppointmentItem appointment = item as Outlook.AppointmentItem;
 
-                if (appointment.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived && appointment.ResponseStatus != Outlook.OlResponseStatus.olResponseAccepted)
+                if (appointment?.MeetingStatus == Outlook.OlMeetingStatus.olMeetingReceived && appointment.ResponseStatus != Outlook.OlResponseStatus.olResponseAccepted)
                 {
                     return;
                 }
@@ -372,7 +388,7 @@ namespace BrataVik.OutlookAddin
                 cf.cAlldayActivity.Checked = appointment.AllDayEvent;
 
                 if (appointment.Sensitivity == Outlook.OlSensitivity.olPrivate || appointment.Sensitivity == Outlook.OlSensitivity.olConfidential)
-                    cf.cAlldayActivity.Checked = true;
+                    cf.chkPrivate.Checked = true;
 
                 cf.cbReminder.Checked = appointment.ReminderSet;
 
