@@ -192,7 +192,7 @@ namespace BrataVik.ActEngine
                       , 0
                       , (CriteriaColumn)GetContactCriteriaColumn(GetLookupManager(GetFramework()), emailfield)
                       , OperatorEnum.Like
-                      , domain
+                      , "%@" + domain
                     ));
                 }
             }

@@ -14,7 +14,7 @@ namespace Act.Framework.Lookups
     /// <summary>How a criterion joins the next one; None (End) closes the chain.</summary>
     public enum LogicalOperator { None = 0, And = 1, Or = 2, End = None, AND = And, OR = Or }
 
-    /// <summary>Like matches text containing the value ('%' or '*' stand for any text).</summary>
+    /// <summary>Like matches the whole text against the value, where '%' or '*' stand for any text.</summary>
     public enum OperatorEnum { EqualTo = 3, Like = 7, NotEqualTo = 14, Equal = EqualTo, EQ = EqualTo }
 
     public class CriteriaColumn
@@ -48,7 +48,7 @@ namespace Act.Framework.Lookups
         {
             string have = Text(Column?.Field?.Read(rec)), want = Text(Value);
             if (Operator == OperatorEnum.Like)
-                return Regex.IsMatch(have, Regex.Escape(want).Replace("%", ".*").Replace("\\*", ".*"), RegexOptions.IgnoreCase);
+                return Regex.IsMatch(have, "^" + Regex.Escape(want).Replace("%", ".*").Replace("\\*", ".*") + "$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             bool equal = string.Equals(have, want, StringComparison.OrdinalIgnoreCase);
             return Operator == OperatorEnum.NotEqualTo ? !equal : equal;
         }
