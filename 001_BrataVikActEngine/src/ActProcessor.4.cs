@@ -357,7 +357,7 @@ namespace BrataVik.ActEngine
                 // A non-empty exclusion field name must match a contact field exactly, or the
                 // lookup stops with an exception. That exception is caught below, so the method
                 // then returns null.
-                if (!string.IsNullOrEmpty(exclusionField))
+                if (!string.IsNullOrEmpty(exclusionField) && list.Count > 0)
                 {
                     ContactFieldDescriptor descriptor2 = GetFramework().Contacts.GetContactFieldDescriptors().FirstOrDefault((f) => f.Name == exclusionField);
                     if (descriptor2 == null)
@@ -412,18 +412,17 @@ namespace BrataVik.ActEngine
             string oppNames = "";
             try
             {
-                bool gotSelected = false;
+                int index = 0;
                 // A null list, or an element that is not an Opportunity, throws here; the catch
                 // then makes the method return an empty string.
                 foreach (Opportunity opp in selectedOpps)
                 {
                     oppNames += opp.ToString();
-                    // The gotSelected flag allows at most one comma in the whole result, placed
-                    // after the first name, and only when there are two or more entries.
-                    if ((selectedOpps.Count > 1) && !gotSelected)
+                    index++;
+                    // A comma follows every name but the last.
+                    if ((selectedOpps.Count > 1) && index < selectedOpps.Count)
                     {
                         oppNames += ",";
-                        gotSelected = true;
                     }
                 }
                 return oppNames;
@@ -440,16 +439,16 @@ namespace BrataVik.ActEngine
             string compName = "";
             try
             {
-                bool gotSelected = false;
+                int index = 0;
                 // A null list, or an element that is not a Company, ends in an empty string
                 // through the catch below.
                 foreach (Company company in selectedCompany)
                 {
                     compName += company.ToString();
-                    if ((selectedCompany.Count > 1) && !gotSelected)
+                    index++;
+                    if ((selectedCompany.Count > 1) && index < selectedCompany.Count)
                     {
                         compName += ",";
-                        gotSelected = true;
                     }
                 }
                 return compName;

@@ -526,9 +526,13 @@ namespace BrataVik.ActEngine
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> AppendContactById(Guid id, List<Object> selectedContacts)
         {
-            // Only the first result is used. An ID that matches no contact leaves the list empty,
-            // and contacts[0] then fails.
+            // Only the first result is used. An ID that matches no contact leaves the list as it
+            // was.
             ContactList contacts = GetFramework().Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id });
+            if (contacts.Count == 0)
+            {
+                return selectedContacts;
+            }
 
             bool hasContactInList = false;
             if (selectedContacts.Count == 0)

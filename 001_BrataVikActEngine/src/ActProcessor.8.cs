@@ -85,10 +85,13 @@ namespace BrataVik.ActEngine
         public List<string> GetStages(string proc)
         {
             List<string> lstr = new List<string>();
-            // An unknown process name leaves FirstOrDefault returning null, and reading Stages
-            // then throws NullReferenceException, unlike CreateOpportunity, which reports the
-            // missing process.
-            foreach (Stage item in GetFramework().StageManager.ActiveProcesses.FirstOrDefault(p => p.Name.Equals(proc)).Stages)
+            // An unknown process name is reported as CreateOpportunity reports it.
+            Process process = GetFramework().StageManager.ActiveProcesses.FirstOrDefault(p => p.Name.Equals(proc));
+            if (process == null)
+            {
+                throw new Exception(Lang.LangStrings.No_Process_Found + proc);
+            }
+            foreach (Stage item in process.Stages)
             {
                 lstr.Add(item.Name);
             }
