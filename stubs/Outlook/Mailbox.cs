@@ -683,7 +683,13 @@ namespace OutlookStandIn
 
         internal void Remove(OutlookRecipient recipient) => list.Remove(recipient);
 
-        public IEnumerator GetEnumerator() => list.ToArray().GetEnumerator();
+        // As Outlook's, the enumeration walks the live list by position: a recipient deleted on
+        // the way moves the next one into its place, and that one is passed over.
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; i < list.Count; i++)
+                yield return list[i];
+        }
     }
 
     public sealed class OutlookRecipient : Recipient

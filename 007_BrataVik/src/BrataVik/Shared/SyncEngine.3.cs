@@ -86,17 +86,17 @@ namespace BrataVik.Shared
          } // if
 
          // Existing recipients are removed so the attendee list is rebuilt from the activity each
-         // time rather than appended to.
+         // time rather than appended to. They are listed first, as each Delete shifts the rest.
          if (item.Recipients.Count > 0)
          {
-            foreach (Recipient recipient in item.Recipients)
+            foreach (Recipient recipient in item.Recipients.Cast<Recipient>().ToList())
                recipient.Delete();
          } // if
 
          if (activity.Details.StartsWith(""))
             SetRtfBody(item, activity.Details);
          else if (activity.Details.StartsWith(""))
-            item.RTFBody = activity.Details;
+            item.RTFBody = Encoding.Default.GetBytes(activity.Details);
          else
             item.Body = activity.Details;
 
@@ -152,9 +152,9 @@ namespace BrataVik.Shared
       [MethodImpl(MethodImplOptions.NoInlining)] 
       private void SetRtfBody(AppointmentItem item, string html)
       {
-         // RTFBody takes a byte array; the converted RTF string is encoded as UTF-16 before
+         // RTFBody takes a byte array; the converted RTF string is encoded as ANSI before
          // assignment.
-         byte[] o = (byte[])Encoding.Unicode.GetBytes(ConvertHtmlToRtf(html));
+         byte[] o = (byte[])Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
 
          item.RTFBody = o;
       }

@@ -85,10 +85,9 @@ namespace BrataVik.Shared
         // Must be set before Sort and Restrict so that each occurrence of a recurring series is
         // returned as its own item.
         outlookItems.IncludeRecurrences = true;
-        // Only the date part is sent, so items ending on toDate after midnight can fall outside
-        // the range. Example: toDate 5 March 2024 gives '05.03.2024', and an item ending at 14:00
-        // that day is later than that bound.
-        string filter = "[End] >= '" + fromDate.ToString("dd.MM.yyyy") + "' AND [End] <= '" + toDate.ToString("dd.MM.yyyy") + "'";
+        // Only the date part is sent, so the upper bound is the day after toDate. Example: toDate
+        // 5 March 2024 gives '06.03.2024', and an item ending at 14:00 on the 5th is inside.
+        string filter = "[End] >= '" + fromDate.ToString("dd.MM.yyyy") + "' AND [End] < '" + toDate.AddDays(1).ToString("dd.MM.yyyy") + "'";
         outlookItems.Sort("[Start]");
 
         filteredItems = outlookItems.Restrict(filter);
