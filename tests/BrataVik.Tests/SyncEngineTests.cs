@@ -117,7 +117,7 @@ namespace BrataVik.Tests
             Start();
             AppointmentItem call = Appointment("Call Ann", Day.AddHours(9), "ann@acme.test");
             Appointment("Last year", Day.AddYears(-1));
-            Appointment("Ends after the last day", Day.AddDays(2).AddHours(9));
+            Appointment("Ends after the last day", Day.AddDays(3).AddHours(9));
             var counts = new List<int>();
 
             OutlookToAct(false, progress: counts.Add);
@@ -136,6 +136,17 @@ namespace BrataVik.Tests
             Assert.Equal("Call Ann", (string)Stored("Activities").Single()["Regarding"]);
             OutlookToAct(false);
             Assert.Equal("Call Ann again", (string)Stored("Activities").Single()["Regarding"]);
+        }
+
+        [Fact]
+        public void AnAppointmentEndingOnTheLastDayOfTheRangeIsSynced()
+        {
+            Start();
+            Appointment("Last day", Day.AddDays(2).AddHours(9));
+
+            OutlookToAct(false);
+
+            Assert.Equal("Last day", (string)Stored("Activities").Single()["Regarding"]);
         }
 
         [Fact]
@@ -161,7 +172,7 @@ namespace BrataVik.Tests
             var item = (AppointmentItem)Calendar().Single();
             Assert.Equal(new object[] { "Review", Day.AddHours(10), Day.AddHours(11) }, new object[] { item.Subject, item.Start, item.End });
             Assert.Equal((string)Stored("Activities")[0]["Id"], (string)item.UserProperties.Find("_Outlook_Generated").Value);
-            Assert.Contains("Agenda", Encoding.Unicode.GetString((byte[])item.RTFBody));
+            Assert.Matches(@"(?s)^\{\\rtf.*Agenda", Encoding.ASCII.GetString((byte[])item.RTFBody));
             Assert.Contains("ann@acme.test", item.Recipients.Cast<OutlookRecipient>().Single().Name);
 
             ActToOutlook();
@@ -172,6 +183,18 @@ namespace BrataVik.Tests
             File.WriteAllText(Database, db.ToString());
             ActToOutlook();
             Assert.Empty(Calendar());
+        }
+
+        [Fact]
+        public void AnActivityEditedAfterItsAppointmentIsRewrittenWithOneRecipientPerContact()
+        {
+            Start(new { Id = Guid.NewGuid(), Type = "Call", Regarding = "Review", Details = "", Start = Day.AddHours(10), End = Day.AddHours(11),
+                Organizer = UserId, ContactIds = new[] { Ann, Me }, EditDate = DateTime.Now.AddDays(1) });
+
+            ActToOutlook();
+            ActToOutlook();
+
+            Assert.Equal(2, ((AppointmentItem)Calendar().Single()).Recipients.Count);
         }
 
         [Fact]
@@ -190,7 +213,7 @@ namespace BrataVik.Tests
         }
 
         [Fact]
-        public void AContactTheDuplicateCheckFindsIsOnlyFilledWhereBlankAndOnlyWithoutAnOverwriteAction()
+        public void AContactTheDuplicateCheckFindsIsOverwrittenOnlyWithoutAnOverwriteAction()
         {
             Start();
             ContactItem ann = Contact("Ann Lee", "ann@acme.test", "777", "Intern");
@@ -201,7 +224,7 @@ namespace BrataVik.Tests
 
             ContactToAct(ann, false, null);
             JToken stored = StoredContact("Ann Lee");
-            Assert.Equal(new[] { "777", "Boss" }, new[] { (string)stored["Fields"]["Phone"], (string)stored["Fields"]["Title"] });
+            Assert.Equal(new[] { "777", "Intern" }, new[] { (string)stored["Fields"]["Phone"], (string)stored["Fields"]["Title"] });
             Assert.Equal(2, Stored("Contacts").Count);
         }
     }

@@ -48,6 +48,7 @@ namespace BrataVik.Shared
             {
                 foreach (Act.Framework.Contacts.Contact cg in contactsInGroup)
                 {
+                    ContactItem o = null;
                     try
                     {
                         // Cancellation is checked inside the try block, so returning here ends the
@@ -68,7 +69,7 @@ namespace BrataVik.Shared
                         }
                         Logger.Instance.Log(String.Format(null, c) + progressVal.ToString());
 
-                        var o = GetContactInOutlookById(c.ID);
+                        o = GetContactInOutlookById(c.ID);
                         var isNew = false;
                         if (o == null)
                         {
@@ -144,16 +145,18 @@ namespace BrataVik.Shared
                         // The item must be saved before its COM reference is released, or the
                         // changes and the stored Act ID are lost.
                         o.Save();
-                        // The COM reference is released on every pass so Outlook items do not pile
-                        // up during large groups. If an exception is thrown earlier, this line is
-                        // skipped.
-                        OutlookHelper.ReleaseComObject(o);
                     }
                     catch (System.Exception im)
                     {
                         // A failure on one contact is logged and the loop moves on, so one bad
                         // record does not stop the rest of the group.
                         mLogger.Log(null + im.Message, LogLevel.ERROR);
+                    }
+                    finally
+                    {
+                        // The COM reference is released on every pass, skipped or failed too, so
+                        // Outlook items do not pile up during large groups.
+                        OutlookHelper.ReleaseComObject(o);
                     }
                 }
             }
@@ -182,7 +185,7 @@ namespace BrataVik.Shared
 
                 if (_contacts != null)
                 {
-                    foreach (ContactItem contact in _contacts)
+                    foreach (object item in _contacts)
                     {
 
 
@@ -194,6 +197,13 @@ namespace BrataVik.Shared
                             break;
                         }
 
+                        // Distribution lists share the folder and are not contacts.
+                        ContactItem contact = item as ContactItem;
+                        if (contact == null)
+                        {
+                            continue;
+                        }
+
                         progressVal++;
 
                         if (progressCallback != null)
@@ -201,7 +211,16 @@ namespace BrataVik.Shared
                             progressCallback(progressVal);
                         }
 
-                        SendContactItemToAct(contact, syncNew, map, fieldsToDupeCheck, overwriteAction);
+                        try
+                        {
+                            SendContactItemToAct(contact, syncNew, map, fieldsToDupeCheck, overwriteAction);
+                        }
+                        catch (System.Exception im)
+                        {
+                            // A failure on one contact is logged and the loop moves on, as in the
+                            // Act-to-Outlook direction.
+                            mLogger.Log(im.ToString(), LogLevel.ERROR);
+                        }
                     }
                     OutlookHelper.ReleaseComObject(_contacts);
                 }
@@ -316,14 +335,14 @@ namespace BrataVik.Shared
             //Always Overwrite
             if (overwriteAction == null)
             {
-                UpdateContact(dupeContacts, map, cItem, UpdateType.OverwriteIfBlank, null, null, null);
+                UpdateContact(dupeContacts, map, cItem, UpdateType.Overwrite, null, null, null);
                 Logger.Instance.Log(null);
                 return;
             }
             //Always do not Overwrite
             else if (overwriteAction == null)
             {
-                UpdateContact(dupeContacts, map, cItem, UpdateType.Overwrite, null, null, null);
+                UpdateContact(dupeContacts, map, cItem, UpdateType.OverwriteIfBlank, null, null, null);
                 Logger.Instance.Log(null);
                 return;
             }
