@@ -71,12 +71,11 @@ namespace BrataVik.OutlookPlugin
             _logger.Log($"Sending data to server at Port:{GetServerPort()}");
 
             // Connect to the ACT! server
-            TcpClient client = new TcpClient("127.0.0.1", GetServerPort());
+            using TcpClient client = new TcpClient("127.0.0.1", GetServerPort());
 
             // Send the command to the server
             NetworkStream nwStream = client.GetStream();
-            // ASCII encoding turns any non-ASCII character in the serialized command into '?'.
-            byte[] bytesToSend = Encoding.ASCII.GetBytes(commandData);
+            byte[] bytesToSend = Encoding.UTF8.GetBytes(commandData);
 
             nwStream.Write(bytesToSend, 0, bytesToSend.Length);
 
@@ -92,17 +91,18 @@ namespace BrataVik.OutlookPlugin
         {
             // The WHERE clause matches at most one process, so the loop normally runs once or not
             // at all.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(
+            using ManagementObjectSearcher searcher = new ManagementObjectSearcher(
                 "SELECT * FROM Win32_Process WHERE ProcessID = " + processId);
-            ManagementObjectCollection mc = searcher.Get();
+            using ManagementObjectCollection mc = searcher.Get();
 
             foreach (ManagementObject item in mc)
             {
+                using ManagementObject process = item;
                 string[] argList = {string.Empty, string.Empty};
 
                 // WMI GetOwner fills argList in place: index 0 receives the user name, index 1 the
                 // domain; a return value of 0 means success.
-                int retVal = Convert.ToInt32(item.InvokeMethod("GetOwner", argList));
+                int retVal = Convert.ToInt32(process.InvokeMethod("GetOwner", argList));
                 if (retVal == 0)
                 {
                     return argList[1] + "\\" + argList[0];
