@@ -211,6 +211,27 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void SendToActReportsAMailItCouldNotFile()
+        {
+            ConfigurationItem config = SavedConfig();
+            OutlookApplication outlook = NewOutlook();
+            // The subject's slash stays in the temporary file's name, so saving the mail fails.
+            MailItem mail = Mail(outlook, "Invoice 03/2025", "ann@acme.test");
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                SendToActForm form = MailForm(config, outlook, mail);
+                ShowDialog(form, () =>
+                {
+                    When(() => Field<Button>(form, "btnClose").Visible, () => Click(form, "btnClose"));
+                    Click(form, "btnSend");
+                });
+                Assert.EndsWith("#17018", boxes.Single());
+            });
+            Assert.Null(Stored["Histories"]?.FirstOrDefault());
+        }
+
+        [Fact]
         public void SendToActRefusesMailLinkedToNothingUntilARecordIsFoundAndLinked()
         {
             ConfigurationItem config = SavedConfig();
@@ -289,6 +310,7 @@ namespace BrataVik.Tests
                 var contact = (ContactItem)outlook.CreateItem(OlItemType.olContactItem);
                 contact.FullName = name;
                 contact.Email1Address = mail;
+                contact.WebPage = "https://" + mail.Split('@')[1];
                 contact.Save();
                 return contact;
             }
@@ -304,6 +326,7 @@ namespace BrataVik.Tests
                 Assert.Single(boxes);
             });
             Assert.Equal("nina@web.test", (string)ContactsNamed("Nina Ray").Single()["Fields"]["E-mail"]);
+            Assert.Equal("https://web.test", (string)ContactsNamed("Nina Ray").Single()["Fields"]["Web Site"]);
             Assert.Single(ContactsNamed("Ann Lee"));
         }
 

@@ -50,6 +50,7 @@ namespace BrataVik.OutlookPlugin
         private List<object> sAllGroups = new List<object>();
         private List<object> sAllOpportunities = new List<object>();
         private bool bErrors = false;
+        private volatile bool bCancelDeclined = false;
 
         private System.ComponentModel.IContainer components = null;
         private DevExpress.XtraEditors.GroupControl grpDetails;
@@ -205,19 +206,22 @@ namespace BrataVik.OutlookPlugin
 
                 // Cancellation is checked only between items, after the progress bar has already
                 // advanced for the current one, and only takes effect if the user confirms.
-                // Answering No keeps the loop running, and the pending flag stays set, so the
-                // question is asked again for every remaining item. Returning here still raises
-                // RunWorkerCompleted, so the completion message and button swap still happen.
-                if (this.bWorker.CancellationPending && DevExpress.XtraEditors.XtraMessageBox.Show(GetResourceString(16020), GetResourceString(38), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    return;
+                // Answering No keeps the loop running without asking again until Cancel is
+                // clicked again. Returning here still raises RunWorkerCompleted, so the completion
+                // message and button swap still happen.
+                if (this.bWorker.CancellationPending && !this.bCancelDeclined)
+                {
+                    if (DevExpress.XtraEditors.XtraMessageBox.Show(GetResourceString(16020), GetResourceString(38), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        return;
+                    this.bCancelDeclined = true;
+                }
 
                 try
                 {
                     if (this.IsImportingMail == true)
                     {
-                        // Errors in one message are caught here and logged without setting
-                        // bErrors, so a failed mail import still ends with the success dialog.
-                        // Only contact imports set the error flag.
+                        // Errors in one message are caught here, logged and flagged, so the
+                        // remaining mails are still sent and the run ends with the error dialog.
                         try
                         {
                             Microsoft.Office.Interop.Outlook.MailItem m = r as MailItem;
@@ -266,6 +270,7 @@ namespace BrataVik.OutlookPlugin
                         catch (System.Exception exception)
                         {
                             this.LogMessage(GetResourceString(16154) + exception.Message);
+                            this.bErrors = true;
                         }
                     }
                     else
@@ -509,6 +514,7 @@ namespace BrataVik.OutlookPlugin
 
         private void BtnCancel_Click(object sender, EventArgs e)
         {
+            this.bCancelDeclined = false;
             bWorker.CancelAsync();
         }
 
