@@ -33,6 +33,20 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void LoaderStoppedAsSoonAsStartedCloses()
+        {
+            Run(() =>
+            {
+                var loader = new LoaderForm();
+                bool closed = false;
+                loader.FormClosed += (s, e) => closed = true;
+                loader.Start();
+                loader.Stop();
+                Assert.True(SpinWait.SpinUntil(() => closed, 5000));
+            });
+        }
+
+        [Fact]
         public void LoaderShownAsTheSettingsFormShowsItHasItsPanel()
         {
             Run(() =>

@@ -14,6 +14,8 @@ namespace BrataVik.OutlookPlugin
 
 		private DevExpress.XtraWaitForm.ProgressPanel progressPanel1;
 
+		private volatile bool stopped;
+
 		public LoaderForm()
 		{
 			InitializeComponent();
@@ -21,6 +23,9 @@ namespace BrataVik.OutlookPlugin
 
 		private void AfterShown(object sender, EventArgs e)
 		{
+			// A Stop that came before the handle existed closes the loader as soon as it loads.
+			if (stopped)
+				BeginInvoke(new Action(Close));
 		}
 
 		public void SetText(string Text)
@@ -59,6 +64,7 @@ namespace BrataVik.OutlookPlugin
 
 		public void Stop()
 		{
+			stopped = true;
 			try
 			{
 				// Close ends the dialog's loop and gives the windows it disabled back their input;
