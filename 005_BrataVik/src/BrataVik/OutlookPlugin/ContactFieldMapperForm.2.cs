@@ -195,9 +195,10 @@ namespace BrataVik.OutlookPlugin
 
 		private void dataGridView1_DataError(object sender, DataGridViewDataErrorEventArgs e)
 		{
-			// Grid data errors, such as a cell value missing from the combo items, are raised as
-			// exceptions instead of being shown in the grid's default error dialog.
-			e.ThrowException = true;
+			// Grid data errors, such as a stored target missing from the combo items, are neither
+			// raised as exceptions nor shown in the grid's default error dialog, so the row and its
+			// mapping stay.
+			e.ThrowException = false;
 		}
 
 		private void cbShowActFieldsWithType_Click(object sender, EventArgs e)
