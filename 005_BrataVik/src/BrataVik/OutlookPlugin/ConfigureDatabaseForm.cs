@@ -240,10 +240,10 @@ namespace BrataVik.OutlookPlugin
 		private void CloseLoader()
 		{
 			// The loader was created on another thread, so it must be closed through Invoke on
-			// that thread. Errors are swallowed because the form may be missing or already
-			// disposed.
+			// that thread; one whose handle is not made yet is stopped, and closes as it loads.
+			// Errors are swallowed because the form may be missing or already disposed.
 			try
-			{ loaderForm.Invoke(new System.Windows.Forms.MethodInvoker(CloseLoaderAction)); } catch {}
+			{ if (loaderForm.IsHandleCreated) loaderForm.Invoke(new System.Windows.Forms.MethodInvoker(CloseLoaderAction)); else loaderForm.Stop(); } catch {}
 		}
 
 		/// <summary>

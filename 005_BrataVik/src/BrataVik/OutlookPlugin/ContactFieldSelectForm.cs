@@ -145,13 +145,14 @@ namespace BrataVik.OutlookPlugin
                 return;
             }
 
-            // Fallback when no available list is saved. Every contact field is offered unless the
-            // chosen list already holds as many items as there are fields.
+            // Fallback when no available list is saved. Every contact field not already chosen is
+            // offered unless the chosen list already holds as many items as there are fields.
             if (this.SelectedFieldsListBox.Items.Count != _fields.Count)
             {
                 foreach (ActFieldObject _ao in _fields)
                 {
-                    this.lstOriginalContactFields.Items.Add(_ao);
+                    if (!this._ci.SelectedContactField.Contains(_ao.DisplayName))
+                        this.lstOriginalContactFields.Items.Add(_ao);
                 }
             }
             else
@@ -405,11 +406,19 @@ namespace BrataVik.OutlookPlugin
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
 
-            // Mirror of AddAllFields: the saved available list is extended and the chosen list is
-            // saved empty, which leaves matching to the default field.
+            // Mirror of AddAllFields: the available list is extended and the chosen list is saved
+            // empty, which leaves matching to the default field. With no saved available list, the
+            // fields the box offers are kept in it too.
             if (this._ci.originalContactField.Count > 0)
             {
                 _original = this._ci.originalContactField;
+            }
+            else
+            {
+                foreach (object o in this.lstOriginalContactFields.Items)
+                {
+                    _original.Add(o.ToString());
+                }
             }
 
             for (int i = this.SelectedFieldsListBox.Items.Count - 1; i >= 0; i--)

@@ -433,15 +433,14 @@ namespace BrataVik.OutlookPlugin
                 value.AllDayEvent = t;
                 value.Subject = x;
                 value.MeetingStatus = OLApp.OlMeetingStatus.olMeeting;
-                // For each contact address, every entry in lstReceipiants that differs from it is
-                // added as a recipient, and then the contact itself is added. With two contacts
-                // and one extra recipient, the extra one is added twice. Type 1 is the
+                // With the first contact address, every entry in lstReceipiants that is no contact
+                // address is added as a recipient; each contact itself is added once. Type 1 is the
                 // required-attendee recipient type.
                 foreach (string item in @as)
                 {
                     foreach (string lstReceipiant in lstReceipiants)
                     {
-                        if (!lstReceipiant.Equals(item))
+                        if (item == @as[0] && !@as.Contains(lstReceipiant))
                         {
                             value.Recipients.Add(lstReceipiant).Type = 1;
                         }

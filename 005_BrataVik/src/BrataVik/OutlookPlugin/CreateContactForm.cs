@@ -253,6 +253,7 @@ namespace BrataVik.OutlookPlugin
         {
             if (selectContactFieldForm != null)
             {
+                selectContactFieldForm.Dispose();
                 selectContactFieldForm = null;
             }
             selectContactFieldForm = new ContactFieldSelectForm(_act);

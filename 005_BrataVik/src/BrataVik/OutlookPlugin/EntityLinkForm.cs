@@ -326,7 +326,7 @@ namespace BrataVik.OutlookPlugin
             ColumnConfigManager ccfg;
             ColumnConfigItem ccfgi;
 
-            var fieldsForm = new CustomizeColumnsForm(Processor, LookupType);
+            using var fieldsForm = new CustomizeColumnsForm(Processor, LookupType);
             ccfg = new ColumnConfigManager();
             ccfgi = ccfg.LoadConfig();
             if (ccfgi == null)

@@ -169,9 +169,9 @@ namespace BrataVik.OutlookPlugin
             }
             catch (Exception exception)
             {
-                // Path.Combine joins folder and message so the dialog shows which folder failed to
+                // The folder comes before the message so the dialog shows which folder failed to
                 // open.
-                MessageBox.Show(Path.Combine(str, exception.Message), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(str + Environment.NewLine + exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

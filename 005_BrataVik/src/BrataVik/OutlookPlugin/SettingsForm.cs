@@ -250,9 +250,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutButtonClicked(object sender, EventArgs e)
     {
-        // The dialog is owned by this form so it stays above it; unlike OnAboutItemClicked, this
-        // form is not disposed afterwards.
-        AboutForm aboutForm = new AboutForm();
+        // The dialog is owned by this form so it stays above it; like OnAboutItemClicked, this
+        // form is disposed afterwards.
+        using AboutForm aboutForm = new AboutForm();
         aboutForm.Owner = this;
         aboutForm.ShowDialog();
     }
@@ -394,7 +394,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutClicked(object sender, EventArgs e)
     {
-        AboutForm aboutForm = new AboutForm();
+        using AboutForm aboutForm = new AboutForm();
         aboutForm.Owner = this;
         aboutForm.ShowDialog();
     }
