@@ -407,5 +407,42 @@ namespace BrataVik.Tests
             Assert.Null(lastSync.LoadConfig());
             Assert.Equal((0, 0), (Folder(Outlook.OlDefaultFolders.olFolderCalendar).Count, Folder(Outlook.OlDefaultFolders.olFolderContacts).Count));
         }
+
+        /// <summary>
+        /// Clearing three appointments or contacts, cancelled, or failing as the first is deleted
+        /// meanwhile, while Outlook deletes the last (its item windows, which Delete closes first,
+        /// are held till then): the end is reported as it is, not as done.
+        /// </summary>
+        [Theory]
+        [InlineData("browseButton", Outlook.OlItemType.olAppointmentItem, true)]
+        [InlineData("testButton", Outlook.OlItemType.olContactItem, true)]
+        [InlineData("browseButton", Outlook.OlItemType.olAppointmentItem, false)]
+        [InlineData("testButton", Outlook.OlItemType.olContactItem, false)]
+        public void SyncSettingsReportAClearCancelledOrFailedAsSuch(string button, Outlook.OlItemType kind, bool cancel)
+        {
+            Run(() =>
+            {
+                var outlook = new OutlookApplication();
+                var items = new List<dynamic> { outlook.CreateItem(kind), outlook.CreateItem(kind), outlook.CreateItem(kind) };
+                items.ForEach(item => item.Save());
+                List<string> boxes = AnswerYes(text => text.StartsWith("Do you really wish"));
+                object windows = Field<object>(outlook, "inspectors");
+                SyncSettings(outlook, form =>
+                {
+                    System.Threading.Monitor.Enter(windows);
+                    try
+                    {
+                        Press(form, button);
+                        Assert.True(Pump(() => Field<int>(form, "itemIndex") == 1));
+                        if (cancel) Press(form, "refreshButton"); else items[0].Delete();
+                    }
+                    finally { System.Threading.Monitor.Exit(windows); }
+                    Assert.True(Pump(() => Field<Control>(form, "bottomPanel").Enabled));
+                    form.Close();
+                });
+                Assert.Equal(2, boxes.Count);
+                Assert.EndsWith(cancel ? LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_ : "Array index out of bounds.", boxes[1]);
+            });
+        }
     }
 }

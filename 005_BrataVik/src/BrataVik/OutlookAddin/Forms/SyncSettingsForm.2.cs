@@ -186,8 +186,7 @@ namespace BrataVik.OutlookAddin.Forms
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
             }
-
-            if (task.IsCanceled)
+            else if (task.IsCanceled)
             {
                 MessageBox.Show(LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_,
                     InterfaceDictionary.GetDictionary(38),

@@ -65,7 +65,7 @@ namespace BrataVik.OutlookAddin.Forms
                     // deleted, and the rest remain in the folder.
                     if (cancellationTokenSource.IsCancellationRequested)
                     {
-                        return;
+                        throw new OperationCanceledException(cancellationTokenSource.Token);
                     }
 
                     ++itemIndex;
@@ -133,13 +133,14 @@ namespace BrataVik.OutlookAddin.Forms
                     // stay deleted.
                     if (cancellationTokenSource.IsCancellationRequested)
                     {
-                        return;
+                        throw new OperationCanceledException(cancellationTokenSource.Token);
                     }
 
                     ++itemIndex;
                     // Items are deleted from the end for the same reason as the calendar loop.
-                    // With Count 3, indices 3, 2 and 1 are removed in turn.
-                    Outlook.ContactItem contact = olItems[olItemsLast];
+                    // With Count 3, indices 3, 2 and 1 are removed in turn. Taken as dynamic, as
+                    // there, so a contact group in the folder is deleted too.
+                    dynamic contact = olItems[olItemsLast];
                     contact.Delete();
                     OutlookHelper.ReleaseComObject(contact);
                    olItemsLast--;
@@ -254,10 +255,7 @@ namespace BrataVik.OutlookAddin.Forms
 				MessageBox.Show(string.Format("Synchronization failed: {0}", error != null ? error.Message : null),
 					InterfaceDictionary.GetDictionary(38), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-
-			// A faulted task is not cancelled, so after the error message this branch also shows
-			// the completed message.
-			if (task.IsCanceled)
+			else if (task.IsCanceled)
 			{
 				MessageBox.Show(LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
