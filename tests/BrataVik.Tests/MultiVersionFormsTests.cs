@@ -444,5 +444,17 @@ namespace BrataVik.Tests
                 Assert.EndsWith(cancel ? LangStrings.SyncSettingsForm_ClearCalendarFinish_Clearing_of_data_has_been_cancelled_ : "Array index out of bounds.", boxes[1]);
             });
         }
+
+        [Fact]
+        public void SyncSettingsShowWhyNoActGroupIsListed()
+        {
+            act.LogOff();
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                Assert.Equal(DialogResult.Cancel, SyncSettings(new OutlookApplication(), form => Press(form, "cancelButton")));
+                Assert.Equal(new[] { "Not logged on to an Act! database." }, boxes);
+            });
+        }
     }
 }

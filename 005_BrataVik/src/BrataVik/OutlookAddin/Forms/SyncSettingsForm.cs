@@ -226,6 +226,14 @@ namespace BrataVik.OutlookAddin.Forms
             mailboxCombo.Enabled = true;
             progressBar.Visible = false;
 
+            // A failed fetch (Act! unreachable) is logged and shown, so the empty list is not
+            // taken for a database without groups.
+            if (task.IsFaulted)
+            {
+                Logger.Instance.Log(task.Exception.ToString(), LogLevel.Error);
+                MessageBox.Show(task.Exception.InnerException.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+
             // A null or empty list leaves the combo without items and without a selection instead
             // of throwing on SelectedIndex = 0.
             if (groupNames != null && groupNames.Count > 0)
