@@ -294,7 +294,7 @@ public partial class SyncSettingsForm : XtraForm
   }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
-  internal static void DisposeForm(object form, bool disposing) => ((XtraForm) form).Dispose(disposing);
+  internal static void DisposeForm(object form, bool disposing) => ((SyncSettingsForm) form).Dispose(disposing);
 
   [MethodImpl(MethodImplOptions.NoInlining)]
   internal static void BeginInitialize(object component) => ((ISupportInitialize) component).BeginInit();
