@@ -201,6 +201,17 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void TheRibbonsAssemblyResolverLeavesANameItCannotFindToTheNextResolver()
+        {
+            new Ribbon1();
+            Assembly tests = typeof(RibbonTests).Assembly;
+            ResolveEventHandler next = (sender, args) => args.Name.StartsWith("NoSuch.Part") ? tests : null;
+            AppDomain.CurrentDomain.AssemblyResolve += next;
+            try { Assert.Same(tests, Assembly.Load("NoSuch.Part")); }
+            finally { AppDomain.CurrentDomain.AssemblyResolve -= next; }
+        }
+
+        [Fact]
         public void SettingsOpenOnceInitializedWithTheStoredSettingsAndSaveWhatTheFormHolds()
         {
             Load(c =>

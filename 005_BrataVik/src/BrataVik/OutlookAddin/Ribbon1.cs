@@ -30,9 +30,9 @@ namespace BrataVik.OutlookAddin
                 String windowsDir = Environment.GetEnvironmentVariable("WINDIR");
                 String filePath = "";
 
-                // Probe order: the Windows directory first, then the current directory, with three
-                // of the add-in's own assemblies never taken from the current directory so the
-                // default binder keeps them.
+                // Probe order: the Windows directory first, then the add-in's own folder, with
+                // three of the add-in's own assemblies never taken from that folder so the default
+                // binder keeps them.
                 ResolveEventHandler resolveEventHandler = (sender, args) =>
                 {
                     String assemblyName = new AssemblyName(args.Name).Name + ".dll";
@@ -60,10 +60,10 @@ namespace BrataVik.OutlookAddin
                         return null;
                     }
 
-                    filePath = Directory.GetCurrentDirectory() + "\\" + assemblyName;
-                    // LoadFrom throws if the file is missing; the exception propagates out of the
-                    // resolve event rather than returning null.
-                    return Assembly.LoadFrom(filePath);
+                    filePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + assemblyName;
+                    // A name found in neither folder gives null, so the load goes on as it would
+                    // without this handler.
+                    return File.Exists(filePath) ? Assembly.LoadFrom(filePath) : null;
                 };
                 AppDomain.CurrentDomain.AssemblyResolve += resolveEventHandler;
             }
