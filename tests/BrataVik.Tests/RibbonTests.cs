@@ -201,6 +201,17 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void AFailedScheduledSyncPassLeavesTheLoopRunningUntilClose()
+        {
+            // No Act! group is named, so each contact pass fails; with no interval the next is due at once.
+            Load(c => (c.ContactSyncSettings.SyncDirection, c.ContactSyncSettings.SyncIntervalMinutes) = (SyncSettings.ActToOutlook, 0));
+            var loop = System.Threading.Tasks.Task.Run(() => typeof(Ribbon1).GetMethod("RunContactSync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ribbon, null));
+            Assert.False(loop.Wait(500));
+            ribbon.OnClose();
+            Assert.True(loop.Wait(15000));
+        }
+
+        [Fact]
         public void TheRibbonsAssemblyResolverLeavesANameItCannotFindToTheNextResolver()
         {
             new Ribbon1();

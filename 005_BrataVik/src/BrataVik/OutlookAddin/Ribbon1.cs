@@ -253,37 +253,46 @@ namespace BrataVik.OutlookAddin
 
                         lastActivitySync = DateTime.Now;
 
-                        DateTime startDt = ReadPastActivityDate(GetActivitySyncSettings(configItem));
-                        DateTime endDt = ReadFutureActivityDate(GetActivitySyncSettings(configItem));
+                        // A pass that fails is logged and the loop goes on to the next
+                        // interval.
+                        try
+                        {
+                            DateTime startDt = ReadPastActivityDate(GetActivitySyncSettings(configItem));
+                            DateTime endDt = ReadFutureActivityDate(GetActivitySyncSettings(configItem));
 
-                        int syncMode = ReadSyncDirection(GetActivitySyncSettings(configItem));
-                        if (syncMode == SyncModeOutlookToAct)
-                        {
-                            syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
-                                (string)GetActivityType(configItem),
-                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                activitySyncCancellation.Token, (Action<int>)null);
-                        }
-                        else if (syncMode == SyncModeActToOutlook)
-                        {
-                            syncEngine.ActivitySyncActToOutlook(startDt, endDt,
-                                (string)GetActivityType(configItem),
-                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                activitySyncCancellation.Token, (Action<int>)null);
-                        }
-                        else if (syncMode == SyncModeBothDirections)
-                        {
-                            syncEngine.ActivitySyncActToOutlook(startDt, endDt,
-                                (string)GetActivityType(configItem),
-                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                activitySyncCancellation.Token, (Action<int>)null);
-                            syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
-                                (string)GetActivityType(configItem),
-                                IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                activitySyncCancellation.Token, (Action<int>)null);
-                        }
+                            int syncMode = ReadSyncDirection(GetActivitySyncSettings(configItem));
+                            if (syncMode == SyncModeOutlookToAct)
+                            {
+                                syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
+                                    (string)GetActivityType(configItem),
+                                    IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
+                                    activitySyncCancellation.Token, (Action<int>)null);
+                            }
+                            else if (syncMode == SyncModeActToOutlook)
+                            {
+                                syncEngine.ActivitySyncActToOutlook(startDt, endDt,
+                                    (string)GetActivityType(configItem),
+                                    IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
+                                    activitySyncCancellation.Token, (Action<int>)null);
+                            }
+                            else if (syncMode == SyncModeBothDirections)
+                            {
+                                syncEngine.ActivitySyncActToOutlook(startDt, endDt,
+                                    (string)GetActivityType(configItem),
+                                    IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
+                                    activitySyncCancellation.Token, (Action<int>)null);
+                                syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
+                                    (string)GetActivityType(configItem),
+                                    IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
+                                    activitySyncCancellation.Token, (Action<int>)null);
+                            }
 
-                        logger.Log("Finished activity item schedule task");
+                            logger.Log("Finished activity item schedule task");
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.Log("Activity item schedule task failed with errors: " + GetExceptionMessage(ex), Shared.LogLevel.ERROR);
+                        }
                     }
 
                     // Cancellation is only checked after a full pass, so Close waits on an
@@ -334,29 +343,37 @@ namespace BrataVik.OutlookAddin
 
                         lastContactSync = DateTime.Now;
 
-                        // Any mode other than Outlook-to-CRM, including both-directions, syncs
-                        // contacts only from the CRM into Outlook.
-                        if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeOutlookToAct)
+                        // Each direction the setting names runs, Act! to Outlook first, as in
+                        // RunActivitySync; a pass that fails is logged and the loop goes on to
+                        // the next interval.
+                        try
                         {
-                            syncEngine.ContactSyncActToOutlook(startDt,
-                                (string)GetGroupName(GetContactSyncSettings(configItem)),
-                                IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
-                                (Shared.ContactFieldMap)GetContactMap(configItem),
-                                configItem.FieldsToDupeCheck,
-                                (string)GetOverwriteAction2(configItem),
-                                contactSyncCancellation.Token, (Action<int>)null);
-                        }
-                        else
-                        {
-                            syncEngine.ContactSyncOutlookToAct(startDt,
-                                IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
-                                (Shared.ContactFieldMap)GetContactMap(configItem),
-                                configItem.FieldsToDupeCheck,
-                                (string)GetOverwriteAction2(configItem),
-                                contactSyncCancellation.Token, (Action<int>)null);
-                        }
+                            if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeOutlookToAct)
+                            {
+                                syncEngine.ContactSyncActToOutlook(startDt,
+                                    (string)GetGroupName(GetContactSyncSettings(configItem)),
+                                    IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
+                                    (Shared.ContactFieldMap)GetContactMap(configItem),
+                                    configItem.FieldsToDupeCheck,
+                                    (string)GetOverwriteAction2(configItem),
+                                    contactSyncCancellation.Token, (Action<int>)null);
+                            }
+                            if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeActToOutlook)
+                            {
+                                syncEngine.ContactSyncOutlookToAct(startDt,
+                                    IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
+                                    (Shared.ContactFieldMap)GetContactMap(configItem),
+                                    configItem.FieldsToDupeCheck,
+                                    (string)GetOverwriteAction2(configItem),
+                                    contactSyncCancellation.Token, (Action<int>)null);
+                            }
 
-                        logger.Log("Contact sync schedule task completed");
+                            logger.Log("Contact sync schedule task completed");
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.Log("Contact sync schedule task failed with errors: " + GetExceptionMessage(ex), Shared.LogLevel.ERROR);
+                        }
                     }
                 } while (!GetCancellationToken(contactSyncCancellation).IsCancellationRequested);
             }
