@@ -328,6 +328,17 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void CreateContactDoesNothingWhenTheSelectedItemIsNoMail()
+        {
+            Load();
+            Run(() =>
+            {
+                OnAction("CreateContactInAct", "#21056", Select(Outlook.CreateItem(OlItemType.olTaskItem)));
+                Assert.Empty(Open<CreateContactForm>());
+            });
+        }
+
+        [Fact]
         public void SelectedMailsGoToTheFilingFormWithTheHistoryTypesToChooseFrom()
         {
             Load();

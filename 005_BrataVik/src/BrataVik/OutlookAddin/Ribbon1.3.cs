@@ -385,7 +385,9 @@ namespace BrataVik.OutlookAddin
                 vMailItem = ((_Application) GetOutlookApp()).ActiveExplorer().Selection[1] as MailItem;
             }
 
-            // If neither control ID matches, or the item is not a mail, the mail stays null.
+            // If neither control ID matches, or the item is not a mail, there is no sender to
+            // create a contact from.
+            if (vMailItem == null) return;
             string strEmailAddress = (string) GetSmtpAddress(vMailItem);
 
             // detect if contact exists
