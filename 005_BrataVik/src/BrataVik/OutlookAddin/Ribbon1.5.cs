@@ -369,18 +369,18 @@ namespace BrataVik.OutlookAddin
                 List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.SelectedContacts = guids;
                 objForm.txtDetails.Text = appointment.Body;
-                // The end and start time pickers are given the opposite appointment times, start
-                // into end time and end into start time, in the start and end time zones.
+                // The form's pickers: dtpEndTime takes the start date, dtpStartDate the start
+                // time, dtpEndDate the end date and dtpStartTime the end time, each in the
+                // appointment's start or end time zone.
                 objForm.dtpEndTime.Value = appointment.StartInStartTimeZone;
                 objForm.dtpEndDate.Value = appointment.EndInEndTimeZone;
                 objForm.dtpStartDate.Value = appointment.StartInStartTimeZone;
                 objForm.dtpStartTime.Value = appointment.EndInEndTimeZone;
                 objForm.chkTimeless.Checked = appointment.AllDayEvent;
-                // Private and confidential meetings set the timeless box regardless of the all-day
-                // value above.
+                // Private and confidential meetings make the activity private.
                 if (appointment.Sensitivity == OlSensitivity.olPrivate || appointment.Sensitivity == OlSensitivity.olConfidential)
                 {
-                    objForm.chkTimeless.Checked = true;
+                    objForm.chkPrivate.Checked = true;
                 }
                 objForm.chkAttachEmail.Checked = appointment.ReminderSet;
                 objForm.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
