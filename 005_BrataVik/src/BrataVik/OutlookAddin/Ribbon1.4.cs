@@ -207,8 +207,8 @@ namespace BrataVik.OutlookAddin
                     mailitem = inspector.CurrentItem as MailItem;
                     break;
                 case "cmdGoToActContactFromEmailOutlook":
-                    // This lookup sits outside the try block, so an empty selection here is not
-                    // caught by the handlers below.
+                    // An empty selection leaves no mail to look up.
+                    if (Globals.ThisAddIn.Application.ActiveExplorer().Selection.Count == 0) return;
                     mailitem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1] as MailItem;
                     break;
                 default:

@@ -70,6 +70,7 @@ namespace BrataVik.OutlookAddin
                     SendMailItem(currentEmail);
                 }
                 // Else do nothing, user chose to cancel the linking
+                sendForm.Dispose();
             }
             catch (System.Exception exc)
             {
