@@ -201,6 +201,28 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void AFailedScheduledSyncPassLeavesTheLoopRunningUntilClose()
+        {
+            // No Act! group is named, so each contact pass fails; with no interval the next is due at once.
+            Load(c => (c.ContactSyncSettings.SyncDirection, c.ContactSyncSettings.SyncIntervalMinutes) = (SyncSettings.ActToOutlook, 0));
+            var loop = System.Threading.Tasks.Task.Run(() => typeof(Ribbon1).GetMethod("RunContactSync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ribbon, null));
+            Assert.False(loop.Wait(500));
+            ribbon.OnClose();
+            Assert.True(loop.Wait(15000));
+        }
+
+        [Fact]
+        public void TheRibbonsAssemblyResolverLeavesANameItCannotFindToTheNextResolver()
+        {
+            new Ribbon1();
+            Assembly tests = typeof(RibbonTests).Assembly;
+            ResolveEventHandler next = (sender, args) => args.Name.StartsWith("NoSuch.Part") ? tests : null;
+            AppDomain.CurrentDomain.AssemblyResolve += next;
+            try { Assert.Same(tests, Assembly.Load("NoSuch.Part")); }
+            finally { AppDomain.CurrentDomain.AssemblyResolve -= next; }
+        }
+
+        [Fact]
         public void SettingsOpenOnceInitializedWithTheStoredSettingsAndSaveWhatTheFormHolds()
         {
             Load(c =>
@@ -301,6 +323,17 @@ namespace BrataVik.Tests
                 // Ann is in Act! already: the question (a hidden text, its marker) is answered No.
                 OnAction("CreateContactInAct", "#21000", Outlook.ActiveInspector());
                 Assert.Equal(new[] { "#21206" }, boxes);
+                Assert.Empty(Open<CreateContactForm>());
+            });
+        }
+
+        [Fact]
+        public void CreateContactDoesNothingWhenTheSelectedItemIsNoMail()
+        {
+            Load();
+            Run(() =>
+            {
+                OnAction("CreateContactInAct", "#21056", Select(Outlook.CreateItem(OlItemType.olTaskItem)));
                 Assert.Empty(Open<CreateContactForm>());
             });
         }
