@@ -75,7 +75,7 @@ namespace BrataVik.Tests
             OutlookHelper.ChangeMailIcon(signed);
             OutlookHelper.ChangeMailIcon(plain);
 
-            Assert.Equal(311, signed.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x1500001f"));
+            Assert.Equal(311, signed.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x10800003"));
             Assert.NotNull(((OutlookMail)signed).EntryID);
             Assert.Null(((OutlookMail)plain).EntryID);
         }

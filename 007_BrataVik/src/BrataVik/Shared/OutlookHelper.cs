@@ -78,7 +78,7 @@ namespace BrataVik.Shared
                 if (PA != null && mailitem.MessageClass.StartsWith("IPM.Note.SMIME")) {
                     // Sets the MAPI icon index property to 311 and persists it with the Save
                     // below.
-                    PA.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x1500001f", 311);
+                    PA.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x10800003", 311);
                     mailitem.Save();
                     // Blocks the calling thread for half a second after saving.
                     Thread.Sleep(500);
