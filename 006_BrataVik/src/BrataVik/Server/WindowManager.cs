@@ -30,8 +30,10 @@ namespace BrataVik.Server
             if (uiControl != null)
             {
                 NuRecordHistoryDialog uiHistory = uiControl as NuRecordHistoryDialog;
-                if (uiHistory != null)
+                if (uiHistory != null && !HistoryWindowFound)
                 {
+                    HistoryWindowFound = true;
+                    uiHistory.FormClosed += (sender, e) => HistoryWindowFound = false;
                     HistoryWindowOpened(uiHistory);
                 }
             }
