@@ -32,8 +32,8 @@ namespace BrataVik.Server
 
 		public OutlookManager()
 		{
-			// The result is not kept. When no matching process is found, the application field
-			// stays unset.
+			// When no matching process is found, the application field stays unset and nothing
+			// is read from or sent to the mail client.
 			IsRuning();
 		}
 
@@ -116,7 +116,7 @@ namespace BrataVik.Server
 		private Account FindOutlookAccount(string
 			account)
 		{
-			if (string.IsNullOrEmpty(account))
+			if (string.IsNullOrEmpty(account) || !this._outlookRunning)
 			{
 				return
 					null;
@@ -280,6 +280,11 @@ namespace BrataVik.Server
 		public void SendActivityToOutlook(Activity
 			activity)
 		{
+			if (!this._outlookRunning)
+			{
+				return;
+			}
+
 			AppointmentItem
 				appointment =
 					null;
