@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Act.Framework;
 using Act.UI;
+using Act.UI.History;
 using ActHost;
 using BrataVik.ActEngine;
 using BrataVik.DataStruct;
@@ -182,6 +183,39 @@ namespace BrataVik.Tests
                 host.Close();
                 Assert.Throws<SocketException>(() => GoToContact(new[] { Ann }));
             });
+        }
+
+        [Fact]
+        public void AHistoryDialogIsReportedOpenOnceAndTheNextOneAgain()
+        {
+            var manager = new WindowManager();
+            int opened = 0;
+            manager.OnHistoryWindowOpen += form => opened++;
+            FormUi.Run(() =>
+            {
+                for (int dialog = 1; dialog <= 2; dialog++)
+                {
+                    using (var history = new NuRecordHistoryDialog())
+                    {
+                        history.Show();
+                        for (int i = 0; i < 3; i++)
+                        {
+                            Message move = Message.Create(history.Handle, 0x0200, IntPtr.Zero, IntPtr.Zero); // a mouse move
+                            manager.PreFilterMessage(ref move);
+                        }
+                        history.Close();
+                    }
+                    Assert.Equal(dialog, opened);
+                }
+            });
+        }
+
+        [Fact]
+        public void AnActivityIsNotSentWhileOutlookIsNotRunning()
+        {
+            var framework = new ActFramework();
+            framework.LogOn(NewDatabase(), "Chris", "pw");
+            new OutlookManager().SendActivityToOutlook(framework.Activities.CreateActivity());
         }
     }
 }
