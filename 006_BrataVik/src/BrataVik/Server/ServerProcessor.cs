@@ -83,13 +83,16 @@ namespace BrataVik.Server
 
                 while (keepAlive)
                 {
+                    TcpClient client = null;
                     try
                     {
-                        var client = listener.AcceptTcpClient();
+                        client = listener.AcceptTcpClient();
                         var stream = client.GetStream();
                         var data = new Byte[client.ReceiveBufferSize];
-                        var bytes = stream.Read(data, 0, client.ReceiveBufferSize);
-                        var response = Encoding.ASCII.GetString(data, 0, bytes);
+                        var response = "";
+                        int bytes;
+                        while ((bytes = stream.Read(data, 0, client.ReceiveBufferSize)) > 0)
+                            response += Encoding.ASCII.GetString(data, 0, bytes);
 
                         Logger.GetInstance.Log("Data received.");
 
@@ -102,6 +105,7 @@ namespace BrataVik.Server
                     }
                     catch (Exception)
                     {
+                        client?.Close();
                     }
                 }
             }

@@ -62,24 +62,27 @@ namespace BrataVik.OutlookAddin.Classes.Server
 
                 while (_isRunning)
                 {
+                    TcpClient tcpClient = null;
                     try
                     {
-                        TcpClient tcpClient = _listener.AcceptTcpClient();
+                        tcpClient = _listener.AcceptTcpClient();
                         byte[] buffer = null;
                         int bytesRead = 0;
                         Stream stream = tcpClient.GetStream();
                         buffer = new byte[tcpClient.ReceiveBufferSize];
-                        bytesRead = stream.Read(buffer, 0, tcpClient.ReceiveBufferSize);
+                        string data = "";
+                        while ((bytesRead = stream.Read(buffer, 0, tcpClient.ReceiveBufferSize)) > 0)
+                            data += Encoding.ASCII.GetString(buffer, 0, bytesRead);
 
                         Logger.Instance.Log("Data being Processed.");
 
-                        string data = Encoding.ASCII.GetString(buffer, 0, bytesRead);
                         ActDataObject dataObject = (ActDataObject)DataProcessor.DeserializeData(data);
                         tcpClient.Close();
                         HandleData(dataObject);
                     }
                     catch (Exception)
                     {
+                        tcpClient?.Close();
                     }
                 }
             }
