@@ -89,10 +89,12 @@ namespace BrataVik.Server
                         client = listener.AcceptTcpClient();
                         var stream = client.GetStream();
                         var data = new Byte[client.ReceiveBufferSize];
-                        var response = "";
+                        var received = new MemoryStream();
                         int bytes;
                         while ((bytes = stream.Read(data, 0, client.ReceiveBufferSize)) > 0)
-                            response += Encoding.ASCII.GetString(data, 0, bytes);
+                            received.Write(data, 0, bytes);
+                        // The add-in's ActClient sends the command as UTF-8.
+                        var response = Encoding.UTF8.GetString(received.ToArray());
 
                         Logger.GetInstance.Log("Data received.");
 
