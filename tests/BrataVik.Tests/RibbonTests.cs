@@ -383,6 +383,20 @@ namespace BrataVik.Tests
         }
 
         [Fact]
+        public void QuickAttachClosesItsProgressWhenAMailCannotBeFiled()
+        {
+            Load();
+            MailItem tooLong = Mail(new string('x', 300), "ann@acme.test");
+            Run(() =>
+            {
+                List<string> boxes = AnswerMessageBoxes();
+                OnAction("QuickAttach", "QuickAttachBtn", Select(tooLong));
+                Assert.Single(boxes);
+                Assert.Empty(Open<QuickAttachProgress>());
+            });
+        }
+
+        [Fact]
         public void FromTheComposeWindowAMailIsSentLinkedOrUnfiled()
         {
             Load();

@@ -179,6 +179,8 @@ namespace BrataVik.OutlookAddin
             }catch(Exception ex)
             {
                 logger.Log(ex.ToString(), LogLevel.Exception);
+                // The progress window refuses the user's close, so a failed run closes it here.
+                CloseProgressSafely();
                 ShowMessageBox(LangStrings.Error_Occur_Quick_Attach + GetExceptionMessage(ex), dialogCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
