@@ -113,6 +113,15 @@ namespace BrataVik.Tests
             Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port).Dispose());
         }
 
+        private MailItem MailFromAnn(string subject)
+        {
+            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
+            mail.Subject = subject;
+            mail.Body = "Price";
+            mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
+            return mail;
+        }
+
         [Fact]
         public void ArrivingMailIsQueuedOnceAndFiledOnItsSendersContact()
         {
@@ -121,10 +130,7 @@ namespace BrataVik.Tests
             var queue = Field<Queue<object>>(addIn, "mailQueue");
             MailItem Arrive()
             {
-                var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
-                mail.Subject = "Quote";
-                mail.Body = "Price";
-                mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
+                MailItem mail = MailFromAnn("Quote");
                 Outlook.Session.Deliver(mail);
                 return mail;
             }
@@ -211,11 +217,7 @@ namespace BrataVik.Tests
         public void ArrivingMailIsFiledWhenTheSettingsHaveNoIgnoredDomainList()
         {
             StartAddIn(c => c.DomainsToIgnore = null);
-            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
-            mail.Subject = "Quote";
-            mail.Body = "Price";
-            mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
-            Call("FileIncomingEmail", mail);
+            Call("FileIncomingEmail", MailFromAnn("Quote"));
             Assert.Equal("Quote", (string)Histories().Single()["Regarding"]);
         }
 
@@ -241,9 +243,7 @@ namespace BrataVik.Tests
         public void AnArrivingMailThatCannotBeSavedIsLogged()
         {
             StartAddIn();
-            var mail = (MailItem)Outlook.CreateItem(OlItemType.olMailItem);
-            mail.Subject = new string('Q', 300);
-            mail.Sender = new OutlookAddressEntry("Ann Lee", "ann@acme.test", "SMTP");
+            MailItem mail = MailFromAnn(new string('Q', 300));
             string log = (string)typeof(Logger).GetField("current_log_file", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             int before = File.ReadAllText(log).Length;
             Call("FileIncomingEmail", mail);
