@@ -5,8 +5,6 @@ namespace Localization
 {
     public static class ResourceLookup
     {
-        public static string T5F2Uyxasr(int id) => "#" + id;
-
         public static string GetString(int id) => "#" + id;
     }
 }
@@ -15,7 +13,7 @@ namespace ResourceData
 {
     public static class ResourceLookup
     {
-        public static string p3nlHMJCdX(int id) => "#" + id;
+        public static string GetString(int id) => "#" + id;
     }
 }
 
@@ -23,7 +21,7 @@ namespace ResourceHost
 {
     public static class StringLookup
     {
-        public static string qm7l0CLvK(int id) => "#" + id;
+        public static string GetString(int id) => "#" + id;
     }
 }
 

@@ -42,14 +42,14 @@ namespace BrataVik.ActEngine
                     // giving null.
                     OpportunityLookup opportunityLookup = (OpportunityLookup)BuildLookup(initialFilter, initializedFilters, RecordType.Opportunity);
 
-                    MutableEntityFieldDescriptor descriptor = GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1922), true);
+                    MutableEntityFieldDescriptor descriptor = GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(1922), true);
                     opportunityList = opportunityLookup.GetOpportunities(new SortCriteria[] { new SortCriteria(descriptor, 
                         ListSortDirection.Ascending) });
                 }
                 else
                 {
                     //this is for the normal no filter case
-                    MutableEntityFieldDescriptor descriptor = GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1922), true);
+                    MutableEntityFieldDescriptor descriptor = GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(1922), true);
                     opportunityList = GetFramework().Opportunities.GetOpportunities(new SortCriteria[] { new SortCriteria(descriptor,
                         ListSortDirection.Ascending) });
                 }
@@ -60,10 +60,10 @@ namespace BrataVik.ActEngine
                     // the sort field.
                     if (fieldsList == null || fieldsList.Count == 0)
                     {
-                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1922), true));
-                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1966), true));
-                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(2018), true));
-                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(2090), true));
+                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(1922), true));
+                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(1966), true));
+                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(2018), true));
+                        opportunityList.FieldDescriptors.Add(GetFramework().Opportunities.GetMutableEntityFieldDescriptor(ResourceHost.StringLookup.GetString(2090), true));
                     }
                     else
                     {
@@ -87,7 +87,7 @@ namespace BrataVik.ActEngine
             }
             catch (Exception ex)
             {
-                logger.Log(ResourceHost.StringLookup.qm7l0CLvK(3672) + ex.Message, LogLevel.CriticalError);
+                logger.Log(ResourceHost.StringLookup.GetString(3672) + ex.Message, LogLevel.CriticalError);
             }
             return null;
         }
@@ -119,12 +119,12 @@ namespace BrataVik.ActEngine
                     // Anything else throws and ends in a logged null.
                     GroupLookup gl = (GroupLookup)BuildLookup(initialFilter, initializedFilters, RecordType.Group);
 
-                    groupList = gl.GetGroups(new SortCriteria[] { new SortCriteria(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1890), true),
+                    groupList = gl.GetGroups(new SortCriteria[] { new SortCriteria(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.GetString(1890), true),
                         ListSortDirection.Ascending) });
                 }
                 else
                 {
-                    groupList = GetFramework().Groups.GetGroups(new SortCriteria[] { new SortCriteria(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1890), true), 
+                    groupList = GetFramework().Groups.GetGroups(new SortCriteria[] { new SortCriteria(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.GetString(1890), true), 
                         ListSortDirection.Ascending) });
                 }
 
@@ -132,7 +132,7 @@ namespace BrataVik.ActEngine
                 {
                     if (fieldsList == null || fieldsList.Count == 0)
                     {
-                        groupList.FieldDescriptors.Add(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1890), true));
+                        groupList.FieldDescriptors.Add(GetFramework().Groups.GetGroupFieldDescriptor(ResourceHost.StringLookup.GetString(1890), true));
                     }
                     else
                     {
@@ -155,7 +155,7 @@ namespace BrataVik.ActEngine
             }
             catch (Exception ex)
             {
-                logger.Log(ResourceHost.StringLookup.qm7l0CLvK(3672) + ex.Message, LogLevel.CriticalError);
+                logger.Log(ResourceHost.StringLookup.GetString(3672) + ex.Message, LogLevel.CriticalError);
             }
             return null;
         }
@@ -177,7 +177,7 @@ namespace BrataVik.ActEngine
             // written, so callers should check for Guid.Empty.
             if (conList == null || conList.Count == 0)
             {
-                logger.Log(ResourceHost.StringLookup.qm7l0CLvK(3726));
+                logger.Log(ResourceHost.StringLookup.GetString(3726));
                 return Guid.Empty;
             }
             Act.Framework.Contacts.Contact con = conList[0];
@@ -185,15 +185,15 @@ namespace BrataVik.ActEngine
             // Linking happens before any field is applied. The company, groups and opportunities
             // are saved even if a later field update throws, because nothing in this method
             // catches.
-            logger.Log(ResourceHost.StringLookup.qm7l0CLvK(3780) + con.ToString());
+            logger.Log(ResourceHost.StringLookup.GetString(3780) + con.ToString());
             LinkRecords(con, Company, RecordType.Company);
             LinkRecords(con, GroupList, RecordType.Group);
             LinkRecords(con, OppList, RecordType.Opportunity);
 
             //update the db with the specified information
-            contactMap.FullName = GetFramework().Contacts.GetContactFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(56), true).DisplayName;
+            contactMap.FullName = GetFramework().Contacts.GetContactFieldDescriptor(ResourceHost.StringLookup.GetString(56), true).DisplayName;
 
-            contactMap.Company = GetFramework().Contacts.GetContactFieldDescriptor(ResourceHost.StringLookup.qm7l0CLvK(1804), true).DisplayName;
+            contactMap.Company = GetFramework().Contacts.GetContactFieldDescriptor(ResourceHost.StringLookup.GetString(1804), true).DisplayName;
 
             ApplyFieldValue(contactData.FullName, FindContactFieldDescriptor(contactMap.FullName), con, updateType);
             // The birthday is passed as a short date string, so its format follows the current

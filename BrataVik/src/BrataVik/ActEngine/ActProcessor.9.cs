@@ -662,7 +662,7 @@ namespace BrataVik.ActEngine
 		/// </summary>
 		internal static string GetResourceString(int id)
 		{
-			return global::Localization.ResourceLookup.T5F2Uyxasr(id);
+			return global::Localization.ResourceLookup.GetString(id);
 		}
 
 		internal static string GetDisplayName(object propertyDescriptor)

@@ -358,7 +358,7 @@ namespace BrataVik.OutlookAddin
         /// </summary>
         internal static object GetResourceString(int id)
         {
-            return ResourceLookup.T5F2Uyxasr(id);
+            return ResourceLookup.GetString(id);
         }
 
         internal static object GetSyncEngineInstance()

@@ -81,7 +81,7 @@ namespace BrataVik.OutlookAddin
 
         private static string GetResourceString(int id)
         {
-            return (string)global::Localization.ResourceLookup.T5F2Uyxasr(id);
+            return (string)global::Localization.ResourceLookup.GetString(id);
         }
 
         private void Application_Startup(object sender, EventArgs e)

@@ -436,7 +436,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetLocalizedString(int id)
         {
-            return (string)Localization.ResourceLookup.T5F2Uyxasr(id);
+            return (string)Localization.ResourceLookup.GetString(id);
         }
 
         protected override void Dispose(bool disposing)

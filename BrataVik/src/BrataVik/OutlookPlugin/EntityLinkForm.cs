@@ -60,7 +60,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetResourceString(int id)
         {
-            return (string)ResourceLookup.T5F2Uyxasr(id);
+            return (string)ResourceLookup.GetString(id);
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetResourceString(int id)
         {
-            return (string)Localization.ResourceLookup.T5F2Uyxasr(id);
+            return (string)Localization.ResourceLookup.GetString(id);
         }
 
         private void UpdateSharedEntitiesDisplay()
