@@ -52,11 +52,11 @@ namespace ZenraVex
 			{
 				// The 64-bit key is tried first; only a null or empty result falls back to the
 				// Wow6432Node key.
-				string text = GetRegistryValue("SOFTWARE\\PrivovanSoft\\DocumentCore14", "Path");
-				if (string.IsNullOrEmpty(text))
+				string installPath = GetRegistryValue("SOFTWARE\\PrivovanSoft\\DocumentCore14", "Path");
+				if (string.IsNullOrEmpty(installPath))
 				{
-					text = GetRegistryValue("SOFTWARE\\Wow6432Node\\PrivovanSoft\\DocumentCore14", "Path");
-					if (string.IsNullOrEmpty(text))
+					installPath = GetRegistryValue("SOFTWARE\\Wow6432Node\\PrivovanSoft\\DocumentCore14", "Path");
+					if (string.IsNullOrEmpty(installPath))
 					{
 						Console.WriteLine("There is no an installed PrivovanSoft.Document library.");
 						Console.Read();
@@ -64,7 +64,7 @@ namespace ZenraVex
 				}
 				// Reached even when both lookups failed; Path.Combine throws on a null path, which
 				// lands in the catch and exits.
-				silentDllPath = Path.Combine(text, "bin\\Privovan.Core14.x64.dll");
+				silentDllPath = Path.Combine(installPath, "bin\\Privovan.Core14.x64.dll");
 				if (!File.Exists(silentDllPath))
 				{
 					throw new Exception("Privovan.Core14.x64.dll is not found.");
@@ -161,11 +161,11 @@ namespace ZenraVex
 				lblRegistre.ForeColor = Color.Green;
 				lblRegistre.Text = "Software component installed.";
 			}
-			catch (Exception var_2_60)
+			catch (Exception ex)
 			{
 				if (!Silent)
 				{
-					MessageBox.Show(var_2_60.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 			finally
