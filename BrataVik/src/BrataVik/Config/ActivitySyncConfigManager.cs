@@ -13,7 +13,7 @@ namespace BrataVik.Config
 		{
 			if (!Directory.Exists(LocalConfigPath))
 			{
-				_ = Directory.CreateDirectory(LocalConfigPath);
+				Directory.CreateDirectory(LocalConfigPath);
 			}
 			this.sConfigPath = Path.Combine(LocalConfigPath, ActivitySyncConfigManager.sConfigFileName);
 		}
@@ -29,12 +29,12 @@ namespace BrataVik.Config
 				string text = "";
 				using (StreamReader streamReader = new StreamReader(this.sConfigPath, System.Text.Encoding.UTF8))
 				{
-					string text2 = null;
+					string line = null;
 					// ReadLine drops line breaks, so the lines are joined with none between them;
 					// JSON still parses unless a break sat inside a string value.
-					while ((text2 = streamReader.ReadLine()) != null)
+					while ((line = streamReader.ReadLine()) != null)
 					{
-						text += text2;
+						text += line;
 					}
 				}
 				// An empty file deserializes to null, the same as a missing file.
