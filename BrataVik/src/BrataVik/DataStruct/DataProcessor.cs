@@ -66,11 +66,8 @@ namespace BrataVik.DataStruct
                 return new ActDataObject();
             }
 
-            // The new instance here is overwritten on the next line, so a fresh object is never
-            // returned for valid JSON; a JSON "null" literal yields null.
-            var o = new ActDataObject();
-            o = JsonConvert.DeserializeObject<ActDataObject>(sData);
-            return o;
+            // A JSON "null" literal yields null.
+            return JsonConvert.DeserializeObject<ActDataObject>(sData);
         }
 
         /// <summary>
