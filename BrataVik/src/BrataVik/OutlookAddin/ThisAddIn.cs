@@ -55,7 +55,7 @@ namespace BrataVik.OutlookAddin
         private bool isQueueProcessing;
         private string lastQueuedHash;
         // Sent mails to file (marked at ItemSend) and to skip (sent manually), by GetUniqueId.
-        private readonly List<string> cQusyxbe9j = new List<string>();
+        private readonly List<string> markedMailHashes = new List<string>();
         private readonly List<string> skippedMailHashes = new List<string>();
 
         // The Outlook collections whose events are hooked; kept so the hooks stay alive.
@@ -481,7 +481,7 @@ namespace BrataVik.OutlookAddin
                         MailItem mail = (MailItem)Item;
                         string id = GetUniqueId(mail);
                         logger.Log(GetResourceString(25384) + id);
-                        cQusyxbe9j.Add(id);
+                        markedMailHashes.Add(id);
                     }
                 }
             }
@@ -530,10 +530,10 @@ namespace BrataVik.OutlookAddin
 
                             logger.Log(GetResourceString(23426) + id);
 
-                            if (cQusyxbe9j.Contains(id))
+                            if (markedMailHashes.Contains(id))
                             {
                                 selected = true;
-                                cQusyxbe9j.Remove(id);
+                                markedMailHashes.Remove(id);
                                 logger.Log(GetResourceString(23472));
                             }
 
