@@ -206,14 +206,14 @@ namespace BrataVik.OutlookAddin
                 }
                 if (!actProcessor.IsLoggedIn)
                 {
-                    FinishAutoCreation();
+                    ShowSplashScreen();
                     try
                     {
                         actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
                     }
                     finally
                     {
-                        FinishLocalInitializingAfterLogin();
+                        CloseSplashScreen();
                     }
                 }
 
@@ -234,14 +234,14 @@ namespace BrataVik.OutlookAddin
             }
         }
 
-        private bool InitializeAdditionalResources()
+        private bool EnsureLoggedIn()
         {
             if (actProcessor.IsLoggedIn)
             {
                 return true;
             }
 
-            FinishAutoCreation();
+            ShowSplashScreen();
             while (true)
             {
                 try
@@ -256,13 +256,13 @@ namespace BrataVik.OutlookAddin
                 }
                 catch (Exception ex)
                 {
-                    FinishLocalInitializingAfterLogin();
+                    CloseSplashScreen();
                     XtraMessageBox.Show(ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
                 finally
                 {
-                    FinishLocalInitializingAfterLogin();
+                    CloseSplashScreen();
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace BrataVik.OutlookAddin
                         }
                     }
 
-                    if (!InitializeAdditionalResources())
+                    if (!EnsureLoggedIn())
                     {
                         return;
                     }
@@ -359,7 +359,7 @@ namespace BrataVik.OutlookAddin
         // Behind the licence check: fills the activity form from the meeting and shows it.
         private void OpenActivityForm(CreateActivityForm form, AppointmentItem appointment)
         {
-            if (!InitializeAdditionalResources())
+            if (!EnsureLoggedIn())
             {
                 return;
             }
@@ -406,7 +406,7 @@ namespace BrataVik.OutlookAddin
             try
             {
                 if (!configItem.AttachIncomingEmails) return;
-                if (!InitializeAdditionalResources()) return;
+                if (!EnsureLoggedIn()) return;
                 MailItem item = Item as MailItem;
                 if (item != null)
                 {
@@ -471,7 +471,7 @@ namespace BrataVik.OutlookAddin
                         return;
                     }
 
-                    if (!InitializeAdditionalResources())
+                    if (!EnsureLoggedIn())
                     {
                         return;
                     }
@@ -544,7 +544,7 @@ namespace BrataVik.OutlookAddin
                             }
                         }
 
-                        if (!InitializeAdditionalResources())
+                        if (!EnsureLoggedIn())
                         {
                             return;
                         }
@@ -790,7 +790,7 @@ namespace BrataVik.OutlookAddin
         {
             try
             {
-                if (!InitializeAdditionalResources())
+                if (!EnsureLoggedIn())
                 {
                     return;
                 }
@@ -899,7 +899,7 @@ namespace BrataVik.OutlookAddin
             return list;
         }
 
-        private void FinishLocalInitializingAfterLogin()
+        private void CloseSplashScreen()
         {
             try
             {
@@ -908,7 +908,7 @@ namespace BrataVik.OutlookAddin
             catch { }
         }
 
-        private void FinishAutoCreation()
+        private void ShowSplashScreen()
         {
             try
             {
