@@ -92,7 +92,7 @@ namespace BrataVik.OutlookAddin
 			catch (Exception ex)
 			{
 				string str = Str(19264) + ex.ToString();
-				nnNNSdr7el.Log(str, LogLevel.Error);
+				logger.Log(str, LogLevel.Error);
 				XtraMessageBox.Show(str, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
@@ -101,7 +101,7 @@ namespace BrataVik.OutlookAddin
 		{
 			if (!QLicenseManager.GetInstance.IsLicenseActivated())
 			{
-				nnNNSdr7el.Log(Str(23880), LogLevel.Debug);
+				logger.Log(Str(23880), LogLevel.Debug);
 				return;
 			}
 			try
@@ -114,30 +114,30 @@ namespace BrataVik.OutlookAddin
 						// Key is the subject plus a body hash (see GetUniqueMessage). Two
 						// different mails with the same subject and body get the same key.
 						string str = GetUniqueMessage(mailItem);
-						// Keys in IqDNoQWWXv come from ThisAddIn_Sending when bSendingManually was
+						// Keys in skippedMailHashes come from ThisAddIn_Sending when bSendingManually was
 						// set. Such a mail is skipped once and its key is consumed, so a later
 						// mail with the same key is processed normally.
-						if (IqDNoQWWXv.Contains(str))
+						if (skippedMailHashes.Contains(str))
 						{
-							IqDNoQWWXv.Remove(str);
+							skippedMailHashes.Remove(str);
 							return;
 						}
 						// When AttachAllSentItems is off, only mails whose key ThisAddIn_Sending
-						// recorded in fR9NkYc6Zj are filed. The key is removed on use, so each
+						// recorded in markedMailHashes are filed. The key is removed on use, so each
 						// recorded send files at most one sent item.
-						if (!dLINUbxg1k.AttachAllSentItems)
+						if (!configItem.AttachAllSentItems)
 						{
 							bool flag = false;
-							nnNNSdr7el.Log(Str(23928) + str);
-							if (fR9NkYc6Zj.Contains(str))
+							logger.Log(Str(23928) + str);
+							if (markedMailHashes.Contains(str))
 							{
 								flag = true;
-								fR9NkYc6Zj.Remove(str);
-								nnNNSdr7el.Log(Str(23974));
+								markedMailHashes.Remove(str);
+								logger.Log(Str(23974));
 							}
 							if (!flag)
 							{
-								nnNNSdr7el.Log(Str(24028));
+								logger.Log(Str(24028));
 								return;
 							}
 						}
@@ -145,7 +145,7 @@ namespace BrataVik.OutlookAddin
 						{
 							return;
 						}
-						nnNNSdr7el.Log(Str(22704) + mailItem.Subject);
+						logger.Log(Str(22704) + mailItem.Subject);
 						string tempPath = Path.GetTempPath();
 						// The temp file name comes from the subject alone. Two mails with the same
 						// subject map to the same path, so any stale file is deleted before SaveAs
@@ -186,9 +186,9 @@ namespace BrataVik.OutlookAddin
 								list.Add(address);
 							}
 						}
-						if (dLINUbxg1k.DomainsToIgnore != null)
+						if (configItem.DomainsToIgnore != null)
 						{
-							foreach (string domain in dLINUbxg1k.DomainsToIgnore)
+							foreach (string domain in configItem.DomainsToIgnore)
 							{
 								list.RemoveAll(x => x.EndsWith(domain));
 							}
@@ -197,23 +197,23 @@ namespace BrataVik.OutlookAddin
 						// filed.
 						if (list.Count == 0)
 						{
-							nnNNSdr7el.Log(Str(24146));
+							logger.Log(Str(24146));
 							return;
 						}
 						bool flag4 = false;
-						List<object> list2 = SRrNjOOeR2.GetContactsListByEmails(list, dLINUbxg1k.AttachToUsers, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue);
+						List<object> list2 = actProcessor.GetContactsListByEmails(list, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
 						// The lookup above is repeated at the end of this block, because contacts
 						// created through the prompts must be included in list2.
-						if (dLINUbxg1k.PromptToCreateContact && !flag3)
+						if (configItem.PromptToCreateContact && !flag3)
 						{
 							foreach (string current in list)
 							{
 								bool flag5 = false;
-								foreach (string text in dLINUbxg1k.DomainsToIgnore ?? new List<string>())
+								foreach (string text in configItem.DomainsToIgnore ?? new List<string>())
 								{
 									if (current.ToLower().EndsWith(text.ToLower()))
 									{
-										nnNNSdr7el.Log(current + Str(24278));
+										logger.Log(current + Str(24278));
 										flag5 = true;
 										break;
 									}
@@ -223,13 +223,13 @@ namespace BrataVik.OutlookAddin
 									// Each address is looked up on its own, with the second
 									// argument set to true, to decide whether a contact for it
 									// exists.
-									List<object> list3 = SRrNjOOeR2.GetContactsListByEmails(new List<string>
+									List<object> list3 = actProcessor.GetContactsListByEmails(new List<string>
 									{
 										current
-									}, true, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue);
+									}, true, configItem.ActExclusionField, configItem.ActExclusionValue);
 									if (list3 == null || list3.Count == 0)
 									{
-										if (!flag4 && !SRrNjOOeR2.IsContactIgnored(current, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue))
+										if (!flag4 && !actProcessor.IsContactIgnored(current, configItem.ActExclusionField, configItem.ActExclusionValue))
 										{
 											ContactCheckSkipForm contactCheckSkipForm = new ContactCheckSkipForm();
 											contactCheckSkipForm.lblPrompt.Text = string.Format(Str(22456), current);
@@ -245,8 +245,8 @@ namespace BrataVik.OutlookAddin
 											{
 												CreateContactForm createContactForm = new CreateContactForm
 												{
-													_act = SRrNjOOeR2,
-													conf_Item = dLINUbxg1k
+													_act = actProcessor,
+													conf_Item = configItem
 												};
 												createContactForm.ContactEmailAddress = current;
 												createContactForm.ContactName = "";
@@ -261,16 +261,16 @@ namespace BrataVik.OutlookAddin
 									}
 								}
 							}
-							list2 = SRrNjOOeR2.GetContactsListByEmails(list, dLINUbxg1k.AttachToUsers, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue);
+							list2 = actProcessor.GetContactsListByEmails(list, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
 						}
 						if (list2 == null || list2.Count == 0)
 						{
-							nnNNSdr7el.Log(Str(24422));
+							logger.Log(Str(24422));
 							return;
 						}
 						// The eleventh argument is false here and true for incoming mail.
-						SRrNjOOeR2.AttachEmailToAct(str2, mailItem.Subject, mailItem.Body, mailItem.SentOn, list2, new List<object>(), new List<object>(), new List<object>(), dLINUbxg1k.HistoryRecordType, flag2, false, dLINUbxg1k.MakeHistoryPrivate, dLINUbxg1k.LinkEmailsToCompanies, dLINUbxg1k.LinkEmailsToOpps);
-						if (dLINUbxg1k.ChangeMailIcon)
+						actProcessor.AttachEmailToAct(str2, mailItem.Subject, mailItem.Body, mailItem.SentOn, list2, new List<object>(), new List<object>(), new List<object>(), configItem.HistoryRecordType, flag2, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+						if (configItem.ChangeMailIcon)
 						{
 							OutlookHelper.ChangeMailIcon(mailItem);
 						}
@@ -278,13 +278,13 @@ namespace BrataVik.OutlookAddin
 					}
 					else
 					{
-						nnNNSdr7el.Log(Str(24572), LogLevel.Debug);
+						logger.Log(Str(24572), LogLevel.Debug);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				nnNNSdr7el.Log(ex.ToString(), LogLevel.Error);
+				logger.Log(ex.ToString(), LogLevel.Error);
 				XtraMessageBox.Show(ex.Message, Str(418), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
@@ -298,19 +298,19 @@ namespace BrataVik.OutlookAddin
 				{
 					// Populates the manual send form and disposes it after the modal dialog
 					// closes.
-					sendToActForm.config = dLINUbxg1k;
+					sendToActForm.config = configItem;
 					sendToActForm.SelectedRecords = new List<object>
 					{
 						mail
 					};
 					sendToActForm.IsImportingMail = true;
-					sendToActForm._act = SRrNjOOeR2;
+					sendToActForm._act = actProcessor;
 					sendToActForm.OutlookApp = _outlookApplication;
-					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22226)));
-					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22242)));
-					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22258)));
-					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22274)));
-					sendToActForm.historyTypeComboBox.Items.Add(PIqN19IkeO.GetString(Str(22290)));
+					sendToActForm.historyTypeComboBox.Items.Add(languageSelector.GetString(Str(22226)));
+					sendToActForm.historyTypeComboBox.Items.Add(languageSelector.GetString(Str(22242)));
+					sendToActForm.historyTypeComboBox.Items.Add(languageSelector.GetString(Str(22258)));
+					sendToActForm.historyTypeComboBox.Items.Add(languageSelector.GetString(Str(22274)));
+					sendToActForm.historyTypeComboBox.Items.Add(languageSelector.GetString(Str(22290)));
 					sendToActForm.ShowDialog();
 				}
 				finally
@@ -323,7 +323,7 @@ namespace BrataVik.OutlookAddin
 			}
 			catch (Exception ex)
 			{
-				XtraMessageBox.Show(Str(22120) + ex.Message, X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				XtraMessageBox.Show(Str(22120) + ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -332,7 +332,7 @@ namespace BrataVik.OutlookAddin
 		}
 
 		/// <summary>
-		/// Loads settings into dLINUbxg1k. If no stored configuration exists, a new one is created
+		/// Loads settings into configItem. If no stored configuration exists, a new one is created
 		/// with a seeded contact map.
 		/// </summary>
 		private void LoadConfiguration()
@@ -340,35 +340,35 @@ namespace BrataVik.OutlookAddin
 			ConfigurationItem configurationItem = null;
 			try
 			{
-				Bp1NquL53W = new ConfigManager();
-				SRrNjOOeR2 = ActProcessor.GetInstance;
-				PIqN19IkeO = LanguageSelector.GetInstance();
-				d6ANPMIvAp = new List<object>();
-				dLINUbxg1k = Bp1NquL53W.LoadConfig();
-				if (dLINUbxg1k == null)
+				configManager = new ConfigManager();
+				actProcessor = ActProcessor.GetInstance;
+				languageSelector = LanguageSelector.GetInstance();
+				pendingItems = new List<object>();
+				configItem = configManager.LoadConfig();
+				if (configItem == null)
 				{
-					dLINUbxg1k = new ConfigurationItem();
-					dLINUbxg1k.SeedContactMap();
+					configItem = new ConfigurationItem();
+					configItem.SeedContactMap();
 				}
-				if (dLINUbxg1k.ContactMap == null)
+				if (configItem.ContactMap == null)
 				{
-					dLINUbxg1k.ContactMap = new ContactFieldMap();
+					configItem.ContactMap = new ContactFieldMap();
 				}
 				// The configuration is loaded a second time so the password can be overwritten
-				// before logging. This leaves the password held in dLINUbxg1k unchanged.
-				configurationItem = Bp1NquL53W.LoadConfig();
+				// before logging. This leaves the password held in configItem unchanged.
+				configurationItem = configManager.LoadConfig();
 				if (configurationItem != null)
 				{
 					configurationItem.Password = Str(24628);
-					nnNNSdr7el.Log(Str(24644) + configurationItem.ToJson());
+					logger.Log(Str(24644) + configurationItem.ToJson());
 				}
 			}
 			catch (Exception ex)
 			{
-				XtraMessageBox.Show(Str(19576) + ex.Message, X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				XtraMessageBox.Show(Str(19576) + ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				if (ex.InnerException != null)
 				{
-					XtraMessageBox.Show(Str(24664) + ex.InnerException.ToString(), X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					XtraMessageBox.Show(Str(24664) + ex.InnerException.ToString(), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 		}
@@ -386,10 +386,10 @@ namespace BrataVik.OutlookAddin
 				{
 					return;
 				}
-				nnNNSdr7el.Log(Str(24702) + emailItem.Subject);
+				logger.Log(Str(24702) + emailItem.Subject);
 				if (!QLicenseManager.GetInstance.IsLicenseActivated())
 				{
-					nnNNSdr7el.Log(Str(24770), LogLevel.Debug);
+					logger.Log(Str(24770), LogLevel.Debug);
 					return;
 				}
 				if (!EnsureLoggedIn())
@@ -397,19 +397,19 @@ namespace BrataVik.OutlookAddin
 					return;
 				}
 				string str1 = OutlookHelper.GetSMTPAddress(emailItem);
-				nnNNSdr7el.Log(Str(24898) + str1);
+				logger.Log(Str(24898) + str1);
 				// Ignored domains are compared case-insensitively against the end of the sender
 				// address.
-				foreach (string domainToIgnore in dLINUbxg1k.DomainsToIgnore ?? new List<string>())
+				foreach (string domainToIgnore in configItem.DomainsToIgnore ?? new List<string>())
 				{
 					if (str1.ToLower().EndsWith(domainToIgnore.ToLower()))
 					{
-						nnNNSdr7el.Log(Str(24918));
+						logger.Log(Str(24918));
 						return;
 					}
 				}
 				List<string> strArray = new List<string>() { str1 };
-				nnNNSdr7el.Log(Str(22704) + emailItem.Subject);
+				logger.Log(Str(22704) + emailItem.Subject);
 				string tempPath = Path.GetTempPath();
 				string str2 = Path.Combine(new string[]
 				{
@@ -425,14 +425,14 @@ namespace BrataVik.OutlookAddin
 					File.Delete(str2);
 				}
 				emailItem.SaveAs(str2, Type.Missing);
-				List<object> orCreateByEmails = SRrNjOOeR2.GetContactsListByEmails(strArray, dLINUbxg1k.AttachToUsers, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue);
+				List<object> orCreateByEmails = actProcessor.GetContactsListByEmails(strArray, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
 				if (orCreateByEmails == null || orCreateByEmails.Count == 0)
 				{
-					nnNNSdr7el.Log(Str(22766));
+					logger.Log(Str(22766));
 					return;
 				}
-				SRrNjOOeR2.AttachEmailToAct(str2, emailItem.Subject, emailItem.Body, emailItem.SentOn, orCreateByEmails, null, null, null, dLINUbxg1k.HistoryRecordType, flag, true, dLINUbxg1k.MakeHistoryPrivate, dLINUbxg1k.LinkEmailsToCompanies, dLINUbxg1k.LinkEmailsToOpps);
-				if (dLINUbxg1k.ChangeMailIcon)
+				actProcessor.AttachEmailToAct(str2, emailItem.Subject, emailItem.Body, emailItem.SentOn, orCreateByEmails, null, null, null, configItem.HistoryRecordType, flag, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+				if (configItem.ChangeMailIcon)
 				{
 					OutlookHelper.ChangeMailIcon(emailItem);
 				}
@@ -440,7 +440,7 @@ namespace BrataVik.OutlookAddin
 			}
 			catch (Exception ex)
 			{
-				nnNNSdr7el.Log("Error while filing incoming email: " + ex.ToString(), LogLevel.Error);
+				logger.Log("Error while filing incoming email: " + ex.ToString(), LogLevel.Error);
 			}
 		}
 
@@ -505,7 +505,7 @@ namespace BrataVik.OutlookAddin
 		public void CreateActivityInActFromMeetingItem(Outlook.AppointmentItem appointment)
 		{
 			QLicenseManager licenseManager = QLicenseManager.GetInstance;
-			CreateActivityForm createActivityForm = new CreateActivityForm(dLINUbxg1k);
+			CreateActivityForm createActivityForm = new CreateActivityForm(configItem);
 			if (!licenseManager.IsLicenseActivated())
 			{
 				return;
@@ -517,7 +517,7 @@ namespace BrataVik.OutlookAddin
 			try
 			{
 				createActivityForm.IsLoading = true;
-				createActivityForm._act = SRrNjOOeR2;
+				createActivityForm._act = actProcessor;
 				createActivityForm.InitialRegarding = appointment.Subject;
 				List<string> list = new List<string>();
 				if (appointment.Recipients != null)
@@ -527,61 +527,61 @@ namespace BrataVik.OutlookAddin
 						list.Add(OutlookHelper.GetSMTPAddressFromRecipient(recipient));
 					}
 				}
-				List<object> list2 = SRrNjOOeR2.GetContactsListByEmails(list, true, dLINUbxg1k.ActExclusionField, dLINUbxg1k.ActExclusionValue);
+				List<object> list2 = actProcessor.GetContactsListByEmails(list, true, configItem.ActExclusionField, configItem.ActExclusionValue);
 				createActivityForm.SelectedContacts = list2;
-				createActivityForm.vHvBZgAuDq.Text = appointment.Body;
-				createActivityForm.lGjBM7yPoO.Value = appointment.StartInStartTimeZone;
-				createActivityForm.gf3BnXGFqq.Value = appointment.EndInEndTimeZone;
-				createActivityForm.gk9B4cecxQ.Value = appointment.StartInStartTimeZone;
-				createActivityForm.F54BiHykxf.Value = appointment.EndInEndTimeZone;
-				createActivityForm.egwBl8YZeH.Checked = appointment.AllDayEvent;
+				createActivityForm.txtDetails.Text = appointment.Body;
+				createActivityForm.dtpEndTime.Value = appointment.StartInStartTimeZone;
+				createActivityForm.dtpEndDate.Value = appointment.EndInEndTimeZone;
+				createActivityForm.dtpStartDate.Value = appointment.StartInStartTimeZone;
+				createActivityForm.dtpStartTime.Value = appointment.EndInEndTimeZone;
+				createActivityForm.chkTimeless.Checked = appointment.AllDayEvent;
 				// Private or confidential items make the activity private.
 				if (appointment.Sensitivity == Outlook.OlSensitivity.olPrivate || appointment.Sensitivity == Outlook.OlSensitivity.olConfidential)
 				{
 					createActivityForm.chkPrivate.Checked = true;
 				}
-				createActivityForm.rCNBeSKkfN.Checked = appointment.ReminderSet;
-				createActivityForm.teHB0lg3dw.Value = appointment.ReminderMinutesBeforeStart;
+				createActivityForm.chkAttachEmail.Checked = appointment.ReminderSet;
+				createActivityForm.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
 				createActivityForm.Show();
 			}
 			catch (Exception ex)
 			{
-				XtraMessageBox.Show(Str(23208) + ex.Message, X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				XtraMessageBox.Show(Str(23208) + ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
 		/// <summary>
-		/// Timer handler. boTNXyIMTk stops overlapping ticks from running at the same time, and
+		/// Timer handler. isQueueProcessing stops overlapping ticks from running at the same time, and
 		/// each tick dequeues at most one mail.
 		/// </summary>
 		private void ProcessEmailsQueue(object sender, ElapsedEventArgs e)
 		{
-			lock (r7PNwhbEEF)
+			lock (mailQueue)
 			{
-				if (boTNXyIMTk)
+				if (isQueueProcessing)
 				{
 					return;
 				}
-				boTNXyIMTk = true;
+				isQueueProcessing = true;
 			}
 			try
 			{
-				if (r7PNwhbEEF.Count <= 0)
+				if (mailQueue.Count <= 0)
 				{
 					return;
 				}
 				// Polls once per second until any login in progress finishes, then logs in if
 				// still needed.
-				while (SRrNjOOeR2.IsLoggingIn)
+				while (actProcessor.IsLoggingIn)
 				{
 					Thread.Sleep(1000);
 				}
-				if (!SRrNjOOeR2.IsLoggedIn)
+				if (!actProcessor.IsLoggedIn)
 				{
 					ShowLoader();
 					try
 					{
-						SRrNjOOeR2.LogIn(dLINUbxg1k.DatabaseName, dLINUbxg1k.Username, new SimpleAES().DecryptString(dLINUbxg1k.Password));
+						actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
 					}
 					finally
 					{
@@ -589,19 +589,19 @@ namespace BrataVik.OutlookAddin
 					}
 				}
 				object obj;
-				lock (r7PNwhbEEF)
+				lock (mailQueue)
 				{
-					obj = r7PNwhbEEF.Dequeue();
+					obj = mailQueue.Dequeue();
 				}
 				ProcessIncomingEmail(obj);
 			}
 			catch (Exception ex)
 			{
-				nnNNSdr7el.Log(Str(25038) + ex.Message, LogLevel.Error);
+				logger.Log(Str(25038) + ex.Message, LogLevel.Error);
 			}
 			finally
 			{
-				boTNXyIMTk = false;
+				isQueueProcessing = false;
 			}
 		}
 
@@ -612,7 +612,7 @@ namespace BrataVik.OutlookAddin
 		/// </summary>
 		private bool EnsureLoggedIn()
 		{
-			if (SRrNjOOeR2.IsLoggedIn)
+			if (actProcessor.IsLoggedIn)
 			{
 				return true;
 			}
@@ -621,18 +621,18 @@ namespace BrataVik.OutlookAddin
 			{
 				try
 				{
-					if (SRrNjOOeR2.IsLoggingIn)
+					if (actProcessor.IsLoggingIn)
 					{
 						Thread.Sleep(1000);
 						continue;
 					}
-					SRrNjOOeR2.LogIn(dLINUbxg1k.DatabaseName, dLINUbxg1k.Username, new SimpleAES().DecryptString(dLINUbxg1k.Password));
-					return SRrNjOOeR2.IsLoggedIn;
+					actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
+					return actProcessor.IsLoggedIn;
 				}
 				catch (Exception ex)
 				{
 					HideLoader();
-					XtraMessageBox.Show(ex.Message, X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					XtraMessageBox.Show(ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return false;
 				}
 				finally
@@ -646,14 +646,14 @@ namespace BrataVik.OutlookAddin
 
 		/// <summary>
 		/// Only unread mails are queued, and only when AttachIncomingEmails is set and login
-		/// succeeds. A mail is dropped if its key equals the last one queued (GtlNGNhdXx) or
+		/// succeeds. A mail is dropped if its key equals the last one queued (lastQueuedHash) or
 		/// matches any mail already waiting in the queue.
 		/// </summary>
 		private void EnqueueEmail(object a)
 		{
 			try
 			{
-				if (!dLINUbxg1k.AttachIncomingEmails)
+				if (!configItem.AttachIncomingEmails)
 				{
 					return;
 				}
@@ -669,32 +669,32 @@ namespace BrataVik.OutlookAddin
 						return;
 					}
 					string b = GetUniqueMessage(mailItem);
-					if (GtlNGNhdXx == b)
+					if (lastQueuedHash == b)
 					{
 						return;
 					}
 					string b2 = GetUniqueMessage(mailItem);
-					lock (r7PNwhbEEF)
+					lock (mailQueue)
 					{
-						foreach (object obj in r7PNwhbEEF)
+						foreach (object obj in mailQueue)
 						{
 							Outlook.MailItem mailItem2 = obj as Outlook.MailItem;
 							string text = GetUniqueMessage(mailItem2);
 							if (text == b2)
 							{
-								nnNNSdr7el.Log(Str(25108) + text);
+								logger.Log(Str(25108) + text);
 								return;
 							}
 						}
-						r7PNwhbEEF.Enqueue(mailItem);
+						mailQueue.Enqueue(mailItem);
 					}
-					nnNNSdr7el.Log(Str(25188) + b2);
-					GtlNGNhdXx = b;
+					logger.Log(Str(25188) + b2);
+					lastQueuedHash = b;
 				}
 			}
 			catch (Exception ex)
 			{
-				nnNNSdr7el.Log(Str(25258) + ex.ToString(), LogLevel.Error);
+				logger.Log(Str(25258) + ex.ToString(), LogLevel.Error);
 			}
 		}
 
@@ -707,17 +707,17 @@ namespace BrataVik.OutlookAddin
 				bSendingManually = false;
 				Outlook.MailItem mailItem = (Outlook.MailItem)sender;
 				string item = GetUniqueMessage(mailItem);
-				IqDNoQWWXv.Add(item);
+				skippedMailHashes.Add(item);
 				return;
 			}
 			try
 			{
 				if (sender is Outlook.MailItem)
 				{
-					nnNNSdr7el.Log(Str(25316));
+					logger.Log(Str(25316));
 					if (!QLicenseManager.GetInstance.IsLicenseActivated())
 					{
-						nnNNSdr7el.Log(Str(23880), LogLevel.Debug);
+						logger.Log(Str(23880), LogLevel.Debug);
 						return;
 					}
 					if (!EnsureLoggedIn())
@@ -726,19 +726,19 @@ namespace BrataVik.OutlookAddin
 					}
 					// With AttachAllSentItems off, the mail's key is recorded so that only mails
 					// sent through this path are filed later.
-					if (!dLINUbxg1k.AttachAllSentItems)
+					if (!configItem.AttachAllSentItems)
 					{
 						Outlook.MailItem mailItem2 = (Outlook.MailItem)sender;
 						string arg = GetUniqueMessage(mailItem2);
-						nnNNSdr7el.Log(Str(25364) + arg);
-						fR9NkYc6Zj.Add(arg);
+						logger.Log(Str(25364) + arg);
+						markedMailHashes.Add(arg);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				nnNNSdr7el.Log(ex.ToString(), LogLevel.Error);
-				XtraMessageBox.Show(Str(25406) + ex.Message, X0uNEdpwh7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				logger.Log(ex.ToString(), LogLevel.Error);
+				XtraMessageBox.Show(Str(25406) + ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -802,7 +802,7 @@ namespace BrataVik.OutlookAddin
 		{
 			try
 			{
-				LoaderForm loaderForm = yWINJnbavV;
+				LoaderForm loaderForm = loader;
 				if (loaderForm != null)
 				{
 					loaderForm.Stop();
@@ -819,8 +819,8 @@ namespace BrataVik.OutlookAddin
 		{
 			try
 			{
-				yWINJnbavV = new LoaderForm();
-				yWINJnbavV.Start();
+				loader = new LoaderForm();
+				loader.Start();
 			}
 			catch
 			{
@@ -831,7 +831,7 @@ namespace BrataVik.OutlookAddin
 		{
 			try
 			{
-				MOhNH9soV1.OnClose();
+				ribbon.OnClose();
 			}
 			catch
 			{
@@ -841,8 +841,8 @@ namespace BrataVik.OutlookAddin
 		protected override Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
 		{
 			// The ribbon instance is kept so that Application_Quit can call its OnClose.
-			MOhNH9soV1 = new Ribbon1();
-			return MOhNH9soV1;
+			ribbon = new Ribbon1();
+			return ribbon;
 		}
 
 		#region VSTO generated code
@@ -853,7 +853,7 @@ namespace BrataVik.OutlookAddin
 		protected override void Initialize()
 		{
 			base.Initialize();
-			this.rmENe9KmI0 = this.GetHostItem<Outlook.Application>(typeof(Outlook.Application), Str(25594));
+			this.Application = this.GetHostItem<Outlook.Application>(typeof(Outlook.Application), Str(25594));
 			Globals.ThisAddIn = this;
 			global::System.Windows.Forms.Application.EnableVisualStyles();
 			this.InitializeCachedData();
@@ -867,7 +867,7 @@ namespace BrataVik.OutlookAddin
 		[global::System.Diagnostics.DebuggerNonUserCode]
 		protected override void FinishInitialization()
 		{
-			this.Fc7NAbkOL9();
+			this.InternalStartup();
 			this.OnStartup();
 		}
 
@@ -937,7 +937,7 @@ namespace BrataVik.OutlookAddin
 		private void BeginInitialization()
 		{
 			this.BeginInit();
-			this.XVgNZHlX1G.BeginInit();
+			this.CTPs.BeginInit();
 		}
 
 		[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
@@ -945,7 +945,7 @@ namespace BrataVik.OutlookAddin
 		[global::System.Diagnostics.DebuggerNonUserCode]
 		private void EndInitialization()
 		{
-			this.XVgNZHlX1G.EndInit();
+			this.CTPs.EndInit();
 			this.EndInit();
 		}
 
@@ -954,7 +954,7 @@ namespace BrataVik.OutlookAddin
 		[global::System.Diagnostics.DebuggerNonUserCode]
 		private void InitializeControls()
 		{
-			this.XVgNZHlX1G = Globals.Factory.CreateCustomTaskPaneCollection(null, null, Str(25620), Str(25620), this);
+			this.CTPs = Globals.Factory.CreateCustomTaskPaneCollection(null, null, Str(25620), Str(25620), this);
 		}
 
 		[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
@@ -977,7 +977,7 @@ namespace BrataVik.OutlookAddin
 		protected override void OnShutdown()
 		{
 			// The custom task pane collection is disposed before the base class shuts down.
-			this.XVgNZHlX1G.Dispose();
+			this.CTPs.Dispose();
 			base.OnShutdown();
 		}
 
@@ -986,10 +986,10 @@ namespace BrataVik.OutlookAddin
 		static ThisAddIn()
 		{
 			_outlookApplication = null;
-			X0uNEdpwh7 = Str(418);
-			d6ANPMIvAp = new List<object>();
+			messageBoxCaption = Str(418);
+			pendingItems = new List<object>();
 			bSendingManually = false;
-			UJkN31Ffli = Str(25654);
+			defaultFolderName = Str(25654);
 		}
 
 		private static string Str(int id)
