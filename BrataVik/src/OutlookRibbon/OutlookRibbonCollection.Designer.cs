@@ -1,24 +1,22 @@
-namespace OutlookRibbon {
-    [System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
-    [System.Diagnostics.DebuggerNonUserCode]
-    internal sealed class OutlookRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonCollectionBase {
-        internal OutlookRibbonCollection GetInspectorRibbons(Microsoft.Office.Interop.Outlook.Inspector inspector) {
-            return this.GetRibbonContextCollection<OutlookRibbon.OutlookRibbonCollection>(inspector);
-        }
-        internal OutlookRibbonCollection GetExplorerRibbons(Microsoft.Office.Interop.Outlook.Explorer explorer) {
-            return this.GetRibbonContextCollection<OutlookRibbon.OutlookRibbonCollection>(explorer);
-        }
-
-        internal static void InitializeRibbons() {
-            RibbonStartup.Instance.Initialize();
-        }
-
-        internal static bool IsRibbonEnabled() {
-            return true;
+namespace OutlookRibbon
+{
+    [global::System.Reflection.DefaultMember("Item")]
+    [global::System.Diagnostics.DebuggerNonUserCode()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
+    internal sealed class OutlookRibbonCollection : global::Microsoft.Office.Tools.Ribbon.RibbonCollectionBase
+    {
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Runtime.CompilerServices.SpecialName()]
+        internal global::OutlookRibbon.OutlookRibbonCollection GetInspectorRibbon(global::Microsoft.Office.Interop.Outlook.Inspector e)
+        {
+            return this.GetRibbonContextCollection<global::OutlookRibbon.OutlookRibbonCollection>(e);
         }
 
-        internal static bool IsRibbonDisabled() {
-            return false;
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Runtime.CompilerServices.SpecialName()]
+        internal global::OutlookRibbon.OutlookRibbonCollection GetExplorerRibbon(global::Microsoft.Office.Interop.Outlook.Explorer e)
+        {
+            return this.GetRibbonContextCollection<global::OutlookRibbon.OutlookRibbonCollection>(e);
         }
     }
 }
