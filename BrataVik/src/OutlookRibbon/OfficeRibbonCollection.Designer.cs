@@ -6,14 +6,12 @@ namespace OutlookRibbon
     internal sealed class OfficeRibbonCollection :
         global::Microsoft.Office.Tools.Ribbon.RibbonCollectionBase
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal OfficeRibbonCollection GetExplorerCollection(
             global::Microsoft.Office.Interop.Outlook.Explorer explorer)
         {
             return base.GetRibbonContextCollection<OfficeRibbonCollection>(explorer);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal OfficeRibbonCollection GetInspectorCollection(
             global::Microsoft.Office.Interop.Outlook.Inspector inspector)
         {

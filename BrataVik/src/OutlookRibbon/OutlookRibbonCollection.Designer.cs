@@ -5,14 +5,12 @@ namespace OutlookRibbon
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "16.0.0.0")]
     internal sealed class OutlookRibbonCollection : global::Microsoft.Office.Tools.Ribbon.RibbonCollectionBase
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
         internal global::OutlookRibbon.OutlookRibbonCollection GetInspectorRibbon(global::Microsoft.Office.Interop.Outlook.Inspector e)
         {
             return this.GetRibbonContextCollection<global::OutlookRibbon.OutlookRibbonCollection>(e);
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
         internal global::OutlookRibbon.OutlookRibbonCollection GetExplorerRibbon(global::Microsoft.Office.Interop.Outlook.Explorer e)
         {

@@ -2,7 +2,6 @@ namespace OutlookRibbons {
     using System.CodeDom.Compiler;
     using System.Diagnostics;
     using System.Reflection;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
     using Microsoft.Office.Tools.Ribbon;
     using Outlook = Microsoft.Office.Interop.Outlook;
@@ -17,17 +16,12 @@ namespace OutlookRibbons {
     [global::System.Reflection.DefaultMemberAttribute("Item")]
     internal sealed class OutlookRibbonCollection : Microsoft.Office.Tools.Ribbon.RibbonCollectionBase {
         
-        /// <summary>
-        /// NoInlining keeps this method as its own stack frame when called.
-        /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal OutlookRibbonCollection GetInspectorRibbon(Microsoft.Office.Interop.Outlook.Inspector inspector) {
             // The same call serves both window kinds, so the lookup depends only on which window
             // object is passed in.
             return this.GetRibbonContextCollection<OutlookRibbonCollection>(inspector);
         }
         
-        [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal OutlookRibbonCollection GetExplorerRibbon(Microsoft.Office.Interop.Outlook.Explorer explorer) {
             return this.GetRibbonContextCollection<OutlookRibbonCollection>(explorer);
         }
