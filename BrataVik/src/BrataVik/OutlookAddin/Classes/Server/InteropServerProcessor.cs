@@ -91,30 +91,30 @@ namespace BrataVik.OutlookAddin.Classes.Server
             }
         }
 
-        private void HandleData(ActDataObject a)
+        private void HandleData(ActDataObject dataObject)
         {
             try
             {
-                if (a == null)
+                if (dataObject == null)
                     return;
 
-                if (a.Domain.ToLower() != Environment.UserDomainName.ToLower())
+                if (dataObject.Domain.ToLower() != Environment.UserDomainName.ToLower())
                     return;
 
-                if (a.Username.ToLower() != Environment.UserName.ToLower())
+                if (dataObject.Username.ToLower() != Environment.UserName.ToLower())
                     return;
 
-                if (a.Command == CommandType.Data)
+                if (dataObject.Command == CommandType.Data)
                 {
                     return;
                 }
-                else if (a.Command == CommandType.Completed)
+                else if (dataObject.Command == CommandType.Completed)
                 {
                     return;
                 }
-                else if (a.Command == CommandType.Open)
+                else if (dataObject.Command == CommandType.Open)
                 {
-                    Navigation.ItemNavigator.MoveTo(((object[])a.Args)[0]);
+                    Navigation.ItemNavigator.MoveTo(((object[])dataObject.Args)[0]);
                 }
             }
             catch (Exception e) when (!(e is ThreadAbortException))
@@ -125,9 +125,9 @@ namespace BrataVik.OutlookAddin.Classes.Server
 
         private void WritePortFile()
         {
-            string y = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BrataVik\\";
-            if (!Directory.Exists(y)) Directory.CreateDirectory(y);
-            File.WriteAllText(y + "localport_desktop.txt", Port.ToString());
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BrataVik\\";
+            if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
+            File.WriteAllText(folder + "localport_desktop.txt", Port.ToString());
         }
 
         public void StopServer()
@@ -138,9 +138,9 @@ namespace BrataVik.OutlookAddin.Classes.Server
             {
                 _listener?.Stop();
             }
-            catch (Exception xEe)
+            catch (Exception ex)
             {
-                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+                Logger.Instance.Log("StopServer Error:" + ex.Message, LogLevel.Severe);
             }
 
             try
@@ -148,9 +148,9 @@ namespace BrataVik.OutlookAddin.Classes.Server
                 _listener?.Server?.Shutdown(SocketShutdown.Both);
                 _listener?.Server?.Close();
             }
-            catch (Exception xEe)
+            catch (Exception ex)
             {
-                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+                Logger.Instance.Log("StopServer Error:" + ex.Message, LogLevel.Severe);
             }
 
             try
@@ -158,9 +158,9 @@ namespace BrataVik.OutlookAddin.Classes.Server
                 _serverThread?.Abort();
                 _serverThread = null;
             }
-            catch (Exception xEe)
+            catch (Exception ex)
             {
-                Logger.Instance.Log("StopServer Error:" + xEe.Message, LogLevel.Severe);
+                Logger.Instance.Log("StopServer Error:" + ex.Message, LogLevel.Severe);
             }
 
             try
