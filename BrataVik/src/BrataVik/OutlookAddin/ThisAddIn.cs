@@ -129,9 +129,9 @@ namespace BrataVik.OutlookAddin
             }
             catch (Exception ex)
             {
-                string d = "Error occured in Application_Startup. Details: " + ex.ToString();
-                logger.Log(d, LogLevel.Error);
-                XtraMessageBox.Show(d, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = "Error occured in Application_Startup. Details: " + ex.ToString();
+                logger.Log(message, LogLevel.Error);
+                XtraMessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -217,12 +217,12 @@ namespace BrataVik.OutlookAddin
                     }
                 }
 
-                object o;
+                object queued;
                 lock (mailQueue)
                 {
-                    o = mailQueue.Dequeue();
+                    queued = mailQueue.Dequeue();
                 }
-                ImportIncomingEmail(o);
+                ImportIncomingEmail(queued);
             }
             catch (Exception ex)
             {
@@ -412,23 +412,23 @@ namespace BrataVik.OutlookAddin
                 {
                     if (item.UnRead == false) return;
 
-                    string entry = GetUniqueId(item);
+                    string hash = GetUniqueId(item);
 
-                    if (lastQueuedHash == entry) return;
+                    if (lastQueuedHash == hash) return;
 
-                    string entry2 = GetUniqueId(item);
+                    string newHash = GetUniqueId(item);
 
                     lock (mailQueue)
                     {
-                        foreach (object a in mailQueue)
+                        foreach (object queued in mailQueue)
                         {
-                            MailItem mail = a as MailItem;
+                            MailItem mail = queued as MailItem;
 
-                            string entry3 = GetUniqueId(mail);
+                            string queuedHash = GetUniqueId(mail);
 
-                            if (entry3 == entry2)
+                            if (queuedHash == newHash)
                             {
-                                logger.Log(GetResourceString(25128) + entry3);
+                                logger.Log(GetResourceString(25128) + queuedHash);
                                 return;
                             }
                         }
@@ -436,9 +436,9 @@ namespace BrataVik.OutlookAddin
                         mailQueue.Enqueue(item);
                     }
 
-                    logger.Log(GetResourceString(25208) + entry2);
+                    logger.Log(GetResourceString(25208) + newHash);
 
-                    lastQueuedHash = entry;
+                    lastQueuedHash = hash;
                 }
             }
             catch (Exception e)
@@ -551,15 +551,15 @@ namespace BrataVik.OutlookAddin
 
                         logger.Log(GetResourceString(21990) + mail.Subject);
 
-                        string d = Path.GetTempPath();
+                        string tempPath = Path.GetTempPath();
 
-                        string path = Path.Combine(d + GetResourceString(954) + Helpers.MakeValidFileName(mail.Subject) + ".msg");
+                        string path = Path.Combine(tempPath + GetResourceString(954) + Helpers.MakeValidFileName(mail.Subject) + ".msg");
 
-                        bool Attachment = false;
+                        bool hasAttachment = false;
 
                         if (mail.Attachments != null && mail.Attachments.Count > 0)
                         {
-                            Attachment = true;
+                            hasAttachment = true;
                         }
 
                         if (File.Exists(path))
@@ -635,12 +635,12 @@ namespace BrataVik.OutlookAddin
                                         var form_question = new ContactCheckSkipForm();
                                         form_question.lblPrompt.Text = string.Format(GetResourceString(23920), email);
 
-                                        var ctr = form_question.ShowDialog();
-                                        if (ctr == DialogResult.Abort)
+                                        var answer = form_question.ShowDialog();
+                                        if (answer == DialogResult.Abort)
                                         {
                                             ignoreAllNotFound = true;
                                         }
-                                        else if (ctr == DialogResult.OK)
+                                        else if (answer == DialogResult.OK)
                                         {
                                             // Create in Act!
                                             CreateContactForm form = new CreateContactForm() { _act = actProcessor, conf_Item = configItem };
@@ -648,7 +648,7 @@ namespace BrataVik.OutlookAddin
                                             form.ContactName = String.Empty;
                                             form.ShowDialog();
                                         }
-                                        else if (ctr == DialogResult.Retry)
+                                        else if (answer == DialogResult.Retry)
                                         {
                                             SendEmailToAct(mail);
                                             return;
@@ -667,9 +667,9 @@ namespace BrataVik.OutlookAddin
                             return;
                         }
 
-                        var g = actProcessor.AttachEmailToAct(path, mail.Subject, mail.Body, mail.SentOn, contactsList, new List<Object>(), new List<Object>(), new List<Object>(), configItem.HistoryRecordType, Attachment, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+                        var historyId = actProcessor.AttachEmailToAct(path, mail.Subject, mail.Body, mail.SentOn, contactsList, new List<Object>(), new List<Object>(), new List<Object>(), configItem.HistoryRecordType, hasAttachment, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 
-                        OutlookHelper.SaveHistoryId(mail, g);
+                        OutlookHelper.SaveHistoryId(mail, historyId);
 
                         if (configItem.ChangeMailIcon)
                         {
@@ -760,11 +760,11 @@ namespace BrataVik.OutlookAddin
             }
         }
 
-        private void ImportIncomingEmail(object sender)
+        private void ImportIncomingEmail(object queued)
         {
             try
             {
-                MailItem item = sender as MailItem;
+                MailItem item = queued as MailItem;
                 if (item == null)
                 {
                     return;
@@ -812,14 +812,14 @@ namespace BrataVik.OutlookAddin
 
                 logger.Log(GetResourceString(21990) + item.Subject);
 
-                string d = Path.GetTempPath();
-                string path = Path.Combine(d + GetResourceString(954) + Helpers.MakeValidFileName(item.Subject) + ".msg");
+                string tempPath = Path.GetTempPath();
+                string path = Path.Combine(tempPath + GetResourceString(954) + Helpers.MakeValidFileName(item.Subject) + ".msg");
 
-                bool Attachment = false;
+                bool hasAttachment = false;
 
                 if (item.Attachments != null && item.Attachments.Count > 0)
                 {
-                    Attachment = true;
+                    hasAttachment = true;
                 }
 
                 if (File.Exists(path))
@@ -837,7 +837,7 @@ namespace BrataVik.OutlookAddin
                     return;
                 }
 
-                var result = actProcessor.AttachEmailToAct(path, item.Subject, item.Body, item.SentOn, contactsList, null, null, null, configItem.HistoryRecordType, Attachment, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+                var result = actProcessor.AttachEmailToAct(path, item.Subject, item.Body, item.SentOn, contactsList, null, null, null, configItem.HistoryRecordType, hasAttachment, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 
                 OutlookHelper.SaveHistoryId(item, result);
 
@@ -987,8 +987,8 @@ namespace BrataVik.OutlookAddin
                 }
                 catch (Exception ex)
                 {
-                    string d = "Error occured in Application_Startup. Details: " + ex.ToString();
-                    logger.Log(d, LogLevel.Error);
+                    string message = "Error occured in Application_Startup. Details: " + ex.ToString();
+                    logger.Log(message, LogLevel.Error);
                 }
                 Logger.Instance.Log("Initialize ribbon...");
                 ribbon = new Ribbon1();
