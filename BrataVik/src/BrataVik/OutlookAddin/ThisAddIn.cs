@@ -81,7 +81,7 @@ namespace BrataVik.OutlookAddin
 
         private static string GetResourceString(int id)
         {
-            return (string)global::Localization.ResourceLookup.GetString(id);
+            return global::Localization.ResourceLookup.GetString(id);
         }
 
         private void Application_Startup(object sender, EventArgs e)
@@ -171,7 +171,7 @@ namespace BrataVik.OutlookAddin
 
         static bool CheckIfAnyFilePresent(object folder)
         {
-            return Directory.GetFiles((string)folder).Any() ? true : false;
+            return Directory.GetFiles((string)folder).Any();
         }
 
         private void DisableContactReminder(object Item, ref bool Cancel)
@@ -390,7 +390,6 @@ namespace BrataVik.OutlookAddin
                 }
                 form.chkAttachEmail.Checked = appointment.ReminderSet;
                 form.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
-                bool fExist = form.isCreated;
                 form.ContactEmailAddress = GetExtendedRegarding(appointment);
                 form.ContactName = GetExtendedContactDetails(appointment);
                 form.Show();
