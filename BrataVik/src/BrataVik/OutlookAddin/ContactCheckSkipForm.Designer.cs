@@ -32,9 +32,7 @@ namespace BrataVik.OutlookAddin
         #region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            ComponentResourceManager resources;
-
-            resources = new ComponentResourceManager(typeof(ContactCheckSkipForm));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ContactCheckSkipForm));
             lblPrompt = new DevExpress.XtraEditors.LabelControl();
             cmdOk = new DevExpress.XtraEditors.SimpleButton();
             cmdAll = new DevExpress.XtraEditors.SimpleButton();
