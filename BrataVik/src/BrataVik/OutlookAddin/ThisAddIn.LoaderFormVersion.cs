@@ -50,7 +50,7 @@ namespace BrataVik.OutlookAddin
 		{
 			try
 			{
-				ResolveEventHandler value = null;
+				ResolveEventHandler resolver = null;
 				// The result is never stored, so this line only has an effect if Str(19224) cannot
 				// be parsed as a version, in which case the exception reaches the catch below and
 				// the resolver is never registered.
@@ -59,7 +59,7 @@ namespace BrataVik.OutlookAddin
 				string filePath = "";
 				// Assembly resolver for three specific assembly names. For any other name it
 				// returns null, so the runtime's normal failure handling for that load applies.
-				value = (resolveSender, args) =>
+				resolver = (resolveSender, args) =>
 				{
 					AssemblyName assemblyName = new AssemblyName(args.Name);
 					if (assemblyName.Name != Str(30146) && assemblyName.Name != Str(30176) && assemblyName.Name != Str(30224))
@@ -84,16 +84,16 @@ namespace BrataVik.OutlookAddin
 				};
 				// The resolver must be registered before the add-in initialisation starts, so that
 				// types from these assemblies can be resolved when first used.
-				AppDomain.CurrentDomain.AssemblyResolve += value;
+				AppDomain.CurrentDomain.AssemblyResolve += resolver;
 				// Initialisation runs on a thread-pool task, so startup returns at once.
 				// Exceptions inside that task are not caught by the handler below.
 				Task.Run(new Func<Task>(InitializeAddinAsync));
 			}
 			catch (Exception ex)
 			{
-				string str = Str(19264) + ex.ToString();
-				logger.Log(str, LogLevel.Error);
-				XtraMessageBox.Show(str, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				string message = Str(19264) + ex.ToString();
+				logger.Log(message, LogLevel.Error);
+				XtraMessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -113,13 +113,13 @@ namespace BrataVik.OutlookAddin
 						Outlook.MailItem mailItem = (Outlook.MailItem)item;
 						// Key is the subject plus a body hash (see GetUniqueMessage). Two
 						// different mails with the same subject and body get the same key.
-						string str = GetUniqueMessage(mailItem);
+						string id = GetUniqueMessage(mailItem);
 						// Keys in skippedMailHashes come from ThisAddIn_Sending when bSendingManually was
 						// set. Such a mail is skipped once and its key is consumed, so a later
 						// mail with the same key is processed normally.
-						if (skippedMailHashes.Contains(str))
+						if (skippedMailHashes.Contains(id))
 						{
-							skippedMailHashes.Remove(str);
+							skippedMailHashes.Remove(id);
 							return;
 						}
 						// When AttachAllSentItems is off, only mails whose key ThisAddIn_Sending
@@ -127,15 +127,15 @@ namespace BrataVik.OutlookAddin
 						// recorded send files at most one sent item.
 						if (!configItem.AttachAllSentItems)
 						{
-							bool flag = false;
-							logger.Log(Str(23928) + str);
-							if (markedMailHashes.Contains(str))
+							bool selected = false;
+							logger.Log(Str(23928) + id);
+							if (markedMailHashes.Contains(id))
 							{
-								flag = true;
-								markedMailHashes.Remove(str);
+								selected = true;
+								markedMailHashes.Remove(id);
 								logger.Log(Str(23974));
 							}
-							if (!flag)
+							if (!selected)
 							{
 								logger.Log(Str(24028));
 								return;
@@ -150,96 +150,96 @@ namespace BrataVik.OutlookAddin
 						// The temp file name comes from the subject alone. Two mails with the same
 						// subject map to the same path, so any stale file is deleted before SaveAs
 						// writes it.
-						string str2 = Path.Combine(new string[]
+						string path = Path.Combine(new string[]
 						{
 							tempPath + Str(1772) + Helpers.MakeValidFileName(mailItem.Subject) + Str(12912)
 						});
-						bool flag2 = false;
-						// flag2 records whether the mail has attachments and is passed to
+						bool hasAttachment = false;
+						// hasAttachment records whether the mail has attachments and is passed to
 						// AttachEmailToAct.
 						if (mailItem.Attachments != null && mailItem.Attachments.Count > 0)
 						{
-							flag2 = true;
+							hasAttachment = true;
 						}
-						if (File.Exists(str2))
+						if (File.Exists(path))
 						{
-							File.Delete(str2);
+							File.Delete(path);
 						}
-						mailItem.SaveAs(str2, Type.Missing);
+						mailItem.SaveAs(path, Type.Missing);
 						string mailbox = OutlookHelper.GetSMTPAddress(mailItem);
 						List<string> myEmailAddresses = OutlookHelper.GetMyEmailAddresses(_outlookApplication);
-						List<string> list = new List<string>();
-						bool flag3 = false;
+						List<string> actEmail = new List<string>();
+						bool skipLinkByCompany = false;
 						// If the sender is not one of the user's own addresses, only the sender is
-						// matched and flag3 is set. Otherwise every recipient is matched. The
-						// create-contact prompt below runs only when flag3 is false.
+						// matched and skipLinkByCompany is set. Otherwise every recipient is matched. The
+						// create-contact prompt below runs only when skipLinkByCompany is false.
 						if (!myEmailAddresses.Contains(mailbox.ToLower()))
 						{
-							list.Add(mailbox);
-							flag3 = true;
+							actEmail.Add(mailbox);
+							skipLinkByCompany = true;
 						}
 						else
 						{
-							flag3 = false;
+							skipLinkByCompany = false;
 							foreach (string address in GetRecipientEmailAddresses(mailItem))
 							{
-								list.Add(address);
+								actEmail.Add(address);
 							}
 						}
 						if (configItem.DomainsToIgnore != null)
 						{
 							foreach (string domain in configItem.DomainsToIgnore)
 							{
-								list.RemoveAll(x => x.EndsWith(domain));
+								actEmail.RemoveAll(x => x.EndsWith(domain));
 							}
 						}
 						// If every address was removed by the ignored-domain filter, nothing is
 						// filed.
-						if (list.Count == 0)
+						if (actEmail.Count == 0)
 						{
 							logger.Log(Str(24146));
 							return;
 						}
-						bool flag4 = false;
-						List<object> list2 = actProcessor.GetContactsListByEmails(list, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
+						bool ignoreAllNotFound = false;
+						List<object> contactsList = actProcessor.GetContactsListByEmails(actEmail, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
 						// The lookup above is repeated at the end of this block, because contacts
-						// created through the prompts must be included in list2.
-						if (configItem.PromptToCreateContact && !flag3)
+						// created through the prompts must be included in contactsList.
+						if (configItem.PromptToCreateContact && !skipLinkByCompany)
 						{
-							foreach (string current in list)
+							foreach (string current in actEmail)
 							{
-								bool flag5 = false;
-								foreach (string text in configItem.DomainsToIgnore ?? new List<string>())
+								bool bFoundIgnoreDomain = false;
+								foreach (string ignoreDomainsEntry in configItem.DomainsToIgnore ?? new List<string>())
 								{
-									if (current.ToLower().EndsWith(text.ToLower()))
+									if (current.ToLower().EndsWith(ignoreDomainsEntry.ToLower()))
 									{
 										logger.Log(current + Str(24278));
-										flag5 = true;
+										bFoundIgnoreDomain = true;
 										break;
 									}
 								}
-								if (!flag5)
+								if (!bFoundIgnoreDomain)
 								{
 									// Each address is looked up on its own, with the second
 									// argument set to true, to decide whether a contact for it
 									// exists.
-									List<object> list3 = actProcessor.GetContactsListByEmails(new List<string>
+									List<object> contactsTmpList = actProcessor.GetContactsListByEmails(new List<string>
 									{
 										current
 									}, true, configItem.ActExclusionField, configItem.ActExclusionValue);
-									if (list3 == null || list3.Count == 0)
+									if (contactsTmpList == null || contactsTmpList.Count == 0)
 									{
-										if (!flag4 && !actProcessor.IsContactIgnored(current, configItem.ActExclusionField, configItem.ActExclusionValue))
+										if (!ignoreAllNotFound && !actProcessor.IsContactIgnored(current, configItem.ActExclusionField, configItem.ActExclusionValue))
 										{
 											ContactCheckSkipForm contactCheckSkipForm = new ContactCheckSkipForm();
 											contactCheckSkipForm.lblPrompt.Text = string.Format(Str(22456), current);
 											DialogResult dialogResult = contactCheckSkipForm.ShowDialog();
-											// Abort sets flag4, which suppresses prompts for the
+											// Abort sets ignoreAllNotFound, which suppresses prompts for the
 											// remaining addresses. The loop itself still runs to
 											// the end.
 											if (dialogResult == DialogResult.Abort)
 											{
-												flag4 = true;
+												ignoreAllNotFound = true;
 											}
 											else if (dialogResult == DialogResult.OK)
 											{
@@ -261,20 +261,20 @@ namespace BrataVik.OutlookAddin
 									}
 								}
 							}
-							list2 = actProcessor.GetContactsListByEmails(list, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
+							contactsList = actProcessor.GetContactsListByEmails(actEmail, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
 						}
-						if (list2 == null || list2.Count == 0)
+						if (contactsList == null || contactsList.Count == 0)
 						{
 							logger.Log(Str(24422));
 							return;
 						}
 						// The eleventh argument is false here and true for incoming mail.
-						actProcessor.AttachEmailToAct(str2, mailItem.Subject, mailItem.Body, mailItem.SentOn, list2, new List<object>(), new List<object>(), new List<object>(), configItem.HistoryRecordType, flag2, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+						actProcessor.AttachEmailToAct(path, mailItem.Subject, mailItem.Body, mailItem.SentOn, contactsList, new List<object>(), new List<object>(), new List<object>(), configItem.HistoryRecordType, hasAttachment, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 						if (configItem.ChangeMailIcon)
 						{
 							OutlookHelper.ChangeMailIcon(mailItem);
 						}
-						File.Delete(str2);
+						File.Delete(path);
 					}
 					else
 					{
@@ -396,47 +396,47 @@ namespace BrataVik.OutlookAddin
 				{
 					return;
 				}
-				string str1 = OutlookHelper.GetSMTPAddress(emailItem);
-				logger.Log(Str(24898) + str1);
+				string user = OutlookHelper.GetSMTPAddress(emailItem);
+				logger.Log(Str(24898) + user);
 				// Ignored domains are compared case-insensitively against the end of the sender
 				// address.
 				foreach (string domainToIgnore in configItem.DomainsToIgnore ?? new List<string>())
 				{
-					if (str1.ToLower().EndsWith(domainToIgnore.ToLower()))
+					if (user.ToLower().EndsWith(domainToIgnore.ToLower()))
 					{
 						logger.Log(Str(24918));
 						return;
 					}
 				}
-				List<string> strArray = new List<string>() { str1 };
+				List<string> emailAddresses = new List<string>() { user };
 				logger.Log(Str(22704) + emailItem.Subject);
 				string tempPath = Path.GetTempPath();
-				string str2 = Path.Combine(new string[]
+				string path = Path.Combine(new string[]
 				{
 					tempPath + Str(1772) + Helpers.MakeValidFileName(emailItem.Subject) + Str(12912)
 				});
-				bool flag = false;
+				bool hasAttachment = false;
 				if (emailItem.Attachments != null && emailItem.Attachments.Count > 0)
 				{
-					flag = true;
+					hasAttachment = true;
 				}
-				if (File.Exists(str2))
+				if (File.Exists(path))
 				{
-					File.Delete(str2);
+					File.Delete(path);
 				}
-				emailItem.SaveAs(str2, Type.Missing);
-				List<object> orCreateByEmails = actProcessor.GetContactsListByEmails(strArray, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
-				if (orCreateByEmails == null || orCreateByEmails.Count == 0)
+				emailItem.SaveAs(path, Type.Missing);
+				List<object> contactsList = actProcessor.GetContactsListByEmails(emailAddresses, configItem.AttachToUsers, configItem.ActExclusionField, configItem.ActExclusionValue);
+				if (contactsList == null || contactsList.Count == 0)
 				{
 					logger.Log(Str(22766));
 					return;
 				}
-				actProcessor.AttachEmailToAct(str2, emailItem.Subject, emailItem.Body, emailItem.SentOn, orCreateByEmails, null, null, null, configItem.HistoryRecordType, flag, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+				actProcessor.AttachEmailToAct(path, emailItem.Subject, emailItem.Body, emailItem.SentOn, contactsList, null, null, null, configItem.HistoryRecordType, hasAttachment, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 				if (configItem.ChangeMailIcon)
 				{
 					OutlookHelper.ChangeMailIcon(emailItem);
 				}
-				File.Delete(str2);
+				File.Delete(path);
 			}
 			catch (Exception ex)
 			{
@@ -449,10 +449,10 @@ namespace BrataVik.OutlookAddin
 			try
 			{
 				Outlook.AppointmentItem appointmentItem = null;
-				Outlook.AppointmentItem appointmentItem2 = arg as Outlook.AppointmentItem;
-				if (appointmentItem2 != null)
+				Outlook.AppointmentItem addedAppointment = arg as Outlook.AppointmentItem;
+				if (addedAppointment != null)
 				{
-					appointmentItem = appointmentItem2;
+					appointmentItem = addedAppointment;
 				}
 				// A received meeting request is only processed once it has been accepted.
 				// Organised meetings and other appointments pass this check.
@@ -468,7 +468,7 @@ namespace BrataVik.OutlookAddin
 					}
 					try
 					{
-						object obj = appointmentItem.UserProperties;
+						object userProperties = appointmentItem.UserProperties;
 					}
 					catch
 					{
@@ -519,16 +519,16 @@ namespace BrataVik.OutlookAddin
 				createActivityForm.IsLoading = true;
 				createActivityForm._act = actProcessor;
 				createActivityForm.InitialRegarding = appointment.Subject;
-				List<string> list = new List<string>();
+				List<string> emailAddresses = new List<string>();
 				if (appointment.Recipients != null)
 				{
 					foreach (Outlook.Recipient recipient in appointment.Recipients)
 					{
-						list.Add(OutlookHelper.GetSMTPAddressFromRecipient(recipient));
+						emailAddresses.Add(OutlookHelper.GetSMTPAddressFromRecipient(recipient));
 					}
 				}
-				List<object> list2 = actProcessor.GetContactsListByEmails(list, true, configItem.ActExclusionField, configItem.ActExclusionValue);
-				createActivityForm.SelectedContacts = list2;
+				List<object> contactsList = actProcessor.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
+				createActivityForm.SelectedContacts = contactsList;
 				createActivityForm.txtDetails.Text = appointment.Body;
 				createActivityForm.dtpEndTime.Value = appointment.StartInStartTimeZone;
 				createActivityForm.dtpEndDate.Value = appointment.EndInEndTimeZone;
@@ -588,12 +588,12 @@ namespace BrataVik.OutlookAddin
 						HideLoader();
 					}
 				}
-				object obj;
+				object queued;
 				lock (mailQueue)
 				{
-					obj = mailQueue.Dequeue();
+					queued = mailQueue.Dequeue();
 				}
-				ProcessIncomingEmail(obj);
+				ProcessIncomingEmail(queued);
 			}
 			catch (Exception ex)
 			{
@@ -649,7 +649,7 @@ namespace BrataVik.OutlookAddin
 		/// succeeds. A mail is dropped if its key equals the last one queued (lastQueuedHash) or
 		/// matches any mail already waiting in the queue.
 		/// </summary>
-		private void EnqueueEmail(object a)
+		private void EnqueueEmail(object item)
 		{
 			try
 			{
@@ -661,35 +661,35 @@ namespace BrataVik.OutlookAddin
 				{
 					return;
 				}
-				Outlook.MailItem mailItem = a as Outlook.MailItem;
+				Outlook.MailItem mailItem = item as Outlook.MailItem;
 				if (mailItem != null)
 				{
 					if (!mailItem.UnRead)
 					{
 						return;
 					}
-					string b = GetUniqueMessage(mailItem);
-					if (lastQueuedHash == b)
+					string hash = GetUniqueMessage(mailItem);
+					if (lastQueuedHash == hash)
 					{
 						return;
 					}
-					string b2 = GetUniqueMessage(mailItem);
+					string newHash = GetUniqueMessage(mailItem);
 					lock (mailQueue)
 					{
-						foreach (object obj in mailQueue)
+						foreach (object queued in mailQueue)
 						{
-							Outlook.MailItem mailItem2 = obj as Outlook.MailItem;
-							string text = GetUniqueMessage(mailItem2);
-							if (text == b2)
+							Outlook.MailItem mail = queued as Outlook.MailItem;
+							string queuedHash = GetUniqueMessage(mail);
+							if (queuedHash == newHash)
 							{
-								logger.Log(Str(25108) + text);
+								logger.Log(Str(25108) + queuedHash);
 								return;
 							}
 						}
 						mailQueue.Enqueue(mailItem);
 					}
-					logger.Log(Str(25188) + b2);
-					lastQueuedHash = b;
+					logger.Log(Str(25188) + newHash);
+					lastQueuedHash = hash;
 				}
 			}
 			catch (Exception ex)
@@ -706,8 +706,8 @@ namespace BrataVik.OutlookAddin
 			{
 				bSendingManually = false;
 				Outlook.MailItem mailItem = (Outlook.MailItem)sender;
-				string item = GetUniqueMessage(mailItem);
-				skippedMailHashes.Add(item);
+				string hash = GetUniqueMessage(mailItem);
+				skippedMailHashes.Add(hash);
 				return;
 			}
 			try
@@ -728,10 +728,10 @@ namespace BrataVik.OutlookAddin
 					// sent through this path are filed later.
 					if (!configItem.AttachAllSentItems)
 					{
-						Outlook.MailItem mailItem2 = (Outlook.MailItem)sender;
-						string arg = GetUniqueMessage(mailItem2);
-						logger.Log(Str(25364) + arg);
-						markedMailHashes.Add(arg);
+						Outlook.MailItem mail = (Outlook.MailItem)sender;
+						string hash = GetUniqueMessage(mail);
+						logger.Log(Str(25364) + hash);
+						markedMailHashes.Add(hash);
 					}
 				}
 			}
@@ -747,23 +747,23 @@ namespace BrataVik.OutlookAddin
 		/// bytes read as ASCII, falling back to an empty string. Mails with the same subject and no
 		/// body therefore share a key.
 		/// </summary>
-		private string GetUniqueMessage(Outlook.MailItem a)
+		private string GetUniqueMessage(Outlook.MailItem mail)
 		{
-			string str = a.Body;
-			if (string.IsNullOrEmpty(str))
+			string body = mail.Body;
+			if (string.IsNullOrEmpty(body))
 			{
-				str = a.HTMLBody;
+				body = mail.HTMLBody;
 			}
-			if (string.IsNullOrEmpty(str))
+			if (string.IsNullOrEmpty(body))
 			{
-				byte[] rtfBody = a.RTFBody as byte[];
-				str = rtfBody != null ? Encoding.ASCII.GetString(rtfBody) : null;
+				byte[] rtfBody = mail.RTFBody as byte[];
+				body = rtfBody != null ? Encoding.ASCII.GetString(rtfBody) : null;
 			}
-			if (string.IsNullOrEmpty(str))
+			if (string.IsNullOrEmpty(body))
 			{
-				str = "";
+				body = "";
 			}
-			return a.Subject + GetHashString(str);
+			return mail.Subject + GetHashString(body);
 		}
 
 		public static byte[] GetHash(string inputString)
@@ -783,10 +783,10 @@ namespace BrataVik.OutlookAddin
 			return stringBuilder.ToString();
 		}
 
-		private static List<string> GetRecipientEmailAddresses(object a)
+		private static List<string> GetRecipientEmailAddresses(object mail)
 		{
 			List<string> list = new List<string>();
-			Outlook.MailItem mailItem = (Outlook.MailItem)a;
+			Outlook.MailItem mailItem = (Outlook.MailItem)mail;
 			foreach (Outlook.Recipient recipient in mailItem.Recipients)
 			{
 				list.Add(OutlookHelper.GetSMTPAddressFromRecipient(recipient));
