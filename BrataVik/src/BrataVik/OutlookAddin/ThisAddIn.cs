@@ -55,7 +55,7 @@ namespace BrataVik.OutlookAddin
         private bool isQueueProcessing;
         private string lastQueuedHash;
         // Sent mails to file (marked at ItemSend) and to skip (sent manually), by GetUniqueId.
-        private readonly List<string> cQusyxbe9j = new List<string>();
+        private readonly List<string> markedMailHashes = new List<string>();
         private readonly List<string> skippedMailHashes = new List<string>();
 
         // The Outlook collections whose events are hooked; kept so the hooks stay alive.
@@ -81,7 +81,7 @@ namespace BrataVik.OutlookAddin
 
         private static string GetResourceString(int id)
         {
-            return (string)global::Localization.ResourceLookup.GetString(id);
+            return global::Localization.ResourceLookup.GetString(id);
         }
 
         private void Application_Startup(object sender, EventArgs e)
@@ -129,9 +129,9 @@ namespace BrataVik.OutlookAddin
             }
             catch (Exception ex)
             {
-                string d = "Error occured in Application_Startup. Details: " + ex.ToString();
-                logger.Log(d, LogLevel.Error);
-                XtraMessageBox.Show(d, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = "Error occured in Application_Startup. Details: " + ex.ToString();
+                logger.Log(message, LogLevel.Error);
+                XtraMessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -171,7 +171,7 @@ namespace BrataVik.OutlookAddin
 
         static bool CheckIfAnyFilePresent(object folder)
         {
-            return Directory.GetFiles((string)folder).Any() ? true : false;
+            return Directory.GetFiles((string)folder).Any();
         }
 
         private void DisableContactReminder(object Item, ref bool Cancel)
@@ -206,23 +206,23 @@ namespace BrataVik.OutlookAddin
                 }
                 if (!actProcessor.IsLoggedIn)
                 {
-                    FinishAutoCreation();
+                    ShowSplashScreen();
                     try
                     {
                         actProcessor.LogIn(configItem.DatabaseName, configItem.Username, new SimpleAES().DecryptString(configItem.Password));
                     }
                     finally
                     {
-                        FinishLocalInitializingAfterLogin();
+                        CloseSplashScreen();
                     }
                 }
 
-                object o;
+                object queued;
                 lock (mailQueue)
                 {
-                    o = mailQueue.Dequeue();
+                    queued = mailQueue.Dequeue();
                 }
-                ImportIncomingEmail(o);
+                ImportIncomingEmail(queued);
             }
             catch (Exception ex)
             {
@@ -234,14 +234,14 @@ namespace BrataVik.OutlookAddin
             }
         }
 
-        private bool InitializeAdditionalResources()
+        private bool EnsureLoggedIn()
         {
             if (actProcessor.IsLoggedIn)
             {
                 return true;
             }
 
-            FinishAutoCreation();
+            ShowSplashScreen();
             while (true)
             {
                 try
@@ -256,13 +256,13 @@ namespace BrataVik.OutlookAddin
                 }
                 catch (Exception ex)
                 {
-                    FinishLocalInitializingAfterLogin();
+                    CloseSplashScreen();
                     XtraMessageBox.Show(ex.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
                 finally
                 {
-                    FinishLocalInitializingAfterLogin();
+                    CloseSplashScreen();
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace BrataVik.OutlookAddin
                         }
                     }
 
-                    if (!InitializeAdditionalResources())
+                    if (!EnsureLoggedIn())
                     {
                         return;
                     }
@@ -359,7 +359,7 @@ namespace BrataVik.OutlookAddin
         // Behind the licence check: fills the activity form from the meeting and shows it.
         private void OpenActivityForm(CreateActivityForm form, AppointmentItem appointment)
         {
-            if (!InitializeAdditionalResources())
+            if (!EnsureLoggedIn())
             {
                 return;
             }
@@ -390,7 +390,6 @@ namespace BrataVik.OutlookAddin
                 }
                 form.chkAttachEmail.Checked = appointment.ReminderSet;
                 form.numAlarmMinutes.Value = appointment.ReminderMinutesBeforeStart;
-                bool fExist = form.isCreated;
                 form.ContactEmailAddress = GetExtendedRegarding(appointment);
                 form.ContactName = GetExtendedContactDetails(appointment);
                 form.Show();
@@ -406,29 +405,29 @@ namespace BrataVik.OutlookAddin
             try
             {
                 if (!configItem.AttachIncomingEmails) return;
-                if (!InitializeAdditionalResources()) return;
+                if (!EnsureLoggedIn()) return;
                 MailItem item = Item as MailItem;
                 if (item != null)
                 {
                     if (item.UnRead == false) return;
 
-                    string entry = GetUniqueId(item);
+                    string hash = GetUniqueId(item);
 
-                    if (lastQueuedHash == entry) return;
+                    if (lastQueuedHash == hash) return;
 
-                    string entry2 = GetUniqueId(item);
+                    string newHash = GetUniqueId(item);
 
                     lock (mailQueue)
                     {
-                        foreach (object a in mailQueue)
+                        foreach (object queued in mailQueue)
                         {
-                            MailItem mail = a as MailItem;
+                            MailItem mail = queued as MailItem;
 
-                            string entry3 = GetUniqueId(mail);
+                            string queuedHash = GetUniqueId(mail);
 
-                            if (entry3 == entry2)
+                            if (queuedHash == newHash)
                             {
-                                logger.Log(GetResourceString(25128) + entry3);
+                                logger.Log(GetResourceString(25128) + queuedHash);
                                 return;
                             }
                         }
@@ -436,9 +435,9 @@ namespace BrataVik.OutlookAddin
                         mailQueue.Enqueue(item);
                     }
 
-                    logger.Log(GetResourceString(25208) + entry2);
+                    logger.Log(GetResourceString(25208) + newHash);
 
-                    lastQueuedHash = entry;
+                    lastQueuedHash = hash;
                 }
             }
             catch (Exception e)
@@ -471,7 +470,7 @@ namespace BrataVik.OutlookAddin
                         return;
                     }
 
-                    if (!InitializeAdditionalResources())
+                    if (!EnsureLoggedIn())
                     {
                         return;
                     }
@@ -481,7 +480,7 @@ namespace BrataVik.OutlookAddin
                         MailItem mail = (MailItem)Item;
                         string id = GetUniqueId(mail);
                         logger.Log(GetResourceString(25384) + id);
-                        cQusyxbe9j.Add(id);
+                        markedMailHashes.Add(id);
                     }
                 }
             }
@@ -530,10 +529,10 @@ namespace BrataVik.OutlookAddin
 
                             logger.Log(GetResourceString(23426) + id);
 
-                            if (cQusyxbe9j.Contains(id))
+                            if (markedMailHashes.Contains(id))
                             {
                                 selected = true;
-                                cQusyxbe9j.Remove(id);
+                                markedMailHashes.Remove(id);
                                 logger.Log(GetResourceString(23472));
                             }
 
@@ -544,22 +543,22 @@ namespace BrataVik.OutlookAddin
                             }
                         }
 
-                        if (!InitializeAdditionalResources())
+                        if (!EnsureLoggedIn())
                         {
                             return;
                         }
 
                         logger.Log(GetResourceString(21990) + mail.Subject);
 
-                        string d = Path.GetTempPath();
+                        string tempPath = Path.GetTempPath();
 
-                        string path = Path.Combine(d + GetResourceString(954) + Helpers.MakeValidFileName(mail.Subject) + ".msg");
+                        string path = Path.Combine(tempPath + GetResourceString(954) + Helpers.MakeValidFileName(mail.Subject) + ".msg");
 
-                        bool Attachment = false;
+                        bool hasAttachment = false;
 
                         if (mail.Attachments != null && mail.Attachments.Count > 0)
                         {
-                            Attachment = true;
+                            hasAttachment = true;
                         }
 
                         if (File.Exists(path))
@@ -635,12 +634,12 @@ namespace BrataVik.OutlookAddin
                                         var form_question = new ContactCheckSkipForm();
                                         form_question.lblPrompt.Text = string.Format(GetResourceString(23920), email);
 
-                                        var ctr = form_question.ShowDialog();
-                                        if (ctr == DialogResult.Abort)
+                                        var answer = form_question.ShowDialog();
+                                        if (answer == DialogResult.Abort)
                                         {
                                             ignoreAllNotFound = true;
                                         }
-                                        else if (ctr == DialogResult.OK)
+                                        else if (answer == DialogResult.OK)
                                         {
                                             // Create in Act!
                                             CreateContactForm form = new CreateContactForm() { _act = actProcessor, conf_Item = configItem };
@@ -648,7 +647,7 @@ namespace BrataVik.OutlookAddin
                                             form.ContactName = String.Empty;
                                             form.ShowDialog();
                                         }
-                                        else if (ctr == DialogResult.Retry)
+                                        else if (answer == DialogResult.Retry)
                                         {
                                             SendEmailToAct(mail);
                                             return;
@@ -667,9 +666,9 @@ namespace BrataVik.OutlookAddin
                             return;
                         }
 
-                        var g = actProcessor.AttachEmailToAct(path, mail.Subject, mail.Body, mail.SentOn, contactsList, new List<Object>(), new List<Object>(), new List<Object>(), configItem.HistoryRecordType, Attachment, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+                        var historyId = actProcessor.AttachEmailToAct(path, mail.Subject, mail.Body, mail.SentOn, contactsList, new List<Object>(), new List<Object>(), new List<Object>(), configItem.HistoryRecordType, hasAttachment, false, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 
-                        OutlookHelper.SaveHistoryId(mail, g);
+                        OutlookHelper.SaveHistoryId(mail, historyId);
 
                         if (configItem.ChangeMailIcon)
                         {
@@ -760,11 +759,11 @@ namespace BrataVik.OutlookAddin
             }
         }
 
-        private void ImportIncomingEmail(object sender)
+        private void ImportIncomingEmail(object queued)
         {
             try
             {
-                MailItem item = sender as MailItem;
+                MailItem item = queued as MailItem;
                 if (item == null)
                 {
                     return;
@@ -790,7 +789,7 @@ namespace BrataVik.OutlookAddin
         {
             try
             {
-                if (!InitializeAdditionalResources())
+                if (!EnsureLoggedIn())
                 {
                     return;
                 }
@@ -812,14 +811,14 @@ namespace BrataVik.OutlookAddin
 
                 logger.Log(GetResourceString(21990) + item.Subject);
 
-                string d = Path.GetTempPath();
-                string path = Path.Combine(d + GetResourceString(954) + Helpers.MakeValidFileName(item.Subject) + ".msg");
+                string tempPath = Path.GetTempPath();
+                string path = Path.Combine(tempPath + GetResourceString(954) + Helpers.MakeValidFileName(item.Subject) + ".msg");
 
-                bool Attachment = false;
+                bool hasAttachment = false;
 
                 if (item.Attachments != null && item.Attachments.Count > 0)
                 {
-                    Attachment = true;
+                    hasAttachment = true;
                 }
 
                 if (File.Exists(path))
@@ -837,7 +836,7 @@ namespace BrataVik.OutlookAddin
                     return;
                 }
 
-                var result = actProcessor.AttachEmailToAct(path, item.Subject, item.Body, item.SentOn, contactsList, null, null, null, configItem.HistoryRecordType, Attachment, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
+                var result = actProcessor.AttachEmailToAct(path, item.Subject, item.Body, item.SentOn, contactsList, null, null, null, configItem.HistoryRecordType, hasAttachment, true, configItem.MakeHistoryPrivate, configItem.LinkEmailsToCompanies, configItem.LinkEmailsToOpps);
 
                 OutlookHelper.SaveHistoryId(item, result);
 
@@ -899,7 +898,7 @@ namespace BrataVik.OutlookAddin
             return list;
         }
 
-        private void FinishLocalInitializingAfterLogin()
+        private void CloseSplashScreen()
         {
             try
             {
@@ -908,7 +907,7 @@ namespace BrataVik.OutlookAddin
             catch { }
         }
 
-        private void FinishAutoCreation()
+        private void ShowSplashScreen()
         {
             try
             {
@@ -987,8 +986,8 @@ namespace BrataVik.OutlookAddin
                 }
                 catch (Exception ex)
                 {
-                    string d = "Error occured in Application_Startup. Details: " + ex.ToString();
-                    logger.Log(d, LogLevel.Error);
+                    string message = "Error occured in Application_Startup. Details: " + ex.ToString();
+                    logger.Log(message, LogLevel.Error);
                 }
                 Logger.Instance.Log("Initialize ribbon...");
                 ribbon = new Ribbon1();
