@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using BrataVik.DataStruct;
 using Microsoft.Office.Interop.Outlook;
@@ -17,7 +16,6 @@ namespace BrataVik.OutlookAddin
     {
         #region Button Action
         //open Act! to the Contact Detail page with email's contact
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToContact(IRibbonControl control)
         {
             logger.Log("Select Email for Goto Contact...");
@@ -104,7 +102,6 @@ namespace BrataVik.OutlookAddin
         /// Same flow as GoToContact, but contacts are matched on the sender's domain rather than
         /// the full address.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToDomain(IRibbonControl control)
         {
             logger.Log("Select Email for Goto Domain...");
@@ -174,7 +171,6 @@ namespace BrataVik.OutlookAddin
         /// Handles the same lookup from three places: an open reading window, an open editor
         /// window, and the main Explorer.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToContactFromEmail(IRibbonControl control)
         {
             if (LoginAndLicenseCheck() == false)
@@ -258,7 +254,6 @@ namespace BrataVik.OutlookAddin
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendEmailToAct(IRibbonControl control)
         {
             if (LoginAndLicenseCheck() == false)

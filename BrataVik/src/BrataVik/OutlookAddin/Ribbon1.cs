@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -20,7 +19,6 @@ namespace BrataVik.OutlookAddin
         private const int SyncModeActToOutlook = 1;
         private const int SyncModeBothDirections = 2;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Ribbon1()
         {
             // A failure while hooking the resolver is logged and construction continues, so the
@@ -77,20 +75,16 @@ namespace BrataVik.OutlookAddin
 
         public static Microsoft.Office.Interop.Outlook.Application OutlookApp
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return outlookApplication; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { outlookApplication = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnClose() {
             // stop all background workers
             if (activitySyncCancellation != null) activitySyncCancellation.Cancel();
             if (contactSyncCancellation != null) contactSyncCancellation.Cancel();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadLanguageSettings()
         {
             // The ribbon reports itself uninitialised until the background worker finishes, which
@@ -111,7 +105,6 @@ namespace BrataVik.OutlookAddin
             backgroundWorkerInitialize.RunWorkerAsync();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeAddin(object sender, DoWorkEventArgs e)
         {
             try
@@ -220,7 +213,6 @@ namespace BrataVik.OutlookAddin
             ribbonUi.InvalidateControl((string)GetResourceString(19518));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunActivitySync()
         {
             try
@@ -312,7 +304,6 @@ namespace BrataVik.OutlookAddin
             logger.Log("activityItemScheduledSyncThread exited");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunContactSync()
         {
             try
@@ -384,13 +375,11 @@ namespace BrataVik.OutlookAddin
             logger.Log("ContactItemScheduledSyncThread exited");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsInitializedRibbon(Microsoft.Office.Core.IRibbonControl control)
         {
             return IsInitialized;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<string> GetRecipientAddresses(Microsoft.Office.Interop.Outlook.MailItem item)
         {
             // Resolving first lets each recipient map to an SMTP address instead of only a display
@@ -431,13 +420,10 @@ namespace BrataVik.OutlookAddin
 
         private bool IsInitialized
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => isInitialized;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { isInitialized = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool HasItems(object path) => ((IEnumerable<string>)GetFilesForPath(path)).Any<string>();
     }
 }
