@@ -52,7 +52,7 @@ namespace BrataVik.OutlookAddin
             return ((ContactFieldMapperForm)mapperForm).Map;
         }
 
-        internal static object GetOverwriteAction(object mapperForm)
+        internal static object GetFieldMapperOverwriteAction(object mapperForm)
         {
             return ((ContactFieldMapperForm)mapperForm).OverwriteAction;
         }

@@ -88,7 +88,7 @@ namespace BrataVik.OutlookAddin
             vfrmSyncNow.Left = rectArea.Left + rectArea.Width - vfrmSyncNow.Width;
             vfrmSyncNow.Top = rectArea.Top + rectArea.Height - vfrmSyncNow.Height;
             vfrmSyncNow.ContactFieldMap = (Shared.ContactFieldMap)GetContactMap(configItem);
-            SetSyncOverwriteAction(vfrmSyncNow, GetOverwriteAction2(configItem));
+            SetSyncOverwriteAction(vfrmSyncNow, GetOverwriteAction(configItem));
             vfrmSyncNow.FieldsToDupeCheck = configItem.FieldsToDupeCheck;
             SetSyncGroupName(vfrmSyncNow, GetGroupName(GetContactSyncSettings(configItem)));
             // Show is modeless, so this handler returns while the sync form stays open and Outlook
@@ -164,7 +164,7 @@ namespace BrataVik.OutlookAddin
             frmCFM.searchBox.Text = (string) GetActExclusionValue(configItem);
             frmCFM.Map = (Shared.ContactFieldMap)GetContactMap(configItem);
             frmCFM.FieldToDupeCheck = configItem.FieldsToDupeCheck;
-            SetFieldMapperOverwriteAction(frmCFM, GetOverwriteAction2(configItem));
+            SetFieldMapperOverwriteAction(frmCFM, GetOverwriteAction(configItem));
             frmCFM.activityCombo.Text = (string) GetActivityType(configItem);
             frmCFM.autoCreateCheck.Checked = IsAutoActivityCreation(configItem);
             frmCFM.overwriteCheck.Checked = IsAlwaysAttachEmail(configItem);
@@ -192,7 +192,7 @@ namespace BrataVik.OutlookAddin
                 SetContactMap(configItem, GetFieldMap(frmCFM));
                 configItem.FieldsToDupeCheck = frmCFM.FieldToDupeCheck;
 
-                SetOverwriteAction(configItem, GetOverwriteAction(frmCFM));
+                SetOverwriteAction(configItem, GetFieldMapperOverwriteAction(frmCFM));
                 SetActivityType(configItem, GetControlText(frmCFM.activityCombo));
                 SetAutoActivityCreation(configItem, GetCheckEditChecked(frmCFM.autoCreateCheck));
                 SetHistoryType(configItem, GetControlText(frmCFM.historyCombo));

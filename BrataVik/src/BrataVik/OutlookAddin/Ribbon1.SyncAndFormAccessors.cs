@@ -161,7 +161,7 @@ namespace BrataVik.OutlookAddin
         {
             return ((ContactSyncConfigManager)manager).SaveConfig((SyncConfigItem)item);
         }
-        internal static object GetOverwriteAction2(object config)
+        internal static object GetOverwriteAction(object config)
         {
             return ((ConfigurationItem)config).OverwriteAction;
         }
@@ -249,7 +249,7 @@ namespace BrataVik.OutlookAddin
         {
             return string.Concat((string)first, (string)second, (string)third);
         }
-        internal static object ForwardValue(object value)
+        internal static object ReadEmbeddedResource(object value)
         {
             return ReadEmbeddedResourceText(value);
         }
@@ -386,7 +386,7 @@ namespace BrataVik.OutlookAddin
         {
             ((SyncNowForm)form).GroupName = (string)groupName;
         }
-        internal static void SetSettingsFormOutlookApp(object form, object application)
+        internal static void SetSyncSettingsFormOutlookApp(object form, object application)
         {
             ((SyncSettingsForm)form).OutlookApp = (Outlook.Application)application;
         }

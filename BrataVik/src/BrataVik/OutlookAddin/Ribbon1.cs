@@ -346,7 +346,7 @@ namespace BrataVik.OutlookAddin
                                     IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
-                                    (string)GetOverwriteAction2(configItem),
+                                    (string)GetOverwriteAction(configItem),
                                     contactSyncCancellation.Token, (Action<int>)null);
                             }
                             if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeActToOutlook)
@@ -355,7 +355,7 @@ namespace BrataVik.OutlookAddin
                                     IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
-                                    (string)GetOverwriteAction2(configItem),
+                                    (string)GetOverwriteAction(configItem),
                                     contactSyncCancellation.Token, (Action<int>)null);
                             }
 
@@ -424,6 +424,6 @@ namespace BrataVik.OutlookAddin
             set { isInitialized = value; }
         }
 
-        private static bool HasItems(object path) => ((IEnumerable<string>)GetFilesForPath(path)).Any<string>();
+        private static bool HasFiles(object path) => ((IEnumerable<string>)GetFilesForPath(path)).Any<string>();
     }
 }
