@@ -33,23 +33,23 @@ namespace BrataVik.OutlookAddin
         private void OnSyncContactsNowClickedLicensed(Office.IRibbonControl control)
         {
 
-            var bVarMsg = "";
-            Forms.SyncType bVarSyncType;
+            var directionCaption = "";
+            Forms.SyncType syncType;
 
             // The contact direction picks the wording of the confirmation and, below, the sync
             // type. Any value outside 0 to 2 leaves the message empty.
             switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
                 case 0:
-                    bVarMsg = (string) GetOutlookToActCaption();
+                    directionCaption = (string) GetOutlookToActCaption();
                     break;
 
                 case 1:
-                    bVarMsg = (string) GetActToOutlookCaption();
+                    directionCaption = (string) GetActToOutlookCaption();
                     break;
 
                 case 2:
-                    bVarMsg = (string) GetActAndOutlookCaption();
+                    directionCaption = (string) GetActAndOutlookCaption();
                     break;
             }
 
@@ -58,27 +58,27 @@ namespace BrataVik.OutlookAddin
             switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
                 case 1:
-                    bVarSyncType = Forms.SyncType.ContactSyncActToOutlook;
+                    syncType = Forms.SyncType.ContactSyncActToOutlook;
                     break;
 
                 case 2:
-                    bVarSyncType = Forms.SyncType.TwoWayContactSync;
+                    syncType = Forms.SyncType.TwoWayContactSync;
                     break;
 
                 default:
-                    bVarSyncType = Forms.SyncType.ContactSyncOutlookToAct;
+                    syncType = Forms.SyncType.ContactSyncOutlookToAct;
                     break;
             }
 
             // Nothing is built or started unless the user answers Yes to the confirmation.
-            if (MessageBox.Show(string.Format((string)GetContactSyncPrompt(), bVarMsg), (string)GetResourceString(38),
+            if (MessageBox.Show(string.Format((string)GetContactSyncPrompt(), directionCaption), (string)GetResourceString(38),
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return;
             }
 
             var vfrmSyncNow =
-                new Forms.SyncNowForm(bVarSyncType, IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)));
+                new Forms.SyncNowForm(syncType, IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)));
             vfrmSyncNow.StartPosition = FormStartPosition.Manual;
 
             // Places the form in the bottom-right corner of the working area of the screen under
@@ -313,25 +313,25 @@ namespace BrataVik.OutlookAddin
 
             try
             {
-                var _app = ((_Application) GetOutlookApp()).ActiveExplorer().Selection;
-                var frmLookup = new ActClient();
+                var selection = ((_Application) GetOutlookApp()).ActiveExplorer().Selection;
+                var actClient = new ActClient();
 
                 // Stops with no lookup at all when nothing is selected.
-                if (GetSelectionCount(_app) <= 0) return;
+                if (GetSelectionCount(selection) <= 0) return;
 
                 var strContacts = new List<string>();
 
                 // Items that are not mails are skipped, and a sender may match several contacts,
                 // so the search can hold any number of IDs, including none.
-                foreach (var item in _app)
+                foreach (var item in selection)
                 {
                     if (item is MailItem)
                     {
                         string strParsedMail = (string) GetSmtpAddress(item);
 
-                        foreach (Guid vMail in actProcessor.LookupContactIDsByEmail(strParsedMail))
+                        foreach (Guid contactId in actProcessor.LookupContactIDsByEmail(strParsedMail))
                         {
-                            strContacts.Add(vMail.ToString());
+                            strContacts.Add(contactId.ToString());
                         }
                     }
                 }
@@ -340,7 +340,7 @@ namespace BrataVik.OutlookAddin
                 var vDataObject = new ActDataObject();
                 SetActCommand(vDataObject, CommandType.LookupContact);
                 SetActArgs(vDataObject, strContacts.ToArray());
-                ForwardCommandToAct(frmLookup, vDataObject);
+                ForwardCommandToAct(actClient, vDataObject);
             }
             catch (System.Net.Sockets.SocketException socketerror)
             {
@@ -391,12 +391,12 @@ namespace BrataVik.OutlookAddin
             string strEmailAddress = (string) GetSmtpAddress(vMailItem);
 
             // detect if contact exists
-            var conNames = actProcessor.GetContactsListByEmails(new List<string>() {strEmailAddress}, true,
+            var foundContacts = actProcessor.GetContactsListByEmails(new List<string>() {strEmailAddress}, true,
                 (string) GetActExclusionField(configItem),
                 (string) GetActExclusionValue(configItem));
             // Existing contacts with this address only trigger a warning; on Yes a further contact
             // is still created.
-            if (conNames != null && GetListCount(conNames) > 0)
+            if (foundContacts != null && GetListCount(foundContacts) > 0)
             {
                 LogMessage(logger, ConcatStrings(GetResourceString(21124), strEmailAddress));
                 if (MessageBox.Show(string.Format((string) LookupString(languageSelector, GetResourceString(21206)), strEmailAddress),
