@@ -36,7 +36,7 @@ namespace BrataVik.OutlookAddin
                 Selection selection = control.Context as Selection;
                 int count = 0;
                 int index = 0;
-                bool bMsgShow = false;
+                bool skipContactPrompts = false;
                 // Only one progress window exists at a time; an earlier one from a previous run is
                 // closed before a new one is shown.
                 if (attachProgress != null)
@@ -65,7 +65,7 @@ namespace BrataVik.OutlookAddin
                     attachProgress.SetText(mailItem.Subject);
                     string activeUserEmail = (string)GetSmtpAddress(mailItem);
                     List<string> emailsToProcess = new List<string>();
-                    bool bInternal = false;
+                    bool isIncoming = false;
                     // Direction is decided by the sender: if the sender is not one of the user's
                     // own addresses the mail is treated as received and filed to the sender;
                     // otherwise it was sent by the user and is filed to every recipient. The
@@ -73,11 +73,11 @@ namespace BrataVik.OutlookAddin
                     // expected to be lower case.
                     if (!OutlookHelper.GetMyEmailAddresses(Globals.ThisAddIn.Application).Contains(activeUserEmail.ToLower()))
                     {
-                        emailsToProcess.Add(activeUserEmail); bInternal = true;
+                        emailsToProcess.Add(activeUserEmail); isIncoming = true;
                     }
                     else
                     {
-                        bInternal = false;
+                        isIncoming = false;
                         foreach (string s in GetRecipientAddresses(mailItem))
                         {
                             emailsToProcess.Add(s);
@@ -93,15 +93,15 @@ namespace BrataVik.OutlookAddin
                         {
                             // Choosing Abort in the prompt suppresses further missing-contact
                             // prompts for the rest of this run, across all selected mails.
-                            if (!bMsgShow)
+                            if (!skipContactPrompts)
                             {
-                                ContactCheckSkipForm msg = new ContactCheckSkipForm();
-                                msg.lblPrompt.Text = String.Format((string)GetContactNotFoundMessage(), email);
-                                var dres = msg.ShowDialog();
-                                if (dres == DialogResult.Abort)
+                                ContactCheckSkipForm skipForm = new ContactCheckSkipForm();
+                                skipForm.lblPrompt.Text = String.Format((string)GetContactNotFoundMessage(), email);
+                                var answer = skipForm.ShowDialog();
+                                if (answer == DialogResult.Abort)
                                 {
-                                    bMsgShow = true;
-                                } else if (dres == DialogResult.OK)
+                                    skipContactPrompts = true;
+                                } else if (answer == DialogResult.OK)
                                 {
                                     using (BrataVik.OutlookPlugin.CreateContactForm objForm = new BrataVik.OutlookPlugin.CreateContactForm() )
                                     {
@@ -153,7 +153,7 @@ namespace BrataVik.OutlookAddin
                         }
                     }
 
-                    Guid id = actProcessor.AttachEmailToAct(tmpFilePath, mailItem.Subject, mailItem.Body, mailItem.SentOn, selectedGuids, null, null, null, GetHistoryRecordType(configItem), bHasAttach, bInternal, IsHistoryPrivate(configItem), IsLinkEmailsToCompanies(configItem), IsLinkEmailsToOpps(configItem));
+                    Guid id = actProcessor.AttachEmailToAct(tmpFilePath, mailItem.Subject, mailItem.Body, mailItem.SentOn, selectedGuids, null, null, null, GetHistoryRecordType(configItem), bHasAttach, isIncoming, IsHistoryPrivate(configItem), IsLinkEmailsToCompanies(configItem), IsLinkEmailsToOpps(configItem));
                     // The returned history id is stored on the mail so later code can tell it has
                     // already been filed.
                     SaveMailHistoryId(mailItem, id);
