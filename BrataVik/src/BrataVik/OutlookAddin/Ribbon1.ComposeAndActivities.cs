@@ -137,8 +137,8 @@ namespace BrataVik.OutlookAddin
         private void WriteAppointmentFields(AppointmentItem ai, bool calendarOK)
         {
             ActivityFieldData data = new ActivityFieldData();
-            UserProperties xu = ai.UserProperties;
-            Guid gdRecipient = Guid.Empty;
+            UserProperties userProperties = ai.UserProperties;
+            Guid activityId = Guid.Empty;
             SetActivityStartTime(data, ai.Start);
             SetActivityEndTime(data, ai.End);
             SetActivityRegarding(data, ai.Subject);
@@ -170,15 +170,15 @@ namespace BrataVik.OutlookAddin
             }
 
             // Only the first user property whose name starts with the link prefix is read; a value
-            // that fails to parse leaves gdRecipient empty, so the item is treated as never
+            // that fails to parse leaves activityId empty, so the item is treated as never
             // linked.
-            foreach (UserProperty rxUserProp in xu)
+            foreach (UserProperty userProperty in userProperties)
             {
-                if (StringStartsWith(rxUserProp.Name, GetResourceString(12480)))
+                if (StringStartsWith(userProperty.Name, GetResourceString(12480)))
                 {
                     try
                     {
-                        gdRecipient = new Guid(Convert.ToString(rxUserProp.Value));
+                        activityId = new Guid(Convert.ToString(userProperty.Value));
                     }
                     catch { }
                     break;
@@ -187,7 +187,7 @@ namespace BrataVik.OutlookAddin
 
             // A stored id means the item was sent before: the new activity is created against that
             // id and the stored value is replaced with the returned one.
-            if (gdRecipient != Guid.Empty)
+            if (activityId != Guid.Empty)
             {
                 // With calendarOK set, an already linked appointment is only logged and left
                 // unchanged, and it is not saved. The ribbon command always passes false.
@@ -196,7 +196,7 @@ namespace BrataVik.OutlookAddin
                     LogMessage(logger, GetResourceString(22590));
                     return;
                 }
-                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
+                Guid updatedActivityId = actProcessor.CreateOrUpdateActivity(data, activityId);
                 int linkPropertyIndex = 0;
                 // UserProperties is 1-based. The link property is searched again by index because
                 // Remove takes a position, not a name.
@@ -209,16 +209,16 @@ namespace BrataVik.OutlookAddin
                     }
                 }
                 // linkPropertyIndex stays 0 only if no property matched, which cannot happen here
-                // because gdRecipient was non-empty only after a match.
+                // because activityId was non-empty only after a match.
                 ai.UserProperties.Remove(linkPropertyIndex);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gd.ToString();
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
             }
             else
             {
                 // The first send creates an activity with no existing link and stores its id, so a
                 // later send takes the branch above.
-                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
+                activityId = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
             }
             // Without Save the stored activity id would be lost when the item is closed.
             ai.Save();
@@ -231,8 +231,8 @@ namespace BrataVik.OutlookAddin
         private void WriteTaskFields(TaskItem ai)
         {
             ActivityFieldData data = new ActivityFieldData();
-            UserProperties xu = ai.UserProperties;
-            Guid gdRecipient = Guid.Empty;
+            UserProperties userProperties = ai.UserProperties;
+            Guid activityId = Guid.Empty;
 
             DateTime startDate = ai.StartDate;
             // Outlook stores "no date" on a task as a sentinel in year 4501; both that and
@@ -276,20 +276,20 @@ namespace BrataVik.OutlookAddin
                 }
             }
 
-            foreach (UserProperty rxUserProp in xu)
+            foreach (UserProperty userProperty in userProperties)
             {
-                if (StringStartsWith(rxUserProp.Name, GetResourceString(12480)))
+                if (StringStartsWith(userProperty.Name, GetResourceString(12480)))
                 {
                     // Unlike the appointment path, a link property whose value is not a valid Guid
                     // throws here and aborts the whole selection loop through the caller's catch.
-                    gdRecipient = new Guid(Convert.ToString(rxUserProp.Value));
+                    activityId = new Guid(Convert.ToString(userProperty.Value));
                     break;
                 }
             }
 
-            if (gdRecipient != Guid.Empty)
+            if (activityId != Guid.Empty)
             {
-                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
+                Guid updatedActivityId = actProcessor.CreateOrUpdateActivity(data, activityId);
                 int linkPropertyIndex = 0;
                 for (int i = 1; i <= ai.UserProperties.Count; i++)
                 {
@@ -300,12 +300,12 @@ namespace BrataVik.OutlookAddin
                     }
                 }
                 ai.UserProperties.Remove(linkPropertyIndex);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gd.ToString();
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
             }
             else
             {
-                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
+                activityId = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
             }
             ai.Save();
         }
