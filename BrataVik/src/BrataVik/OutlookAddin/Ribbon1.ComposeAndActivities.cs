@@ -228,13 +228,13 @@ namespace BrataVik.OutlookAddin
         /// Task counterpart of WriteAppointmentFields: tasks are always sent as timeless, unalarmed
         /// activities of a fixed type.
         /// </summary>
-        private void WriteTaskFields(TaskItem ai)
+        private void WriteTaskFields(TaskItem task)
         {
             ActivityFieldData data = new ActivityFieldData();
-            UserProperties userProperties = ai.UserProperties;
+            UserProperties userProperties = task.UserProperties;
             Guid activityId = Guid.Empty;
 
-            DateTime startDate = ai.StartDate;
+            DateTime startDate = task.StartDate;
             // Outlook stores "no date" on a task as a sentinel in year 4501; both that and
             // MinValue fall back to the current time so the activity always gets a real start.
             if (startDate.Year == 4501 || startDate == DateTime.MinValue)
@@ -243,7 +243,7 @@ namespace BrataVik.OutlookAddin
             }
             SetActivityStartTime(data, startDate);
 
-            DateTime dueDate = ai.DueDate;
+            DateTime dueDate = task.DueDate;
             // Same fallback for the due date: a task with no due date becomes an activity ending
             // now rather than far in the future.
             if (dueDate.Year == 4501 || dueDate == DateTime.MinValue)
@@ -252,23 +252,23 @@ namespace BrataVik.OutlookAddin
             }
             SetActivityEndTime(data, dueDate);
 
-            SetActivityRegarding(data, ai.Subject);
+            SetActivityRegarding(data, task.Subject);
             SetActivityIsTimeless(data, true);
             SetActivityIsAlarmed(data, false);
             SetActivityFieldType(data, GetResourceString(22680));
-            SetActivityDetails(data, ai.Body);
-            if (ai.Sensitivity == OlSensitivity.olPrivate)
+            SetActivityDetails(data, task.Body);
+            if (task.Sensitivity == OlSensitivity.olPrivate)
             {
                 SetActivityIsPrivate(data, true);
             }
-            else if (ai.Sensitivity == OlSensitivity.olConfidential)
+            else if (task.Sensitivity == OlSensitivity.olConfidential)
             {
                 SetActivityIsPrivate(data, true);
             }
 
-            if (ai.Recipients != null)
+            if (task.Recipients != null)
             {
-                IEnumerator enumRecipient = ai.Recipients.GetEnumerator();
+                IEnumerator enumRecipient = task.Recipients.GetEnumerator();
                 while (enumRecipient.MoveNext())
                 {
                     Microsoft.Office.Interop.Outlook.Recipient recipient = (enumRecipient.Current as Microsoft.Office.Interop.Outlook.Recipient);
@@ -291,23 +291,23 @@ namespace BrataVik.OutlookAddin
             {
                 Guid updatedActivityId = actProcessor.CreateOrUpdateActivity(data, activityId);
                 int linkPropertyIndex = 0;
-                for (int i = 1; i <= ai.UserProperties.Count; i++)
+                for (int i = 1; i <= task.UserProperties.Count; i++)
                 {
-                    if (StringStartsWith(ai.UserProperties[i].Name, GetResourceString(12480)))
+                    if (StringStartsWith(task.UserProperties[i].Name, GetResourceString(12480)))
                     {
                         linkPropertyIndex = i;
                         break;
                     }
                 }
-                ai.UserProperties.Remove(linkPropertyIndex);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
+                task.UserProperties.Remove(linkPropertyIndex);
+                task.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
             }
             else
             {
                 activityId = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
+                task.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
             }
-            ai.Save();
+            task.Save();
         }
     }
 }
