@@ -37,7 +37,7 @@ namespace BrataVik.OutlookAddin
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
                 var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
                     // Outlook collections are 1-based, so sel[1] is the first selected item; when
@@ -60,7 +60,7 @@ namespace BrataVik.OutlookAddin
                         }
                         else
                         {
-                            ActDataObject result = new ActDataObject();
+                            ActDataObject request = new ActDataObject();
                             List<String> ids = new List<String>();
                             // Every matching contact ID is sent, so several contacts sharing the
                             // address are all requested together.
@@ -69,13 +69,13 @@ namespace BrataVik.OutlookAddin
                                 ids.Add(id.ToString());
                             }
 
-                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
                             // The IDs travel as a JSON array of GUID strings inside the GoToContact
                             // command.
-                            result.SetActIDs(JsonConvert.SerializeObject(ids));
+                            request.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
 
-                            a.SendCommandToAct(result);
+                            client.SendCommandToAct(request);
 
                             logger.Log("requested.");
                         }
@@ -121,7 +121,7 @@ namespace BrataVik.OutlookAddin
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
                 var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
                     dynamic item = sel[1];
@@ -137,16 +137,16 @@ namespace BrataVik.OutlookAddin
                         }
                         else
                         {
-                            ActDataObject result = new ActDataObject();
+                            ActDataObject request = new ActDataObject();
                             List<String> ids = new List<String>();
                             foreach (var id in contact_ids)
                             {
                                 ids.Add(id.ToString());
                             }
-                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
-                            result.SetActIDs(JsonConvert.SerializeObject(ids));
+                            request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            request.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
-                            a.SendCommandToAct(result);
+                            client.SendCommandToAct(request);
                             logger.Log("requested.");
                         }
 
@@ -215,7 +215,7 @@ namespace BrataVik.OutlookAddin
             try
             {
                 var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 // mailitem can be null from the default case or a non-mail item; whatever that
                 // causes inside the try reaches the general catch.
                 String emailaddress = (string)GetSmtpAddress(mailitem);
@@ -228,15 +228,15 @@ namespace BrataVik.OutlookAddin
                 }
                 else
                 {
-                    ActDataObject result = new ActDataObject();
+                    ActDataObject request = new ActDataObject();
                     List<String> ids = new List<String>();
                     foreach (var id in contact_ids)
                     {
                         ids.Add(id.ToString());
                     }
-                    result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
-                    result.SetActIDs(JsonConvert.SerializeObject(ids));
-                    a.SendCommandToAct(result);
+                    request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                    request.SetActIDs(JsonConvert.SerializeObject(ids));
+                    client.SendCommandToAct(request);
                 }
             }
             catch (System.Net.Sockets.SocketException se)
@@ -274,27 +274,27 @@ namespace BrataVik.OutlookAddin
                 // null for any other context.
                 var sel = control.Context as Selection;
                 // The using block disposes the dialog once ShowDialog returns.
-                using (SendToActForm addMergeForm = new SendToActForm())
+                using (SendToActForm sendForm = new SendToActForm())
                 {
-                    addMergeForm.config = configItem;
+                    sendForm.config = configItem;
 
                     // SelectedRecords is filled before the form shows; its Load matches the
                     // senders to contacts.
-                    addMergeForm.SelectedRecords = GetSelectedItems(sel);
-                    addMergeForm.IsImportingMail = true;
-                    addMergeForm._act = actProcessor;
+                    sendForm.SelectedRecords = GetSelectedItems(sel);
+                    sendForm.IsImportingMail = true;
+                    sendForm._act = actProcessor;
 
-                    addMergeForm.OutlookApp = Globals.ThisAddIn.Application;
+                    sendForm.OutlookApp = Globals.ThisAddIn.Application;
 
                     // The history types the form's Load picks from by index, as SendAndLinkEmailToAct
                     // lists them.
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21760)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21776)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21792)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21808)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21824)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21760)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21776)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21792)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21808)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21824)));
 
-                    addMergeForm.ShowDialog();
+                    sendForm.ShowDialog();
                 }
             }
             catch (System.Exception ex)
