@@ -48,13 +48,13 @@ namespace BrataVik.OutlookAddin
                 {
                     foreach (var account in accounts)
                     {
-                        var str = (string)((Outlook.Account)account).UserName;
+                        var userName = (string)((Outlook.Account)account).UserName;
 
                         // Accounts with a null or empty user name are left out and can never be
                         // marked as ignored.
-                        if (!string.IsNullOrEmpty(str))
+                        if (!string.IsNullOrEmpty(userName))
                         {
-                            settingsForm.cklbAccounts.Items.Add(str);
+                            settingsForm.cklbAccounts.Items.Add(userName);
                         }
                     }
                 }
