@@ -281,15 +281,15 @@ namespace BrataVik.OutlookAddin
 
             switch (ReadSyncDirection(GetActivitySyncSettings(configItem)))
             {
-                case 0:
+                case SyncModeOutlookToAct:
                     action = (string)GetOutlookToActCaption();
                     syncType = SyncType.ActivitySyncOutlookToAct;
                     break;
-                case 1:
+                case SyncModeActToOutlook:
                     action = (string)GetActToOutlookCaption();
                     syncType = SyncType.ActivitySyncActToOutlook;
                     break;
-                case 2:
+                case SyncModeBothDirections:
                     action = (string)GetActAndOutlookCaption();
                     syncType = SyncType.TwoWayActivitySync;
                     break;

@@ -40,15 +40,15 @@ namespace BrataVik.OutlookAddin
             // type. Any value outside 0 to 2 leaves the message empty.
             switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
-                case 0:
+                case SyncModeOutlookToAct:
                     directionCaption = (string) GetOutlookToActCaption();
                     break;
 
-                case 1:
+                case SyncModeActToOutlook:
                     directionCaption = (string) GetActToOutlookCaption();
                     break;
 
-                case 2:
+                case SyncModeBothDirections:
                     directionCaption = (string) GetActAndOutlookCaption();
                     break;
             }
@@ -57,11 +57,11 @@ namespace BrataVik.OutlookAddin
             // unexpected setting never leaves the sync type unset.
             switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
             {
-                case 1:
+                case SyncModeActToOutlook:
                     syncType = Forms.SyncType.ContactSyncActToOutlook;
                     break;
 
-                case 2:
+                case SyncModeBothDirections:
                     syncType = Forms.SyncType.TwoWayContactSync;
                     break;
 
