@@ -48,7 +48,7 @@ namespace BrataVik.OutlookAddin
                 {
                     foreach (var account in accounts)
                     {
-                        var userName = (string)((Outlook.Account)account).UserName;
+                        var userName = ((Outlook.Account)account).UserName;
 
                         // Accounts with a null or empty user name are left out and can never be
                         // marked as ignored.

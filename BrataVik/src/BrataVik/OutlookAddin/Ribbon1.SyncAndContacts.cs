@@ -38,7 +38,7 @@ namespace BrataVik.OutlookAddin
 
             // The contact direction picks the wording of the confirmation and, below, the sync
             // type. Any value outside 0 to 2 leaves the message empty.
-            switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
+            switch (ReadSyncDirection(GetContactSyncSettings(configItem)))
             {
                 case SyncModeOutlookToAct:
                     directionCaption = (string) GetOutlookToActCaption();
@@ -55,7 +55,7 @@ namespace BrataVik.OutlookAddin
 
             // Values other than 1 or 2 fall back to a one-way sync from Outlook, so a missing or
             // unexpected setting never leaves the sync type unset.
-            switch (Convert.ToInt32(ReadSyncDirection(GetContactSyncSettings(configItem))))
+            switch (ReadSyncDirection(GetContactSyncSettings(configItem)))
             {
                 case SyncModeActToOutlook:
                     syncType = Forms.SyncType.ContactSyncActToOutlook;

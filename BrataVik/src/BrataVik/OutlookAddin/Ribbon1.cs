@@ -258,25 +258,25 @@ namespace BrataVik.OutlookAddin
                                 syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
                             else if (syncMode == SyncModeActToOutlook)
                             {
                                 syncEngine.ActivitySyncActToOutlook(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
                             else if (syncMode == SyncModeBothDirections)
                             {
                                 syncEngine.ActivitySyncActToOutlook(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                                 syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
 
                             logger.Log("Finished activity item schedule task");
@@ -347,7 +347,7 @@ namespace BrataVik.OutlookAddin
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
                                     (string)GetOverwriteAction(configItem),
-                                    contactSyncCancellation.Token, (Action<int>)null);
+                                    contactSyncCancellation.Token, null);
                             }
                             if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeActToOutlook)
                             {
@@ -356,7 +356,7 @@ namespace BrataVik.OutlookAddin
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
                                     (string)GetOverwriteAction(configItem),
-                                    contactSyncCancellation.Token, (Action<int>)null);
+                                    contactSyncCancellation.Token, null);
                             }
 
                             logger.Log("Contact sync schedule task completed");
