@@ -329,8 +329,7 @@ namespace BrataVik.OutlookAddin
                 {
                     emailAddresses.Add((string)GetSmtpAddressFromRecipient(r));
                 }
-                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.ActExclusionField, configItem.ActExclusionValue);
-                objForm.SelectedContacts = guids;
+                objForm.SelectedContacts = objForm._act.GetContactsListByEmails(emailAddresses, false, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.MailItem = mailItem;
                 objForm.txtDetails.Text = mailItem.Body;
 
@@ -368,8 +367,7 @@ namespace BrataVik.OutlookAddin
                         emailAddresses.Add((string)GetSmtpAddressFromRecipient(r));
                     }
                 }
-                List<object> guids = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
-                objForm.SelectedContacts = guids;
+                objForm.SelectedContacts = objForm._act.GetContactsListByEmails(emailAddresses, true, configItem.ActExclusionField, configItem.ActExclusionValue);
                 objForm.txtDetails.Text = appointment.Body;
                 // The form's pickers: dtpEndTime takes the start date, dtpStartDate the start
                 // time, dtpEndDate the end date and dtpStartTime the end time, each in the

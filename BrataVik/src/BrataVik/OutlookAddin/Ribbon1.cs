@@ -67,8 +67,7 @@ namespace BrataVik.OutlookAddin
             }
             catch (Exception e)
             {
-                String mess = "BrataVik Log: assembly can not resolved: ERROR: " + e.ToString();
-                logger.Log(mess, Shared.LogLevel.ERROR);
+                logger.Log("BrataVik Log: assembly can not resolved: ERROR: " + e.ToString(), Shared.LogLevel.ERROR);
             }
             logger.Log("Entering Ribbon constructor...");
         }
@@ -289,8 +288,7 @@ namespace BrataVik.OutlookAddin
 
                     // Cancellation is only checked after a full pass, so Close waits on an
                     // in-progress sync to notice the token itself.
-                    var ct = activitySyncCancellation.Token;
-                    if (ct.IsCancellationRequested)
+                    if (activitySyncCancellation.Token.IsCancellationRequested)
                     {
                         // exit loop
                         break;
