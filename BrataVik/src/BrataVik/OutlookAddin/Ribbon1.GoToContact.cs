@@ -36,7 +36,6 @@ namespace BrataVik.OutlookAddin
             try
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
-                var items = new List<String>();
                 ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
@@ -120,14 +119,13 @@ namespace BrataVik.OutlookAddin
             try
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
-                var items = new List<String>();
                 ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
                     dynamic item = sel[1];
                     if (item is MailItem)
                     {
-                        String emailaddress = (string)GetSmtpAddress(item as MailItem); ;
+                        String emailaddress = (string)GetSmtpAddress(item as MailItem);
                         HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByDomain(emailaddress);
                         logger.Log("Contact IDs from email " + emailaddress);
 
@@ -214,7 +212,6 @@ namespace BrataVik.OutlookAddin
 
             try
             {
-                var items = new List<String>();
                 ActClient client = new ActClient();
                 // mailitem can be null from the default case or a non-mail item; whatever that
                 // causes inside the try reaches the general catch.
