@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -20,7 +19,6 @@ namespace BrataVik.OutlookAddin
         private const int SyncModeActToOutlook = 1;
         private const int SyncModeBothDirections = 2;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Ribbon1()
         {
             // A failure while hooking the resolver is logged and construction continues, so the
@@ -69,28 +67,23 @@ namespace BrataVik.OutlookAddin
             }
             catch (Exception e)
             {
-                String mess = "BrataVik Log: assembly can not resolved: ERROR: " + e.ToString();
-                logger.Log(mess, Shared.LogLevel.ERROR);
+                logger.Log("BrataVik Log: assembly can not resolved: ERROR: " + e.ToString(), Shared.LogLevel.ERROR);
             }
             logger.Log("Entering Ribbon constructor...");
         }
 
         public static Microsoft.Office.Interop.Outlook.Application OutlookApp
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return outlookApplication; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { outlookApplication = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnClose() {
             // stop all background workers
             if (activitySyncCancellation != null) activitySyncCancellation.Cancel();
             if (contactSyncCancellation != null) contactSyncCancellation.Cancel();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadLanguageSettings()
         {
             // The ribbon reports itself uninitialised until the background worker finishes, which
@@ -111,7 +104,6 @@ namespace BrataVik.OutlookAddin
             backgroundWorkerInitialize.RunWorkerAsync();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeAddin(object sender, DoWorkEventArgs e)
         {
             try
@@ -220,7 +212,6 @@ namespace BrataVik.OutlookAddin
             ribbonUi.InvalidateControl((string)GetResourceString(19518));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunActivitySync()
         {
             try
@@ -266,25 +257,25 @@ namespace BrataVik.OutlookAddin
                                 syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
                             else if (syncMode == SyncModeActToOutlook)
                             {
                                 syncEngine.ActivitySyncActToOutlook(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
                             else if (syncMode == SyncModeBothDirections)
                             {
                                 syncEngine.ActivitySyncActToOutlook(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                                 syncEngine.ActivitySyncOutlookToAct(startDt, endDt,
                                     (string)GetActivityType(configItem),
                                     IsSyncNewRecordsOnly(GetActivitySyncSettings(configItem)),
-                                    activitySyncCancellation.Token, (Action<int>)null);
+                                    activitySyncCancellation.Token, null);
                             }
 
                             logger.Log("Finished activity item schedule task");
@@ -297,8 +288,7 @@ namespace BrataVik.OutlookAddin
 
                     // Cancellation is only checked after a full pass, so Close waits on an
                     // in-progress sync to notice the token itself.
-                    var ct = activitySyncCancellation.Token;
-                    if (ct.IsCancellationRequested)
+                    if (activitySyncCancellation.Token.IsCancellationRequested)
                     {
                         // exit loop
                         break;
@@ -312,7 +302,6 @@ namespace BrataVik.OutlookAddin
             logger.Log("activityItemScheduledSyncThread exited");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunContactSync()
         {
             try
@@ -355,8 +344,8 @@ namespace BrataVik.OutlookAddin
                                     IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
-                                    (string)GetOverwriteAction2(configItem),
-                                    contactSyncCancellation.Token, (Action<int>)null);
+                                    (string)GetOverwriteAction(configItem),
+                                    contactSyncCancellation.Token, null);
                             }
                             if (ReadSyncDirection(GetContactSyncSettings(configItem)) != SyncModeActToOutlook)
                             {
@@ -364,8 +353,8 @@ namespace BrataVik.OutlookAddin
                                     IsSyncNewRecordsOnly(GetContactSyncSettings(configItem)),
                                     (Shared.ContactFieldMap)GetContactMap(configItem),
                                     configItem.FieldsToDupeCheck,
-                                    (string)GetOverwriteAction2(configItem),
-                                    contactSyncCancellation.Token, (Action<int>)null);
+                                    (string)GetOverwriteAction(configItem),
+                                    contactSyncCancellation.Token, null);
                             }
 
                             logger.Log("Contact sync schedule task completed");
@@ -384,13 +373,11 @@ namespace BrataVik.OutlookAddin
             logger.Log("ContactItemScheduledSyncThread exited");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetIsInitializedRibbon(Microsoft.Office.Core.IRibbonControl control)
         {
             return IsInitialized;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<string> GetRecipientAddresses(Microsoft.Office.Interop.Outlook.MailItem item)
         {
             // Resolving first lets each recipient map to an SMTP address instead of only a display
@@ -431,13 +418,10 @@ namespace BrataVik.OutlookAddin
 
         private bool IsInitialized
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => isInitialized;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { isInitialized = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static bool HasItems(object path) => ((IEnumerable<string>)GetFilesForPath(path)).Any<string>();
+        private static bool HasFiles(object path) => ((IEnumerable<string>)GetFilesForPath(path)).Any<string>();
     }
 }

@@ -137,8 +137,8 @@ namespace BrataVik.OutlookAddin
         private void WriteAppointmentFields(AppointmentItem ai, bool calendarOK)
         {
             ActivityFieldData data = new ActivityFieldData();
-            UserProperties xu = ai.UserProperties;
-            Guid gdRecipient = Guid.Empty;
+            UserProperties userProperties = ai.UserProperties;
+            Guid activityId = Guid.Empty;
             SetActivityStartTime(data, ai.Start);
             SetActivityEndTime(data, ai.End);
             SetActivityRegarding(data, ai.Subject);
@@ -170,15 +170,15 @@ namespace BrataVik.OutlookAddin
             }
 
             // Only the first user property whose name starts with the link prefix is read; a value
-            // that fails to parse leaves gdRecipient empty, so the item is treated as never
+            // that fails to parse leaves activityId empty, so the item is treated as never
             // linked.
-            foreach (UserProperty rxUserProp in xu)
+            foreach (UserProperty userProperty in userProperties)
             {
-                if (StringStartsWith(rxUserProp.Name, GetResourceString(12480)))
+                if (StringStartsWith(userProperty.Name, GetResourceString(12480)))
                 {
                     try
                     {
-                        gdRecipient = new Guid(Convert.ToString(rxUserProp.Value));
+                        activityId = new Guid(Convert.ToString(userProperty.Value));
                     }
                     catch { }
                     break;
@@ -187,7 +187,7 @@ namespace BrataVik.OutlookAddin
 
             // A stored id means the item was sent before: the new activity is created against that
             // id and the stored value is replaced with the returned one.
-            if (gdRecipient != Guid.Empty)
+            if (activityId != Guid.Empty)
             {
                 // With calendarOK set, an already linked appointment is only logged and left
                 // unchanged, and it is not saved. The ribbon command always passes false.
@@ -196,7 +196,7 @@ namespace BrataVik.OutlookAddin
                     LogMessage(logger, GetResourceString(22590));
                     return;
                 }
-                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
+                Guid updatedActivityId = actProcessor.CreateOrUpdateActivity(data, activityId);
                 int linkPropertyIndex = 0;
                 // UserProperties is 1-based. The link property is searched again by index because
                 // Remove takes a position, not a name.
@@ -209,16 +209,16 @@ namespace BrataVik.OutlookAddin
                     }
                 }
                 // linkPropertyIndex stays 0 only if no property matched, which cannot happen here
-                // because gdRecipient was non-empty only after a match.
+                // because activityId was non-empty only after a match.
                 ai.UserProperties.Remove(linkPropertyIndex);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gd.ToString();
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
             }
             else
             {
                 // The first send creates an activity with no existing link and stores its id, so a
                 // later send takes the branch above.
-                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
+                activityId = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
+                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
             }
             // Without Save the stored activity id would be lost when the item is closed.
             ai.Save();
@@ -228,13 +228,13 @@ namespace BrataVik.OutlookAddin
         /// Task counterpart of WriteAppointmentFields: tasks are always sent as timeless, unalarmed
         /// activities of a fixed type.
         /// </summary>
-        private void WriteTaskFields(TaskItem ai)
+        private void WriteTaskFields(TaskItem task)
         {
             ActivityFieldData data = new ActivityFieldData();
-            UserProperties xu = ai.UserProperties;
-            Guid gdRecipient = Guid.Empty;
+            UserProperties userProperties = task.UserProperties;
+            Guid activityId = Guid.Empty;
 
-            DateTime startDate = ai.StartDate;
+            DateTime startDate = task.StartDate;
             // Outlook stores "no date" on a task as a sentinel in year 4501; both that and
             // MinValue fall back to the current time so the activity always gets a real start.
             if (startDate.Year == 4501 || startDate == DateTime.MinValue)
@@ -243,7 +243,7 @@ namespace BrataVik.OutlookAddin
             }
             SetActivityStartTime(data, startDate);
 
-            DateTime dueDate = ai.DueDate;
+            DateTime dueDate = task.DueDate;
             // Same fallback for the due date: a task with no due date becomes an activity ending
             // now rather than far in the future.
             if (dueDate.Year == 4501 || dueDate == DateTime.MinValue)
@@ -252,23 +252,23 @@ namespace BrataVik.OutlookAddin
             }
             SetActivityEndTime(data, dueDate);
 
-            SetActivityRegarding(data, ai.Subject);
+            SetActivityRegarding(data, task.Subject);
             SetActivityIsTimeless(data, true);
             SetActivityIsAlarmed(data, false);
             SetActivityFieldType(data, GetResourceString(22680));
-            SetActivityDetails(data, ai.Body);
-            if (ai.Sensitivity == OlSensitivity.olPrivate)
+            SetActivityDetails(data, task.Body);
+            if (task.Sensitivity == OlSensitivity.olPrivate)
             {
                 SetActivityIsPrivate(data, true);
             }
-            else if (ai.Sensitivity == OlSensitivity.olConfidential)
+            else if (task.Sensitivity == OlSensitivity.olConfidential)
             {
                 SetActivityIsPrivate(data, true);
             }
 
-            if (ai.Recipients != null)
+            if (task.Recipients != null)
             {
-                IEnumerator enumRecipient = ai.Recipients.GetEnumerator();
+                IEnumerator enumRecipient = task.Recipients.GetEnumerator();
                 while (enumRecipient.MoveNext())
                 {
                     Microsoft.Office.Interop.Outlook.Recipient recipient = (enumRecipient.Current as Microsoft.Office.Interop.Outlook.Recipient);
@@ -276,38 +276,38 @@ namespace BrataVik.OutlookAddin
                 }
             }
 
-            foreach (UserProperty rxUserProp in xu)
+            foreach (UserProperty userProperty in userProperties)
             {
-                if (StringStartsWith(rxUserProp.Name, GetResourceString(12480)))
+                if (StringStartsWith(userProperty.Name, GetResourceString(12480)))
                 {
                     // Unlike the appointment path, a link property whose value is not a valid Guid
                     // throws here and aborts the whole selection loop through the caller's catch.
-                    gdRecipient = new Guid(Convert.ToString(rxUserProp.Value));
+                    activityId = new Guid(Convert.ToString(userProperty.Value));
                     break;
                 }
             }
 
-            if (gdRecipient != Guid.Empty)
+            if (activityId != Guid.Empty)
             {
-                Guid gd = actProcessor.CreateOrUpdateActivity(data, gdRecipient);
+                Guid updatedActivityId = actProcessor.CreateOrUpdateActivity(data, activityId);
                 int linkPropertyIndex = 0;
-                for (int i = 1; i <= ai.UserProperties.Count; i++)
+                for (int i = 1; i <= task.UserProperties.Count; i++)
                 {
-                    if (StringStartsWith(ai.UserProperties[i].Name, GetResourceString(12480)))
+                    if (StringStartsWith(task.UserProperties[i].Name, GetResourceString(12480)))
                     {
                         linkPropertyIndex = i;
                         break;
                     }
                 }
-                ai.UserProperties.Remove(linkPropertyIndex);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gd.ToString();
+                task.UserProperties.Remove(linkPropertyIndex);
+                task.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = updatedActivityId.ToString();
             }
             else
             {
-                gdRecipient = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
-                ai.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = gdRecipient.ToString();
+                activityId = actProcessor.CreateOrUpdateActivity(data, Guid.Empty);
+                task.UserProperties.Add((string)GetResourceString(12480), OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
             }
-            ai.Save();
+            task.Save();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using BrataVik.DataStruct;
 using Microsoft.Office.Interop.Outlook;
@@ -17,7 +16,6 @@ namespace BrataVik.OutlookAddin
     {
         #region Button Action
         //open Act! to the Contact Detail page with email's contact
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToContact(IRibbonControl control)
         {
             logger.Log("Select Email for Goto Contact...");
@@ -38,8 +36,7 @@ namespace BrataVik.OutlookAddin
             try
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
-                var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
                     // Outlook collections are 1-based, so sel[1] is the first selected item; when
@@ -62,7 +59,7 @@ namespace BrataVik.OutlookAddin
                         }
                         else
                         {
-                            ActDataObject result = new ActDataObject();
+                            ActDataObject request = new ActDataObject();
                             List<String> ids = new List<String>();
                             // Every matching contact ID is sent, so several contacts sharing the
                             // address are all requested together.
@@ -71,13 +68,13 @@ namespace BrataVik.OutlookAddin
                                 ids.Add(id.ToString());
                             }
 
-                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
                             // The IDs travel as a JSON array of GUID strings inside the GoToContact
                             // command.
-                            result.SetActIDs(JsonConvert.SerializeObject(ids));
+                            request.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
 
-                            a.SendCommandToAct(result);
+                            client.SendCommandToAct(request);
 
                             logger.Log("requested.");
                         }
@@ -104,7 +101,6 @@ namespace BrataVik.OutlookAddin
         /// Same flow as GoToContact, but contacts are matched on the sender's domain rather than
         /// the full address.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToDomain(IRibbonControl control)
         {
             logger.Log("Select Email for Goto Domain...");
@@ -123,14 +119,13 @@ namespace BrataVik.OutlookAddin
             try
             {
                 Selection sel = Globals.ThisAddIn.Application.ActiveExplorer().Selection;
-                var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 if (sel.Count > 0)
                 {
                     dynamic item = sel[1];
                     if (item is MailItem)
                     {
-                        String emailaddress = (string)GetSmtpAddress(item as MailItem); ;
+                        String emailaddress = (string)GetSmtpAddress(item as MailItem);
                         HashSet<Guid> contact_ids = actProcessor.LookupContactIDsByDomain(emailaddress);
                         logger.Log("Contact IDs from email " + emailaddress);
 
@@ -140,16 +135,16 @@ namespace BrataVik.OutlookAddin
                         }
                         else
                         {
-                            ActDataObject result = new ActDataObject();
+                            ActDataObject request = new ActDataObject();
                             List<String> ids = new List<String>();
                             foreach (var id in contact_ids)
                             {
                                 ids.Add(id.ToString());
                             }
-                            result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
-                            result.SetActIDs(JsonConvert.SerializeObject(ids));
+                            request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                            request.SetActIDs(JsonConvert.SerializeObject(ids));
                             logger.Log("requesting Act! contact...");
-                            a.SendCommandToAct(result);
+                            client.SendCommandToAct(request);
                             logger.Log("requested.");
                         }
 
@@ -174,7 +169,6 @@ namespace BrataVik.OutlookAddin
         /// Handles the same lookup from three places: an open reading window, an open editor
         /// window, and the main Explorer.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GoToContactFromEmail(IRibbonControl control)
         {
             if (LoginAndLicenseCheck() == false)
@@ -218,8 +212,7 @@ namespace BrataVik.OutlookAddin
 
             try
             {
-                var items = new List<String>();
-                ActClient a = new ActClient();
+                ActClient client = new ActClient();
                 // mailitem can be null from the default case or a non-mail item; whatever that
                 // causes inside the try reaches the general catch.
                 String emailaddress = (string)GetSmtpAddress(mailitem);
@@ -232,15 +225,15 @@ namespace BrataVik.OutlookAddin
                 }
                 else
                 {
-                    ActDataObject result = new ActDataObject();
+                    ActDataObject request = new ActDataObject();
                     List<String> ids = new List<String>();
                     foreach (var id in contact_ids)
                     {
                         ids.Add(id.ToString());
                     }
-                    result.SetActDataCommand(Shared.Server.CommandType.GoToContact);
-                    result.SetActIDs(JsonConvert.SerializeObject(ids));
-                    a.SendCommandToAct(result);
+                    request.SetActDataCommand(Shared.Server.CommandType.GoToContact);
+                    request.SetActIDs(JsonConvert.SerializeObject(ids));
+                    client.SendCommandToAct(request);
                 }
             }
             catch (System.Net.Sockets.SocketException se)
@@ -258,7 +251,6 @@ namespace BrataVik.OutlookAddin
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendEmailToAct(IRibbonControl control)
         {
             if (LoginAndLicenseCheck() == false)
@@ -279,27 +271,27 @@ namespace BrataVik.OutlookAddin
                 // null for any other context.
                 var sel = control.Context as Selection;
                 // The using block disposes the dialog once ShowDialog returns.
-                using (SendToActForm addMergeForm = new SendToActForm())
+                using (SendToActForm sendForm = new SendToActForm())
                 {
-                    addMergeForm.config = configItem;
+                    sendForm.config = configItem;
 
                     // SelectedRecords is filled before the form shows; its Load matches the
                     // senders to contacts.
-                    addMergeForm.SelectedRecords = GetSelectedItems(sel);
-                    addMergeForm.IsImportingMail = true;
-                    addMergeForm._act = actProcessor;
+                    sendForm.SelectedRecords = GetSelectedItems(sel);
+                    sendForm.IsImportingMail = true;
+                    sendForm._act = actProcessor;
 
-                    addMergeForm.OutlookApp = Globals.ThisAddIn.Application;
+                    sendForm.OutlookApp = Globals.ThisAddIn.Application;
 
                     // The history types the form's Load picks from by index, as SendAndLinkEmailToAct
                     // lists them.
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21760)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21776)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21792)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21808)));
-                    addMergeForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21824)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21760)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21776)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21792)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21808)));
+                    sendForm.historyTypeComboBox.Items.Add(LookupString(languageSelector, GetResourceString(21824)));
 
-                    addMergeForm.ShowDialog();
+                    sendForm.ShowDialog();
                 }
             }
             catch (System.Exception ex)
