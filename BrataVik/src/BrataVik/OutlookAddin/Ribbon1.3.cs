@@ -145,11 +145,11 @@ namespace BrataVik.OutlookAddin
             frmCFM.ActFields = actProcessor.GetActFields();
             // The empty first entry lets the user pick no exclusion field; it must be added before
             // the sorted fields so it stays at the top.
-            frmCFM.filterCombo.Items.Add("");
+            frmCFM.exclusionFieldCombo.Items.Add("");
 
             var exclusionFields = actProcessor.GetContactExclusionFields();
             exclusionFields.Sort((x, y) => string.Compare(x, y));
-            frmCFM.filterCombo.Items.AddRange(exclusionFields.ToArray());
+            frmCFM.exclusionFieldCombo.Items.AddRange(exclusionFields.ToArray());
 
             frmCFM.activityCombo.Items.Clear();
             frmCFM.activityCombo.Items.AddRange(actProcessor.GetActivityTypes().ToArray());
@@ -159,15 +159,15 @@ namespace BrataVik.OutlookAddin
 
             // FindStringExact returns -1 when the stored field is not in the list, which leaves
             // the combo with no selection.
-            frmCFM.filterCombo.SelectedIndex =
-                frmCFM.filterCombo.FindStringExact((string) GetActExclusionField(configItem));
-            frmCFM.searchBox.Text = (string) GetActExclusionValue(configItem);
+            frmCFM.exclusionFieldCombo.SelectedIndex =
+                frmCFM.exclusionFieldCombo.FindStringExact((string) GetActExclusionField(configItem));
+            frmCFM.exclusionValueBox.Text = (string) GetActExclusionValue(configItem);
             frmCFM.Map = (Shared.ContactFieldMap)GetContactMap(configItem);
             frmCFM.FieldToDupeCheck = configItem.FieldsToDupeCheck;
             SetFieldMapperOverwriteAction(frmCFM, GetOverwriteAction2(configItem));
             frmCFM.activityCombo.Text = (string) GetActivityType(configItem);
             frmCFM.autoCreateCheck.Checked = IsAutoActivityCreation(configItem);
-            frmCFM.overwriteCheck.Checked = IsAlwaysAttachEmail(configItem);
+            frmCFM.attachEmailCheck.Checked = IsAlwaysAttachEmail(configItem);
             frmCFM.cbProcess.Text = (string) GetOppProcess(configItem);
             frmCFM.cbStage.Text = (string) GetOppStage(configItem);
             frmCFM.cbProduct.Text = (string) GetOppProduct(configItem);
@@ -196,9 +196,9 @@ namespace BrataVik.OutlookAddin
                 SetActivityType(configItem, GetControlText(frmCFM.activityCombo));
                 SetAutoActivityCreation(configItem, GetCheckEditChecked(frmCFM.autoCreateCheck));
                 SetHistoryType(configItem, GetControlText(frmCFM.historyCombo));
-                SetActExclusionField(configItem, GetControlText(frmCFM.filterCombo));
-                SetActExclusionValue(configItem, GetControlText(frmCFM.searchBox));
-                SetAlwaysAttachEmailToActivity(configItem, GetCheckEditChecked(frmCFM.overwriteCheck));
+                SetActExclusionField(configItem, GetControlText(frmCFM.exclusionFieldCombo));
+                SetActExclusionValue(configItem, GetControlText(frmCFM.exclusionValueBox));
+                SetAlwaysAttachEmailToActivity(configItem, GetCheckEditChecked(frmCFM.attachEmailCheck));
                 SetOppProcess(configItem, GetControlText(frmCFM.cbProcess));
                 SetOppStage(configItem, GetControlText(frmCFM.cbStage));
                 SetOppProduct(configItem, GetControlText(frmCFM.cbProduct));

@@ -11,7 +11,7 @@ namespace BrataVik.OutlookPlugin
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(ContactFieldMapperForm));
             this.mappingGrid = new System.Windows.Forms.DataGridView();
-            this.crmFieldColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.outlookFieldColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.actFieldColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.dupeCheckColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.titleLabel = new DevExpress.XtraEditors.LabelControl();
@@ -25,33 +25,33 @@ namespace BrataVik.OutlookPlugin
             this.fieldsTab = new System.Windows.Forms.TabPage();
             this.activityTab = new System.Windows.Forms.TabPage();
             this.activityGroup = new DevExpress.XtraEditors.GroupControl();
-            this.overwriteCheck = new DevExpress.XtraEditors.CheckEdit();
+            this.attachEmailCheck = new DevExpress.XtraEditors.CheckEdit();
             this.activityLabel = new DevExpress.XtraEditors.LabelControl();
             this.activityCombo = new System.Windows.Forms.ComboBox();
-            this.dupeTab = new System.Windows.Forms.TabPage();
+            this.historyTab = new System.Windows.Forms.TabPage();
             this.historyGroup = new DevExpress.XtraEditors.GroupControl();
             this.historyLabel = new DevExpress.XtraEditors.LabelControl();
             this.historyCombo = new System.Windows.Forms.ComboBox();
-            this.processTab = new System.Windows.Forms.TabPage();
-            this.stageLabel = new DevExpress.XtraEditors.LabelControl();
-            this.quantityLabel = new DevExpress.XtraEditors.LabelControl();
+            this.opportunityTab = new System.Windows.Forms.TabPage();
+            this.daysInFutureLabel = new DevExpress.XtraEditors.LabelControl();
+            this.closeDateLabel = new DevExpress.XtraEditors.LabelControl();
             this.spnCloseDate = new DevExpress.XtraEditors.SpinEdit();
             this.cbProduct = new DevExpress.XtraEditors.ComboBoxEdit();
             this.productLabel = new DevExpress.XtraEditors.LabelControl();
-            this.processLabel = new DevExpress.XtraEditors.LabelControl();
+            this.quantityLabel = new DevExpress.XtraEditors.LabelControl();
             this.spnQuantity = new DevExpress.XtraEditors.SpinEdit();
-            this.matchLabel = new DevExpress.XtraEditors.LabelControl();
+            this.processLabel = new DevExpress.XtraEditors.LabelControl();
             this.cbProcess = new DevExpress.XtraEditors.ComboBoxEdit();
             this.cbStage = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.typeLabel = new DevExpress.XtraEditors.LabelControl();
-            this.overwriteLabel = new DevExpress.XtraEditors.LabelControl();
-            this.historyTab = new System.Windows.Forms.TabPage();
-            this.searchGroup = new DevExpress.XtraEditors.GroupControl();
-            this.searchBox = new System.Windows.Forms.TextBox();
-            this.filterCombo = new System.Windows.Forms.ComboBox();
+            this.stageLabel = new DevExpress.XtraEditors.LabelControl();
+            this.opportunityDefaultsLabel = new DevExpress.XtraEditors.LabelControl();
+            this.exclusionTab = new System.Windows.Forms.TabPage();
+            this.exclusionGroup = new DevExpress.XtraEditors.GroupControl();
+            this.exclusionValueBox = new System.Windows.Forms.TextBox();
+            this.exclusionFieldCombo = new System.Windows.Forms.ComboBox();
             this.noteLabel = new DevExpress.XtraEditors.LabelControl();
-            this.closeDateLabel = new DevExpress.XtraEditors.LabelControl();
-            this.searchLabel = new DevExpress.XtraEditors.LabelControl();
+            this.exclusionValueLabel = new DevExpress.XtraEditors.LabelControl();
+            this.exclusionFieldLabel = new DevExpress.XtraEditors.LabelControl();
             this.helpAssistant = new DevExpress.XtraBars.FormAssistant();
             this.autoCreateCheck = new DevExpress.XtraEditors.CheckEdit();
             ((System.ComponentModel.ISupportInitialize)(this.mappingGrid)).BeginInit();
@@ -64,19 +64,19 @@ namespace BrataVik.OutlookPlugin
             this.activityTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.activityGroup)).BeginInit();
             this.activityGroup.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.overwriteCheck.Properties)).BeginInit();
-            this.dupeTab.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.attachEmailCheck.Properties)).BeginInit();
+            this.historyTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.historyGroup)).BeginInit();
             this.historyGroup.SuspendLayout();
-            this.processTab.SuspendLayout();
+            this.opportunityTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.spnCloseDate.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbProduct.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.spnQuantity.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbProcess.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbStage.Properties)).BeginInit();
-            this.historyTab.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.searchGroup)).BeginInit();
-            this.searchGroup.SuspendLayout();
+            this.exclusionTab.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.exclusionGroup)).BeginInit();
+            this.exclusionGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.autoCreateCheck.Properties)).BeginInit();
             this.SuspendLayout();
             // 
@@ -93,7 +93,7 @@ namespace BrataVik.OutlookPlugin
             this.mappingGrid.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.mappingGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.mappingGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.crmFieldColumn,
+            this.outlookFieldColumn,
             this.actFieldColumn,
             this.dupeCheckColumn});
             this.mappingGrid.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
@@ -105,13 +105,13 @@ namespace BrataVik.OutlookPlugin
             this.mappingGrid.TabIndex = 0;
             this.mappingGrid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dataGridView1_DataError);
             // 
-            // crmFieldColumn
+            // outlookFieldColumn
             // 
-            this.crmFieldColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.crmFieldColumn.HeaderText = GetLookupValue(8184);
-            this.crmFieldColumn.Name = "propertyName";
-            this.crmFieldColumn.ReadOnly = true;
-            this.crmFieldColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.outlookFieldColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.outlookFieldColumn.HeaderText = GetLookupValue(8184);
+            this.outlookFieldColumn.Name = "propertyName";
+            this.outlookFieldColumn.ReadOnly = true;
+            this.outlookFieldColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
             // actFieldColumn
             // 
@@ -204,9 +204,9 @@ namespace BrataVik.OutlookPlugin
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tabControl1.Controls.Add(this.fieldsTab);
             this.tabControl1.Controls.Add(this.activityTab);
-            this.tabControl1.Controls.Add(this.dupeTab);
-            this.tabControl1.Controls.Add(this.processTab);
             this.tabControl1.Controls.Add(this.historyTab);
+            this.tabControl1.Controls.Add(this.opportunityTab);
+            this.tabControl1.Controls.Add(this.exclusionTab);
             this.tabControl1.Location = new System.Drawing.Point(12, 12);
             this.tabControl1.Name = "tabControl1";
             this.tabControl1.SelectedIndex = 0;
@@ -241,7 +241,7 @@ namespace BrataVik.OutlookPlugin
             this.activityGroup.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.activityGroup.Controls.Add(this.autoCreateCheck);
-            this.activityGroup.Controls.Add(this.overwriteCheck);
+            this.activityGroup.Controls.Add(this.attachEmailCheck);
             this.activityGroup.Controls.Add(this.activityLabel);
             this.activityGroup.Controls.Add(this.activityCombo);
             this.activityGroup.Location = new System.Drawing.Point(6, 6);
@@ -250,13 +250,13 @@ namespace BrataVik.OutlookPlugin
             this.activityGroup.TabIndex = 17;
             this.activityGroup.Text = GetLookupValue(9028);
             // 
-            // overwriteCheck
+            // attachEmailCheck
             // 
-            this.overwriteCheck.Location = new System.Drawing.Point(9, 84);
-            this.overwriteCheck.Name = GetLookupValue(9106);
-            this.overwriteCheck.Properties.Caption = GetLookupValue(9158);
-            this.overwriteCheck.Size = new System.Drawing.Size(440, 20);
-            this.overwriteCheck.TabIndex = 3;
+            this.attachEmailCheck.Location = new System.Drawing.Point(9, 84);
+            this.attachEmailCheck.Name = GetLookupValue(9106);
+            this.attachEmailCheck.Properties.Caption = GetLookupValue(9158);
+            this.attachEmailCheck.Size = new System.Drawing.Size(440, 20);
+            this.attachEmailCheck.TabIndex = 3;
             // 
             // activityLabel
             // 
@@ -280,15 +280,15 @@ namespace BrataVik.OutlookPlugin
             this.activityCombo.Sorted = true;
             this.activityCombo.TabIndex = 0;
             // 
-            // dupeTab
+            // historyTab
             // 
-            this.dupeTab.BackColor = System.Drawing.SystemColors.Control;
-            this.dupeTab.Controls.Add(this.historyGroup);
-            this.dupeTab.Location = new System.Drawing.Point(4, 22);
-            this.dupeTab.Name = GetLookupValue(9496);
-            this.dupeTab.Size = new System.Drawing.Size(582, 461);
-            this.dupeTab.TabIndex = 2;
-            this.dupeTab.Text = GetLookupValue(9544);
+            this.historyTab.BackColor = System.Drawing.SystemColors.Control;
+            this.historyTab.Controls.Add(this.historyGroup);
+            this.historyTab.Location = new System.Drawing.Point(4, 22);
+            this.historyTab.Name = GetLookupValue(9496);
+            this.historyTab.Size = new System.Drawing.Size(582, 461);
+            this.historyTab.TabIndex = 2;
+            this.historyTab.Text = GetLookupValue(9544);
             // 
             // historyGroup
             // 
@@ -321,43 +321,43 @@ namespace BrataVik.OutlookPlugin
             this.historyCombo.Sorted = true;
             this.historyCombo.TabIndex = 0;
             // 
-            // processTab
+            // opportunityTab
             // 
-            this.processTab.Controls.Add(this.stageLabel);
-            this.processTab.Controls.Add(this.quantityLabel);
-            this.processTab.Controls.Add(this.spnCloseDate);
-            this.processTab.Controls.Add(this.cbProduct);
-            this.processTab.Controls.Add(this.productLabel);
-            this.processTab.Controls.Add(this.processLabel);
-            this.processTab.Controls.Add(this.spnQuantity);
-            this.processTab.Controls.Add(this.matchLabel);
-            this.processTab.Controls.Add(this.cbProcess);
-            this.processTab.Controls.Add(this.cbStage);
-            this.processTab.Controls.Add(this.typeLabel);
-            this.processTab.Controls.Add(this.overwriteLabel);
-            this.processTab.Location = new System.Drawing.Point(4, 22);
-            this.processTab.Name = GetLookupValue(9748);
-            this.processTab.Padding = new System.Windows.Forms.Padding(3);
-            this.processTab.Size = new System.Drawing.Size(582, 461);
-            this.processTab.TabIndex = 4;
-            this.processTab.Text = GetLookupValue(9768);
-            this.processTab.UseVisualStyleBackColor = true;
+            this.opportunityTab.Controls.Add(this.daysInFutureLabel);
+            this.opportunityTab.Controls.Add(this.closeDateLabel);
+            this.opportunityTab.Controls.Add(this.spnCloseDate);
+            this.opportunityTab.Controls.Add(this.cbProduct);
+            this.opportunityTab.Controls.Add(this.productLabel);
+            this.opportunityTab.Controls.Add(this.quantityLabel);
+            this.opportunityTab.Controls.Add(this.spnQuantity);
+            this.opportunityTab.Controls.Add(this.processLabel);
+            this.opportunityTab.Controls.Add(this.cbProcess);
+            this.opportunityTab.Controls.Add(this.cbStage);
+            this.opportunityTab.Controls.Add(this.stageLabel);
+            this.opportunityTab.Controls.Add(this.opportunityDefaultsLabel);
+            this.opportunityTab.Location = new System.Drawing.Point(4, 22);
+            this.opportunityTab.Name = GetLookupValue(9748);
+            this.opportunityTab.Padding = new System.Windows.Forms.Padding(3);
+            this.opportunityTab.Size = new System.Drawing.Size(582, 461);
+            this.opportunityTab.TabIndex = 4;
+            this.opportunityTab.Text = GetLookupValue(9768);
+            this.opportunityTab.UseVisualStyleBackColor = true;
             // 
-            // stageLabel
+            // daysInFutureLabel
             // 
-            this.stageLabel.Location = new System.Drawing.Point(112, 277);
-            this.stageLabel.Name = GetLookupValue(9812);
-            this.stageLabel.Size = new System.Drawing.Size(63, 13);
-            this.stageLabel.TabIndex = 17;
-            this.stageLabel.Text = GetLookupValue(9828);
+            this.daysInFutureLabel.Location = new System.Drawing.Point(112, 277);
+            this.daysInFutureLabel.Name = GetLookupValue(9812);
+            this.daysInFutureLabel.Size = new System.Drawing.Size(63, 13);
+            this.daysInFutureLabel.TabIndex = 17;
+            this.daysInFutureLabel.Text = GetLookupValue(9828);
             // 
-            // quantityLabel
+            // closeDateLabel
             // 
-            this.quantityLabel.Location = new System.Drawing.Point(6, 254);
-            this.quantityLabel.Name = "label3";
-            this.quantityLabel.Size = new System.Drawing.Size(101, 13);
-            this.quantityLabel.TabIndex = 16;
-            this.quantityLabel.Text = "Manual assignment:";
+            this.closeDateLabel.Location = new System.Drawing.Point(6, 254);
+            this.closeDateLabel.Name = "label3";
+            this.closeDateLabel.Size = new System.Drawing.Size(101, 13);
+            this.closeDateLabel.TabIndex = 16;
+            this.closeDateLabel.Text = "Manual assignment:";
             // 
             // spnCloseDate
             // 
@@ -403,13 +403,13 @@ namespace BrataVik.OutlookPlugin
             this.productLabel.TabIndex = 14;
             this.productLabel.Text = GetLookupValue(9986);
             // 
-            // processLabel
+            // quantityLabel
             // 
-            this.processLabel.Location = new System.Drawing.Point(6, 194);
-            this.processLabel.Name = GetLookupValue(10004);
-            this.processLabel.Size = new System.Drawing.Size(39, 13);
-            this.processLabel.TabIndex = 12;
-            this.processLabel.Text = GetLookupValue(10020);
+            this.quantityLabel.Location = new System.Drawing.Point(6, 194);
+            this.quantityLabel.Name = GetLookupValue(10004);
+            this.quantityLabel.Size = new System.Drawing.Size(39, 13);
+            this.quantityLabel.TabIndex = 12;
+            this.quantityLabel.Text = GetLookupValue(10020);
             // 
             // spnQuantity
             // 
@@ -435,13 +435,13 @@ namespace BrataVik.OutlookPlugin
             this.spnQuantity.Size = new System.Drawing.Size(100, 20);
             this.spnQuantity.TabIndex = 11;
             // 
-            // matchLabel
+            // processLabel
             // 
-            this.matchLabel.Location = new System.Drawing.Point(3, 45);
-            this.matchLabel.Name = GetLookupValue(10066);
-            this.matchLabel.Size = new System.Drawing.Size(38, 13);
-            this.matchLabel.TabIndex = 9;
-            this.matchLabel.Text = GetLookupValue(10082);
+            this.processLabel.Location = new System.Drawing.Point(3, 45);
+            this.processLabel.Name = GetLookupValue(10066);
+            this.processLabel.Size = new System.Drawing.Size(38, 13);
+            this.processLabel.TabIndex = 9;
+            this.processLabel.Text = GetLookupValue(10082);
             // 
             // cbProcess
             // 
@@ -464,61 +464,61 @@ namespace BrataVik.OutlookPlugin
             this.cbStage.Size = new System.Drawing.Size(415, 20);
             this.cbStage.TabIndex = 2;
             // 
-            // typeLabel
+            // stageLabel
             // 
-            this.typeLabel.Location = new System.Drawing.Point(3, 90);
-            this.typeLabel.Name = "lblLabel";
-            this.typeLabel.Size = new System.Drawing.Size(28, 13);
-            this.typeLabel.TabIndex = 10;
-            this.typeLabel.Text = "Label";
+            this.stageLabel.Location = new System.Drawing.Point(3, 90);
+            this.stageLabel.Name = "lblLabel";
+            this.stageLabel.Size = new System.Drawing.Size(28, 13);
+            this.stageLabel.TabIndex = 10;
+            this.stageLabel.Text = "Label";
             // 
-            // overwriteLabel
+            // opportunityDefaultsLabel
             // 
-            this.overwriteLabel.Location = new System.Drawing.Point(6, 15);
-            this.overwriteLabel.Name = "lblEmailFieldDescription";
-            this.overwriteLabel.Size = new System.Drawing.Size(320, 13);
-            this.overwriteLabel.TabIndex = 6;
-            this.overwriteLabel.Text = "EntryID (The Outlook Default value \"Entry ID\" is used in the background here)";
+            this.opportunityDefaultsLabel.Location = new System.Drawing.Point(6, 15);
+            this.opportunityDefaultsLabel.Name = "lblEmailFieldDescription";
+            this.opportunityDefaultsLabel.Size = new System.Drawing.Size(320, 13);
+            this.opportunityDefaultsLabel.TabIndex = 6;
+            this.opportunityDefaultsLabel.Text = "EntryID (The Outlook Default value \"Entry ID\" is used in the background here)";
             // 
-            // historyTab
+            // exclusionTab
             // 
-            this.historyTab.BackColor = System.Drawing.Color.White;
-            this.historyTab.Controls.Add(this.searchGroup);
-            this.historyTab.Location = new System.Drawing.Point(4, 22);
-            this.historyTab.Name = GetLookupValue(10310);
-            this.historyTab.Padding = new System.Windows.Forms.Padding(3);
-            this.historyTab.Size = new System.Drawing.Size(582, 461);
-            this.historyTab.TabIndex = 3;
-            this.historyTab.Text = GetLookupValue(10330);
+            this.exclusionTab.BackColor = System.Drawing.Color.White;
+            this.exclusionTab.Controls.Add(this.exclusionGroup);
+            this.exclusionTab.Location = new System.Drawing.Point(4, 22);
+            this.exclusionTab.Name = GetLookupValue(10310);
+            this.exclusionTab.Padding = new System.Windows.Forms.Padding(3);
+            this.exclusionTab.Size = new System.Drawing.Size(582, 461);
+            this.exclusionTab.TabIndex = 3;
+            this.exclusionTab.Text = GetLookupValue(10330);
             // 
-            // searchGroup
+            // exclusionGroup
             // 
-            this.searchGroup.Controls.Add(this.searchBox);
-            this.searchGroup.Controls.Add(this.filterCombo);
-            this.searchGroup.Controls.Add(this.noteLabel);
-            this.searchGroup.Controls.Add(this.closeDateLabel);
-            this.searchGroup.Controls.Add(this.searchLabel);
-            this.searchGroup.Location = new System.Drawing.Point(7, 6);
-            this.searchGroup.Name = GetLookupValue(10386);
-            this.searchGroup.Size = new System.Drawing.Size(569, 116);
-            this.searchGroup.TabIndex = 22;
-            this.searchGroup.Text = GetLookupValue(10408);
+            this.exclusionGroup.Controls.Add(this.exclusionValueBox);
+            this.exclusionGroup.Controls.Add(this.exclusionFieldCombo);
+            this.exclusionGroup.Controls.Add(this.noteLabel);
+            this.exclusionGroup.Controls.Add(this.exclusionValueLabel);
+            this.exclusionGroup.Controls.Add(this.exclusionFieldLabel);
+            this.exclusionGroup.Location = new System.Drawing.Point(7, 6);
+            this.exclusionGroup.Name = GetLookupValue(10386);
+            this.exclusionGroup.Size = new System.Drawing.Size(569, 116);
+            this.exclusionGroup.TabIndex = 22;
+            this.exclusionGroup.Text = GetLookupValue(10408);
             // 
-            // searchBox
+            // exclusionValueBox
             // 
-            this.searchBox.Location = new System.Drawing.Point(332, 64);
-            this.searchBox.Name = GetLookupValue(10454);
-            this.searchBox.Size = new System.Drawing.Size(182, 20);
-            this.searchBox.TabIndex = 2;
+            this.exclusionValueBox.Location = new System.Drawing.Point(332, 64);
+            this.exclusionValueBox.Name = GetLookupValue(10454);
+            this.exclusionValueBox.Size = new System.Drawing.Size(182, 20);
+            this.exclusionValueBox.TabIndex = 2;
             // 
-            // filterCombo
+            // exclusionFieldCombo
             // 
-            this.filterCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.filterCombo.FormattingEnabled = true;
-            this.filterCombo.Location = new System.Drawing.Point(81, 64);
-            this.filterCombo.Name = GetLookupValue(10496);
-            this.filterCombo.Size = new System.Drawing.Size(184, 21);
-            this.filterCombo.TabIndex = 1;
+            this.exclusionFieldCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.exclusionFieldCombo.FormattingEnabled = true;
+            this.exclusionFieldCombo.Location = new System.Drawing.Point(81, 64);
+            this.exclusionFieldCombo.Name = GetLookupValue(10496);
+            this.exclusionFieldCombo.Size = new System.Drawing.Size(184, 21);
+            this.exclusionFieldCombo.TabIndex = 1;
             // 
             // noteLabel
             // 
@@ -529,21 +529,21 @@ namespace BrataVik.OutlookPlugin
             this.noteLabel.TabIndex = 1;
             this.noteLabel.Text = GetLookupValue(10538);
             // 
-            // closeDateLabel
+            // exclusionValueLabel
             // 
-            this.closeDateLabel.Location = new System.Drawing.Point(273, 67);
-            this.closeDateLabel.Name = GetLookupValue(508);
-            this.closeDateLabel.Size = new System.Drawing.Size(30, 13);
-            this.closeDateLabel.TabIndex = 1;
-            this.closeDateLabel.Text = GetLookupValue(10754);
+            this.exclusionValueLabel.Location = new System.Drawing.Point(273, 67);
+            this.exclusionValueLabel.Name = GetLookupValue(508);
+            this.exclusionValueLabel.Size = new System.Drawing.Size(30, 13);
+            this.exclusionValueLabel.TabIndex = 1;
+            this.exclusionValueLabel.Text = GetLookupValue(10754);
             // 
-            // searchLabel
+            // exclusionFieldLabel
             // 
-            this.searchLabel.Location = new System.Drawing.Point(6, 67);
-            this.searchLabel.Name = GetLookupValue(332);
-            this.searchLabel.Size = new System.Drawing.Size(44, 13);
-            this.searchLabel.TabIndex = 1;
-            this.searchLabel.Text = GetLookupValue(10770);
+            this.exclusionFieldLabel.Location = new System.Drawing.Point(6, 67);
+            this.exclusionFieldLabel.Name = GetLookupValue(332);
+            this.exclusionFieldLabel.Size = new System.Drawing.Size(44, 13);
+            this.exclusionFieldLabel.TabIndex = 1;
+            this.exclusionFieldLabel.Text = GetLookupValue(10770);
             // 
             // autoCreateCheck
             // 
@@ -581,22 +581,22 @@ namespace BrataVik.OutlookPlugin
             ((System.ComponentModel.ISupportInitialize)(this.activityGroup)).EndInit();
             this.activityGroup.ResumeLayout(false);
             this.activityGroup.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.overwriteCheck.Properties)).EndInit();
-            this.dupeTab.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.attachEmailCheck.Properties)).EndInit();
+            this.historyTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.historyGroup)).EndInit();
             this.historyGroup.ResumeLayout(false);
             this.historyGroup.PerformLayout();
-            this.processTab.ResumeLayout(false);
-            this.processTab.PerformLayout();
+            this.opportunityTab.ResumeLayout(false);
+            this.opportunityTab.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.spnCloseDate.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbProduct.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.spnQuantity.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbProcess.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbStage.Properties)).EndInit();
-            this.historyTab.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.searchGroup)).EndInit();
-            this.searchGroup.ResumeLayout(false);
-            this.searchGroup.PerformLayout();
+            this.exclusionTab.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.exclusionGroup)).EndInit();
+            this.exclusionGroup.ResumeLayout(false);
+            this.exclusionGroup.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.autoCreateCheck.Properties)).EndInit();
             this.ResumeLayout(false);
 
@@ -605,38 +605,38 @@ namespace BrataVik.OutlookPlugin
         internal TabControl tabControl1;
         internal TabPage fieldsTab;
         internal TabPage activityTab;
-        internal TabPage dupeTab;
-        internal TabPage processTab;
         internal TabPage historyTab;
+        internal TabPage opportunityTab;
+        internal TabPage exclusionTab;
         internal GroupControl mappingGroup;
         internal GroupControl optionsGroup;
         internal GroupControl activityGroup;
         internal GroupControl historyGroup;
-        internal GroupControl searchGroup;
+        internal GroupControl exclusionGroup;
         internal DataGridView mappingGrid;
-        internal DataGridViewTextBoxColumn crmFieldColumn;
+        internal DataGridViewTextBoxColumn outlookFieldColumn;
         internal DataGridViewComboBoxColumn actFieldColumn;
         internal DataGridViewCheckBoxColumn dupeCheckColumn;
         internal LabelControl titleLabel;
         internal LabelControl hintLabel;
         internal LabelControl activityLabel;
         internal LabelControl historyLabel;
-        internal LabelControl stageLabel;
-        internal LabelControl quantityLabel;
-        internal LabelControl productLabel;
-        internal LabelControl processLabel;
-        internal LabelControl matchLabel;
-        internal LabelControl typeLabel;
-        internal LabelControl overwriteLabel;
-        internal LabelControl noteLabel;
+        internal LabelControl daysInFutureLabel;
         internal LabelControl closeDateLabel;
-        internal LabelControl searchLabel;
+        internal LabelControl productLabel;
+        internal LabelControl quantityLabel;
+        internal LabelControl processLabel;
+        internal LabelControl stageLabel;
+        internal LabelControl opportunityDefaultsLabel;
+        internal LabelControl noteLabel;
+        internal LabelControl exclusionValueLabel;
+        internal LabelControl exclusionFieldLabel;
         internal ComboBox overwriteCombo;
         internal ComboBox activityCombo;
         internal ComboBox historyCombo;
-        internal ComboBox filterCombo;
-        internal TextBox searchBox;
-        internal CheckEdit overwriteCheck;
+        internal ComboBox exclusionFieldCombo;
+        internal TextBox exclusionValueBox;
+        internal CheckEdit attachEmailCheck;
         internal CheckEdit autoCreateCheck;
         internal SimpleButton cancelButton;
         internal SimpleButton btnOK;

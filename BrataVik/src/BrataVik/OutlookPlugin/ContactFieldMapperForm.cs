@@ -128,7 +128,7 @@ namespace BrataVik.OutlookPlugin
             this.activityTab.Text = GetLocalizedString(this.languageSelector, GetLookupValue(6952));
             this.mappingGroup.Text = GetLocalizedString(this.languageSelector, GetLookupValue(6968));
             this.titleLabel.Text = GetLocalizedString(this.languageSelector, GetLookupValue(6984));
-            this.crmFieldColumn.HeaderText = GetLocalizedString(this.languageSelector, GetLookupValue(7000));
+            this.outlookFieldColumn.HeaderText = GetLocalizedString(this.languageSelector, GetLookupValue(7000));
             this.actFieldColumn.HeaderText = GetLocalizedString(this.languageSelector, GetLookupValue(7016));
             this.dupeCheckColumn.HeaderText = GetLocalizedString(this.languageSelector, GetLookupValue(7032));
             this.optionsGroup.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7048));
@@ -138,22 +138,22 @@ namespace BrataVik.OutlookPlugin
             this.btnOK.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7096));
             this.cancelButton.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7112));
             this.autoCreateCheck.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7144));
-            this.dupeTab.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7162));
+            this.historyTab.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7162));
             this.historyGroup.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7180));
             this.historyLabel.Text = GetLocalizedString(this.languageSelector, GetLookupValue(7198));
-            this.overwriteCheck.Text = GetAlwaysAttachEmailLabel();
-            this.historyTab.Text = GetContactExclusionSettingsLabel();
+            this.attachEmailCheck.Text = GetAlwaysAttachEmailLabel();
+            this.exclusionTab.Text = GetContactExclusionSettingsLabel();
             this.noteLabel.Text = GetIgnoreHistoryLabel();
-            this.searchLabel.Text = GetActFieldLabel();
-            this.closeDateLabel.Text = GetValueLabel();
-            this.processTab.Text = GetOpportunitySettingsLabel();
-            this.overwriteLabel.Text = GetOpportunityDefaultsLabel();
-            this.matchLabel.Text = GetProcessLabel();
-            this.typeLabel.Text = GetStageLabel();
+            this.exclusionFieldLabel.Text = GetActFieldLabel();
+            this.exclusionValueLabel.Text = GetValueLabel();
+            this.opportunityTab.Text = GetOpportunitySettingsLabel();
+            this.opportunityDefaultsLabel.Text = GetOpportunityDefaultsLabel();
+            this.processLabel.Text = GetProcessLabel();
+            this.stageLabel.Text = GetStageLabel();
             this.productLabel.Text = GetProductLabel();
-            this.processLabel.Text = GetQuantityLabel();
-            this.quantityLabel.Text = GetEstimatedCloseDateLabel();
-            this.stageLabel.Text = GetDaysInFutureLabel();
+            this.quantityLabel.Text = GetQuantityLabel();
+            this.closeDateLabel.Text = GetEstimatedCloseDateLabel();
+            this.daysInFutureLabel.Text = GetDaysInFutureLabel();
             // Every grid column gets the same background colour through its default cell style. A
             // style set on an individual cell still takes precedence.
             Color highlightColor = GetHighlightColor();
