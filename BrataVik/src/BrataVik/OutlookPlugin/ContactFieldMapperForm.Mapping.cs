@@ -28,37 +28,37 @@ namespace BrataVik.OutlookPlugin
 
 			// Each row is added inside its own try so that a failure on one row skips only that
 			// row and the rest of the grid still fills. Cell order is the row label, then the
-			// target field, then the duplicate-check flag. GetMapValuePrep and the OK handler read
+			// target field, then the duplicate-check flag. GetMappedField and the OK handler read
 			// cells by these indexes.
-			try { mappingGrid.Rows.Add(Resources.address_workHomeOther_CompanyName, Map.Company, disabledDupeCheck(Map.Company)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localImAddress, Map.IMAddress, disabledDupeCheck(Map.IMAddress)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localDepartment, Map.Department, disabledDupeCheck(Map.Department)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localBirthday, Map.Birthday, disabledDupeCheck(Map.Birthday)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.Web, Map.Website, disabledDupeCheck(Map.Website)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_DPhone, Map.PrimaryPhone, disabledDupeCheck(Map.PrimaryPhone)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Phone, Map.HomePhone, disabledDupeCheck(Map.HomePhone)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Mobile, Map.MobilePhone, disabledDupeCheck(Map.MobilePhone)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Fax, Map.FaxPhone, disabledDupeCheck(Map.FaxPhone)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_OtherPhone, Map.OtherPhone, disabledDupeCheck(Map.OtherPhone)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localEmailAddress, Map.Email1, disabledDupeCheck(Map.Email1)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email2, Map.Email2, disabledDupeCheck(Map.Email2)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email3, Map.Email3, disabledDupeCheck(Map.Email3)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress1, Map.BusAddress, disabledDupeCheck(Map.BusAddress)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress1_City, Map.BusCity, disabledDupeCheck(Map.BusCity)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress1_State, Map.BusProvince, disabledDupeCheck(Map.BusProvince)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress1_PostalCode, Map.BusPostalCode, disabledDupeCheck(Map.BusPostalCode)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress1_Country, Map.BusCountry, disabledDupeCheck(Map.BusCountry)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress2, Map.HomeAddress, disabledDupeCheck(Map.HomeAddress)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress2_City, Map.HomeCity, disabledDupeCheck(Map.HomeCity)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress2_State, Map.HomeProvince, disabledDupeCheck(Map.HomeProvince)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress2_PostalCode, Map.HomePostalCode, disabledDupeCheck(Map.HomePostalCode)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localAddress2_Country, Map.HomeCountry, disabledDupeCheck(Map.HomeCountry)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Street, Map.OtherAddress, disabledDupeCheck(Map.OtherAddress)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_City, Map.OtherCity, disabledDupeCheck(Map.OtherCity)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_State, Map.OtherProvince, disabledDupeCheck(Map.OtherProvince)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_PostalCode, Map.OtherPostalCode, disabledDupeCheck(Map.OtherPostalCode)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Country, Map.OtherCountry, disabledDupeCheck(Map.OtherCountry)); } catch { }
-            try { mappingGrid.Rows.Add(Resources.localJobTitle, Map.JobTitle, disabledDupeCheck(Map.JobTitle)); } catch { }
+			try { mappingGrid.Rows.Add(Resources.address_workHomeOther_CompanyName, Map.Company, IsDupeChecked(Map.Company)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localImAddress, Map.IMAddress, IsDupeChecked(Map.IMAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localDepartment, Map.Department, IsDupeChecked(Map.Department)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localBirthday, Map.Birthday, IsDupeChecked(Map.Birthday)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.Web, Map.Website, IsDupeChecked(Map.Website)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_DPhone, Map.PrimaryPhone, IsDupeChecked(Map.PrimaryPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Phone, Map.HomePhone, IsDupeChecked(Map.HomePhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Mobile, Map.MobilePhone, IsDupeChecked(Map.MobilePhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Fax, Map.FaxPhone, IsDupeChecked(Map.FaxPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_OtherPhone, Map.OtherPhone, IsDupeChecked(Map.OtherPhone)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localEmailAddress, Map.Email1, IsDupeChecked(Map.Email1)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email2, Map.Email2, IsDupeChecked(Map.Email2)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Email3, Map.Email3, IsDupeChecked(Map.Email3)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1, Map.BusAddress, IsDupeChecked(Map.BusAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_City, Map.BusCity, IsDupeChecked(Map.BusCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_State, Map.BusProvince, IsDupeChecked(Map.BusProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_PostalCode, Map.BusPostalCode, IsDupeChecked(Map.BusPostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress1_Country, Map.BusCountry, IsDupeChecked(Map.BusCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2, Map.HomeAddress, IsDupeChecked(Map.HomeAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_City, Map.HomeCity, IsDupeChecked(Map.HomeCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_State, Map.HomeProvince, IsDupeChecked(Map.HomeProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_PostalCode, Map.HomePostalCode, IsDupeChecked(Map.HomePostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localAddress2_Country, Map.HomeCountry, IsDupeChecked(Map.HomeCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Street, Map.OtherAddress, IsDupeChecked(Map.OtherAddress)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_City, Map.OtherCity, IsDupeChecked(Map.OtherCity)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_State, Map.OtherProvince, IsDupeChecked(Map.OtherProvince)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_PostalCode, Map.OtherPostalCode, IsDupeChecked(Map.OtherPostalCode)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.address_workHomeOther_Country, Map.OtherCountry, IsDupeChecked(Map.OtherCountry)); } catch { }
+            try { mappingGrid.Rows.Add(Resources.localJobTitle, Map.JobTitle, IsDupeChecked(Map.JobTitle)); } catch { }
         }
 
         /// <summary>
@@ -79,12 +79,12 @@ namespace BrataVik.OutlookPlugin
         /// added. Labels must stay unique, since only the first match is read. An unknown label or
         /// an empty target cell yields "".
         /// </summary>
-        private String GetMapValuePrep(String v)
+        private String GetMappedField(String rowLabel)
         {
 
             foreach (DataGridViewRow row in mappingGrid.Rows)
             {
-                if (row.Cells[0].Value.ToString().Equals(v))
+                if (row.Cells[0].Value.ToString().Equals(rowLabel))
                 {
                     if (row.Cells[1].Value != null)
                     {
@@ -103,13 +103,13 @@ namespace BrataVik.OutlookPlugin
         /// Gives the starting state of the duplicate-check box for a row. A row whose target is
         /// empty or whitespace always starts unchecked, even if the set holds an empty entry.
         /// </summary>
-        private bool disabledDupeCheck(String a)
+        private bool IsDupeChecked(String field)
         {
-            if (string.IsNullOrWhiteSpace(a))
+            if (string.IsNullOrWhiteSpace(field))
             {
                 return false;
             }
-            if(FieldToDupeCheck.Contains(a))
+            if(FieldToDupeCheck.Contains(field))
             {
                 return true;
             }
@@ -129,38 +129,38 @@ namespace BrataVik.OutlookPlugin
 
             // Save to map
             var f = new ContactFieldMap();
-            f.Company = GetMapValuePrep(Resources.address_workHomeOther_CompanyName);
-            f.IMAddress = GetMapValuePrep(Resources.localImAddress);
-            f.Department = GetMapValuePrep(Resources.localDepartment);
-            f.Birthday = GetMapValuePrep(Resources.localBirthday);
-            f.Website = GetMapValuePrep(Resources.Web);
-            f.PrimaryPhone = GetMapValuePrep(Resources.address_workHomeOther_DPhone);
-            f.HomePhone = GetMapValuePrep(Resources.address_workHomeOther_Phone);
-            f.MobilePhone = GetMapValuePrep(Resources.address_workHomeOther_Mobile);
-            f.FaxPhone = GetMapValuePrep(Resources.address_workHomeOther_Fax);
-            f.OtherPhone = GetMapValuePrep(Resources.address_workHomeOther_OtherPhone);
-            f.Email1 = GetMapValuePrep(Resources.localEmailAddress);
-            f.Email2 = GetMapValuePrep(Resources.address_workHomeOther_Email2);
-            f.Email3 = GetMapValuePrep(Resources.address_workHomeOther_Email3);
-            f.BusAddress = GetMapValuePrep(Resources.localAddress1);
-            f.HomeAddress = GetMapValuePrep(Resources.localAddress2);
-            f.OtherAddress = GetMapValuePrep(Resources.address_workHomeOther_Street);
-            f.BusCity = GetMapValuePrep(Resources.localAddress1_City);
-            f.HomeCity = GetMapValuePrep(Resources.localAddress2_City);
-            f.OtherCity = GetMapValuePrep(Resources.address_workHomeOther_City);
-            f.BusProvince = GetMapValuePrep(Resources.localAddress1_State);
-            f.HomeProvince = GetMapValuePrep(Resources.localAddress2_State);
-            f.OtherProvince = GetMapValuePrep(Resources.address_workHomeOther_State);
-            f.BusPostalCode = GetMapValuePrep(Resources.localAddress1_PostalCode);
-            f.HomePostalCode = GetMapValuePrep(Resources.localAddress2_PostalCode);
+            f.Company = GetMappedField(Resources.address_workHomeOther_CompanyName);
+            f.IMAddress = GetMappedField(Resources.localImAddress);
+            f.Department = GetMappedField(Resources.localDepartment);
+            f.Birthday = GetMappedField(Resources.localBirthday);
+            f.Website = GetMappedField(Resources.Web);
+            f.PrimaryPhone = GetMappedField(Resources.address_workHomeOther_DPhone);
+            f.HomePhone = GetMappedField(Resources.address_workHomeOther_Phone);
+            f.MobilePhone = GetMappedField(Resources.address_workHomeOther_Mobile);
+            f.FaxPhone = GetMappedField(Resources.address_workHomeOther_Fax);
+            f.OtherPhone = GetMappedField(Resources.address_workHomeOther_OtherPhone);
+            f.Email1 = GetMappedField(Resources.localEmailAddress);
+            f.Email2 = GetMappedField(Resources.address_workHomeOther_Email2);
+            f.Email3 = GetMappedField(Resources.address_workHomeOther_Email3);
+            f.BusAddress = GetMappedField(Resources.localAddress1);
+            f.HomeAddress = GetMappedField(Resources.localAddress2);
+            f.OtherAddress = GetMappedField(Resources.address_workHomeOther_Street);
+            f.BusCity = GetMappedField(Resources.localAddress1_City);
+            f.HomeCity = GetMappedField(Resources.localAddress2_City);
+            f.OtherCity = GetMappedField(Resources.address_workHomeOther_City);
+            f.BusProvince = GetMappedField(Resources.localAddress1_State);
+            f.HomeProvince = GetMappedField(Resources.localAddress2_State);
+            f.OtherProvince = GetMappedField(Resources.address_workHomeOther_State);
+            f.BusPostalCode = GetMappedField(Resources.localAddress1_PostalCode);
+            f.HomePostalCode = GetMappedField(Resources.localAddress2_PostalCode);
             // From here on Map refers to f, so these remaining assignments land on the same new
             // object.
             Map = f;
-            Map.OtherPostalCode = GetMapValuePrep(Resources.address_workHomeOther_PostalCode);
-            Map.BusCountry = GetMapValuePrep(Resources.localAddress1_Country);
-            Map.HomeCountry = GetMapValuePrep(Resources.localAddress2_Country);
-            Map.OtherCountry = GetMapValuePrep(Resources.address_workHomeOther_Country);
-            Map.JobTitle = GetMapValuePrep(Resources.localJobTitle);
+            Map.OtherPostalCode = GetMappedField(Resources.address_workHomeOther_PostalCode);
+            Map.BusCountry = GetMappedField(Resources.localAddress1_Country);
+            Map.HomeCountry = GetMappedField(Resources.localAddress2_Country);
+            Map.OtherCountry = GetMappedField(Resources.address_workHomeOther_Country);
+            Map.JobTitle = GetMappedField(Resources.localJobTitle);
 
             // The set is rebuilt from scratch and holds target field names, not row labels. Two
             // checked rows mapped to the same target give one entry. A checked row with no target
