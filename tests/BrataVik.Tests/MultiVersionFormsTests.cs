@@ -324,7 +324,7 @@ namespace BrataVik.Tests
             using (var form = new SyncSettingsForm { OutlookApp = outlook })
                 return ShowDialog(form, () =>
                 {
-                    Assert.True(Pump(() => Field<Control>(form, "mailboxCombo").Enabled));
+                    Assert.True(Pump(() => Field<Control>(form, "groupCombo").Enabled));
                     act(form);
                 });
         }
@@ -340,15 +340,15 @@ namespace BrataVik.Tests
                 Assert.Equal(DialogResult.OK, SyncSettings(new OutlookApplication(), form =>
                 {
                     Field<CheckBox>(form, "enableSyncCheck").Checked = true;
-                    Field<ComboBox>(form, "calendarCombo2").SelectedIndex = 4;
-                    Field<ComboBox>(form, "logCombo").SelectedIndex = 2;
-                    Field<ComboBox>(form, "intervalCombo").SelectedIndex = 5;
-                    Field<ComboBox>(form, "mailboxCombo").SelectedIndex = -1;
-                    Field<ComboBox>(form, "dateRangeCombo").SelectedIndex = 1;
+                    Field<ComboBox>(form, "activityIntervalCombo").SelectedIndex = 4;
+                    Field<ComboBox>(form, "pastDaysCombo").SelectedIndex = 2;
+                    Field<ComboBox>(form, "futureDaysCombo").SelectedIndex = 5;
+                    Field<ComboBox>(form, "groupCombo").SelectedIndex = -1;
+                    Field<ComboBox>(form, "contactDirectionCombo").SelectedIndex = 1;
                     // Act! to Outlook needs an Act! group.
                     Press(form, "applyButton");
                     Assert.Null(manager.LoadConfig().ContactSyncSettings.GroupName);
-                    Field<ComboBox>(form, "mailboxCombo").SelectedItem = "VIP";
+                    Field<ComboBox>(form, "groupCombo").SelectedItem = "VIP";
                     Press(form, "applyButton");
                 }));
                 Assert.Equal(new[] { LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_,
@@ -356,8 +356,8 @@ namespace BrataVik.Tests
 
                 SyncSettings(new OutlookApplication(), form =>
                 {
-                    Assert.Equal((4, 2, 5, 1, "VIP"), (Field<ComboBox>(form, "calendarCombo2").SelectedIndex, Field<ComboBox>(form, "logCombo").SelectedIndex,
-                        Field<ComboBox>(form, "intervalCombo").SelectedIndex, Field<ComboBox>(form, "dateRangeCombo").SelectedIndex, Field<ComboBox>(form, "mailboxCombo").Text));
+                    Assert.Equal((4, 2, 5, 1, "VIP"), (Field<ComboBox>(form, "activityIntervalCombo").SelectedIndex, Field<ComboBox>(form, "pastDaysCombo").SelectedIndex,
+                        Field<ComboBox>(form, "futureDaysCombo").SelectedIndex, Field<ComboBox>(form, "contactDirectionCombo").SelectedIndex, Field<ComboBox>(form, "groupCombo").Text));
                     form.Close();
                 });
             });
@@ -390,9 +390,9 @@ namespace BrataVik.Tests
                 {
                     Press(form, "resetConfigButton");
                     var buttons = Field<Control>(form, "bottomPanel");
-                    Press(form, "browseButton");
+                    Press(form, "clearCalendarButton");
                     Assert.True(Pump(() => buttons.Enabled));
-                    Press(form, "testButton");
+                    Press(form, "clearContactsButton");
                     Assert.True(Pump(() => buttons.Enabled));
                     form.Close();
                 });
@@ -414,10 +414,10 @@ namespace BrataVik.Tests
         /// are held till then): the end is reported as it is, not as done.
         /// </summary>
         [Theory]
-        [InlineData("browseButton", Outlook.OlItemType.olAppointmentItem, true)]
-        [InlineData("testButton", Outlook.OlItemType.olContactItem, true)]
-        [InlineData("browseButton", Outlook.OlItemType.olAppointmentItem, false)]
-        [InlineData("testButton", Outlook.OlItemType.olContactItem, false)]
+        [InlineData("clearCalendarButton", Outlook.OlItemType.olAppointmentItem, true)]
+        [InlineData("clearContactsButton", Outlook.OlItemType.olContactItem, true)]
+        [InlineData("clearCalendarButton", Outlook.OlItemType.olAppointmentItem, false)]
+        [InlineData("clearContactsButton", Outlook.OlItemType.olContactItem, false)]
         public void SyncSettingsReportAClearCancelledOrFailedAsSuch(string button, Outlook.OlItemType kind, bool cancel)
         {
             Run(() =>
@@ -434,7 +434,7 @@ namespace BrataVik.Tests
                     {
                         Press(form, button);
                         Assert.True(Pump(() => Field<int>(form, "itemIndex") == 1));
-                        if (cancel) Press(form, "refreshButton"); else items[0].Delete();
+                        if (cancel) Press(form, "cancelClearButton"); else items[0].Delete();
                     }
                     finally { System.Threading.Monitor.Exit(windows); }
                     Assert.True(Pump(() => Field<Control>(form, "bottomPanel").Enabled));

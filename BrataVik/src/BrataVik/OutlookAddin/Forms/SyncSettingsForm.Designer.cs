@@ -13,18 +13,18 @@ namespace BrataVik.OutlookAddin.Forms {
             this.generalGroup = new DevExpress.XtraEditors.GroupControl();
             this.versionLabel = new DevExpress.XtraEditors.LabelControl();
             this.scheduleSyncButton = new DevExpress.XtraEditors.SimpleButton();
-            this.autoStartCheck = new DevExpress.XtraEditors.CheckEdit();
+            this.activityNewRecordsOnlyCheck = new DevExpress.XtraEditors.CheckEdit();
             this.enableSyncCheck = new DevExpress.XtraEditors.CheckEdit();
             this.statusLabel = new DevExpress.XtraEditors.LabelControl();
-            this.calendarCombo2 = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.activityIntervalCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.calendarCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.hintLabel = new DevExpress.XtraEditors.LabelControl();
             this.syncGroup = new DevExpress.XtraEditors.GroupControl();
-            this.intervalCombo = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.futureDaysCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.lookupLabel = new DevExpress.XtraEditors.LabelControl();
             this.filterLabel = new DevExpress.XtraEditors.LabelControl();
             this.scheduleLabel = new DevExpress.XtraEditors.LabelControl();
-            this.logCombo = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.pastDaysCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.advancedTab = new DevExpress.XtraTab.XtraTabPage();
             this.settingsTabs = new DevExpress.XtraTab.XtraTabControl();
             this.optionsTab = new DevExpress.XtraTab.XtraTabPage();
@@ -33,23 +33,23 @@ namespace BrataVik.OutlookAddin.Forms {
             this.loadingBar = new DevExpress.XtraEditors.MarqueeProgressBarControl();
             this.emptyLabel = new DevExpress.XtraEditors.LabelControl();
             this.resetConfigButton = new DevExpress.XtraEditors.SimpleButton();
-            this.mailboxLabel = new DevExpress.XtraEditors.LabelControl();
-            this.mailboxCombo = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.groupLabel = new DevExpress.XtraEditors.LabelControl();
+            this.groupCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.outlookGroup = new DevExpress.XtraEditors.GroupControl();
             this.resetButton = new DevExpress.XtraEditors.SimpleButton();
-            this.includeArchivedCheck = new DevExpress.XtraEditors.CheckEdit();
-            this.confirmCheck = new DevExpress.XtraEditors.CheckEdit();
+            this.contactNewRecordsOnlyCheck = new DevExpress.XtraEditors.CheckEdit();
+            this.contactEnableSyncCheck = new DevExpress.XtraEditors.CheckEdit();
             this.timeoutLabel = new DevExpress.XtraEditors.LabelControl();
-            this.languageCombo = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.dateRangeCombo = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.contactIntervalCombo = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.contactDirectionCombo = new DevExpress.XtraEditors.ComboBoxEdit();
             this.pathLabel = new DevExpress.XtraEditors.LabelControl();
             this.logTab = new DevExpress.XtraTab.XtraTabPage();
-            this.refreshButton = new DevExpress.XtraEditors.SimpleButton();
+            this.cancelClearButton = new DevExpress.XtraEditors.SimpleButton();
             this.bottomPanel = new DevExpress.XtraEditors.PanelControl();
             this.footerGroup = new DevExpress.XtraEditors.GroupControl();
-            this.browseButton = new DevExpress.XtraEditors.SimpleButton();
+            this.clearCalendarButton = new DevExpress.XtraEditors.SimpleButton();
             this.buttonGroup = new DevExpress.XtraEditors.GroupControl();
-            this.testButton = new DevExpress.XtraEditors.SimpleButton();
+            this.clearContactsButton = new DevExpress.XtraEditors.SimpleButton();
             this.loadingPanel = new DevExpress.XtraWaitForm.ProgressPanel();
             this.logInfoLabel = new DevExpress.XtraEditors.LabelControl();
             this.applyButton = new DevExpress.XtraEditors.SimpleButton();
@@ -60,14 +60,14 @@ namespace BrataVik.OutlookAddin.Forms {
             this.generalTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.generalGroup)).BeginInit();
             this.generalGroup.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.autoStartCheck.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.activityNewRecordsOnlyCheck.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.enableSyncCheck.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.calendarCombo2.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.activityIntervalCombo.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.calendarCombo.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.syncGroup)).BeginInit();
             this.syncGroup.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.intervalCombo.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.logCombo.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.futureDaysCombo.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pastDaysCombo.Properties)).BeginInit();
             this.advancedTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.settingsTabs)).BeginInit();
             this.settingsTabs.SuspendLayout();
@@ -75,13 +75,13 @@ namespace BrataVik.OutlookAddin.Forms {
             ((System.ComponentModel.ISupportInitialize)(this.filterGroup)).BeginInit();
             this.filterGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.loadingBar.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.mailboxCombo.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.groupCombo.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.outlookGroup)).BeginInit();
             this.outlookGroup.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.includeArchivedCheck.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.confirmCheck.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.languageCombo.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.dateRangeCombo.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactNewRecordsOnlyCheck.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactEnableSyncCheck.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactIntervalCombo.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactDirectionCombo.Properties)).BeginInit();
             this.logTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.bottomPanel)).BeginInit();
             this.bottomPanel.SuspendLayout();
@@ -128,10 +128,10 @@ namespace BrataVik.OutlookAddin.Forms {
             // 
             this.generalGroup.Controls.Add(this.versionLabel);
             this.generalGroup.Controls.Add(this.scheduleSyncButton);
-            this.generalGroup.Controls.Add(this.autoStartCheck);
+            this.generalGroup.Controls.Add(this.activityNewRecordsOnlyCheck);
             this.generalGroup.Controls.Add(this.enableSyncCheck);
             this.generalGroup.Controls.Add(this.statusLabel);
-            this.generalGroup.Controls.Add(this.calendarCombo2);
+            this.generalGroup.Controls.Add(this.activityIntervalCombo);
             this.generalGroup.Controls.Add(this.calendarCombo);
             this.generalGroup.Controls.Add(this.hintLabel);
             this.generalGroup.Location = new System.Drawing.Point(3, 11);
@@ -160,13 +160,13 @@ namespace BrataVik.OutlookAddin.Forms {
             this.scheduleSyncButton.Text = "Sync now";
             this.scheduleSyncButton.Click += new System.EventHandler(this.OnScheduleSyncClick);
             // 
-            // autoStartCheck
+            // activityNewRecordsOnlyCheck
             // 
-            this.autoStartCheck.Location = new System.Drawing.Point(5, 52);
-            this.autoStartCheck.Name = "autoStartCheck";
-            this.autoStartCheck.Properties.Caption = "Start synchronization automatically";
-            this.autoStartCheck.Size = new System.Drawing.Size(449, 20);
-            this.autoStartCheck.TabIndex = 3;
+            this.activityNewRecordsOnlyCheck.Location = new System.Drawing.Point(5, 52);
+            this.activityNewRecordsOnlyCheck.Name = "activityNewRecordsOnlyCheck";
+            this.activityNewRecordsOnlyCheck.Properties.Caption = "Start synchronization automatically";
+            this.activityNewRecordsOnlyCheck.Size = new System.Drawing.Size(449, 20);
+            this.activityNewRecordsOnlyCheck.TabIndex = 3;
             // 
             // enableSyncCheck
             // 
@@ -184,15 +184,15 @@ namespace BrataVik.OutlookAddin.Forms {
             this.statusLabel.TabIndex = 1;
             this.statusLabel.Text = "Interval:";
             // 
-            // calendarCombo2
+            // activityIntervalCombo
             // 
-            this.calendarCombo2.Location = new System.Drawing.Point(9, 145);
-            this.calendarCombo2.Name = "calendarCombo2";
-            this.calendarCombo2.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.activityIntervalCombo.Location = new System.Drawing.Point(9, 145);
+            this.activityIntervalCombo.Name = "activityIntervalCombo";
+            this.activityIntervalCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.calendarCombo2.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.calendarCombo2.Size = new System.Drawing.Size(214, 20);
-            this.calendarCombo2.TabIndex = 2;
+            this.activityIntervalCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.activityIntervalCombo.Size = new System.Drawing.Size(214, 20);
+            this.activityIntervalCombo.TabIndex = 2;
             // 
             // calendarCombo
             // 
@@ -215,26 +215,26 @@ namespace BrataVik.OutlookAddin.Forms {
             // 
             // syncGroup
             // 
-            this.syncGroup.Controls.Add(this.intervalCombo);
+            this.syncGroup.Controls.Add(this.futureDaysCombo);
             this.syncGroup.Controls.Add(this.lookupLabel);
             this.syncGroup.Controls.Add(this.filterLabel);
             this.syncGroup.Controls.Add(this.scheduleLabel);
-            this.syncGroup.Controls.Add(this.logCombo);
+            this.syncGroup.Controls.Add(this.pastDaysCombo);
             this.syncGroup.Location = new System.Drawing.Point(3, 223);
             this.syncGroup.Name = "syncGroup";
             this.syncGroup.Size = new System.Drawing.Size(514, 115);
             this.syncGroup.TabIndex = 3;
             this.syncGroup.Text = "Synchronization";
             // 
-            // intervalCombo
+            // futureDaysCombo
             // 
-            this.intervalCombo.Location = new System.Drawing.Point(109, 81);
-            this.intervalCombo.Name = "intervalCombo";
-            this.intervalCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.futureDaysCombo.Location = new System.Drawing.Point(109, 81);
+            this.futureDaysCombo.Name = "futureDaysCombo";
+            this.futureDaysCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.intervalCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.intervalCombo.Size = new System.Drawing.Size(214, 20);
-            this.intervalCombo.TabIndex = 5;
+            this.futureDaysCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.futureDaysCombo.Size = new System.Drawing.Size(214, 20);
+            this.futureDaysCombo.TabIndex = 5;
             // 
             // lookupLabel
             // 
@@ -260,15 +260,15 @@ namespace BrataVik.OutlookAddin.Forms {
             this.scheduleLabel.TabIndex = 2;
             this.scheduleLabel.Text = "Schedule:";
             // 
-            // logCombo
+            // pastDaysCombo
             // 
-            this.logCombo.Location = new System.Drawing.Point(109, 55);
-            this.logCombo.Name = "logCombo";
-            this.logCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.pastDaysCombo.Location = new System.Drawing.Point(109, 55);
+            this.pastDaysCombo.Name = "pastDaysCombo";
+            this.pastDaysCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.logCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.logCombo.Size = new System.Drawing.Size(214, 20);
-            this.logCombo.TabIndex = 0;
+            this.pastDaysCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.pastDaysCombo.Size = new System.Drawing.Size(214, 20);
+            this.pastDaysCombo.TabIndex = 0;
             // 
             // advancedTab
             // 
@@ -307,8 +307,8 @@ namespace BrataVik.OutlookAddin.Forms {
             this.filterGroup.Controls.Add(this.loadingBar);
             this.filterGroup.Controls.Add(this.emptyLabel);
             this.filterGroup.Controls.Add(this.resetConfigButton);
-            this.filterGroup.Controls.Add(this.mailboxLabel);
-            this.filterGroup.Controls.Add(this.mailboxCombo);
+            this.filterGroup.Controls.Add(this.groupLabel);
+            this.filterGroup.Controls.Add(this.groupCombo);
             this.filterGroup.Location = new System.Drawing.Point(3, 3);
             this.filterGroup.Name = "filterGroup";
             this.filterGroup.Size = new System.Drawing.Size(508, 306);
@@ -341,34 +341,34 @@ namespace BrataVik.OutlookAddin.Forms {
             this.resetConfigButton.Text = "Reset configuration";
             this.resetConfigButton.Click += new System.EventHandler(this.OnResetConfigClick);
             // 
-            // mailboxLabel
+            // groupLabel
             // 
-            this.mailboxLabel.Location = new System.Drawing.Point(10, 26);
-            this.mailboxLabel.Name = "mailboxLabel";
-            this.mailboxLabel.Size = new System.Drawing.Size(282, 13);
-            this.mailboxLabel.TabIndex = 0;
-            this.mailboxLabel.Text = "Mailbox:";
+            this.groupLabel.Location = new System.Drawing.Point(10, 26);
+            this.groupLabel.Name = "groupLabel";
+            this.groupLabel.Size = new System.Drawing.Size(282, 13);
+            this.groupLabel.TabIndex = 0;
+            this.groupLabel.Text = "Mailbox:";
             // 
-            // mailboxCombo
+            // groupCombo
             // 
-            this.mailboxCombo.Enabled = false;
-            this.mailboxCombo.Location = new System.Drawing.Point(10, 45);
-            this.mailboxCombo.Name = "mailboxCombo";
-            this.mailboxCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.groupCombo.Enabled = false;
+            this.groupCombo.Location = new System.Drawing.Point(10, 45);
+            this.groupCombo.Name = "groupCombo";
+            this.groupCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.mailboxCombo.Properties.Sorted = true;
-            this.mailboxCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.mailboxCombo.Size = new System.Drawing.Size(488, 20);
-            this.mailboxCombo.TabIndex = 1;
+            this.groupCombo.Properties.Sorted = true;
+            this.groupCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.groupCombo.Size = new System.Drawing.Size(488, 20);
+            this.groupCombo.TabIndex = 1;
             // 
             // outlookGroup
             // 
             this.outlookGroup.Controls.Add(this.resetButton);
-            this.outlookGroup.Controls.Add(this.includeArchivedCheck);
-            this.outlookGroup.Controls.Add(this.confirmCheck);
+            this.outlookGroup.Controls.Add(this.contactNewRecordsOnlyCheck);
+            this.outlookGroup.Controls.Add(this.contactEnableSyncCheck);
             this.outlookGroup.Controls.Add(this.timeoutLabel);
-            this.outlookGroup.Controls.Add(this.languageCombo);
-            this.outlookGroup.Controls.Add(this.dateRangeCombo);
+            this.outlookGroup.Controls.Add(this.contactIntervalCombo);
+            this.outlookGroup.Controls.Add(this.contactDirectionCombo);
             this.outlookGroup.Controls.Add(this.pathLabel);
             this.outlookGroup.Location = new System.Drawing.Point(2, 11);
             this.outlookGroup.Name = "outlookGroup";
@@ -386,21 +386,21 @@ namespace BrataVik.OutlookAddin.Forms {
             this.resetButton.Text = "Sync now";
             this.resetButton.Click += new System.EventHandler(this.OnSyncNowClick);
             // 
-            // includeArchivedCheck
+            // contactNewRecordsOnlyCheck
             // 
-            this.includeArchivedCheck.Location = new System.Drawing.Point(5, 52);
-            this.includeArchivedCheck.Name = "includeArchivedCheck";
-            this.includeArchivedCheck.Properties.Caption = "Include archived items";
-            this.includeArchivedCheck.Size = new System.Drawing.Size(449, 20);
-            this.includeArchivedCheck.TabIndex = 3;
+            this.contactNewRecordsOnlyCheck.Location = new System.Drawing.Point(5, 52);
+            this.contactNewRecordsOnlyCheck.Name = "contactNewRecordsOnlyCheck";
+            this.contactNewRecordsOnlyCheck.Properties.Caption = "Include archived items";
+            this.contactNewRecordsOnlyCheck.Size = new System.Drawing.Size(449, 20);
+            this.contactNewRecordsOnlyCheck.TabIndex = 3;
             // 
-            // confirmCheck
+            // contactEnableSyncCheck
             // 
-            this.confirmCheck.Location = new System.Drawing.Point(5, 26);
-            this.confirmCheck.Name = "confirmCheck";
-            this.confirmCheck.Properties.Caption = "Ask for confirmation";
-            this.confirmCheck.Size = new System.Drawing.Size(195, 20);
-            this.confirmCheck.TabIndex = 0;
+            this.contactEnableSyncCheck.Location = new System.Drawing.Point(5, 26);
+            this.contactEnableSyncCheck.Name = "contactEnableSyncCheck";
+            this.contactEnableSyncCheck.Properties.Caption = "Ask for confirmation";
+            this.contactEnableSyncCheck.Size = new System.Drawing.Size(195, 20);
+            this.contactEnableSyncCheck.TabIndex = 0;
             // 
             // timeoutLabel
             // 
@@ -410,26 +410,26 @@ namespace BrataVik.OutlookAddin.Forms {
             this.timeoutLabel.TabIndex = 1;
             this.timeoutLabel.Text = "Interval:";
             // 
-            // languageCombo
+            // contactIntervalCombo
             // 
-            this.languageCombo.Location = new System.Drawing.Point(5, 142);
-            this.languageCombo.Name = "languageCombo";
-            this.languageCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.contactIntervalCombo.Location = new System.Drawing.Point(5, 142);
+            this.contactIntervalCombo.Name = "contactIntervalCombo";
+            this.contactIntervalCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.languageCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.languageCombo.Size = new System.Drawing.Size(214, 20);
-            this.languageCombo.TabIndex = 2;
+            this.contactIntervalCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.contactIntervalCombo.Size = new System.Drawing.Size(214, 20);
+            this.contactIntervalCombo.TabIndex = 2;
             // 
-            // dateRangeCombo
+            // contactDirectionCombo
             // 
-            this.dateRangeCombo.Location = new System.Drawing.Point(5, 97);
-            this.dateRangeCombo.Name = "dateRangeCombo";
-            this.dateRangeCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.contactDirectionCombo.Location = new System.Drawing.Point(5, 97);
+            this.contactDirectionCombo.Name = "contactDirectionCombo";
+            this.contactDirectionCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.dateRangeCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.dateRangeCombo.Size = new System.Drawing.Size(214, 20);
-            this.dateRangeCombo.TabIndex = 2;
-            this.dateRangeCombo.SelectedIndexChanged += new System.EventHandler(this.OnSelectedIndexChanged);
+            this.contactDirectionCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.contactDirectionCombo.Size = new System.Drawing.Size(214, 20);
+            this.contactDirectionCombo.TabIndex = 2;
+            this.contactDirectionCombo.SelectedIndexChanged += new System.EventHandler(this.OnSelectedIndexChanged);
             // 
             // pathLabel
             // 
@@ -441,7 +441,7 @@ namespace BrataVik.OutlookAddin.Forms {
             // 
             // logTab
             // 
-            this.logTab.Controls.Add(this.refreshButton);
+            this.logTab.Controls.Add(this.cancelClearButton);
             this.logTab.Controls.Add(this.bottomPanel);
             this.logTab.Controls.Add(this.loadingPanel);
             this.logTab.Controls.Add(this.logInfoLabel);
@@ -449,15 +449,15 @@ namespace BrataVik.OutlookAddin.Forms {
             this.logTab.Size = new System.Drawing.Size(520, 510);
             this.logTab.Text = "Log";
             // 
-            // refreshButton
+            // cancelClearButton
             // 
-            this.refreshButton.Location = new System.Drawing.Point(201, 277);
-            this.refreshButton.Name = "refreshButton";
-            this.refreshButton.Size = new System.Drawing.Size(75, 23);
-            this.refreshButton.TabIndex = 5;
-            this.refreshButton.Text = "Close";
-            this.refreshButton.Visible = false;
-            this.refreshButton.Click += new System.EventHandler(this.OnCancelClick);
+            this.cancelClearButton.Location = new System.Drawing.Point(201, 277);
+            this.cancelClearButton.Name = "cancelClearButton";
+            this.cancelClearButton.Size = new System.Drawing.Size(75, 23);
+            this.cancelClearButton.TabIndex = 5;
+            this.cancelClearButton.Text = "Close";
+            this.cancelClearButton.Visible = false;
+            this.cancelClearButton.Click += new System.EventHandler(this.OnCancelClick);
             // 
             // bottomPanel
             // 
@@ -471,39 +471,39 @@ namespace BrataVik.OutlookAddin.Forms {
             // 
             // footerGroup
             // 
-            this.footerGroup.Controls.Add(this.browseButton);
+            this.footerGroup.Controls.Add(this.clearCalendarButton);
             this.footerGroup.Location = new System.Drawing.Point(10, 5);
             this.footerGroup.Name = "footerGroup";
             this.footerGroup.Size = new System.Drawing.Size(170, 100);
             this.footerGroup.TabIndex = 0;
             this.footerGroup.Text = "Files";
             // 
-            // browseButton
+            // clearCalendarButton
             // 
-            this.browseButton.Location = new System.Drawing.Point(5, 44);
-            this.browseButton.Name = "browseButton";
-            this.browseButton.Size = new System.Drawing.Size(160, 23);
-            this.browseButton.TabIndex = 0;
-            this.browseButton.Text = "Browse...";
-            this.browseButton.Click += new System.EventHandler(this.btnSync_Click);
+            this.clearCalendarButton.Location = new System.Drawing.Point(5, 44);
+            this.clearCalendarButton.Name = "clearCalendarButton";
+            this.clearCalendarButton.Size = new System.Drawing.Size(160, 23);
+            this.clearCalendarButton.TabIndex = 0;
+            this.clearCalendarButton.Text = "Browse...";
+            this.clearCalendarButton.Click += new System.EventHandler(this.btnSync_Click);
             // 
             // buttonGroup
             // 
-            this.buttonGroup.Controls.Add(this.testButton);
+            this.buttonGroup.Controls.Add(this.clearContactsButton);
             this.buttonGroup.Location = new System.Drawing.Point(186, 5);
             this.buttonGroup.Name = "buttonGroup";
             this.buttonGroup.Size = new System.Drawing.Size(172, 100);
             this.buttonGroup.TabIndex = 2;
             this.buttonGroup.Text = "Test";
             // 
-            // testButton
+            // clearContactsButton
             // 
-            this.testButton.Location = new System.Drawing.Point(5, 44);
-            this.testButton.Name = "testButton";
-            this.testButton.Size = new System.Drawing.Size(162, 23);
-            this.testButton.TabIndex = 0;
-            this.testButton.Text = "Run test";
-            this.testButton.Click += new System.EventHandler(this.OnStartSyncClick);
+            this.clearContactsButton.Location = new System.Drawing.Point(5, 44);
+            this.clearContactsButton.Name = "clearContactsButton";
+            this.clearContactsButton.Size = new System.Drawing.Size(162, 23);
+            this.clearContactsButton.TabIndex = 0;
+            this.clearContactsButton.Text = "Run test";
+            this.clearContactsButton.Click += new System.EventHandler(this.OnStartSyncClick);
             // 
             // loadingPanel
             // 
@@ -582,15 +582,15 @@ namespace BrataVik.OutlookAddin.Forms {
             ((System.ComponentModel.ISupportInitialize)(this.generalGroup)).EndInit();
             this.generalGroup.ResumeLayout(false);
             this.generalGroup.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.autoStartCheck.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.activityNewRecordsOnlyCheck.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.enableSyncCheck.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.calendarCombo2.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.activityIntervalCombo.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.calendarCombo.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.syncGroup)).EndInit();
             this.syncGroup.ResumeLayout(false);
             this.syncGroup.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.intervalCombo.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.logCombo.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.futureDaysCombo.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pastDaysCombo.Properties)).EndInit();
             this.advancedTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.settingsTabs)).EndInit();
             this.settingsTabs.ResumeLayout(false);
@@ -599,14 +599,14 @@ namespace BrataVik.OutlookAddin.Forms {
             this.filterGroup.ResumeLayout(false);
             this.filterGroup.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.loadingBar.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.mailboxCombo.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.groupCombo.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.outlookGroup)).EndInit();
             this.outlookGroup.ResumeLayout(false);
             this.outlookGroup.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.includeArchivedCheck.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.confirmCheck.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.languageCombo.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.dateRangeCombo.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactNewRecordsOnlyCheck.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactEnableSyncCheck.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactIntervalCombo.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.contactDirectionCombo.Properties)).EndInit();
             this.logTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.bottomPanel)).EndInit();
             this.bottomPanel.ResumeLayout(false);

@@ -55,30 +55,30 @@ namespace BrataVik.OutlookAddin.Forms
 
 			calendarCombo.Properties.Items.AddRange( modeOptions );
 			calendarCombo.SelectedIndex = 0;
-			dateRangeCombo.Properties.Items.AddRange( modeOptions );
-			dateRangeCombo.SelectedIndex = 0;
+			contactDirectionCombo.Properties.Items.AddRange( modeOptions );
+			contactDirectionCombo.SelectedIndex = 0;
 
-			calendarCombo2.Properties.Items.AddRange( rangeOptions );
+			activityIntervalCombo.Properties.Items.AddRange( rangeOptions );
 			// Index 1 selects the second entry; this relies on the lists above holding at least
 			// two items.
-			calendarCombo2.SelectedIndex = 1;
-			languageCombo.Properties.Items.AddRange( rangeOptions );
-			languageCombo.SelectedIndex = 1;
+			activityIntervalCombo.SelectedIndex = 1;
+			contactIntervalCombo.Properties.Items.AddRange( rangeOptions );
+			contactIntervalCombo.SelectedIndex = 1;
 
-			logCombo.Properties.Items.AddRange( intervalOptions );
-			logCombo.SelectedIndex = 1;
-			intervalCombo.Properties.Items.AddRange( intervalOptions );
-			intervalCombo.SelectedIndex = 1;
+			pastDaysCombo.Properties.Items.AddRange( intervalOptions );
+			pastDaysCombo.SelectedIndex = 1;
+			futureDaysCombo.Properties.Items.AddRange( intervalOptions );
+			futureDaysCombo.SelectedIndex = 1;
 		}
 
 		private void SaveSettingsClick( object sender, EventArgs e )
 		{
 			try
 			{
-                // A mailbox is required only when the second tab is open. Returning here keeps the
+                // A group is required only when the second tab is open. Returning here keeps the
                 // dialog open, saves nothing and leaves DialogResult unchanged.
                 if (settingsTabs.SelectedTabPageIndex == 1
-                    && string.IsNullOrEmpty(mailboxCombo.EditValue as string))
+                    && string.IsNullOrEmpty(groupCombo.EditValue as string))
                 {
                     MessageBox.Show(LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_,
                         InterfaceDictionary.GetDictionary(38),
@@ -96,17 +96,17 @@ namespace BrataVik.OutlookAddin.Forms
 				// The direction is stored as its list index, the interval and the date ranges as
 				// the minutes and days their entries name.
 				configuration.ActivitySyncSettings.SyncDirection = calendarCombo.SelectedIndex;
-				configuration.ActivitySyncSettings.SyncIntervalMinutes = IntervalMinutes[calendarCombo2.SelectedIndex];
-				configuration.ActivitySyncSettings.FutureDays = RangeDays[intervalCombo.SelectedIndex];
-				configuration.ActivitySyncSettings.PastDays = RangeDays[logCombo.SelectedIndex];
-				configuration.ActivitySyncSettings.SyncNewRecordsOnly = autoStartCheck.Checked;
+				configuration.ActivitySyncSettings.SyncIntervalMinutes = IntervalMinutes[activityIntervalCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.FutureDays = RangeDays[futureDaysCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.PastDays = RangeDays[pastDaysCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.SyncNewRecordsOnly = activityNewRecordsOnlyCheck.Checked;
 
 				// CONTACTS
-				configuration.ContactSyncSettings.Enabled = confirmCheck.Checked;
-				configuration.ContactSyncSettings.SyncDirection = dateRangeCombo.SelectedIndex;
-				configuration.ContactSyncSettings.SyncIntervalMinutes = IntervalMinutes[languageCombo.SelectedIndex];
-				configuration.ContactSyncSettings.SyncNewRecordsOnly = includeArchivedCheck.Checked;
-				configuration.ContactSyncSettings.GroupName = mailboxCombo.EditValue as string;
+				configuration.ContactSyncSettings.Enabled = contactEnableSyncCheck.Checked;
+				configuration.ContactSyncSettings.SyncDirection = contactDirectionCombo.SelectedIndex;
+				configuration.ContactSyncSettings.SyncIntervalMinutes = IntervalMinutes[contactIntervalCombo.SelectedIndex];
+				configuration.ContactSyncSettings.SyncNewRecordsOnly = contactNewRecordsOnlyCheck.Checked;
+				configuration.ContactSyncSettings.GroupName = groupCombo.EditValue as string;
 
 				configManager.SaveConfig(configuration);
 
@@ -156,7 +156,7 @@ namespace BrataVik.OutlookAddin.Forms
         {
             bottomPanel.Enabled = false;
             loadingPanel.Visible = true;
-            refreshButton.Visible = true;
+            cancelClearButton.Visible = true;
             progressTimer.Start();
         }
 
@@ -164,7 +164,7 @@ namespace BrataVik.OutlookAddin.Forms
         {
             bottomPanel.Enabled = true;
             loadingPanel.Visible = false;
-            refreshButton.Visible = false;
+            cancelClearButton.Visible = false;
             progressTimer.Stop();
         }
 

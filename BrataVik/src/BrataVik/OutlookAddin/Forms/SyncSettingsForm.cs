@@ -40,38 +40,38 @@ namespace BrataVik.OutlookAddin.Forms
         private CheckEdit enableSyncCheck;
         private ComboBoxEdit calendarCombo;
         private LabelControl statusLabel;
-        private ComboBoxEdit calendarCombo2;
+        private ComboBoxEdit activityIntervalCombo;
         private LabelControl hintLabel;
         private GroupControl generalGroup;
         private GroupControl syncGroup;
-        private ComboBoxEdit intervalCombo;
+        private ComboBoxEdit futureDaysCombo;
         private LabelControl lookupLabel;
         private LabelControl filterLabel;
         private LabelControl scheduleLabel;
-        private ComboBoxEdit logCombo;
-        private CheckEdit autoStartCheck;
+        private ComboBoxEdit pastDaysCombo;
+        private CheckEdit activityNewRecordsOnlyCheck;
         private GroupControl outlookGroup;
-        private CheckEdit includeArchivedCheck;
-        private CheckEdit confirmCheck;
+        private CheckEdit contactNewRecordsOnlyCheck;
+        private CheckEdit contactEnableSyncCheck;
         private LabelControl timeoutLabel;
-        private ComboBoxEdit languageCombo;
-        private ComboBoxEdit dateRangeCombo;
+        private ComboBoxEdit contactIntervalCombo;
+        private ComboBoxEdit contactDirectionCombo;
         private LabelControl pathLabel;
         private XtraTabPage logTab;
         private GroupControl buttonGroup;
-        private SimpleButton testButton;
+        private SimpleButton clearContactsButton;
         private LabelControl logInfoLabel;
         private GroupControl footerGroup;
-        private SimpleButton browseButton;
+        private SimpleButton clearCalendarButton;
         private PanelControl bottomPanel;
         private ProgressPanel loadingPanel;
-        private SimpleButton refreshButton;
+        private SimpleButton cancelClearButton;
         private XtraTabControl settingsTabs;
         private XtraTabPage optionsTab;
         private XtraTabPage filterTab;
         private GroupControl filterGroup;
-        private LabelControl mailboxLabel;
-        private ComboBoxEdit mailboxCombo;
+        private LabelControl groupLabel;
+        private ComboBoxEdit groupCombo;
         private LabelControl emptyLabel;
         private SimpleButton resetConfigButton;
         private MarqueeProgressBarControl loadingBar;
@@ -159,7 +159,7 @@ namespace BrataVik.OutlookAddin.Forms
 
             // LabelControl 언어 설정
             pathLabel.Text = "APPKEY_213".GetLanguageString();
-            mailboxLabel.Text = "APPKEY_147".GetLanguageString();
+            groupLabel.Text = "APPKEY_147".GetLanguageString();
             emptyLabel.Text = "APPKEY_151".GetLanguageString();
             filterLabel.Text = "APPKEY_155".GetLanguageString();
             scheduleLabel.Text = "APPKEY_157".GetLanguageString();
@@ -188,15 +188,15 @@ namespace BrataVik.OutlookAddin.Forms
             scheduleSyncButton.Text = "APPKEY_233".GetLanguageString();
             // Both reset buttons share one caption key.
             resetButton.Text = "APPKEY_233".GetLanguageString();
-            browseButton.Text = "APPKEY_123".GetLanguageString();
-            testButton.Text = "APPKEY_017".GetLanguageString();
-            refreshButton.Text = "APPKEY_374".GetLanguageString();
+            clearCalendarButton.Text = "APPKEY_123".GetLanguageString();
+            clearContactsButton.Text = "APPKEY_017".GetLanguageString();
+            cancelClearButton.Text = "APPKEY_374".GetLanguageString();
 
             // CheckEdit 언어 설정
             enableSyncCheck.Text = "APPKEY_269".GetLanguageString();
-            confirmCheck.Text = "APPKEY_270".GetLanguageString();
-            includeArchivedCheck.Text = "APPKEY_314".GetLanguageString();
-            autoStartCheck.Text = "APPKEY_261".GetLanguageString();
+            contactEnableSyncCheck.Text = "APPKEY_270".GetLanguageString();
+            contactNewRecordsOnlyCheck.Text = "APPKEY_314".GetLanguageString();
+            activityNewRecordsOnlyCheck.Text = "APPKEY_261".GetLanguageString();
         }
 
         private void OnProgressTick(object sender, EventArgs e)
@@ -223,7 +223,7 @@ namespace BrataVik.OutlookAddin.Forms
         private void OnGroupsLoaded(Task task)
         {
             loadingBar.Visible = false;
-            mailboxCombo.Enabled = true;
+            groupCombo.Enabled = true;
             progressBar.Visible = false;
 
             // A failed fetch (Act! unreachable) is logged and shown, so the empty list is not
@@ -238,8 +238,8 @@ namespace BrataVik.OutlookAddin.Forms
             // of throwing on SelectedIndex = 0.
             if (groupNames != null && groupNames.Count > 0)
             {
-                mailboxCombo.Properties.Items.AddRange(groupNames.ToArray());
-                mailboxCombo.SelectedIndex = 0;
+                groupCombo.Properties.Items.AddRange(groupNames.ToArray());
+                groupCombo.SelectedIndex = 0;
             }
 
             // Only a saved group name overrides the default first-item selection; with none saved,
@@ -249,7 +249,7 @@ namespace BrataVik.OutlookAddin.Forms
 
             // Setting Text instead of SelectedIndex lets a saved name show even when the fetched
             // list no longer contains it.
-            mailboxCombo.Text = config.ContactSyncSettings.GroupName;
+            groupCombo.Text = config.ContactSyncSettings.GroupName;
         }
 
         private void LoadConfiguration()
@@ -263,15 +263,15 @@ namespace BrataVik.OutlookAddin.Forms
             // The directions are list indexes (SyncSettings.OutlookToAct, ActToOutlook,
             // BothDirections); intervals and date ranges are found in their lists by value, and
             // a value no list has leaves its combo without a selection.
-            intervalCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.FutureDays);
+            futureDaysCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.FutureDays);
             calendarCombo.SelectedIndex = Convert.ToInt32(config.ActivitySyncSettings.SyncDirection);
-            languageCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ContactSyncSettings.SyncIntervalMinutes);
-            logCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.PastDays);
-            autoStartCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.SyncNewRecordsOnly);
-            calendarCombo2.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ActivitySyncSettings.SyncIntervalMinutes);
-            includeArchivedCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.SyncNewRecordsOnly);
-            confirmCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.Enabled);
-            dateRangeCombo.SelectedIndex = Convert.ToInt32(config.ContactSyncSettings.SyncDirection);
+            contactIntervalCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ContactSyncSettings.SyncIntervalMinutes);
+            pastDaysCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.PastDays);
+            activityNewRecordsOnlyCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.SyncNewRecordsOnly);
+            activityIntervalCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ActivitySyncSettings.SyncIntervalMinutes);
+            contactNewRecordsOnlyCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.SyncNewRecordsOnly);
+            contactEnableSyncCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.Enabled);
+            contactDirectionCombo.SelectedIndex = Convert.ToInt32(config.ContactSyncSettings.SyncDirection);
         }
     }
 }
