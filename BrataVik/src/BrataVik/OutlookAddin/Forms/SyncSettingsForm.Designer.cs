@@ -158,7 +158,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.scheduleSyncButton.Size = new System.Drawing.Size(159, 23);
             this.scheduleSyncButton.TabIndex = 5;
             this.scheduleSyncButton.Text = "Sync now";
-            this.scheduleSyncButton.Click += new System.EventHandler(this.OnScheduleSyncClick);
+            this.scheduleSyncButton.Click += new System.EventHandler(this.OnActivitySyncNowClick);
             // 
             // activityNewRecordsOnlyCheck
             // 
@@ -203,7 +203,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.calendarCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
             this.calendarCombo.Size = new System.Drawing.Size(214, 20);
             this.calendarCombo.TabIndex = 2;
-            this.calendarCombo.SelectedIndexChanged += new System.EventHandler(this.OnValidateSettings);
+            this.calendarCombo.SelectedIndexChanged += new System.EventHandler(this.OnCalendarDirectionChanged);
             // 
             // hintLabel
             // 
@@ -384,7 +384,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.resetButton.Size = new System.Drawing.Size(159, 23);
             this.resetButton.TabIndex = 4;
             this.resetButton.Text = "Sync now";
-            this.resetButton.Click += new System.EventHandler(this.OnSyncNowClick);
+            this.resetButton.Click += new System.EventHandler(this.OnContactSyncNowClick);
             // 
             // contactNewRecordsOnlyCheck
             // 
@@ -429,7 +429,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.contactDirectionCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
             this.contactDirectionCombo.Size = new System.Drawing.Size(214, 20);
             this.contactDirectionCombo.TabIndex = 2;
-            this.contactDirectionCombo.SelectedIndexChanged += new System.EventHandler(this.OnSelectedIndexChanged);
+            this.contactDirectionCombo.SelectedIndexChanged += new System.EventHandler(this.OnContactDirectionChanged);
             // 
             // pathLabel
             // 
@@ -485,7 +485,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.clearCalendarButton.Size = new System.Drawing.Size(160, 23);
             this.clearCalendarButton.TabIndex = 0;
             this.clearCalendarButton.Text = "Browse...";
-            this.clearCalendarButton.Click += new System.EventHandler(this.btnSync_Click);
+            this.clearCalendarButton.Click += new System.EventHandler(this.OnClearCalendarClick);
             // 
             // buttonGroup
             // 
@@ -503,7 +503,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.clearContactsButton.Size = new System.Drawing.Size(162, 23);
             this.clearContactsButton.TabIndex = 0;
             this.clearContactsButton.Text = "Run test";
-            this.clearContactsButton.Click += new System.EventHandler(this.OnStartSyncClick);
+            this.clearContactsButton.Click += new System.EventHandler(this.OnClearContactsClick);
             // 
             // loadingPanel
             // 
@@ -547,7 +547,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.cancelButton.TabIndex = 24;
             this.cancelButton.Text = "Close";
             this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.cancelButton.Click += new System.EventHandler(this.OnFormLoad);
+            this.cancelButton.Click += new System.EventHandler(this.OnCloseButtonClick);
             // 
             // progressBar
             // 
@@ -575,7 +575,7 @@ namespace BrataVik.OutlookAddin.Forms {
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Sync settings";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
-            this.Load += new System.EventHandler(this.OnFormLoad2);
+            this.Load += new System.EventHandler(this.OnFormLoad);
             ((System.ComponentModel.ISupportInitialize)(this.mainTabs)).EndInit();
             this.mainTabs.ResumeLayout(false);
             this.generalTab.ResumeLayout(false);

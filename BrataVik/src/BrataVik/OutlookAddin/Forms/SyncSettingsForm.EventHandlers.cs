@@ -36,7 +36,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <summary>
 		/// Methode om alle afspraken uit de standaardagenda van Outlook te verwijderen
 		/// </summary>
-		private void SyncCalendarItems()
+		private void ClearCalendarItems()
 		{
 			Outlook.NameSpace outlookNS = null;
 			Outlook.MAPIFolder outlookFolder = null;
@@ -107,7 +107,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <summary>
 		/// Methode om alle contactpersonen uit de standaardmap van Outlook te verwijderen
 		/// </summary>
-		private void SyncContacts()
+		private void ClearContacts()
 		{
 			Outlook.NameSpace outlookNS = null;
 			Outlook.MAPIFolder outlookFolder = null;
@@ -180,11 +180,11 @@ namespace BrataVik.OutlookAddin.Forms
 		}
 
 		/// <summary>
-		/// Gebeurtenishandler Load van het formulier
+		/// Gebeurtenishandler Click van de sluitknop
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnFormLoad(object sender, EventArgs e)
+		private void OnCloseButtonClick(object sender, EventArgs e)
 		{
 			Activate();
 		}
@@ -216,7 +216,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnStartSyncClick(object sender, EventArgs e)
+		private void OnClearContactsClick(object sender, EventArgs e)
 		{
 			// The second button, No, is the default, so pressing Enter does not start the bulk
 			// deletion.
@@ -227,23 +227,23 @@ namespace BrataVik.OutlookAddin.Forms
 			}
 
 			cancellationTokenSource = new CancellationTokenSource();
-			Task syncTask = new Task(SyncContacts, cancellationTokenSource.Token,
+			Task clearTask = new Task(ClearContacts, cancellationTokenSource.Token,
 				TaskCreationOptions.RunContinuationsAsynchronously);
 			// The continuation is attached before Start and bound to the UI synchronization
-			// context. This is captured here on the UI thread, so OnSyncTaskCompleted can touch
+			// context. This is captured here on the UI thread, so OnClearContactsCompleted can touch
 			// controls and show message boxes.
-			syncTask.ContinueWith(OnSyncTaskCompleted, TaskScheduler.FromCurrentSynchronizationContext());
+			clearTask.ContinueWith(OnClearContactsCompleted, TaskScheduler.FromCurrentSynchronizationContext());
 			// The UI is switched to its busy state before the task starts, so the task can never
 			// finish before the form enters that state.
-			BeginSyncUi();
-			syncTask.Start();
+			BeginClearUi();
+			clearTask.Start();
 		}
 
 		/// <summary>
 		/// Wordt uitgevoerd nadat de synchronisatietaak is beëindigd
 		/// </summary>
 		/// <param name="task">Beëindigde synchronisatietaak</param>
-		private void OnSyncTaskCompleted(Task task)
+		private void OnClearContactsCompleted(Task task)
 		{
 			if (task.IsFaulted)
 			{
@@ -266,7 +266,7 @@ namespace BrataVik.OutlookAddin.Forms
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 
-			EndSyncUi();
+			EndClearUi();
 		}
 
 		/// <summary>
@@ -300,7 +300,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnSyncNowClick(object sender, EventArgs e)
+		private void OnContactSyncNowClick(object sender, EventArgs e)
 		{
 			// Index 1 means ACT to Outlook and 2 both ways. Any other index, including 0 and -1,
 			// opens the dialog in the Outlook to ACT direction.
@@ -332,7 +332,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnScheduleSyncClick(object sender, EventArgs e)
+		private void OnActivitySyncNowClick(object sender, EventArgs e)
 		{
 			DateTime dateFrom = config.ActivitySyncSettings.GetPastActivityDate();
 			DateTime dateTo = config.ActivitySyncSettings.GetFutureActivityDate();
@@ -363,7 +363,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnValidateSettings(object sender, EventArgs e)
+		private void OnCalendarDirectionChanged(object sender, EventArgs e)
 		{
 			// GetLoaded keeps this warning from firing while the form is still filling its
 			// controls. Index 2 is the calendar direction choice that gets the warning.
@@ -379,7 +379,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnSelectedIndexChanged(object sender, EventArgs e)
+		private void OnContactDirectionChanged(object sender, EventArgs e)
 		{
 			// The warning for index 2 is shown only once loading has finished, so setting stored
 			// values does not trigger it.

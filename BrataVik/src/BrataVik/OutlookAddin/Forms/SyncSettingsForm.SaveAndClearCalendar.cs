@@ -126,7 +126,7 @@ namespace BrataVik.OutlookAddin.Forms
 			}
         }
 
-		private void btnSync_Click( object sender, EventArgs e)
+		private void OnClearCalendarClick( object sender, EventArgs e)
 		{
             // No is the default button, so pressing Enter does not start a sync.
             if (MessageBox.Show(LangStrings.SyncSettingsForm_btnClearCalendar_Click_Do_you_really_wish_to_delete_all_Calendar_entries_in_Outlook_,
@@ -140,19 +140,19 @@ namespace BrataVik.OutlookAddin.Forms
             cancellationTokenSource = new CancellationTokenSource();
 
             // The task is created cold. If the token is cancelled before it runs, it ends as
-            // Canceled without calling SyncCalendarItems.
-            Task syncTask = new Task(SyncCalendarItems, cancellationTokenSource.Token);
+            // Canceled without calling ClearCalendarItems.
+            Task clearTask = new Task(ClearCalendarItems, cancellationTokenSource.Token);
             // The scheduler is captured here on the UI thread, so the continuation may touch
             // controls. The continuation runs whether the task succeeds, faults or is cancelled.
-            syncTask.ContinueWith(OnSyncCompleted, TaskScheduler.FromCurrentSynchronizationContext());
+            clearTask.ContinueWith(OnClearCalendarCompleted, TaskScheduler.FromCurrentSynchronizationContext());
 
             // The UI is locked before Start so the buttons cannot launch a second sync while this
             // one runs.
-            BeginSyncUi();
-            syncTask.Start();
+            BeginClearUi();
+            clearTask.Start();
 		}
 
-        private void BeginSyncUi()
+        private void BeginClearUi()
         {
             bottomPanel.Enabled = false;
             loadingPanel.Visible = true;
@@ -160,7 +160,7 @@ namespace BrataVik.OutlookAddin.Forms
             progressTimer.Start();
         }
 
-        private void EndSyncUi()
+        private void EndClearUi()
         {
             bottomPanel.Enabled = true;
             loadingPanel.Visible = false;
@@ -171,7 +171,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <summary>
 		/// Runs on the UI thread through the continuation scheduler.
 		/// </summary>
-		private void OnSyncCompleted(Task task)
+		private void OnClearCalendarCompleted(Task task)
 		{
             if (task.IsFaulted)
             {
@@ -203,7 +203,7 @@ namespace BrataVik.OutlookAddin.Forms
 
             // Runs after the message boxes, so the panel stays disabled until the user dismisses
             // them.
-            EndSyncUi();
+            EndClearUi();
 		}
     }
 }

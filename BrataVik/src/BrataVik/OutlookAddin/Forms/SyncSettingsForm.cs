@@ -109,7 +109,7 @@ namespace BrataVik.OutlookAddin.Forms
             }
         }
 
-        private void OnFormLoad2(object sender, EventArgs e)
+        private void OnFormLoad(object sender, EventArgs e)
         {
             try
             {
