@@ -71,7 +71,7 @@ namespace BrataVik.OutlookPlugin
         /// Runs on Load. It sets the localized texts, fills the grid and tints both columns with
         /// the current skin color.
         /// </summary>
-        private void CreateContactFields(object sender, EventArgs e)
+        private void CreateContactForm_Load(object sender, EventArgs e)
         {
             InitDataGridView(new List<ActFieldObject>(), _act);
             Text = lang.GetString("LBL_CreateContactForm_Title");
@@ -181,7 +181,7 @@ namespace BrataVik.OutlookPlugin
         /// <summary>
         /// A null cell becomes "". Any other value is written using its ToString result.
         /// </summary>
-        private string GetName(object cell)
+        private string GetCellText(object cell)
         {
             if (cell == null)
             {
@@ -210,7 +210,7 @@ namespace BrataVik.OutlookPlugin
                     // AllowUserToAddRows keeps the empty new-row out of this loop.
                     ActFieldObject field = (ActFieldObject)(row.Cells[0].Value);
                     // An empty or unedited cell is written as "".
-                    string value = GetName(row.Cells[1].Value);
+                    string value = GetCellText(row.Cells[1].Value);
                     _act.UpdateContactField(contactEntity, field, value);
                 }
                 // The placeholder option is applied once, after all field values have been
@@ -227,7 +227,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btn_fieldselection_Click(object sender, EventArgs e)
+        private void btn_Cancel_Click(object sender, EventArgs e)
         {
             // This is the Cancel handler. Closing without setting DialogResult leaves the result
             // other than OK, so no contact is reported as created.
@@ -239,7 +239,7 @@ namespace BrataVik.OutlookPlugin
         /// configuration and rebuilds every row, so values typed before the selection are replaced
         /// by the prefilled defaults.
         /// </summary>
-        public void btn_Accept_Click(object sender, EventArgs e)
+        public void OnFieldSelectionAccepted(object sender, EventArgs e)
         {
             conf_Item = configuration.LoadConfig();
             contactFieldValueGridView.Rows.Clear();
@@ -259,7 +259,7 @@ namespace BrataVik.OutlookPlugin
             selectContactFieldForm = new ContactFieldSelectForm(_act);
             // A new selection dialog is created on each click, so this handler is attached only
             // once per dialog.
-            selectContactFieldForm.OkButton.Click += btn_Accept_Click;
+            selectContactFieldForm.OkButton.Click += OnFieldSelectionAccepted;
             selectContactFieldForm.ShowDialog();
         }
 
@@ -335,7 +335,7 @@ namespace BrataVik.OutlookPlugin
             btn_Cancel.Size = new Size(75, 23);
             btn_Cancel.TabIndex = 3;
             btn_Cancel.Text = "Cancel";
-            btn_Cancel.Click += new EventHandler(btn_fieldselection_Click);
+            btn_Cancel.Click += new EventHandler(btn_Cancel_Click);
 
             btn_FieldSelection.Location = new Point(12, 26);
             btn_FieldSelection.Name = "btn_FieldSelection";
@@ -364,7 +364,7 @@ namespace BrataVik.OutlookPlugin
             Name = "CreateContactForm";
             StartPosition = FormStartPosition.CenterScreen;
             Text = "Create contact";
-            Load += new EventHandler(CreateContactFields);
+            Load += new EventHandler(CreateContactForm_Load);
             ((ISupportInitialize)groupBox_ContactFields).EndInit();
             groupBox_ContactFields.ResumeLayout(false);
             ((ISupportInitialize)contactFieldValueGridView).EndInit();
