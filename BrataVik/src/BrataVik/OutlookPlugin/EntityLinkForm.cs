@@ -164,7 +164,7 @@ namespace BrataVik.OutlookPlugin
         /// <summary>
         /// Only the Enter character starts a search. Any other key just edits the text.
         /// </summary>
-        void myKeyDownEvent(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        void TxtSearch_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
             {
@@ -476,7 +476,7 @@ namespace BrataVik.OutlookPlugin
             this.txtSearch.Name = GetResourceString(15450);
             this.txtSearch.Size = new Size(447, 21);
             this.txtSearch.TabIndex = 0;
-            this.txtSearch.KeyPress += new KeyPressEventHandler(this.myKeyDownEvent);
+            this.txtSearch.KeyPress += new KeyPressEventHandler(this.TxtSearch_KeyPress);
 
             this.btnSearch.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.btnSearch.Location = new Point(524, 8);
