@@ -73,7 +73,7 @@ namespace BrataVik.OutlookAddin.Forms
             try
             {
                 InitializeUserInterface();
-                HoldUserfFormInteraction();
+                StartSync();
             }
             catch (Exception ex)
             {
@@ -84,7 +84,7 @@ namespace BrataVik.OutlookAddin.Forms
 
         private void InitializeUserInterface() => btnCancel.Text = LangStrings.CAPTION_CANCEL;
 
-        private void HoldUserfFormInteraction()
+        private void StartSync()
         {
             // Reset before starting so the first timer tick does not show a count from an earlier
             // run.
