@@ -145,10 +145,9 @@ namespace BrataVik.OutlookPlugin
 			// after they are copied across in their current order.
 			object[] objArray = new object[this.allListBox.Items.Count];
 			this.allListBox.Items.CopyTo(objArray, 0);
-			object[] objArray1 = objArray;
-			for (int i = 0; i < objArray1.Length; i++)
+			for (int i = 0; i < objArray.Length; i++)
 			{
-				object allListBoxItem = objArray1[i];
+				object allListBoxItem = objArray[i];
 				this.lbSelectedFields.Items.Add(allListBoxItem);
 			}
 			// Items land in the selected list in the available list's alphabetical order, because
@@ -160,10 +159,9 @@ namespace BrataVik.OutlookPlugin
 		{
 			object[] objArray = new object[this.lbSelectedFields.Items.Count];
 			this.lbSelectedFields.Items.CopyTo(objArray, 0);
-			object[] objArray1 = objArray;
-			for (int i = 0; i < objArray1.Length; i++)
+			for (int i = 0; i < objArray.Length; i++)
 			{
-				object selectedFieldsItem = objArray1[i];
+				object selectedFieldsItem = objArray[i];
 				this.allListBox.Items.Add(selectedFieldsItem);
 			}
 			this.lbSelectedFields.Items.Clear();
