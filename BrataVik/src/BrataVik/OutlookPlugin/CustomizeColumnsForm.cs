@@ -143,11 +143,11 @@ namespace BrataVik.OutlookPlugin
 		{
 			// Takes a snapshot of the items first, so the source list can be cleared in one step
 			// after they are copied across in their current order.
-			object[] objArray = new object[this.allListBox.Items.Count];
-			this.allListBox.Items.CopyTo(objArray, 0);
-			for (int i = 0; i < objArray.Length; i++)
+			object[] itemsCopy = new object[this.allListBox.Items.Count];
+			this.allListBox.Items.CopyTo(itemsCopy, 0);
+			for (int i = 0; i < itemsCopy.Length; i++)
 			{
-				object allListBoxItem = objArray[i];
+				object allListBoxItem = itemsCopy[i];
 				this.lbSelectedFields.Items.Add(allListBoxItem);
 			}
 			// Items land in the selected list in the available list's alphabetical order, because
@@ -157,11 +157,11 @@ namespace BrataVik.OutlookPlugin
 
 		private void btnRemoveAll_Click(object sender, EventArgs e)
 		{
-			object[] objArray = new object[this.lbSelectedFields.Items.Count];
-			this.lbSelectedFields.Items.CopyTo(objArray, 0);
-			for (int i = 0; i < objArray.Length; i++)
+			object[] itemsCopy = new object[this.lbSelectedFields.Items.Count];
+			this.lbSelectedFields.Items.CopyTo(itemsCopy, 0);
+			for (int i = 0; i < itemsCopy.Length; i++)
 			{
-				object selectedFieldsItem = objArray[i];
+				object selectedFieldsItem = itemsCopy[i];
 				this.allListBox.Items.Add(selectedFieldsItem);
 			}
 			this.lbSelectedFields.Items.Clear();
@@ -203,26 +203,26 @@ namespace BrataVik.OutlookPlugin
 		/// </summary>
 		private void CustomizeColumnsForm_Load(object sender, EventArgs e)
 		{
-			List<ActFieldObject> contactFields = null;
+			List<ActFieldObject> fields = null;
 
 			if (this.type == EntityType.CONTACT)
 			{
-				contactFields = this.act.GetContactFields();
+				fields = this.act.GetContactFields();
 			}
 			else if (this.type == EntityType.COMPANY)
 			{
-				contactFields = this.act.GetCompanyFields();
+				fields = this.act.GetCompanyFields();
 			}
 			else if (this.type == EntityType.GROUP)
 			{
-				contactFields = this.act.GetGroupFields();
+				fields = this.act.GetGroupFields();
 			}
 			else if (this.type == EntityType.OPPORTUNITY)
 			{
-				contactFields = this.act.GetOpportunityFields();
+				fields = this.act.GetOpportunityFields();
 			}
 
-			foreach (ActFieldObject field in contactFields)
+			foreach (ActFieldObject field in fields)
 			{
 				// Matching is by display name, so two fields with the same display name are both
 				// skipped once that name is selected.
