@@ -85,8 +85,8 @@ namespace BrataVik.OutlookPlugin
             this.ActContactFields = _act.GetContactFields();
             // Loaded twice on purpose: _ci is replaced on each edit, while _originalConfig must
             // stay a distinct object that edits do not touch.
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
-            this._originalConfig = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
+            this._originalConfig = this._config.LoadConfig();
 
             if (!String.IsNullOrEmpty(Ribbon1.SKIN_NAME))
                 UserLookAndFeel.Default.SkinName = Ribbon1.SKIN_NAME;
@@ -214,7 +214,7 @@ namespace BrataVik.OutlookPlugin
 
             // Reloaded so the save below starts from what is on disk rather than from the object
             // held since the last edit.
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _s = new List<String>();
 
@@ -251,7 +251,7 @@ namespace BrataVik.OutlookPlugin
         {
             ListBox.SelectedObjectCollection _selectedItems = this.SelectedFieldsListBox.SelectedItems;
 
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _s = new List<String>();
 
@@ -301,7 +301,7 @@ namespace BrataVik.OutlookPlugin
 
         private void AddSelectedFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -341,7 +341,7 @@ namespace BrataVik.OutlookPlugin
 
         private void RemoveSelectedFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -374,7 +374,7 @@ namespace BrataVik.OutlookPlugin
 
         private void AddAllFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -401,7 +401,7 @@ namespace BrataVik.OutlookPlugin
 
         private void RemoveAllFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -436,7 +436,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetLocalizedString(int id)
         {
-            return (string)Localization.ResourceLookup.GetString(id);
+            return Localization.ResourceLookup.GetString(id);
         }
 
         protected override void Dispose(bool disposing)

@@ -60,7 +60,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetResourceString(int id)
         {
-            return (string)ResourceLookup.GetString(id);
+            return ResourceLookup.GetString(id);
         }
 
         /// <summary>
