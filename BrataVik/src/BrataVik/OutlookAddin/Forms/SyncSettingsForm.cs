@@ -258,20 +258,20 @@ namespace BrataVik.OutlookAddin.Forms
             // A missing or unreadable saved configuration falls back to a default
             // ConfigurationItem, so config is never null after this line.
             config = item.LoadConfig() ?? new ConfigurationItem();
-            enableSyncCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.Enabled);
+            enableSyncCheck.Checked = config.ActivitySyncSettings.Enabled;
 
             // The directions are list indexes (SyncSettings.OutlookToAct, ActToOutlook,
             // BothDirections); intervals and date ranges are found in their lists by value, and
             // a value no list has leaves its combo without a selection.
             futureDaysCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.FutureDays);
-            calendarCombo.SelectedIndex = Convert.ToInt32(config.ActivitySyncSettings.SyncDirection);
+            calendarCombo.SelectedIndex = config.ActivitySyncSettings.SyncDirection;
             contactIntervalCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ContactSyncSettings.SyncIntervalMinutes);
             pastDaysCombo.SelectedIndex = Array.IndexOf(RangeDays, config.ActivitySyncSettings.PastDays);
-            activityNewRecordsOnlyCheck.Checked = Convert.ToBoolean(config.ActivitySyncSettings.SyncNewRecordsOnly);
+            activityNewRecordsOnlyCheck.Checked = config.ActivitySyncSettings.SyncNewRecordsOnly;
             activityIntervalCombo.SelectedIndex = Array.IndexOf(IntervalMinutes, config.ActivitySyncSettings.SyncIntervalMinutes);
-            contactNewRecordsOnlyCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.SyncNewRecordsOnly);
-            contactEnableSyncCheck.Checked = Convert.ToBoolean(config.ContactSyncSettings.Enabled);
-            contactDirectionCombo.SelectedIndex = Convert.ToInt32(config.ContactSyncSettings.SyncDirection);
+            contactNewRecordsOnlyCheck.Checked = config.ContactSyncSettings.SyncNewRecordsOnly;
+            contactEnableSyncCheck.Checked = config.ContactSyncSettings.Enabled;
+            contactDirectionCombo.SelectedIndex = config.ContactSyncSettings.SyncDirection;
         }
     }
 }
