@@ -254,10 +254,10 @@ namespace BrataVik.OutlookAddin.Forms
 
         private void LoadConfiguration()
         {
-            var item = new ConfigManager();
+            var configManager = new ConfigManager();
             // A missing or unreadable saved configuration falls back to a default
             // ConfigurationItem, so config is never null after this line.
-            config = item.LoadConfig() ?? new ConfigurationItem();
+            config = configManager.LoadConfig() ?? new ConfigurationItem();
             enableSyncCheck.Checked = config.ActivitySyncSettings.Enabled;
 
             // The directions are list indexes (SyncSettings.OutlookToAct, ActToOutlook,
