@@ -305,7 +305,7 @@ namespace BrataVik.OutlookAddin.Forms
 			// Index 1 means ACT to Outlook and 2 both ways. Any other index, including 0 and -1,
 			// opens the dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								contactDirectionCombo.SelectedIndex == 1 ? SyncType.ContactSyncActToOutlook : contactDirectionCombo.SelectedIndex == 2 ? SyncType.TwoWayContactSync : SyncType.ContactSyncOutlookToAct,
+								contactDirectionCombo.SelectedIndex == SyncSettings.ActToOutlook ? SyncType.ContactSyncActToOutlook : contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections ? SyncType.TwoWayContactSync : SyncType.ContactSyncOutlookToAct,
 								config.ContactSyncSettings.SyncNewRecordsOnly);
 
 			// The dialog is disposed in finally, so its handle is freed even when setting options
@@ -339,7 +339,7 @@ namespace BrataVik.OutlookAddin.Forms
 			// Index 1 means ACT to Outlook and 2 both ways. Any other index opens the calendar
 			// dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								calendarCombo.SelectedIndex == 1 ? SyncType.ActivitySyncActToOutlook : calendarCombo.SelectedIndex == 2 ? SyncType.TwoWayActivitySync : SyncType.ActivitySyncOutlookToAct,
+								calendarCombo.SelectedIndex == SyncSettings.ActToOutlook ? SyncType.ActivitySyncActToOutlook : calendarCombo.SelectedIndex == SyncSettings.BothDirections ? SyncType.TwoWayActivitySync : SyncType.ActivitySyncOutlookToAct,
 								config.ActivitySyncSettings.SyncNewRecordsOnly);
 
 			try
@@ -367,7 +367,7 @@ namespace BrataVik.OutlookAddin.Forms
 		{
 			// GetLoaded keeps this warning from firing while the form is still filling its
 			// controls. Index 2 is the calendar direction choice that gets the warning.
-			if (calendarCombo.SelectedIndex == 2 && GetLoaded())
+			if (calendarCombo.SelectedIndex == SyncSettings.BothDirections && GetLoaded())
 			{
 				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Calendar_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -383,7 +383,7 @@ namespace BrataVik.OutlookAddin.Forms
 		{
 			// The warning for index 2 is shown only once loading has finished, so setting stored
 			// values does not trigger it.
-			if (contactDirectionCombo.SelectedIndex == 2 && GetLoaded())
+			if (contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections && GetLoaded())
 			{
 				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Contacts_list_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -391,7 +391,7 @@ namespace BrataVik.OutlookAddin.Forms
 
 			// Indices 1 and 2 show tab 1 (the Act! group). Every other index, including 0 and -1
 			// with no selection, shows tab 0.
-			if (contactDirectionCombo.SelectedIndex == 1 || contactDirectionCombo.SelectedIndex == 2)
+			if (contactDirectionCombo.SelectedIndex == SyncSettings.ActToOutlook || contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections)
 			{
 				settingsTabs.SelectedTabPageIndex = 1;
 			}

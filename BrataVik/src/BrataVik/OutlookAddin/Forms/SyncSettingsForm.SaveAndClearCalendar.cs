@@ -54,9 +54,9 @@ namespace BrataVik.OutlookAddin.Forms
 							   };
 
 			calendarCombo.Properties.Items.AddRange( modeOptions );
-			calendarCombo.SelectedIndex = 0;
+			calendarCombo.SelectedIndex = SyncSettings.OutlookToAct;
 			contactDirectionCombo.Properties.Items.AddRange( modeOptions );
-			contactDirectionCombo.SelectedIndex = 0;
+			contactDirectionCombo.SelectedIndex = SyncSettings.OutlookToAct;
 
 			activityIntervalCombo.Properties.Items.AddRange( rangeOptions );
 			// Index 1 selects the second entry; this relies on the lists above holding at least
