@@ -216,7 +216,7 @@ namespace BrataVik.OutlookPlugin
             // held since the last edit.
             this._ci = this._config.LoadConfig();
 
-            List<String> _s = new List<String>();
+            List<String> _fieldNames = new List<String>();
 
             if (_selectedItems.Count == 1)
             {
@@ -226,9 +226,9 @@ namespace BrataVik.OutlookPlugin
                 // index 2 swaps with 3.
                 if (_index >= 0 && _index < this.SelectedFieldsListBox.Items.Count - 1)
                 {
-                    object _obj = this.SelectedFieldsListBox.Items[_index + 1];
+                    object _swapped = this.SelectedFieldsListBox.Items[_index + 1];
                     this.SelectedFieldsListBox.Items[_index + 1] = this.SelectedFieldsListBox.Items[_index];
-                    this.SelectedFieldsListBox.Items[_index] = _obj;
+                    this.SelectedFieldsListBox.Items[_index] = _swapped;
                     // Selection follows the moved item, so repeated clicks keep moving the same
                     // field.
                     this.SelectedFieldsListBox.SelectedItem = this.SelectedFieldsListBox.Items[_index + 1];
@@ -239,10 +239,10 @@ namespace BrataVik.OutlookPlugin
             // what is shown, whatever happened above.
             foreach (object o in this.SelectedFieldsListBox.Items)
             {
-                _s.Add(o.ToString());
+                _fieldNames.Add(o.ToString());
             }
 
-            this._ci.SelectedContactField = _s;
+            this._ci.SelectedContactField = _fieldNames;
 
             this._config.SaveConfig(this._ci);
         }
@@ -253,7 +253,7 @@ namespace BrataVik.OutlookPlugin
 
             this._ci = this._config.LoadConfig();
 
-            List<String> _s = new List<String>();
+            List<String> _fieldNames = new List<String>();
 
             if (_selectedItems.Count == 1)
             {
@@ -261,19 +261,19 @@ namespace BrataVik.OutlookPlugin
                 if (this.SelectedFieldsListBox.SelectedIndex > 0)
                 {
                     int _index = this.SelectedFieldsListBox.SelectedIndex;
-                    object _obj = this.SelectedFieldsListBox.Items[_index - 1];
+                    object _swapped = this.SelectedFieldsListBox.Items[_index - 1];
                     this.SelectedFieldsListBox.Items[_index - 1] = this.SelectedFieldsListBox.Items[_index];
-                    this.SelectedFieldsListBox.Items[_index] = _obj;
+                    this.SelectedFieldsListBox.Items[_index] = _swapped;
                     this.SelectedFieldsListBox.SelectedItem = this.SelectedFieldsListBox.Items[_index - 1];
                 }
             }
 
             foreach (object o in this.SelectedFieldsListBox.Items)
             {
-                _s.Add(o.ToString());
+                _fieldNames.Add(o.ToString());
             }
 
-            this._ci.SelectedContactField = _s;
+            this._ci.SelectedContactField = _fieldNames;
 
             this._config.SaveConfig(this._ci);
         }
