@@ -128,34 +128,34 @@ namespace BrataVik.OutlookPlugin
             }
 
             // Save to map
-            var f = new ContactFieldMap();
-            f.Company = GetMappedField(Resources.address_workHomeOther_CompanyName);
-            f.IMAddress = GetMappedField(Resources.localImAddress);
-            f.Department = GetMappedField(Resources.localDepartment);
-            f.Birthday = GetMappedField(Resources.localBirthday);
-            f.Website = GetMappedField(Resources.Web);
-            f.PrimaryPhone = GetMappedField(Resources.address_workHomeOther_DPhone);
-            f.HomePhone = GetMappedField(Resources.address_workHomeOther_Phone);
-            f.MobilePhone = GetMappedField(Resources.address_workHomeOther_Mobile);
-            f.FaxPhone = GetMappedField(Resources.address_workHomeOther_Fax);
-            f.OtherPhone = GetMappedField(Resources.address_workHomeOther_OtherPhone);
-            f.Email1 = GetMappedField(Resources.localEmailAddress);
-            f.Email2 = GetMappedField(Resources.address_workHomeOther_Email2);
-            f.Email3 = GetMappedField(Resources.address_workHomeOther_Email3);
-            f.BusAddress = GetMappedField(Resources.localAddress1);
-            f.HomeAddress = GetMappedField(Resources.localAddress2);
-            f.OtherAddress = GetMappedField(Resources.address_workHomeOther_Street);
-            f.BusCity = GetMappedField(Resources.localAddress1_City);
-            f.HomeCity = GetMappedField(Resources.localAddress2_City);
-            f.OtherCity = GetMappedField(Resources.address_workHomeOther_City);
-            f.BusProvince = GetMappedField(Resources.localAddress1_State);
-            f.HomeProvince = GetMappedField(Resources.localAddress2_State);
-            f.OtherProvince = GetMappedField(Resources.address_workHomeOther_State);
-            f.BusPostalCode = GetMappedField(Resources.localAddress1_PostalCode);
-            f.HomePostalCode = GetMappedField(Resources.localAddress2_PostalCode);
-            // From here on Map refers to f, so these remaining assignments land on the same new
+            var newMap = new ContactFieldMap();
+            newMap.Company = GetMappedField(Resources.address_workHomeOther_CompanyName);
+            newMap.IMAddress = GetMappedField(Resources.localImAddress);
+            newMap.Department = GetMappedField(Resources.localDepartment);
+            newMap.Birthday = GetMappedField(Resources.localBirthday);
+            newMap.Website = GetMappedField(Resources.Web);
+            newMap.PrimaryPhone = GetMappedField(Resources.address_workHomeOther_DPhone);
+            newMap.HomePhone = GetMappedField(Resources.address_workHomeOther_Phone);
+            newMap.MobilePhone = GetMappedField(Resources.address_workHomeOther_Mobile);
+            newMap.FaxPhone = GetMappedField(Resources.address_workHomeOther_Fax);
+            newMap.OtherPhone = GetMappedField(Resources.address_workHomeOther_OtherPhone);
+            newMap.Email1 = GetMappedField(Resources.localEmailAddress);
+            newMap.Email2 = GetMappedField(Resources.address_workHomeOther_Email2);
+            newMap.Email3 = GetMappedField(Resources.address_workHomeOther_Email3);
+            newMap.BusAddress = GetMappedField(Resources.localAddress1);
+            newMap.HomeAddress = GetMappedField(Resources.localAddress2);
+            newMap.OtherAddress = GetMappedField(Resources.address_workHomeOther_Street);
+            newMap.BusCity = GetMappedField(Resources.localAddress1_City);
+            newMap.HomeCity = GetMappedField(Resources.localAddress2_City);
+            newMap.OtherCity = GetMappedField(Resources.address_workHomeOther_City);
+            newMap.BusProvince = GetMappedField(Resources.localAddress1_State);
+            newMap.HomeProvince = GetMappedField(Resources.localAddress2_State);
+            newMap.OtherProvince = GetMappedField(Resources.address_workHomeOther_State);
+            newMap.BusPostalCode = GetMappedField(Resources.localAddress1_PostalCode);
+            newMap.HomePostalCode = GetMappedField(Resources.localAddress2_PostalCode);
+            // From here on Map refers to newMap, so these remaining assignments land on the same new
             // object.
-            Map = f;
+            Map = newMap;
             Map.OtherPostalCode = GetMappedField(Resources.address_workHomeOther_PostalCode);
             Map.BusCountry = GetMappedField(Resources.localAddress1_Country);
             Map.HomeCountry = GetMappedField(Resources.localAddress2_Country);
