@@ -85,8 +85,8 @@ namespace BrataVik.OutlookPlugin
             this.ActContactFields = _act.GetContactFields();
             // Loaded twice on purpose: _ci is replaced on each edit, while _originalConfig must
             // stay a distinct object that edits do not touch.
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
-            this._originalConfig = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
+            this._originalConfig = this._config.LoadConfig();
 
             if (!String.IsNullOrEmpty(Ribbon1.SKIN_NAME))
                 UserLookAndFeel.Default.SkinName = Ribbon1.SKIN_NAME;
@@ -214,9 +214,9 @@ namespace BrataVik.OutlookPlugin
 
             // Reloaded so the save below starts from what is on disk rather than from the object
             // held since the last edit.
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
-            List<String> _s = new List<String>();
+            List<String> _fieldNames = new List<String>();
 
             if (_selectedItems.Count == 1)
             {
@@ -226,9 +226,9 @@ namespace BrataVik.OutlookPlugin
                 // index 2 swaps with 3.
                 if (_index >= 0 && _index < this.SelectedFieldsListBox.Items.Count - 1)
                 {
-                    object _obj = this.SelectedFieldsListBox.Items[_index + 1];
+                    object _swapped = this.SelectedFieldsListBox.Items[_index + 1];
                     this.SelectedFieldsListBox.Items[_index + 1] = this.SelectedFieldsListBox.Items[_index];
-                    this.SelectedFieldsListBox.Items[_index] = _obj;
+                    this.SelectedFieldsListBox.Items[_index] = _swapped;
                     // Selection follows the moved item, so repeated clicks keep moving the same
                     // field.
                     this.SelectedFieldsListBox.SelectedItem = this.SelectedFieldsListBox.Items[_index + 1];
@@ -239,10 +239,10 @@ namespace BrataVik.OutlookPlugin
             // what is shown, whatever happened above.
             foreach (object o in this.SelectedFieldsListBox.Items)
             {
-                _s.Add(o.ToString());
+                _fieldNames.Add(o.ToString());
             }
 
-            this._ci.SelectedContactField = _s;
+            this._ci.SelectedContactField = _fieldNames;
 
             this._config.SaveConfig(this._ci);
         }
@@ -251,9 +251,9 @@ namespace BrataVik.OutlookPlugin
         {
             ListBox.SelectedObjectCollection _selectedItems = this.SelectedFieldsListBox.SelectedItems;
 
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
-            List<String> _s = new List<String>();
+            List<String> _fieldNames = new List<String>();
 
             if (_selectedItems.Count == 1)
             {
@@ -261,19 +261,19 @@ namespace BrataVik.OutlookPlugin
                 if (this.SelectedFieldsListBox.SelectedIndex > 0)
                 {
                     int _index = this.SelectedFieldsListBox.SelectedIndex;
-                    object _obj = this.SelectedFieldsListBox.Items[_index - 1];
+                    object _swapped = this.SelectedFieldsListBox.Items[_index - 1];
                     this.SelectedFieldsListBox.Items[_index - 1] = this.SelectedFieldsListBox.Items[_index];
-                    this.SelectedFieldsListBox.Items[_index] = _obj;
+                    this.SelectedFieldsListBox.Items[_index] = _swapped;
                     this.SelectedFieldsListBox.SelectedItem = this.SelectedFieldsListBox.Items[_index - 1];
                 }
             }
 
             foreach (object o in this.SelectedFieldsListBox.Items)
             {
-                _s.Add(o.ToString());
+                _fieldNames.Add(o.ToString());
             }
 
-            this._ci.SelectedContactField = _s;
+            this._ci.SelectedContactField = _fieldNames;
 
             this._config.SaveConfig(this._ci);
         }
@@ -301,7 +301,7 @@ namespace BrataVik.OutlookPlugin
 
         private void AddSelectedFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -341,7 +341,7 @@ namespace BrataVik.OutlookPlugin
 
         private void RemoveSelectedFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -374,7 +374,7 @@ namespace BrataVik.OutlookPlugin
 
         private void AddAllFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -401,7 +401,7 @@ namespace BrataVik.OutlookPlugin
 
         private void RemoveAllFields()
         {
-            this._ci = (ConfigurationItem)this._config.LoadConfig();
+            this._ci = this._config.LoadConfig();
 
             List<String> _selected = new List<String>();
             List<String> _original = new List<String>();
@@ -436,7 +436,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetLocalizedString(int id)
         {
-            return (string)Localization.ResourceLookup.GetString(id);
+            return Localization.ResourceLookup.GetString(id);
         }
 
         protected override void Dispose(bool disposing)

@@ -36,7 +36,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <summary>
 		/// Methode om alle afspraken uit de standaardagenda van Outlook te verwijderen
 		/// </summary>
-		private void SyncCalendarItems()
+		private void ClearCalendarItems()
 		{
 			Outlook.NameSpace outlookNS = null;
 			Outlook.MAPIFolder outlookFolder = null;
@@ -107,7 +107,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// <summary>
 		/// Methode om alle contactpersonen uit de standaardmap van Outlook te verwijderen
 		/// </summary>
-		private void SyncContacts()
+		private void ClearContacts()
 		{
 			Outlook.NameSpace outlookNS = null;
 			Outlook.MAPIFolder outlookFolder = null;
@@ -180,11 +180,11 @@ namespace BrataVik.OutlookAddin.Forms
 		}
 
 		/// <summary>
-		/// Gebeurtenishandler Load van het formulier
+		/// Gebeurtenishandler Click van de sluitknop
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnFormLoad(object sender, EventArgs e)
+		private void OnCloseButtonClick(object sender, EventArgs e)
 		{
 			Activate();
 		}
@@ -216,7 +216,7 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnStartSyncClick(object sender, EventArgs e)
+		private void OnClearContactsClick(object sender, EventArgs e)
 		{
 			// The second button, No, is the default, so pressing Enter does not start the bulk
 			// deletion.
@@ -227,23 +227,23 @@ namespace BrataVik.OutlookAddin.Forms
 			}
 
 			cancellationTokenSource = new CancellationTokenSource();
-			Task syncTask = new Task(SyncContacts, cancellationTokenSource.Token,
+			Task clearTask = new Task(ClearContacts, cancellationTokenSource.Token,
 				TaskCreationOptions.RunContinuationsAsynchronously);
 			// The continuation is attached before Start and bound to the UI synchronization
-			// context. This is captured here on the UI thread, so OnSyncTaskCompleted can touch
+			// context. This is captured here on the UI thread, so OnClearContactsCompleted can touch
 			// controls and show message boxes.
-			syncTask.ContinueWith(OnSyncTaskCompleted, TaskScheduler.FromCurrentSynchronizationContext());
+			clearTask.ContinueWith(OnClearContactsCompleted, TaskScheduler.FromCurrentSynchronizationContext());
 			// The UI is switched to its busy state before the task starts, so the task can never
 			// finish before the form enters that state.
-			BeginSyncUi();
-			syncTask.Start();
+			BeginClearUi();
+			clearTask.Start();
 		}
 
 		/// <summary>
 		/// Wordt uitgevoerd nadat de synchronisatietaak is beëindigd
 		/// </summary>
 		/// <param name="task">Beëindigde synchronisatietaak</param>
-		private void OnSyncTaskCompleted(Task task)
+		private void OnClearContactsCompleted(Task task)
 		{
 			if (task.IsFaulted)
 			{
@@ -266,7 +266,7 @@ namespace BrataVik.OutlookAddin.Forms
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 
-			EndSyncUi();
+			EndClearUi();
 		}
 
 		/// <summary>
@@ -300,12 +300,12 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnSyncNowClick(object sender, EventArgs e)
+		private void OnContactSyncNowClick(object sender, EventArgs e)
 		{
 			// Index 1 means ACT to Outlook and 2 both ways. Any other index, including 0 and -1,
 			// opens the dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								dateRangeCombo.SelectedIndex == 1 ? SyncType.ContactSyncActToOutlook : dateRangeCombo.SelectedIndex == 2 ? SyncType.TwoWayContactSync : SyncType.ContactSyncOutlookToAct,
+								contactDirectionCombo.SelectedIndex == SyncSettings.ActToOutlook ? SyncType.ContactSyncActToOutlook : contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections ? SyncType.TwoWayContactSync : SyncType.ContactSyncOutlookToAct,
 								config.ContactSyncSettings.SyncNewRecordsOnly);
 
 			// The dialog is disposed in finally, so its handle is freed even when setting options
@@ -332,14 +332,14 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnScheduleSyncClick(object sender, EventArgs e)
+		private void OnActivitySyncNowClick(object sender, EventArgs e)
 		{
 			DateTime dateFrom = config.ActivitySyncSettings.GetPastActivityDate();
 			DateTime dateTo = config.ActivitySyncSettings.GetFutureActivityDate();
 			// Index 1 means ACT to Outlook and 2 both ways. Any other index opens the calendar
 			// dialog in the Outlook to ACT direction.
 			SyncNowForm frmSync = new SyncNowForm(
-								calendarCombo.SelectedIndex == 1 ? SyncType.ActivitySyncActToOutlook : calendarCombo.SelectedIndex == 2 ? SyncType.TwoWayActivitySync : SyncType.ActivitySyncOutlookToAct,
+								calendarCombo.SelectedIndex == SyncSettings.ActToOutlook ? SyncType.ActivitySyncActToOutlook : calendarCombo.SelectedIndex == SyncSettings.BothDirections ? SyncType.TwoWayActivitySync : SyncType.ActivitySyncOutlookToAct,
 								config.ActivitySyncSettings.SyncNewRecordsOnly);
 
 			try
@@ -363,11 +363,11 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnValidateSettings(object sender, EventArgs e)
+		private void OnCalendarDirectionChanged(object sender, EventArgs e)
 		{
 			// GetLoaded keeps this warning from firing while the form is still filling its
 			// controls. Index 2 is the calendar direction choice that gets the warning.
-			if (calendarCombo.SelectedIndex == 2 && GetLoaded())
+			if (calendarCombo.SelectedIndex == SyncSettings.BothDirections && GetLoaded())
 			{
 				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Calendar_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -379,11 +379,11 @@ namespace BrataVik.OutlookAddin.Forms
 		/// </summary>
 		/// <param name="sender">Activeert gebeurteniseigenaar</param>
 		/// <param name="e">Gebeurtenisargumenten activeren</param>
-		private void OnSelectedIndexChanged(object sender, EventArgs e)
+		private void OnContactDirectionChanged(object sender, EventArgs e)
 		{
 			// The warning for index 2 is shown only once loading has finished, so setting stored
 			// values does not trigger it.
-			if (dateRangeCombo.SelectedIndex == 2 && GetLoaded())
+			if (contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections && GetLoaded())
 			{
 				MessageBox.Show(LangStrings.SyncSettingsForm_cbSyncDirection_SelectedIndexChanged_You_have_selected_2_way_sync__To_ensure_BrataVik_does_not_create_duplicates__please_ensure_either_Act__or_Outlook_Contacts_list_is_cleared_prior_to_the_first_sync_, InterfaceDictionary.GetDictionary(38),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -391,7 +391,7 @@ namespace BrataVik.OutlookAddin.Forms
 
 			// Indices 1 and 2 show tab 1 (the Act! group). Every other index, including 0 and -1
 			// with no selection, shows tab 0.
-			if (dateRangeCombo.SelectedIndex == 1 || dateRangeCombo.SelectedIndex == 2)
+			if (contactDirectionCombo.SelectedIndex == SyncSettings.ActToOutlook || contactDirectionCombo.SelectedIndex == SyncSettings.BothDirections)
 			{
 				settingsTabs.SelectedTabPageIndex = 1;
 			}

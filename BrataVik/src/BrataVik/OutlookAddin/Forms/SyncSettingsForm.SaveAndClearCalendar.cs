@@ -54,31 +54,31 @@ namespace BrataVik.OutlookAddin.Forms
 							   };
 
 			calendarCombo.Properties.Items.AddRange( modeOptions );
-			calendarCombo.SelectedIndex = 0;
-			dateRangeCombo.Properties.Items.AddRange( modeOptions );
-			dateRangeCombo.SelectedIndex = 0;
+			calendarCombo.SelectedIndex = SyncSettings.OutlookToAct;
+			contactDirectionCombo.Properties.Items.AddRange( modeOptions );
+			contactDirectionCombo.SelectedIndex = SyncSettings.OutlookToAct;
 
-			calendarCombo2.Properties.Items.AddRange( rangeOptions );
+			activityIntervalCombo.Properties.Items.AddRange( rangeOptions );
 			// Index 1 selects the second entry; this relies on the lists above holding at least
 			// two items.
-			calendarCombo2.SelectedIndex = 1;
-			languageCombo.Properties.Items.AddRange( rangeOptions );
-			languageCombo.SelectedIndex = 1;
+			activityIntervalCombo.SelectedIndex = 1;
+			contactIntervalCombo.Properties.Items.AddRange( rangeOptions );
+			contactIntervalCombo.SelectedIndex = 1;
 
-			logCombo.Properties.Items.AddRange( intervalOptions );
-			logCombo.SelectedIndex = 1;
-			intervalCombo.Properties.Items.AddRange( intervalOptions );
-			intervalCombo.SelectedIndex = 1;
+			pastDaysCombo.Properties.Items.AddRange( intervalOptions );
+			pastDaysCombo.SelectedIndex = 1;
+			futureDaysCombo.Properties.Items.AddRange( intervalOptions );
+			futureDaysCombo.SelectedIndex = 1;
 		}
 
 		private void SaveSettingsClick( object sender, EventArgs e )
 		{
 			try
 			{
-                // A mailbox is required only when the second tab is open. Returning here keeps the
+                // A group is required only when the second tab is open. Returning here keeps the
                 // dialog open, saves nothing and leaves DialogResult unchanged.
                 if (settingsTabs.SelectedTabPageIndex == 1
-                    && string.IsNullOrEmpty(mailboxCombo.EditValue as string))
+                    && string.IsNullOrEmpty(groupCombo.EditValue as string))
                 {
                     MessageBox.Show(LangStrings.SyncSettingsForm_btnSave_Click_Please_select_a_valid_Act__Group_before_saving_,
                         InterfaceDictionary.GetDictionary(38),
@@ -96,17 +96,17 @@ namespace BrataVik.OutlookAddin.Forms
 				// The direction is stored as its list index, the interval and the date ranges as
 				// the minutes and days their entries name.
 				configuration.ActivitySyncSettings.SyncDirection = calendarCombo.SelectedIndex;
-				configuration.ActivitySyncSettings.SyncIntervalMinutes = IntervalMinutes[calendarCombo2.SelectedIndex];
-				configuration.ActivitySyncSettings.FutureDays = RangeDays[intervalCombo.SelectedIndex];
-				configuration.ActivitySyncSettings.PastDays = RangeDays[logCombo.SelectedIndex];
-				configuration.ActivitySyncSettings.SyncNewRecordsOnly = autoStartCheck.Checked;
+				configuration.ActivitySyncSettings.SyncIntervalMinutes = IntervalMinutes[activityIntervalCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.FutureDays = RangeDays[futureDaysCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.PastDays = RangeDays[pastDaysCombo.SelectedIndex];
+				configuration.ActivitySyncSettings.SyncNewRecordsOnly = activityNewRecordsOnlyCheck.Checked;
 
 				// CONTACTS
-				configuration.ContactSyncSettings.Enabled = confirmCheck.Checked;
-				configuration.ContactSyncSettings.SyncDirection = dateRangeCombo.SelectedIndex;
-				configuration.ContactSyncSettings.SyncIntervalMinutes = IntervalMinutes[languageCombo.SelectedIndex];
-				configuration.ContactSyncSettings.SyncNewRecordsOnly = includeArchivedCheck.Checked;
-				configuration.ContactSyncSettings.GroupName = mailboxCombo.EditValue as string;
+				configuration.ContactSyncSettings.Enabled = contactEnableSyncCheck.Checked;
+				configuration.ContactSyncSettings.SyncDirection = contactDirectionCombo.SelectedIndex;
+				configuration.ContactSyncSettings.SyncIntervalMinutes = IntervalMinutes[contactIntervalCombo.SelectedIndex];
+				configuration.ContactSyncSettings.SyncNewRecordsOnly = contactNewRecordsOnlyCheck.Checked;
+				configuration.ContactSyncSettings.GroupName = groupCombo.EditValue as string;
 
 				configManager.SaveConfig(configuration);
 
@@ -126,7 +126,7 @@ namespace BrataVik.OutlookAddin.Forms
 			}
         }
 
-		private void btnSync_Click( object sender, EventArgs e)
+		private void OnClearCalendarClick( object sender, EventArgs e)
 		{
             // No is the default button, so pressing Enter does not start a sync.
             if (MessageBox.Show(LangStrings.SyncSettingsForm_btnClearCalendar_Click_Do_you_really_wish_to_delete_all_Calendar_entries_in_Outlook_,
@@ -140,38 +140,38 @@ namespace BrataVik.OutlookAddin.Forms
             cancellationTokenSource = new CancellationTokenSource();
 
             // The task is created cold. If the token is cancelled before it runs, it ends as
-            // Canceled without calling SyncCalendarItems.
-            Task syncTask = new Task(SyncCalendarItems, cancellationTokenSource.Token);
+            // Canceled without calling ClearCalendarItems.
+            Task clearTask = new Task(ClearCalendarItems, cancellationTokenSource.Token);
             // The scheduler is captured here on the UI thread, so the continuation may touch
             // controls. The continuation runs whether the task succeeds, faults or is cancelled.
-            syncTask.ContinueWith(OnSyncCompleted, TaskScheduler.FromCurrentSynchronizationContext());
+            clearTask.ContinueWith(OnClearCalendarCompleted, TaskScheduler.FromCurrentSynchronizationContext());
 
             // The UI is locked before Start so the buttons cannot launch a second sync while this
             // one runs.
-            BeginSyncUi();
-            syncTask.Start();
+            BeginClearUi();
+            clearTask.Start();
 		}
 
-        private void BeginSyncUi()
+        private void BeginClearUi()
         {
             bottomPanel.Enabled = false;
             loadingPanel.Visible = true;
-            refreshButton.Visible = true;
+            cancelClearButton.Visible = true;
             progressTimer.Start();
         }
 
-        private void EndSyncUi()
+        private void EndClearUi()
         {
             bottomPanel.Enabled = true;
             loadingPanel.Visible = false;
-            refreshButton.Visible = false;
+            cancelClearButton.Visible = false;
             progressTimer.Stop();
         }
 
 		/// <summary>
 		/// Runs on the UI thread through the continuation scheduler.
 		/// </summary>
-		private void OnSyncCompleted(Task task)
+		private void OnClearCalendarCompleted(Task task)
 		{
             if (task.IsFaulted)
             {
@@ -203,7 +203,7 @@ namespace BrataVik.OutlookAddin.Forms
 
             // Runs after the message boxes, so the panel stays disabled until the user dismisses
             // them.
-            EndSyncUi();
+            EndClearUi();
 		}
     }
 }
