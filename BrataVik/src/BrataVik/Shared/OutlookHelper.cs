@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Outlook;
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -9,7 +8,6 @@ namespace BrataVik.Shared
 {
     public static class OutlookHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ReleaseComObject(object o)
         {
             try {
@@ -20,7 +18,6 @@ namespace BrataVik.Shared
             catch {
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetAccountAddress(Account ac) {
             AddressEntry currentUser = null;
             string smtpAddress;
@@ -69,7 +66,6 @@ namespace BrataVik.Shared
             }
             return smtpAddress;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ChangeMailIcon(MailItem mailitem) {
             PropertyAccessor PA = mailitem.PropertyAccessor;
             try {
@@ -96,7 +92,6 @@ namespace BrataVik.Shared
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSMTPAddressFromRecipient(Recipient r) {
             string result2;
             try {
@@ -120,7 +115,6 @@ namespace BrataVik.Shared
             }
             return result2;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSMTPAddress(MailItem mail) {
             string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
             // Non-Exchange senders already carry an SMTP address.
@@ -145,7 +139,6 @@ namespace BrataVik.Shared
             // not caught here.
             return sender.PropertyAccessor.GetProperty(PR_SMTP_ADDRESS) as string;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetMyEmailAddresses(Microsoft.Office.Interop.Outlook.Application app) {
             var result = new List<string>();
 
@@ -162,7 +155,6 @@ namespace BrataVik.Shared
 
             return result;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SaveHistoryId(MailItem mailItem, Guid id) {
             // An empty id means there is no history entry, so nothing is written and the mail is
             // not saved.
@@ -173,7 +165,6 @@ namespace BrataVik.Shared
             mailItem.UserProperties.Add("rp_HistoryID", OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = id.ToString();
             mailItem.Save();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<string> GetRecipients(MailItem mail) {
             List<string> recepients = new List<string>();
             foreach (Recipient recipient in mail.Recipients) {

@@ -14,7 +14,6 @@ namespace BrataVik.Shared
 
   public sealed partial class SyncEngine
   {
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
     {
       ActivityTemplate activity = null;
@@ -148,7 +147,6 @@ namespace BrataVik.Shared
       return activity.ID;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private ContactList GetContacts(string email)
     {
       if (string.IsNullOrEmpty(email))
@@ -169,7 +167,6 @@ namespace BrataVik.Shared
       return mActFramework.Lookups.LookupContactsReplace(criteria.ToArray(), true, true).GetContacts(new SortCriteria[0]);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ActivitySyncActToOutlook(DateTime fromDate, DateTime toDate, string activityType, bool syncNewOnly, CancellationToken ct, Action<int> progressCallback)
     {
       mLogger.Log("-----------------------------------------" + Environment.NewLine +

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Linq;
 using Microsoft.Office.Interop.Outlook;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.Shared
 {
@@ -21,7 +20,6 @@ namespace BrataVik.Shared
         /// </summary>
         /// <param name="token"></param>
         /// <param name="progressCallback"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ContactSyncActToOutlook(DateTime originalLastSync, string groupName, bool syncNew, ContactFieldMap map, HashSet<string> fieldsToDupeCheck, string overwriteAction, CancellationToken token, Action<int> progressCallback)
         {
             mLogger.Log(null);
@@ -168,7 +166,6 @@ namespace BrataVik.Shared
         /// <param name="lastSyncTime"></param>
         /// <param name="token"></param>
         /// <param name="progressCallback"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ContactSyncOutlookToAct(DateTime lastSyncTime, bool syncNew, ContactFieldMap map, HashSet<string> fieldsToDupeCheck, string overwriteAction, CancellationToken token, Action<int> progressCallback)
         {
 
@@ -240,7 +237,6 @@ namespace BrataVik.Shared
         /// </summary>
         /// <param name="contact">The ContactItem (a windows COM object conrtol) representing an individual contact in Outlook</param>
         /// <param name="syncNewOnly">Determines if primary Sync should be performed or if just New/UID should be updated</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendContactItemToAct(ContactItem contact, bool syncNewOnly, ContactFieldMap map, HashSet<string> fieldsToDupeCheck, string overwriteAction)
         {
             //All of your syncing happens here
@@ -358,7 +354,6 @@ namespace BrataVik.Shared
         /// Returns null when the Outlook item carries no stored ID or the stored ID no longer
         /// resolves to an Act contact, so callers can fall back to the duplicate check.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private HashSet<Guid> GetContactLinkedToOutlookContactID(ContactItem contact)
         {
             object fldValue = null;
@@ -394,7 +389,6 @@ namespace BrataVik.Shared
         /// Saves the new contact with Update before reading its ID, and returns that ID as a
         /// one-element set. This lets it stand in for the matched-contact sets used elsewhere.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> CreateEmptyContact(string fullName)
         {
             mLogger.Log(null + fullName);
@@ -409,7 +403,6 @@ namespace BrataVik.Shared
         /// it. Each linked record, or the contact itself for a company, is then marked as modified
         /// so the next sync picks it up.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LinkContactToRecords(Act.Framework.Contacts.Contact contact, object records, Act.Framework.RecordType recordType)
         {
             // A null records argument means there is nothing to link, and the method returns

@@ -4,7 +4,6 @@ namespace BrataVik.Shared
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
-    using System.Runtime.CompilerServices;
 
     using Act.Framework;
     using Act.Framework.Contacts;
@@ -26,7 +25,7 @@ namespace BrataVik.Shared
         /// <param name="field">The field.</param>
         /// <param name="entity">The entity.</param>
         /// <param name="updateType">The update type.</param>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         private void UpdateEntity(string value, MutableEntityFieldDescriptor field, MutableEntity entity, UpdateType updateType)
         {
             // Unmapped fields, and names that do not resolve to a descriptor, arrive as null and
@@ -195,7 +194,7 @@ namespace BrataVik.Shared
         /// <returns>
         /// An ID
         /// </returns>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         public Guid UpdateContact(HashSet<Guid> lstConID, ContactFieldMap contactMap, ContactFieldObject contactData, UpdateType updateType, List<object> Company, List<object> GroupList, List<object> OppList)
         {
             ContactList contacts;
@@ -270,7 +269,6 @@ namespace BrataVik.Shared
         /// </summary>
         /// <param name="fieldName">Name of the field.</param>
         /// <returns>The field descriptor</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private ContactFieldDescriptor GetMapContactFieldDescriptor(string fieldName)
         {
             // A null or empty name yields null, which UpdateEntity treats as "skip this field".
@@ -303,7 +301,7 @@ namespace BrataVik.Shared
         /// <param name="fieldsToDupeCheck">The fields to dupe check.</param>
         /// <param name="contactData">The contact data.</param>
         /// <returns>Founded items</returns>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         public HashSet<Guid> FindDuplicateContact(ContactFieldMap map, HashSet<string> fieldsToDupeCheck, ContactFieldObject contactData)
         {
             // With no fields to check, an empty set is returned rather than null.
@@ -541,7 +539,6 @@ namespace BrataVik.Shared
         /// <summary>
         /// Initializes the <see cref="SyncEngine" /> class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static SyncEngine()
         {
             // The static constructor runs once per AppDomain. It creates the shared log and leaves

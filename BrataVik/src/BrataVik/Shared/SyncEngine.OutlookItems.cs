@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using DevExpress.XtraRichEdit;
 using Act.Framework;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -13,7 +12,6 @@ namespace BrataVik.Shared
 {
    public sealed partial class SyncEngine
    {
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public void SendActivityToOutlook(Activity activity, bool syncNewOnly)
       {
          AppointmentItem item = null;
@@ -123,7 +121,6 @@ namespace BrataVik.Shared
          OutlookHelper.ReleaseComObject(item);
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       static string ConvertHtmlToRtf(object html)
       {
          RichEditControl rtf = null;
@@ -149,7 +146,6 @@ namespace BrataVik.Shared
          return result;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)] 
       private void SetRtfBody(AppointmentItem item, string html)
       {
          // RTFBody takes a byte array; the converted RTF string is encoded as ANSI before
@@ -169,7 +165,6 @@ namespace BrataVik.Shared
       ///    null if it fails, else the activity in outlook by identifier.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public AppointmentItem GetActivityInOutlookById(Guid id)
       {
          try
@@ -220,7 +215,6 @@ namespace BrataVik.Shared
       ///    The activity folder.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private Folder GetActivityFolder(Folder folder, string name)
       {
          try
@@ -235,7 +229,6 @@ namespace BrataVik.Shared
          }
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private MailItem FindActivityMailInFolders(Folder folder, string id)
       {
          try
@@ -263,7 +256,6 @@ namespace BrataVik.Shared
          return null;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private MailItem GetActivityMailInOutlook(Folder folder, string id)
       {
          Items items = null;
@@ -294,7 +286,6 @@ namespace BrataVik.Shared
          return null;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public bool IsAfterEditDate(Contact x, ContactFieldDescriptor fdEditDate, DateTime originalLastSync)
       {
          // Assumes the field value is a non-null DateTime; the cast throws otherwise.
@@ -309,7 +300,6 @@ namespace BrataVik.Shared
       /// <param name="fieldName">   The name. </param>
       /// <param name="framework">   The app. </param>
 
-      [MethodImpl(MethodImplOptions.NoInlining)] 
       private string GetContactFieldValue(Contact contact, string fieldName, ActFramework framework)
       {
          // An empty field name gives an empty string, whereas an unknown name or a null value
@@ -337,7 +327,6 @@ namespace BrataVik.Shared
       ///    The contact in outlook by identifier.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public ContactItem GetContactInOutlookById(Guid id)
       {
          NameSpace ns = null;
