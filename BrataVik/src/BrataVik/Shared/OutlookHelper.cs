@@ -93,27 +93,27 @@ namespace BrataVik.Shared
             }
         }
         public static string GetSMTPAddressFromRecipient(Recipient r) {
-            string result2;
+            string smtpAddress;
             try {
                 // Throws when the property is absent, which moves on to the Address fallbacks.
-                result2 = r.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
+                smtpAddress = r.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
             }
             catch {
                 try {
                     if (r.Address == null) {
-                        result2 = r.AddressEntry.Address;
+                        smtpAddress = r.AddressEntry.Address;
                     }
                     else {
-                        result2 = r.Address;
+                        smtpAddress = r.Address;
                     }
                 }
                 catch {
                     // Returns an empty string rather than throwing, so GetRecipients always gets
                     // one entry per recipient.
-                    result2 = "";
+                    smtpAddress = "";
                 }
             }
-            return result2;
+            return smtpAddress;
         }
         public static string GetSMTPAddress(MailItem mail) {
             string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";

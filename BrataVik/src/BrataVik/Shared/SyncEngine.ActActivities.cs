@@ -22,32 +22,32 @@ namespace BrataVik.Shared
         var existingActivity = mActFramework.Activities.GetActivityListFromIDs(new Guid[] { activityId });
         if (existingActivity != null && existingActivity.Count > 0)
         {
-          var a1 = (Activity)existingActivity[0];
+          var existing = (Activity)existingActivity[0];
           // The activity was changed more recently in Act, keep it as it is
-          if (a1.EditDate > a.ModifiedDate)
+          if (existing.EditDate > a.ModifiedDate)
           {
             mLogger.Log(a.Regarding + ": the activity is newer in Act and is not updated.", LogLevel.WARNING);
-            return a1.ActivityID;
+            return existing.ActivityID;
           }
 
           // Cleared or recurring activities are not edited in place; control falls through and a
           // new activity is created instead, returning a different ID.
-          if (!a1.IsCleared && !a1.IsRecurring)
+          if (!existing.IsCleared && !existing.IsRecurring)
           {
             CalendarDelegateGrantor delegateGrantor = null;
             // A HashSet keeps a contact that matches several recipient addresses from being added
             // twice.
             var existingAttendeeIDs = new HashSet<Guid>();
             delegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
-            a1.CalendarDelegateGrantor = delegateGrantor;
-            a1.StartTime = a.StartTime;
-            a1.EndTime = a.EndTime;
-            a1.IsTimeless = a.IsTimeless;
-            a1.Regarding = a.Regarding;
-            a1.Details = a.Details;
-            a1.Location = a.Location;
+            existing.CalendarDelegateGrantor = delegateGrantor;
+            existing.StartTime = a.StartTime;
+            existing.EndTime = a.EndTime;
+            existing.IsTimeless = a.IsTimeless;
+            existing.Regarding = a.Regarding;
+            existing.Details = a.Details;
+            existing.Location = a.Location;
             // Duration is copied only on update; a new activity gets StartTime and EndTime alone.
-            a1.Duration = a.Duration;
+            existing.Duration = a.Duration;
 
             // Attendees
             foreach (var address in a.Recipients)
@@ -65,18 +65,18 @@ namespace BrataVik.Shared
             // An activity always gets at least one contact: the current user's contact when no
             // recipient address matched a contact.
             if (existingAttendeeIDs.Count == 0)
-              a1.Contacts.Add(mActFramework.CurrentUser.Contact);
+              existing.Contacts.Add(mActFramework.CurrentUser.Contact);
             else
             {
               foreach (var id in existingAttendeeIDs)
-                a1.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+                existing.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
             }
 
-            a1.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
-            a1.IsPrivate = a.IsPrivate;
+            existing.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
+            existing.IsPrivate = a.IsPrivate;
             mLogger.Log("Saving activity.");
-            a1.Update();
-            return a1.ActivityID;
+            existing.Update();
+            return existing.ActivityID;
           }
 
           mLogger.Log("The existing activity cannot be updated, a new activity is created.");

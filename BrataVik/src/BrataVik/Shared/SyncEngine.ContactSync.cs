@@ -379,10 +379,10 @@ namespace BrataVik.Shared
                 return null;
             }
 
-            var cids2 = (from cont in c
+            var foundIds = (from cont in c
                          select cont.ID).ToList();
             // The result is a set, so any ID repeated in the lookup result appears only once.
-            cids.UnionWith(cids2);
+            cids.UnionWith(foundIds);
             return cids;
         }
         /// <summary>
