@@ -19,6 +19,6 @@ namespace BrataVik.Shared
         public void Log(string text) => Norreren.Utilities.Outlook.Logger.GetInstance.Log(text);
 
         public void Log(string text, LogLevel level) =>
-            Norreren.Utilities.Outlook.Logger.GetInstance.Log(text, (Norreren.Utilities.Outlook.LogLevel)(int)level);
+            Norreren.Utilities.Outlook.Logger.GetInstance.Log(text, (Norreren.Utilities.Outlook.LogLevel)level);
     }
 }

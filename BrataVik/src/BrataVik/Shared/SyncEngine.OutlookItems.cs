@@ -150,7 +150,7 @@ namespace BrataVik.Shared
       {
          // RTFBody takes a byte array; the converted RTF string is encoded as ANSI before
          // assignment.
-         byte[] o = (byte[])Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
+         byte[] o = Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
 
          item.RTFBody = o;
       }
@@ -169,16 +169,16 @@ namespace BrataVik.Shared
       {
          try
          {
-            var ns = (NameSpace)OutlookApp.GetNamespace("MAPI");
-            var folder = (MAPIFolder)ns.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
-            var items = (Items)folder.Items;
+            var ns = OutlookApp.GetNamespace("MAPI");
+            var folder = ns.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
+            var items = folder.Items;
 
             // Recurrences are included before Restrict so occurrences of recurring appointments
             // are matched too.
             items.IncludeRecurrences = true;
             string filter = string.Format("[_Outlook_Generated] = \"{0}\"", id);
 
-            Items found = (Items)items.Restrict(filter);
+            Items found = items.Restrict(filter);
 
             if (found != null)
             {
@@ -260,7 +260,7 @@ namespace BrataVik.Shared
       {
          Items items = null;
 
-         items = (Items)folder.Items;
+         items = folder.Items;
          string filter = "[_Outlook_Generated] = '" + id + "'";
 
          try
@@ -335,11 +335,11 @@ namespace BrataVik.Shared
 
          try
          {
-            ns = (NameSpace)OutlookApp.GetNamespace("MAPI");
+            ns = OutlookApp.GetNamespace("MAPI");
 
-            folder = (MAPIFolder)ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
+            folder = ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
 
-            items = (Items)folder.Items;
+            items = folder.Items;
 
             string filter = "[_Outlook_Generated] = '" + id.ToString() + "'";
 

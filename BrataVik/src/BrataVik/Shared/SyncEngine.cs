@@ -62,7 +62,7 @@ namespace BrataVik.Shared
 
     public void Initialize(object actFwk, Outlook.Application outlookApp)
     {
-      mActFramework = (ActFramework)(dynamic)actFwk;
+      mActFramework = (ActFramework)actFwk;
       OutlookApp = outlookApp;
     }
 
