@@ -3,7 +3,6 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using Act.Framework.Activities;
-using Act.Framework.CalendarDelegates;
 using Act.Framework.Contacts;
 using Act.Framework.Database;
 using Act.Framework.Lookups;
@@ -34,12 +33,10 @@ namespace BrataVik.Shared
           // new activity is created instead, returning a different ID.
           if (!existing.IsCleared && !existing.IsRecurring)
           {
-            CalendarDelegateGrantor delegateGrantor = null;
             // A HashSet keeps a contact that matches several recipient addresses from being added
             // twice.
             var existingAttendeeIDs = new HashSet<Guid>();
-            delegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
-            existing.CalendarDelegateGrantor = delegateGrantor;
+            existing.CalendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
             existing.StartTime = a.StartTime;
             existing.EndTime = a.EndTime;
             existing.IsTimeless = a.IsTimeless;
@@ -85,10 +82,8 @@ namespace BrataVik.Shared
 
       // Prepare properties
       activity = mActFramework.Activities.CreateActivityTemplate();
-      CalendarDelegateGrantor calendarDelegateGrantor = null;
       var attendeeIDs = new HashSet<Guid>();
-      calendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
-      activity.CalendarDelegateGrantor = calendarDelegateGrantor;
+      activity.CalendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
       activity.StartTime = a.StartTime;
       activity.EndTime = a.EndTime;
       activity.IsTimeless = a.IsTimeless;

@@ -198,7 +198,6 @@ namespace BrataVik.Shared
         public Guid UpdateContact(HashSet<Guid> lstConID, ContactFieldMap contactMap, ContactFieldObject contactData, UpdateType updateType, List<object> Company, List<object> GroupList, List<object> OppList)
         {
             ContactList contacts;
-            Guid id;
             // A null list is logged, and Guid.Empty is returned as the not-found result.
             if ((contacts = mActFramework.Contacts.GetContactsByID(new SortCriteria[0], lstConID.ToArray())) == null)
             {
@@ -260,8 +259,7 @@ namespace BrataVik.Shared
             this.UpdateEntity(contactData.Department, this.GetMapContactFieldDescriptor(contactMap.Department), contact, updateType);
             this.UpdateEntity(contactData.JobTitle, this.GetMapContactFieldDescriptor(contactMap.JobTitle), contact, updateType);
 
-            id = contact.ID;
-            return id;
+            return contact.ID;
         }
 
         /// <summary>
@@ -277,9 +275,8 @@ namespace BrataVik.Shared
                 return null;
             }
 
-            ContactFieldDescriptor[] conFieldDescrs;
             // The descriptor array is cloned before it is enumerated.
-            foreach (var item in conFieldDescrs = (ContactFieldDescriptor[])mActFramework.Contacts.GetContactFieldDescriptors().Clone())
+            foreach (var item in (ContactFieldDescriptor[])mActFramework.Contacts.GetContactFieldDescriptors().Clone())
             {
                 // The match ignores spaces but is case-sensitive, so "Home Phone" matches
                 // "HomePhone" but not "homephone". The first matching descriptor wins.
@@ -477,10 +474,9 @@ namespace BrataVik.Shared
                         if (value != null && value.ToString() != string.Empty)
                         {
                             var criteriaColumn = mActFramework.Lookups.GetCriteriaColumn(descr);
-                            Criteria criteria = null;
 
                             // All subsequent criteria values have an 'Or' logical operator
-                            criteria = new Criteria(
+                            Criteria criteria = new Criteria(
                                 LogicalOperator.Or,
                                 0,                              // Bracket Opening
                                 0,                              // Bracket Closing

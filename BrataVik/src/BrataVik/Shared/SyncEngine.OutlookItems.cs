@@ -150,9 +150,7 @@ namespace BrataVik.Shared
       {
          // RTFBody takes a byte array; the converted RTF string is encoded as ANSI before
          // assignment.
-         byte[] o = Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
-
-         item.RTFBody = o;
+         item.RTFBody = Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
       }
 
       /// <summary>
@@ -258,9 +256,7 @@ namespace BrataVik.Shared
 
       private MailItem GetActivityMailInOutlook(Folder folder, string id)
       {
-         Items items = null;
-
-         items = folder.Items;
+         Items items = folder.Items;
          string filter = "[_Outlook_Generated] = '" + id + "'";
 
          try
