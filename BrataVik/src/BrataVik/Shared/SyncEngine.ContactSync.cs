@@ -172,12 +172,12 @@ namespace BrataVik.Shared
             mLogger.Log(null);
             try
             {
-                var current = OutlookApp.GetNamespace(null);
-                var outlook = current.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
+                var ns = OutlookApp.GetNamespace(null);
+                var contactsFolder = ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
                 var dts = null + lastSyncTime.ToString((string)null) + null;
                 // Restrict filters the contacts folder by a string built from the last sync time,
                 // so only the matching items are enumerated.
-                Items _contacts = outlook.Items.Restrict(dts);
+                Items _contacts = contactsFolder.Items.Restrict(dts);
                 int progressVal = 0;
 
                 if (_contacts != null)
@@ -221,8 +221,8 @@ namespace BrataVik.Shared
                     }
                     OutlookHelper.ReleaseComObject(_contacts);
                 }
-                OutlookHelper.ReleaseComObject(outlook);
-                OutlookHelper.ReleaseComObject(current);
+                OutlookHelper.ReleaseComObject(contactsFolder);
+                OutlookHelper.ReleaseComObject(ns);
             }
             catch
             {
