@@ -17,7 +17,7 @@ namespace Norreren.Utilities.Outlook
 {
     public sealed class Logger
     {
-        private static string LOG_DIR = "BrataVik";
+        private static string LOG_FILE_PREFIX = "BrataVik";
         private static readonly int LOG_MAX_AGE_IN_DAYS = 14;
 
         private static string log_dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BrataVik";
@@ -54,7 +54,7 @@ namespace Norreren.Utilities.Outlook
                     File.Create(current_log_file).Close();
                     // WriteAllText replaces the empty file, so the header is always its first
                     // line.
-                    File.WriteAllText(current_log_file, "EXCHANGE SERVER OUTLOOK CONNECTIVITY APPLICATION - " + LOG_DIR + "\n");
+                    File.WriteAllText(current_log_file, "EXCHANGE SERVER OUTLOOK CONNECTIVITY APPLICATION - " + LOG_FILE_PREFIX + "\n");
                     // Cleanup runs only when the day's file is first created, so at most once per
                     // new daily file.
                     DeleteOldLogFiles();
@@ -87,7 +87,7 @@ namespace Norreren.Utilities.Outlook
                     // deleted, so other files in the folder are kept.
                     if (creationTime < DateTime.Now - TimeSpan.FromDays(LOG_MAX_AGE_IN_DAYS))
                     {
-                        if (fileName.StartsWith(LOG_DIR + "_", true, new System.Globalization.CultureInfo("en-US")))
+                        if (fileName.StartsWith(LOG_FILE_PREFIX + "_", true, new System.Globalization.CultureInfo("en-US")))
                         {
                             File.Delete(f);
                         }
@@ -109,7 +109,7 @@ namespace Norreren.Utilities.Outlook
                 DateTime now = DateTime.Now;
                 // Month and day are not zero-padded, so file names vary in length and do not sort
                 // by date as plain text.
-                fileName = LOG_DIR + "_" + now.Date.Month + "_" + now.Date.Day + "_" + now.Date.Year + ".txt";
+                fileName = LOG_FILE_PREFIX + "_" + now.Date.Month + "_" + now.Date.Day + "_" + now.Date.Year + ".txt";
             }
             catch (Exception)
             {
