@@ -3,7 +3,6 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using Act.Framework.Activities;
-using Act.Framework.CalendarDelegates;
 using Act.Framework.Contacts;
 using Act.Framework.Database;
 using Act.Framework.Lookups;
@@ -14,7 +13,6 @@ namespace BrataVik.Shared
 
   public sealed partial class SyncEngine
   {
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
     {
       ActivityTemplate activity = null;
@@ -23,32 +21,30 @@ namespace BrataVik.Shared
         var existingActivity = mActFramework.Activities.GetActivityListFromIDs(new Guid[] { activityId });
         if (existingActivity != null && existingActivity.Count > 0)
         {
-          var a1 = (Activity)existingActivity[0];
+          var existing = (Activity)existingActivity[0];
           // The activity was changed more recently in Act, keep it as it is
-          if (a1.EditDate > a.ModifiedDate)
+          if (existing.EditDate > a.ModifiedDate)
           {
             mLogger.Log(a.Regarding + ": the activity is newer in Act and is not updated.", LogLevel.WARNING);
-            return a1.ActivityID;
+            return existing.ActivityID;
           }
 
           // Cleared or recurring activities are not edited in place; control falls through and a
           // new activity is created instead, returning a different ID.
-          if (!a1.IsCleared && !a1.IsRecurring)
+          if (!existing.IsCleared && !existing.IsRecurring)
           {
-            CalendarDelegateGrantor delegateGrantor = null;
             // A HashSet keeps a contact that matches several recipient addresses from being added
             // twice.
             var existingAttendeeIDs = new HashSet<Guid>();
-            delegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
-            a1.CalendarDelegateGrantor = delegateGrantor;
-            a1.StartTime = a.StartTime;
-            a1.EndTime = a.EndTime;
-            a1.IsTimeless = a.IsTimeless;
-            a1.Regarding = a.Regarding;
-            a1.Details = a.Details;
-            a1.Location = a.Location;
+            existing.CalendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
+            existing.StartTime = a.StartTime;
+            existing.EndTime = a.EndTime;
+            existing.IsTimeless = a.IsTimeless;
+            existing.Regarding = a.Regarding;
+            existing.Details = a.Details;
+            existing.Location = a.Location;
             // Duration is copied only on update; a new activity gets StartTime and EndTime alone.
-            a1.Duration = a.Duration;
+            existing.Duration = a.Duration;
 
             // Attendees
             foreach (var address in a.Recipients)
@@ -66,18 +62,18 @@ namespace BrataVik.Shared
             // An activity always gets at least one contact: the current user's contact when no
             // recipient address matched a contact.
             if (existingAttendeeIDs.Count == 0)
-              a1.Contacts.Add(mActFramework.CurrentUser.Contact);
+              existing.Contacts.Add(mActFramework.CurrentUser.Contact);
             else
             {
               foreach (var id in existingAttendeeIDs)
-                a1.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
+                existing.Contacts.Add(mActFramework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { id })[0]);
             }
 
-            a1.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
-            a1.IsPrivate = a.IsPrivate;
+            existing.Priority = mActFramework.Activities.GetActivityPriorities(true).FirstOrDefault(p => p.Name == a.Priority);
+            existing.IsPrivate = a.IsPrivate;
             mLogger.Log("Saving activity.");
-            a1.Update();
-            return a1.ActivityID;
+            existing.Update();
+            return existing.ActivityID;
           }
 
           mLogger.Log("The existing activity cannot be updated, a new activity is created.");
@@ -86,10 +82,8 @@ namespace BrataVik.Shared
 
       // Prepare properties
       activity = mActFramework.Activities.CreateActivityTemplate();
-      CalendarDelegateGrantor calendarDelegateGrantor = null;
       var attendeeIDs = new HashSet<Guid>();
-      calendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
-      activity.CalendarDelegateGrantor = calendarDelegateGrantor;
+      activity.CalendarDelegateGrantor = mActFramework.CalendarDelegates.GetCalendarDelegateGrantor(mActFramework.CurrentUser.ID);
       activity.StartTime = a.StartTime;
       activity.EndTime = a.EndTime;
       activity.IsTimeless = a.IsTimeless;
@@ -148,7 +142,6 @@ namespace BrataVik.Shared
       return activity.ID;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private ContactList GetContacts(string email)
     {
       if (string.IsNullOrEmpty(email))
@@ -169,7 +162,6 @@ namespace BrataVik.Shared
       return mActFramework.Lookups.LookupContactsReplace(criteria.ToArray(), true, true).GetContacts(new SortCriteria[0]);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ActivitySyncActToOutlook(DateTime fromDate, DateTime toDate, string activityType, bool syncNewOnly, CancellationToken ct, Action<int> progressCallback)
     {
       mLogger.Log("-----------------------------------------" + Environment.NewLine +

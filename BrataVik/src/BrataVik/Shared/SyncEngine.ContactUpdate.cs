@@ -4,7 +4,6 @@ namespace BrataVik.Shared
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
-    using System.Runtime.CompilerServices;
 
     using Act.Framework;
     using Act.Framework.Contacts;
@@ -26,7 +25,7 @@ namespace BrataVik.Shared
         /// <param name="field">The field.</param>
         /// <param name="entity">The entity.</param>
         /// <param name="updateType">The update type.</param>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         private void UpdateEntity(string value, MutableEntityFieldDescriptor field, MutableEntity entity, UpdateType updateType)
         {
             // Unmapped fields, and names that do not resolve to a descriptor, arrive as null and
@@ -195,11 +194,10 @@ namespace BrataVik.Shared
         /// <returns>
         /// An ID
         /// </returns>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         public Guid UpdateContact(HashSet<Guid> lstConID, ContactFieldMap contactMap, ContactFieldObject contactData, UpdateType updateType, List<object> Company, List<object> GroupList, List<object> OppList)
         {
             ContactList contacts;
-            Guid id;
             // A null list is logged, and Guid.Empty is returned as the not-found result.
             if ((contacts = mActFramework.Contacts.GetContactsByID(new SortCriteria[0], lstConID.ToArray())) == null)
             {
@@ -261,8 +259,7 @@ namespace BrataVik.Shared
             this.UpdateEntity(contactData.Department, this.GetMapContactFieldDescriptor(contactMap.Department), contact, updateType);
             this.UpdateEntity(contactData.JobTitle, this.GetMapContactFieldDescriptor(contactMap.JobTitle), contact, updateType);
 
-            id = contact.ID;
-            return id;
+            return contact.ID;
         }
 
         /// <summary>
@@ -270,7 +267,6 @@ namespace BrataVik.Shared
         /// </summary>
         /// <param name="fieldName">Name of the field.</param>
         /// <returns>The field descriptor</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private ContactFieldDescriptor GetMapContactFieldDescriptor(string fieldName)
         {
             // A null or empty name yields null, which UpdateEntity treats as "skip this field".
@@ -279,9 +275,8 @@ namespace BrataVik.Shared
                 return null;
             }
 
-            ContactFieldDescriptor[] conFieldDescrs;
             // The descriptor array is cloned before it is enumerated.
-            foreach (var item in conFieldDescrs = (ContactFieldDescriptor[])mActFramework.Contacts.GetContactFieldDescriptors().Clone())
+            foreach (var item in (ContactFieldDescriptor[])mActFramework.Contacts.GetContactFieldDescriptors().Clone())
             {
                 // The match ignores spaces but is case-sensitive, so "Home Phone" matches
                 // "HomePhone" but not "homephone". The first matching descriptor wins.
@@ -303,7 +298,7 @@ namespace BrataVik.Shared
         /// <param name="fieldsToDupeCheck">The fields to dupe check.</param>
         /// <param name="contactData">The contact data.</param>
         /// <returns>Founded items</returns>
-        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), MethodImpl(MethodImplOptions.NoInlining)]
+        [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated."), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Very defensive of null arguments is not always necessary as they are prevalidated.")]
         public HashSet<Guid> FindDuplicateContact(ContactFieldMap map, HashSet<string> fieldsToDupeCheck, ContactFieldObject contactData)
         {
             // With no fields to check, an empty set is returned rather than null.
@@ -479,10 +474,9 @@ namespace BrataVik.Shared
                         if (value != null && value.ToString() != string.Empty)
                         {
                             var criteriaColumn = mActFramework.Lookups.GetCriteriaColumn(descr);
-                            Criteria criteria = null;
 
                             // All subsequent criteria values have an 'Or' logical operator
-                            criteria = new Criteria(
+                            Criteria criteria = new Criteria(
                                 LogicalOperator.Or,
                                 0,                              // Bracket Opening
                                 0,                              // Bracket Closing
@@ -541,7 +535,6 @@ namespace BrataVik.Shared
         /// <summary>
         /// Initializes the <see cref="SyncEngine" /> class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static SyncEngine()
         {
             // The static constructor runs once per AppDomain. It creates the shared log and leaves

@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using DevExpress.XtraRichEdit;
 using Act.Framework;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -13,7 +12,6 @@ namespace BrataVik.Shared
 {
    public sealed partial class SyncEngine
    {
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public void SendActivityToOutlook(Activity activity, bool syncNewOnly)
       {
          AppointmentItem item = null;
@@ -123,7 +121,6 @@ namespace BrataVik.Shared
          OutlookHelper.ReleaseComObject(item);
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       static string ConvertHtmlToRtf(object html)
       {
          RichEditControl rtf = null;
@@ -149,14 +146,11 @@ namespace BrataVik.Shared
          return result;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)] 
       private void SetRtfBody(AppointmentItem item, string html)
       {
          // RTFBody takes a byte array; the converted RTF string is encoded as ANSI before
          // assignment.
-         byte[] o = (byte[])Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
-
-         item.RTFBody = o;
+         item.RTFBody = Encoding.Default.GetBytes(ConvertHtmlToRtf(html));
       }
 
       /// <summary>
@@ -169,21 +163,20 @@ namespace BrataVik.Shared
       ///    null if it fails, else the activity in outlook by identifier.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public AppointmentItem GetActivityInOutlookById(Guid id)
       {
          try
          {
-            var ns = (NameSpace)OutlookApp.GetNamespace("MAPI");
-            var folder = (MAPIFolder)ns.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
-            var items = (Items)folder.Items;
+            var ns = OutlookApp.GetNamespace("MAPI");
+            var folder = ns.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
+            var items = folder.Items;
 
             // Recurrences are included before Restrict so occurrences of recurring appointments
             // are matched too.
             items.IncludeRecurrences = true;
             string filter = string.Format("[_Outlook_Generated] = \"{0}\"", id);
 
-            Items found = (Items)items.Restrict(filter);
+            Items found = items.Restrict(filter);
 
             if (found != null)
             {
@@ -220,7 +213,6 @@ namespace BrataVik.Shared
       ///    The activity folder.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private Folder GetActivityFolder(Folder folder, string name)
       {
          try
@@ -235,7 +227,6 @@ namespace BrataVik.Shared
          }
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private MailItem FindActivityMailInFolders(Folder folder, string id)
       {
          try
@@ -263,12 +254,9 @@ namespace BrataVik.Shared
          return null;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       private MailItem GetActivityMailInOutlook(Folder folder, string id)
       {
-         Items items = null;
-
-         items = (Items)folder.Items;
+         Items items = folder.Items;
          string filter = "[_Outlook_Generated] = '" + id + "'";
 
          try
@@ -294,7 +282,6 @@ namespace BrataVik.Shared
          return null;
       }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public bool IsAfterEditDate(Contact x, ContactFieldDescriptor fdEditDate, DateTime originalLastSync)
       {
          // Assumes the field value is a non-null DateTime; the cast throws otherwise.
@@ -309,7 +296,6 @@ namespace BrataVik.Shared
       /// <param name="fieldName">   The name. </param>
       /// <param name="framework">   The app. </param>
 
-      [MethodImpl(MethodImplOptions.NoInlining)] 
       private string GetContactFieldValue(Contact contact, string fieldName, ActFramework framework)
       {
          // An empty field name gives an empty string, whereas an unknown name or a null value
@@ -337,7 +323,6 @@ namespace BrataVik.Shared
       ///    The contact in outlook by identifier.
       /// </returns>
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
       public ContactItem GetContactInOutlookById(Guid id)
       {
          NameSpace ns = null;
@@ -346,11 +331,11 @@ namespace BrataVik.Shared
 
          try
          {
-            ns = (NameSpace)OutlookApp.GetNamespace("MAPI");
+            ns = OutlookApp.GetNamespace("MAPI");
 
-            folder = (MAPIFolder)ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
+            folder = ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
 
-            items = (Items)folder.Items;
+            items = folder.Items;
 
             string filter = "[_Outlook_Generated] = '" + id.ToString() + "'";
 
