@@ -98,12 +98,12 @@ namespace BrataVik.Server
 
                         Logger.GetInstance.Log("Data received.");
 
-                        var obj = DataProcessor.DeserializeData(response);
+                        var message = DataProcessor.DeserializeData(response);
 
                         client.Close();
                         client = null;
 
-                        ProcessCommand(obj);
+                        ProcessCommand(message);
                     }
                     catch (Exception)
                     {
@@ -116,27 +116,27 @@ namespace BrataVik.Server
             }
         }
 
-        private void ProcessCommand(ActDataObject o)
+        private void ProcessCommand(ActDataObject message)
         {
             try
             {
-                if (o == null) return;
-                if (o.Domain.ToLower() != Environment.UserDomainName.ToLower()) return;
-                if (o.Username.ToLower() != Environment.UserName.ToLower()) return;
+                if (message == null) return;
+                if (message.Domain.ToLower() != Environment.UserDomainName.ToLower()) return;
+                if (message.Username.ToLower() != Environment.UserName.ToLower()) return;
 
-                switch (o.Command)
+                switch (message.Command)
                 {
                     case CommandType.LookupContact:
                         {
                             _actApp.Invoke(new MethodInvoker(() => {
-                                LookupContacts(o.Args);
+                                LookupContacts(message.Args);
                             }));
                         }
                         break;
                     case CommandType.GoToContactByID:
                         {
                             _actApp.Invoke(new MethodInvoker(() => {
-                                GoToContactByID(o.Args);
+                                GoToContactByID(message.Args);
                             }));
                         }
                         break;
