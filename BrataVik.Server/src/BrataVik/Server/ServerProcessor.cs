@@ -94,11 +94,11 @@ namespace BrataVik.Server
                         while ((bytes = stream.Read(data, 0, client.ReceiveBufferSize)) > 0)
                             received.Write(data, 0, bytes);
                         // The add-in's ActClient sends the command as UTF-8.
-                        var response = Encoding.UTF8.GetString(received.ToArray());
+                        var request = Encoding.UTF8.GetString(received.ToArray());
 
                         Logger.GetInstance.Log("Data received.");
 
-                        var message = DataProcessor.DeserializeData(response);
+                        var message = DataProcessor.DeserializeData(request);
 
                         client.Close();
                         client = null;
