@@ -172,7 +172,7 @@ namespace BrataVik.Server
                 _actApp.UIContactManager.ShowListView();
             else
             {
-                _actApp.UIContactManager.ShowContact((Contact)contacts[0]);
+                _actApp.UIContactManager.ShowContact(contacts[0]);
                 _actApp.UIContactManager.ShowDetailView();
             }
         }
