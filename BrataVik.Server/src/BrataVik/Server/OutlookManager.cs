@@ -34,7 +34,7 @@ namespace BrataVik.Server
 		{
 			// When no matching process is found, the application field stays unset and nothing
 			// is read from or sent to the mail client.
-			IsRuning();
+			IsRunning();
 		}
 
 		#endregion
@@ -52,10 +52,10 @@ namespace BrataVik.Server
 		/// Returns true only after finding a process of that name owned by this user and creating
 		/// the Application object. Any exception shows a message box and returns false.
 		/// </summary>
-		private bool IsRuning()
+		private bool IsRunning()
 		{
 			var
-				processIsRuning = false;
+				processIsRunning = false;
 
 			try
 			{
@@ -83,14 +83,14 @@ namespace BrataVik.Server
 								GetProcessOwner(process.Id).ToLower(),
 								currentUserAccountName))
 						{
-							processIsRuning = true;
+							processIsRunning = true;
 
 							break;
 						}
 					}
 				}
 
-				if (processIsRuning == false)
+				if (processIsRunning == false)
 				{
 					return
 						false;
