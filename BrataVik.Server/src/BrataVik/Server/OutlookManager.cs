@@ -354,14 +354,14 @@ namespace BrataVik.Server
 						}
 
 						string
-							activityActivityId =
+							activityId =
 								activity
 									.ActivityId
 									.ToString();
 
 						if (
 							!string.Equals(
-								activityActivityId.ToLower(),
+								activityId.ToLower(),
 								systemId.ToLower()))
 						{
 							continue;
