@@ -94,16 +94,16 @@ namespace BrataVik.Server
                         while ((bytes = stream.Read(data, 0, client.ReceiveBufferSize)) > 0)
                             received.Write(data, 0, bytes);
                         // The add-in's ActClient sends the command as UTF-8.
-                        var response = Encoding.UTF8.GetString(received.ToArray());
+                        var request = Encoding.UTF8.GetString(received.ToArray());
 
                         Logger.GetInstance.Log("Data received.");
 
-                        var obj = DataProcessor.DeserializeData(response);
+                        var message = DataProcessor.DeserializeData(request);
 
                         client.Close();
                         client = null;
 
-                        ProcessCommand(obj);
+                        ProcessCommand(message);
                     }
                     catch (Exception)
                     {
@@ -116,27 +116,27 @@ namespace BrataVik.Server
             }
         }
 
-        private void ProcessCommand(ActDataObject o)
+        private void ProcessCommand(ActDataObject message)
         {
             try
             {
-                if (o == null) return;
-                if (o.Domain.ToLower() != Environment.UserDomainName.ToLower()) return;
-                if (o.Username.ToLower() != Environment.UserName.ToLower()) return;
+                if (message == null) return;
+                if (message.Domain.ToLower() != Environment.UserDomainName.ToLower()) return;
+                if (message.Username.ToLower() != Environment.UserName.ToLower()) return;
 
-                switch (o.Command)
+                switch (message.Command)
                 {
                     case CommandType.LookupContact:
                         {
                             _actApp.Invoke(new MethodInvoker(() => {
-                                LookupContacts(o.Args);
+                                LookupContacts(message.Args);
                             }));
                         }
                         break;
                     case CommandType.GoToContactByID:
                         {
                             _actApp.Invoke(new MethodInvoker(() => {
-                                GoToContactByID(o.Args);
+                                GoToContactByID(message.Args);
                             }));
                         }
                         break;
@@ -172,7 +172,7 @@ namespace BrataVik.Server
                 _actApp.UIContactManager.ShowListView();
             else
             {
-                _actApp.UIContactManager.ShowContact((Contact)contacts[0]);
+                _actApp.UIContactManager.ShowContact(contacts[0]);
                 _actApp.UIContactManager.ShowDetailView();
             }
         }
