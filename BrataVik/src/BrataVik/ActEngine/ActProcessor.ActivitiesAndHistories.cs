@@ -19,14 +19,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace BrataVik.ActEngine
 {
     public sealed partial class ActProcessor
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid CreateActivity(ActivityFieldData a, string attachmentFilePath)
         {
             // Wraps the field data so its priority test can be passed to FirstOrDefault below.
@@ -115,7 +113,6 @@ namespace BrataVik.ActEngine
             return GetTemplateId(activityTemplate);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object CreateAndGetEmptyContact()
         {
             LogMessage(logger, GetResourceString(2922));
@@ -129,7 +126,6 @@ namespace BrataVik.ActEngine
         /// The set holds exactly one ID, the new contact's, so callers can treat it like a lookup
         /// result.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> CreateEmptyContact(string fullName)
         {
             logger.Log("Creating and empty contact with name: " + fullName);
@@ -140,7 +136,6 @@ namespace BrataVik.ActEngine
             return new HashSet<Guid>() { contact.ID };
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid AttachEmailToAct(string sMailPath, string sSubject, string sBodyText, DateTime dtSentDate, List<object> selectedContacts, List<object> selectedCompany, List<object> selectedGroups, List<object> selectedOpportunities, HistoryRecordType historyRecordType, bool HasAttachment, bool IsIncomingMessage, bool Private, bool linkToCompanies, bool linkToOpps)
         {
             try
@@ -326,7 +321,6 @@ namespace BrataVik.ActEngine
                 throw e;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> GetContactsListByEmails(List<string> lstAddress, bool AttachToUsers, string exclusionField, string exclusionValue)
         {
             try
@@ -405,7 +399,6 @@ namespace BrataVik.ActEngine
             }
             return null;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetOpportunityNames(List<object> selectedOpps)
         {
             // Names are joined using each opportunity's ToString.
@@ -432,7 +425,6 @@ namespace BrataVik.ActEngine
             }
             return "";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetCompanyName(List<object> selectedCompany)
         {
             // Built from each company's ToString, following the same rules as GetOpportunityNames.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Act.Framework.Activities;
 using Act.Framework.CalendarDelegates;
 using Act.Framework.Contacts;
@@ -17,7 +16,6 @@ namespace BrataVik.ActEngine
         /// Guid.Empty, no activity is found, or the found one is deleted or cleared. Returns the id
         /// of the activity written either way.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
         {
             ActivityTemplate activityTemplate = null;
@@ -210,7 +208,6 @@ namespace BrataVik.ActEngine
         /// is copied, not the objects in it, so changes to either list's membership do not affect
         /// the other.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> CreateCopyOfList(List<object> selectedObjects)
         {
             List<object> list = new List<object>();

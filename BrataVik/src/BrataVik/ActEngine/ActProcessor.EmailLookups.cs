@@ -17,7 +17,6 @@ namespace BrataVik.ActEngine
 {
     public sealed partial class ActProcessor
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetFieldValue(string data, MutableEntityFieldDescriptor descriptor, Entity entity)
         {
             #region LOG
@@ -133,7 +132,6 @@ namespace BrataVik.ActEngine
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByEmail(string emailAddress)
         {
             List<Criteria> criteria;
@@ -169,7 +167,6 @@ namespace BrataVik.ActEngine
             return contacts;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByDomain(string emailAddress)
         {
             List<Criteria> criteria;
@@ -207,7 +204,6 @@ namespace BrataVik.ActEngine
             return contacts;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetContactNames(List<object> selectedContacts)
         {
             var names = "";
@@ -238,7 +234,6 @@ namespace BrataVik.ActEngine
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetGroupNames(List<object> selectedGroups)
         {
             var names = "";
@@ -268,7 +263,6 @@ namespace BrataVik.ActEngine
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByAnyField(string emailAddress)
         {
             List<Criteria> criteria;
@@ -313,7 +307,6 @@ namespace BrataVik.ActEngine
             return contacts;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.HashSet<Guid> LookupContactIDsByEmail(string lstEmail)
         {
             // The HashSet drops a contact that the query returns more than once.
@@ -331,7 +324,6 @@ namespace BrataVik.ActEngine
             return ids;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.HashSet<Guid> LookupContactIDsByDomain(string emailAddress)
         {
             System.Collections.Generic.HashSet<Guid> ids = new System.Collections.Generic.HashSet<Guid>();

@@ -17,7 +17,6 @@ using BrataVik.Shared;
 using Act.Framework.MutableEntities;
 using Act.Framework.Opportunities;
 using Act.Framework.SearchCriterias;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.ActEngine
 {
@@ -25,7 +24,6 @@ namespace BrataVik.ActEngine
     {
         #region Private methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyFieldValue(string newValue, MutableEntityFieldDescriptor fdColumn, MutableEntity o, UpdateType updateMode)
         {
             // aktualisiere einen einzelnen Feldwert
@@ -165,7 +163,6 @@ namespace BrataVik.ActEngine
         /// </summary>
         /// <param name="initialFilter">Filter as string, mostly from the users input</param>
         /// <returns>Found Companies</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetCompanyList(string initialFilter, List<string> fieldsList)
         {
             try {
@@ -210,7 +207,6 @@ namespace BrataVik.ActEngine
         /// </summary>
         /// <param name="initialFilter">Filter as string, mostly from the users input</param>
         /// <returns>Found Contacts</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetContactsList(string initialFilter, List<string> fieldsList)
         {
             try {
@@ -252,7 +248,6 @@ namespace BrataVik.ActEngine
         /// <param name="OCriteriaList">List to add the restrictions</param>
         /// <param name="OWhatToLook">Indicates what type of record we're looking for</param>
         /// <returns>Lookup object</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Lookup BuildLookup(string initialFilter, List<Criteria> OCriteriaList, RecordType OWhatToLook)
         {
             //List for multiple search options
@@ -300,7 +295,6 @@ namespace BrataVik.ActEngine
         /// Returns the framework instance as object for the use with an add-in
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetActFwkAsObject()
         {
             return GetFramework();
@@ -311,7 +305,6 @@ namespace BrataVik.ActEngine
         /// from the current user permissions
         /// </summary>
         /// <returns>List of Strings with all col names</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetActFields()
         {
             List<string> retval = new List<string>();
@@ -329,7 +322,6 @@ namespace BrataVik.ActEngine
         /// <summary>
         /// Clean up everything, and dispose all objects
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
             // A logoff failure is ignored so that DisposeFramework still runs.

@@ -25,7 +25,6 @@ using Act.Framework.Companies;
 using BrataVik.Shared;
 using BrataVik.Config;
 using Act.Framework.MutableEntities;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.ActEngine
 {
@@ -36,7 +35,6 @@ namespace BrataVik.ActEngine
         /// named in fieldsToDupeCheck. Those names are display names, and the map ties each display
         /// name to a property of contactData.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> FindDuplicateContact(ContactFieldMap map, HashSet<string> fieldsToDupeCheck, ContactFieldObject contactData)
         {
             // A null or empty set of fields yields an empty set, while finding no usable field
@@ -254,7 +252,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string ValueToString(object a)
         {
             if (a != null)
@@ -269,7 +266,6 @@ namespace BrataVik.ActEngine
         /// or null when there is no match or the name is null or empty. Only a failed search is
         /// logged; an empty name is not.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private ContactFieldDescriptor FindContactFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -291,7 +287,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindGroupFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -313,7 +308,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindCompanyFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -337,7 +331,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindOpportunityFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -361,7 +354,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetCompanyFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -386,7 +378,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetGroupFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -407,7 +398,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetOpportunityFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -428,7 +418,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetContactFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -449,7 +438,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> getAllHistoryType()
         {
             List<string> historyTypes = new List<string>();
@@ -464,7 +452,6 @@ namespace BrataVik.ActEngine
             return historyTypes;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HistoryType getOneHistoryType(String typeName)
         {
             // The name is passed straight to the framework lookup with no check here for null or
@@ -473,7 +460,6 @@ namespace BrataVik.ActEngine
             return type;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public String GetEmailAutoAttachedDisplayName()
         {
             //Get the correct history type for the auto-attached emails.
@@ -491,7 +477,6 @@ namespace BrataVik.ActEngine
         /// ID is already there, and returns the same list object, changed in place. Every element
         /// must be a Contact, or the foreach cast throws.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> AppendMyContact(List<Object> selectedContacts)
         {
             Act.Framework.Contacts.Contact myContact = GetFramework().CurrentUser.Contact;
@@ -523,7 +508,6 @@ namespace BrataVik.ActEngine
             return selectedContacts;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> AppendContactById(Guid id, List<Object> selectedContacts)
         {
             // Only the first result is used. An ID that matches no contact leaves the list as it
@@ -558,7 +542,6 @@ namespace BrataVik.ActEngine
             return selectedContacts;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetContactExclusionFields()
         {
             List<string> contactFields = new List<string>();

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Security;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.ActEngine
 {
@@ -26,7 +25,6 @@ namespace BrataVik.ActEngine
         /// returns null when the lookup yields no list or when any step throws; the exception is
         /// only logged.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetOpportunityList(string initialFilter, List<string> fieldsList)
         {
             try
@@ -92,7 +90,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetAllGroupNames()
         {
             // The result is not sorted and this method catches nothing, unlike the list methods,
@@ -105,7 +102,6 @@ namespace BrataVik.ActEngine
         /// field, and that same field is the only default column. Null means no list or a logged
         /// failure.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetGroupList(string initialFilter, List<string> fieldsList)
         {
             try
@@ -164,7 +160,6 @@ namespace BrataVik.ActEngine
         /// Update values for a contact with values entered by the user, and link it to the given company, groups and opportunities.
         /// </summary>
         /// <param name="lstConID">Contact IDs; the first contact found is updated</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid UpdateContact(HashSet<Guid> lstConID, ContactFieldMap contactMap, ContactFieldObject contactData, UpdateType updateType, 
             List<object> Company, List<object> GroupList, List<object> OppList)
         {
@@ -245,7 +240,6 @@ namespace BrataVik.ActEngine
         /// skipped. Any failure, including a cast failure, is logged and swallowed, so the caller
         /// can't tell whether the linking happened.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LinkRecords(Contact c, object o, RecordType x)
         {
             if (o == null) return;

@@ -21,7 +21,6 @@ namespace BrataVik.ActEngine
 
     public sealed partial class ActProcessor
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetEmailSentHistoryType()
         {
             var id = GetHistoryTypeId(new HistoryType(SystemHistoryType.EmailSent));
@@ -30,7 +29,6 @@ namespace BrataVik.ActEngine
             return (string)GetHistoryTypeName(((IEnumerable<HistoryType>)GetHistoryTypes2(GetFrameworkHistories(GetFramework()))).FirstOrDefault(h => GetHistoryTypeId(h).Equals(id)));
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetEmaiHistoryType(string historyType)
         {
             // The chosen type is kept in a static field, so it is shared by every ActProcessor
@@ -38,7 +36,6 @@ namespace BrataVik.ActEngine
             historyType2 = (HistoryType)GetHistoryTypeByName(GetFrameworkHistories(GetFramework()), historyType);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsContactIgnored(string address, string exclusionField, string exclusionValue)
         {
             // Only the first contact found for the address is checked. When no contact is found,
@@ -69,7 +66,6 @@ namespace BrataVik.ActEngine
             return StringEquals(val, exclusionValue);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<string> GetActiveProcesses()
         {
             List<string> lstr = new List<string>();
@@ -81,7 +77,6 @@ namespace BrataVik.ActEngine
             return lstr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<string> GetStages(string proc)
         {
             List<string> lstr = new List<string>();
@@ -99,7 +94,6 @@ namespace BrataVik.ActEngine
             return lstr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CreateOpportunity(List<object> selectedContacts, string subject, int status, string proc, string stage, string prod, decimal quantity, decimal price, decimal total, DateTime closeDate)
         {
             // Both the process and the stage are resolved before anything is created, so a bad
@@ -156,7 +150,6 @@ namespace BrataVik.ActEngine
             opportunityProduct.Update();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<ProductDto> GetProducts()
         {
             List<ProductDto> products = new List<ProductDto>();
@@ -168,7 +161,6 @@ namespace BrataVik.ActEngine
             return products;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Guid GetContactId(object contact)
         {
             return ((Contact)contact).ID;
@@ -176,7 +168,6 @@ namespace BrataVik.ActEngine
 
         #region Singleton
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static ActProcessor()
         {
             firstLock = new object();
@@ -187,7 +178,6 @@ namespace BrataVik.ActEngine
             historyType2 = null;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ActProcessor()
         {
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 using Act.Framework;
 using Act.Framework.Activities;
@@ -39,7 +38,6 @@ namespace BrataVik.ActEngine
 
         public bool IsLoggedIn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // Reports false rather than throwing when no framework object is available.
@@ -49,7 +47,6 @@ namespace BrataVik.ActEngine
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ActFramework GetFramework()
         {
             // The framework is created lazily once per process and shared by every caller; later
@@ -69,7 +66,6 @@ namespace BrataVik.ActEngine
         /// </summary>
         public static ActProcessor GetInstance
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // Creation and the attachment history type are set together under the lock, so the
@@ -86,7 +82,6 @@ namespace BrataVik.ActEngine
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetActivityTypes()
         {
             var alist = new List<string>();
@@ -101,7 +96,6 @@ namespace BrataVik.ActEngine
             return alist;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetActRegardingTypes(string type)
         {
             var tlist = new List<string>();
@@ -121,13 +115,11 @@ namespace BrataVik.ActEngine
             return tlist;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetCurrentUserContactName()
         {
             return GetFramework().CurrentUser.Contact.ToString();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetActUserContacts()
         {
             var ulist = new List<string>();
@@ -138,7 +130,6 @@ namespace BrataVik.ActEngine
             }
             return ulist;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LogOff()
         {
             // Errors while signing out are swallowed, so calling this when not signed in does
@@ -150,7 +141,6 @@ namespace BrataVik.ActEngine
             catch { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetPriorityTypes()
         {
             var plist = new List<string>();
@@ -166,7 +156,6 @@ namespace BrataVik.ActEngine
             return plist;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActivityPriority> GetActivityPriorityTypes()
         {
             var plist = new List<ActivityPriority>();
@@ -182,13 +171,10 @@ namespace BrataVik.ActEngine
 
         public bool IsLoggingIn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return isLoggingIn; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             private set { isLoggingIn = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ActFieldObject GetEmailField()
         {
             var fd = GetFramework().Contacts.GetContactFieldDescriptor(ActContact.PrimaryEmailAddressField, true);
@@ -196,7 +182,6 @@ namespace BrataVik.ActEngine
             return new ActFieldObject(fd, (string)fd.DisplayName);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ActFieldObject GetContactNameField()
         {
             var fd = GetFramework().Contacts.GetContactFieldDescriptor(ActContact.FullNameField, true);
@@ -206,7 +191,6 @@ namespace BrataVik.ActEngine
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LogIn(string DB, string Username, string Password)
         {
             try
@@ -265,7 +249,6 @@ namespace BrataVik.ActEngine
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Object GetEntityListFromObjectList(List<Object> selectedRecords, EntityType type)
         {
             // Every selected record must be an Entity, or the loop throws an invalid cast; a null
@@ -328,7 +311,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetContactEmailAddress(object recipient)
         {
             // The recipient is expected to be a Contact; any other object gives null here and the
@@ -337,7 +319,6 @@ namespace BrataVik.ActEngine
             return c.PrimaryEmailAddress;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid GetRecordID(object dataBoundItem)
         {
             try
@@ -351,7 +332,6 @@ namespace BrataVik.ActEngine
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateContactFields(Object contact, bool createAndLinkCompany)
         {
             Contact c = (Contact)contact;
@@ -397,7 +377,6 @@ namespace BrataVik.ActEngine
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateContactField(Object contact, object fd, string sValue)
         {
             var c = contact as Contact;
