@@ -103,7 +103,7 @@ namespace BrataVik.ActEngine
             {
                 // Privacy of the attachment is read from the template, so SetTemplateIsPrivate
                 // must run before this line.
-                Attachment attachment = (Attachment)CreateAttachment2(GetFramework().SupplementalFileManager, (Act.Framework.SupplementalFiles.AttachmentMate)1, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
+                Attachment attachment = (Attachment)CreateAttachment(GetFramework().SupplementalFileManager, (Act.Framework.SupplementalFiles.AttachmentMate)1, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
                 SetTemplateAttachment(activityTemplate, attachment);
             }
             LogMessage(logger, GetResourceString(2522));

@@ -183,7 +183,7 @@ namespace BrataVik.ActEngine
                 }
                 else
                 {
-                    activityType = (ActivityType)((object[])GetActivityTypes2(GetActivityManager(GetFramework())))[0];
+                    activityType = (ActivityType)((object[])GetActivityTypes(GetActivityManager(GetFramework())))[0];
                 }
             }
             SetActivityBaseType(activityTemplate, activityType);

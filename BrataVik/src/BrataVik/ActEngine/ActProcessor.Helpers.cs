@@ -239,7 +239,7 @@ namespace BrataVik.ActEngine
 			return ((ActivityManager) activityManager).GetActivityType(standardType);
 		}
 
-		internal static object GetActivityTypes2(object activityManager)
+		internal static object GetActivityTypes(object activityManager)
 		{
 			return ((ActivityManager) activityManager).GetActivityTypes();
 		}
@@ -359,7 +359,7 @@ namespace BrataVik.ActEngine
 		/// The personal flag is passed unchanged to CreateAttachment. Callers can feed it from
 		/// GetTemplateIsPrivate so that the attachment matches the template.
 		/// </summary>
-		internal static object CreateAttachment2(object supplementalFileManager, AttachmentMate attachmentMate, object fileName, object displayName, bool personal)
+		internal static object CreateAttachment(object supplementalFileManager, AttachmentMate attachmentMate, object fileName, object displayName, bool personal)
 		{
 			return ((SupplementalFileManager) supplementalFileManager).CreateAttachment(attachmentMate, (string) fileName, (string) displayName, personal);
 		}
@@ -369,7 +369,7 @@ namespace BrataVik.ActEngine
 			((ActivityTemplate) template).Attachment = (Attachment) attachment;
 		}
 
-		internal static object CreateContact2(object contactManager)
+		internal static object CreateContact(object contactManager)
 		{
 			return ((ContactManager) contactManager).CreateContact();
 		}
@@ -379,7 +379,7 @@ namespace BrataVik.ActEngine
 			return ((ContactManager) contactManager).GetContactAsContactList((Contact) contact);
 		}
 
-		internal static void AppendStaticContacts2(object group, object contacts)
+		internal static void AppendStaticContacts(object group, object contacts)
 		{
 			((Group) group).AppendStaticContacts((ContactList) contacts);
 		}
@@ -442,17 +442,17 @@ namespace BrataVik.ActEngine
 			return ((string) text).ToLower();
 		}
 
-		internal static object GetGroupFieldDescriptors2(object groupManager)
+		internal static object GetGroupFieldDescriptors(object groupManager)
 		{
 			return ((GroupManager) groupManager).GetGroupFieldDescriptors();
 		}
 
-		internal static object GetCompanyFieldDescriptors2(object companyManager)
+		internal static object GetCompanyFieldDescriptors(object companyManager)
 		{
 			return ((CompanyManager) companyManager).GetCompanyFieldDescriptors();
 		}
 
-		internal static object GetOpportunityFieldDescriptors2(object opportunityManager)
+		internal static object GetOpportunityFieldDescriptors(object opportunityManager)
 		{
 			return ((OpportunityManager) opportunityManager).GetOpportunityFieldDescriptors();
 		}
@@ -477,7 +477,7 @@ namespace BrataVik.ActEngine
 			return ((HistoryType) historyType).HistoryTypeId;
 		}
 
-		internal static object GetHistoryTypes2(object historyManager)
+		internal static object GetHistoryTypes(object historyManager)
 		{
 			return ((HistoryManager) historyManager).GetHistoryTypes();
 		}

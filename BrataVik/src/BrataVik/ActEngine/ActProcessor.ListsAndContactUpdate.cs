@@ -262,7 +262,7 @@ namespace BrataVik.ActEngine
                     // untouched.
                     foreach (Group g in grpObj)
                     {
-                        AppendStaticContacts2(g, GetContactAsList(GetContactManager(GetFramework()), c));
+                        AppendStaticContacts(g, GetContactAsList(GetContactManager(GetFramework()), c));
                         UpdateEntity(g);
                     }
                 }

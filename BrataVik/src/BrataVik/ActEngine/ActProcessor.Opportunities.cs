@@ -26,7 +26,7 @@ namespace BrataVik.ActEngine
             var id = GetHistoryTypeId(new HistoryType(SystemHistoryType.EmailSent));
             // The EmailSent history type is found by matching its ID across all history types, and
             // its display name is returned. If no type has that ID, the name lookup receives null.
-            return (string)GetHistoryTypeName(((IEnumerable<HistoryType>)GetHistoryTypes2(GetFrameworkHistories(GetFramework()))).FirstOrDefault(h => GetHistoryTypeId(h).Equals(id)));
+            return (string)GetHistoryTypeName(((IEnumerable<HistoryType>)GetHistoryTypes(GetFrameworkHistories(GetFramework()))).FirstOrDefault(h => GetHistoryTypeId(h).Equals(id)));
         }
 
         public void SetEmaiHistoryType(string historyType)

@@ -437,7 +437,7 @@ namespace BrataVik.Shared
                     foreach (Act.Framework.Groups.Group g in (List<object>)records)
                     {
                         //Link the Contact to the Group using the new method
-                        ActEngine.ActProcessor.AppendStaticContacts2(g, ActEngine.ActProcessor.GetContactAsList(mActFramework.Contacts, contact));
+                        ActEngine.ActProcessor.AppendStaticContacts(g, ActEngine.ActProcessor.GetContactAsList(mActFramework.Contacts, contact));
 
                         //Update the edited Date (to trigger the sync)
                         ActEngine.ActProcessor.UpdateEntity(g);
