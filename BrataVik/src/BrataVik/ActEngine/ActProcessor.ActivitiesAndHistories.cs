@@ -289,7 +289,7 @@ namespace BrataVik.ActEngine
                 ConfigurationItem item = new ConfigManager().LoadConfig();
                 HistoryType historyType = null;
                 // Incoming mail uses the configured history type by name; when none is configured,
-                // a fixed system type is used instead. Outgoing mail always uses historyType2.
+                // a fixed system type is used instead. Outgoing mail always uses sentEmailHistoryType.
                 if (IsIncomingMessage)
                 {
                     if ((item.historyType == null) || item.historyType.Equals(""))
@@ -303,7 +303,7 @@ namespace BrataVik.ActEngine
                 }
                 else
                 {
-                    historyType = historyType2;
+                    historyType = sentEmailHistoryType;
                 }
                 // The current user is passed as both user arguments. Start and end are the same
                 // date.

@@ -33,7 +33,7 @@ namespace BrataVik.ActEngine
         {
             // The chosen type is kept in a static field, so it is shared by every ActProcessor
             // instance until it is set again.
-            historyType2 = (HistoryType)GetHistoryTypeByName(GetFrameworkHistories(GetFramework()), historyType);
+            sentEmailHistoryType = (HistoryType)GetHistoryTypeByName(GetFrameworkHistories(GetFramework()), historyType);
         }
 
         public bool IsContactIgnored(string address, string exclusionField, string exclusionValue)
@@ -175,7 +175,7 @@ namespace BrataVik.ActEngine
             instance = null;
             actFramework = null;
             logger = (Logger)GetLogger();
-            historyType2 = null;
+            sentEmailHistoryType = null;
         }
 
         public ActProcessor()

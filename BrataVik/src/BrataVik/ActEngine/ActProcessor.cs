@@ -32,7 +32,7 @@ namespace BrataVik.ActEngine
         private static ActProcessor instance = null;
         private static ActFramework actFramework = null;
         private static Logger logger = null;
-        private static Act.Framework.Histories.HistoryType historyType2 = null;
+        private static Act.Framework.Histories.HistoryType sentEmailHistoryType = null;
 
         private bool isLoggingIn;
 
@@ -75,7 +75,7 @@ namespace BrataVik.ActEngine
                     if (instance == null)
                     {
                         instance = new ActProcessor();
-                        historyType2 = new Act.Framework.Histories.HistoryType(Act.Framework.Histories.SystemHistoryType.Attachment);
+                        sentEmailHistoryType = new Act.Framework.Histories.HistoryType(Act.Framework.Histories.SystemHistoryType.Attachment);
                     }
                     return instance;
                 }
