@@ -170,7 +170,7 @@ namespace BrataVik.ActEngine
 
         static ActProcessor()
         {
-            firstLock = new object();
+            instanceLock = new object();
             frameworkLock = new object();
             instance = null;
             actFramework = null;

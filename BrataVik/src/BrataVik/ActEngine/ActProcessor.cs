@@ -26,7 +26,7 @@ namespace BrataVik.ActEngine
         /// Two separate locks: one guards creation of this singleton, the other guards creation of
         /// the shared framework, so either can be created without waiting on the other.
         /// </summary>
-        private static readonly object firstLock = new object();
+        private static readonly object instanceLock = new object();
         private static readonly object frameworkLock = new object();
 
         private static ActProcessor instance = null;
@@ -70,7 +70,7 @@ namespace BrataVik.ActEngine
             {
                 // Creation and the attachment history type are set together under the lock, so the
                 // history type exists once the instance has been handed out.
-                lock (firstLock)
+                lock (instanceLock)
                 {
                     if (instance == null)
                     {
