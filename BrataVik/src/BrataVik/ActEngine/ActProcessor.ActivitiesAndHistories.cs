@@ -103,7 +103,7 @@ namespace BrataVik.ActEngine
             {
                 // Privacy of the attachment is read from the template, so SetTemplateIsPrivate
                 // must run before this line.
-                Attachment attachment = (Attachment)CreateAttachment(GetFramework().SupplementalFileManager, (Act.Framework.SupplementalFiles.AttachmentMate)1, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
+                Attachment attachment = (Attachment)CreateAttachment(GetFramework().SupplementalFileManager, Act.Framework.SupplementalFiles.AttachmentMate.Activity, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
                 SetTemplateAttachment(activityTemplate, attachment);
             }
             LogMessage(logger, GetResourceString(2522));
@@ -258,7 +258,7 @@ namespace BrataVik.ActEngine
                 {
                     if (HasAttachment)
                     {
-                        attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                        attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     }
                     else
                     {
@@ -268,14 +268,14 @@ namespace BrataVik.ActEngine
                 // This type keeps both the file and the body text.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     description = sBodyText;
                 }
                 // This if starts a new chain, separate from the one above, so each of these types
                 // is tested once on its own.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithoutAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                 }
                 else if (historyRecordType == HistoryRecordType.EmailMessageTextOnly)
                 {
@@ -294,7 +294,7 @@ namespace BrataVik.ActEngine
                 {
                     if ((item.historyType == null) || item.historyType.Equals(""))
                     {
-                        historyType = new HistoryType((Act.Framework.Histories.SystemHistoryType)0x68);
+                        historyType = new HistoryType(Act.Framework.Histories.SystemHistoryType.EMAIL);
                     }
                     else
                     {
@@ -344,7 +344,7 @@ namespace BrataVik.ActEngine
                     {
                         if (descriptor.ACTFieldType == Act.Framework.Database.FieldDataType.UnicodeString)
                         {
-                            list.Add(new Criteria((LogicalOperator)2, (byte)0, (byte)0, GetFramework().Lookups.GetCriteriaColumn(descriptor), (OperatorEnum)3, email));
+                            list.Add(new Criteria(LogicalOperator.Or, (byte)0, (byte)0, GetFramework().Lookups.GetCriteriaColumn(descriptor), OperatorEnum.EqualTo, email));
                         }
                     }
                 }
@@ -363,13 +363,13 @@ namespace BrataVik.ActEngine
                     // to the last address.
                     list[0].LeftParentheses = 1;
                     list[list.Count - 1].RightParentheses = 1;
-                    list[list.Count - 1].LogicalOperator = (LogicalOperator)1;
-                    list.Add(new Criteria((LogicalOperator)0, 1, 1, GetFramework().Lookups.GetCriteriaColumn(descriptor2), (OperatorEnum)14, exclusionValue));
+                    list[list.Count - 1].LogicalOperator = LogicalOperator.And;
+                    list.Add(new Criteria(LogicalOperator.None, 1, 1, GetFramework().Lookups.GetCriteriaColumn(descriptor2), OperatorEnum.NotEqualTo, exclusionValue));
                 }
                 // The last criterion's operator is reset, so nothing is joined after it.
                 if (list.Count > 0)
                 {
-                    list[list.Count - 1].LogicalOperator = (LogicalOperator)0;
+                    list[list.Count - 1].LogicalOperator = LogicalOperator.None;
                 }
                 else
                 {

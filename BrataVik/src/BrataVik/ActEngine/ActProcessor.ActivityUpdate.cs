@@ -179,7 +179,7 @@ namespace BrataVik.ActEngine
             {
                 if (StringEquals(GetFieldDataActivityType(a), GetResourceString(2580)))
                 {
-                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivityManager(GetFramework()), (StandardActivityType)2);
+                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivityManager(GetFramework()), StandardActivityType.Meeting);
                 }
                 else
                 {
