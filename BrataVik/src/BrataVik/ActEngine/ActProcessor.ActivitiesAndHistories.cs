@@ -47,7 +47,7 @@ namespace BrataVik.ActEngine
             }
             // If no user matched, userID stays Guid.Empty and that is what the grantor lookup
             // receives.
-            grantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), userID);
+            grantor = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), userID);
             // The organizer is the grantor found for the scheduled user, not necessarily the
             // current user.
             SetActivityOrganizer(activityTemplate, grantor);
@@ -344,7 +344,7 @@ namespace BrataVik.ActEngine
                     {
                         if (descriptor.ACTFieldType == Act.Framework.Database.FieldDataType.UnicodeString)
                         {
-                            list.Add(new Criteria(LogicalOperator.Or, (byte)0, (byte)0, GetFramework().Lookups.GetCriteriaColumn(descriptor), OperatorEnum.EqualTo, email));
+                            list.Add(new Criteria(LogicalOperator.Or, 0, 0, GetFramework().Lookups.GetCriteriaColumn(descriptor), OperatorEnum.EqualTo, email));
                         }
                     }
                 }
@@ -382,7 +382,7 @@ namespace BrataVik.ActEngine
                 ContactList list3 = GetFramework().Lookups.LookupContactsReplace(list.ToArray(), true, AttachToUsers).GetContacts(new SortCriteria[0]);
                 if (list3 != null)
                 {
-                    foreach (Contact contact in (DataList)list3)
+                    foreach (Contact contact in list3)
                     {
                         list2.Add(contact);
                     }

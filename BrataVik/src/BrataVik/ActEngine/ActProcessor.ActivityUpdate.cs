@@ -30,10 +30,10 @@ namespace BrataVik.ActEngine
 
             if (GuidsDiffer(activityId, Guid.Empty))
             {
-                activityList = (ActivityList)GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { activityId });
+                activityList = GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { activityId });
                 if (activityList != null && GetActivityCount(activityList) != 0)
                 {
-                    activity = (Activity)GetActivityAt(activityList, 0);
+                    activity = GetActivityAt(activityList, 0);
                     // A deleted or cleared activity is not reused: control falls through to the
                     // create path below, so the caller gets a new id back.
                     if (!IsActivityDeleted(activity) && !IsActivityCleared(activity))
@@ -42,7 +42,7 @@ namespace BrataVik.ActEngine
                         // recipients, or twice by one recipient, is added to the activity only
                         // once.
                         hashSet2 = new HashSet<Guid>();
-                        calendarDelegateGrantor2 = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+                        calendarDelegateGrantor2 = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
                         SetActivityOrganizer(activity, calendarDelegateGrantor2);
                         SetActivityStartTime(activity, GetFieldDataStartTime(a));
                         SetActivityEndTime(activity, GetFieldDataEndTime(a));
@@ -120,7 +120,7 @@ namespace BrataVik.ActEngine
             // as the update path, but uses the template setters for privacy, location and alarm.
             activityTemplate = (ActivityTemplate)CreateActivity(GetActivityManager(GetFramework()));
             hashSet = new HashSet<Guid>();
-            calendarDelegateGrantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+            calendarDelegateGrantor = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
             SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
             SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
             SetActivityEndTime(activityTemplate, GetFieldDataEndTime(a));

@@ -32,7 +32,7 @@ namespace BrataVik.ActEngine
                 if ((data == null) || (data == "")) { return; }
 
                 // Types not listed in the switch fall through and are silently ignored.
-                switch ((FieldDataType)descriptor.DataType)
+                switch (descriptor.DataType)
                 {
                     case FieldDataType.AnsiChar:
                     case FieldDataType.String:
@@ -137,14 +137,14 @@ namespace BrataVik.ActEngine
             List<Criteria> criteria;
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            ContactFieldDescriptor[] descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             // Query the email address fields
             foreach (var emailfield in descriptors)
             {
                 // Only AnsiChar fields are treated as email candidates; every such field is added,
                 // so one address is compared against all of them.
-                if ((FieldDataType)emailfield.DataType == FieldDataType.AnsiChar)
+                if (emailfield.DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or
@@ -174,14 +174,14 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            ContactFieldDescriptor[] descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             string domain = emailAddress.Split(new char[] { '@' })[1];
 
             // Query the email address fields
             foreach (var emailfield in descriptors)
             {
-                if ((FieldDataType)emailfield.DataType == FieldDataType.AnsiChar)
+                if (emailfield.DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or
@@ -278,11 +278,11 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             for (i = 0; i < descriptors.Length; i++)
             {
-                if ((FieldDataType)descriptors[i].DataType == FieldDataType.AnsiChar)
+                if (descriptors[i].DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or

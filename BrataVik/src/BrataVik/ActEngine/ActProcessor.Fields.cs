@@ -283,7 +283,7 @@ namespace BrataVik.ActEngine
                 }
             }
 
-            logger.Log("GetContactFieldDescriptor() : ContactFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetContactFieldDescriptor() : ContactFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
@@ -304,7 +304,7 @@ namespace BrataVik.ActEngine
                 }
             }
 
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
@@ -327,7 +327,7 @@ namespace BrataVik.ActEngine
 
             // This log text names the group descriptor even though the search here was over
             // company descriptors.
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
@@ -350,7 +350,7 @@ namespace BrataVik.ActEngine
 
             // This log text names the group descriptor even though the search here was over
             // opportunity descriptors.
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 

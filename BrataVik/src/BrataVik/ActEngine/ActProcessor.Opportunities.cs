@@ -40,7 +40,7 @@ namespace BrataVik.ActEngine
         {
             // Only the first contact found for the address is checked. When no contact is found,
             // the address is treated as not ignored.
-            IData add = ((IEnumerable<IData>)FindContactsByAnyField(address)).FirstOrDefault();
+            IData add = FindContactsByAnyField(address).FirstOrDefault();
             if (add == null)
             {
                 return false;

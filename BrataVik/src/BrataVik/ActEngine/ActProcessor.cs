@@ -179,14 +179,14 @@ namespace BrataVik.ActEngine
         {
             var fd = GetFramework().Contacts.GetContactFieldDescriptor(ActContact.PrimaryEmailAddressField, true);
 
-            return new ActFieldObject(fd, (string)fd.DisplayName);
+            return new ActFieldObject(fd, fd.DisplayName);
         }
 
         public ActFieldObject GetContactNameField()
         {
             var fd = GetFramework().Contacts.GetContactFieldDescriptor(ActContact.FullNameField, true);
 
-            return new ActFieldObject(fd, (string)fd.DisplayName);
+            return new ActFieldObject(fd, fd.DisplayName);
         }
 
 
