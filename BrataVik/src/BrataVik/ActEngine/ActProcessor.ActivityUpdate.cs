@@ -20,13 +20,13 @@ namespace BrataVik.ActEngine
         {
             ActivityTemplate activityTemplate = null;
             CalendarDelegateGrantor calendarDelegateGrantor;
-            HashSet<Guid> hashSet;
+            HashSet<Guid> templateContactIds;
             ActivityType activityType;
             ActivityList activityList;
             Activity activity;
-            CalendarDelegateGrantor calendarDelegateGrantor2;
-            HashSet<Guid> hashSet2;
-            ActivityType activityType2;
+            CalendarDelegateGrantor activityOrganizer;
+            HashSet<Guid> activityContactIds;
+            ActivityType newActivityType;
 
             if (GuidsDiffer(activityId, Guid.Empty))
             {
@@ -41,9 +41,9 @@ namespace BrataVik.ActEngine
                         // Collects contact ids as a set, so a contact matched by several
                         // recipients, or twice by one recipient, is added to the activity only
                         // once.
-                        hashSet2 = new HashSet<Guid>();
-                        calendarDelegateGrantor2 = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
-                        SetActivityOrganizer(activity, calendarDelegateGrantor2);
+                        activityContactIds = new HashSet<Guid>();
+                        activityOrganizer = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+                        SetActivityOrganizer(activity, activityOrganizer);
                         SetActivityStartTime(activity, GetFieldDataStartTime(a));
                         SetActivityEndTime(activity, GetFieldDataEndTime(a));
                         SetActivityTimeless(activity, IsFieldDataTimeless(a));
@@ -70,7 +70,7 @@ namespace BrataVik.ActEngine
                                 while (EnumeratorMoveNext(enumerator))
                                 {
                                     Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
-                                    hashSet2.Add(GetEntityId(contact));
+                                    activityContactIds.Add(GetEntityId(contact));
                                 }
                             }
                             finally
@@ -84,13 +84,13 @@ namespace BrataVik.ActEngine
                         }
                         // When no recipient matched a contact, the current user's own contact is
                         // linked, so the activity always has at least one contact.
-                        if (GetGuidSetCount(hashSet2) == 0)
+                        if (GetGuidSetCount(activityContactIds) == 0)
                         {
                             AddActivityContact(GetActivityContacts(activity), GetUserContact(GetCurrentUser(GetFramework())));
                         }
                         else
                         {
-                            foreach (Guid contactId in hashSet2)
+                            foreach (Guid contactId in activityContactIds)
                             {
                                 // Each id came from a contact that was just found, so the lookup
                                 // is expected to return at least one contact and index 0 is read.
@@ -99,13 +99,13 @@ namespace BrataVik.ActEngine
                         }
                         SetActivityIsAlarmed(activity, GetFieldDataIsAlarmed(a));
                         SetActivityLeadMinutes(activity, GetFieldDataAlarmDuration(a));
-                        activityType2 = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
+                        newActivityType = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
                         // On update, the type changes only when the name resolves and differs from
                         // the current one. An unknown type name leaves the existing type
                         // unchanged.
-                        if (activityType2 != null && !ReferenceEquals(GetActivityBaseType(activity), activityType2))
+                        if (newActivityType != null && !ReferenceEquals(GetActivityBaseType(activity), newActivityType))
                         {
-                            SetActivityBaseType(activity, activityType2);
+                            SetActivityBaseType(activity, newActivityType);
                         }
                         LogMessage(logger, GetResourceString(2522));
                         UpdateActivity(activity);
@@ -119,7 +119,7 @@ namespace BrataVik.ActEngine
             // Create path, used when there is no usable existing activity. It sets the same fields
             // as the update path, but uses the template setters for privacy, location and alarm.
             activityTemplate = (ActivityTemplate)CreateActivity(GetActivityManager(GetFramework()));
-            hashSet = new HashSet<Guid>();
+            templateContactIds = new HashSet<Guid>();
             calendarDelegateGrantor = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
             SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
             SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
@@ -146,7 +146,7 @@ namespace BrataVik.ActEngine
                     while (EnumeratorMoveNext(enumerator))
                     {
                         Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
-                        hashSet.Add(GetEntityId(contact));
+                        templateContactIds.Add(GetEntityId(contact));
                     }
                 }
                 finally
@@ -158,13 +158,13 @@ namespace BrataVik.ActEngine
                     }
                 }
             }
-            if (GetGuidSetCount(hashSet) == 0)
+            if (GetGuidSetCount(templateContactIds) == 0)
             {
                 AddActivityContact(GetActivityContacts(activityTemplate), GetUserContact(GetCurrentUser(GetFramework())));
             }
             else
             {
-                foreach (Guid contactId in hashSet)
+                foreach (Guid contactId in templateContactIds)
                 {
                     AddActivityContact(GetActivityContacts(activityTemplate), GetContactAt(GetContactsById(GetContactManager(GetFramework()), new SortCriteria[0], new Guid[] { contactId }), 0));
                 }
