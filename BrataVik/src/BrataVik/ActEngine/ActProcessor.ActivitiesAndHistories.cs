@@ -175,11 +175,11 @@ namespace BrataVik.ActEngine
                             // contact just adds no company.
                             try
                             {
-                                CompanyList companies2 = contact.GetLinkedCompany();
-                                if (companies2 != null)
+                                CompanyList linkedCompanies = contact.GetLinkedCompany();
+                                if (linkedCompanies != null)
                                 {
                                     // Only the first linked company of each contact is used.
-                                    selectedCompany.Add(companies2[0]);
+                                    selectedCompany.Add(linkedCompanies[0]);
                                 }
                             }
                             catch
@@ -239,9 +239,9 @@ namespace BrataVik.ActEngine
                 values = new HashSet<Guid>();
                 if (selectedOpportunities != null)
                 {
-                    foreach (Opportunity opportunity2 in selectedOpportunities)
+                    foreach (Opportunity selectedOpportunity in selectedOpportunities)
                     {
-                        values.Add(opportunity2.ID);
+                        values.Add(selectedOpportunity.ID);
                     }
                 }
                 string description = null;
@@ -250,7 +250,7 @@ namespace BrataVik.ActEngine
                 {
                     opportunitys = GetFramework().Opportunities.GetOpportunitiesByID(new SortCriteria[0], values.ToArray<Guid>());
                 }
-                Attachment attachment1 = null;
+                Attachment attachment = null;
                 // How the mail is stored depends on the record type. For Email, the file is
                 // attached when HasAttachment is set, otherwise the body text becomes the
                 // description.
@@ -258,7 +258,7 @@ namespace BrataVik.ActEngine
                 {
                     if (HasAttachment)
                     {
-                        attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
+                        attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     }
                     else
                     {
@@ -268,14 +268,14 @@ namespace BrataVik.ActEngine
                 // This type keeps both the file and the body text.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     description = sBodyText;
                 }
                 // This if starts a new chain, separate from the one above, so each of these types
                 // is tested once on its own.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithoutAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                 }
                 else if (historyRecordType == HistoryRecordType.EmailMessageTextOnly)
                 {
@@ -307,7 +307,7 @@ namespace BrataVik.ActEngine
                 }
                 // The current user is passed as both user arguments. Start and end are the same
                 // date.
-                Act.Framework.Histories.History history = GetFramework().Histories.CreateHistory(contacts, groups, companies, opportunitys, Guid.Empty, historyType, false, dtSentDate, dtSentDate, regarding, description, attachment1, GetFramework().CurrentUser.ID, GetFramework().CurrentUser.ID);
+                Act.Framework.Histories.History history = GetFramework().Histories.CreateHistory(contacts, groups, companies, opportunitys, Guid.Empty, historyType, false, dtSentDate, dtSentDate, regarding, description, attachment, GetFramework().CurrentUser.ID, GetFramework().CurrentUser.ID);
                 // Privacy is set after creation, and takes effect only with the Update that
                 // follows.
                 history.IsPrivate = Private;
@@ -333,7 +333,7 @@ namespace BrataVik.ActEngine
                 }
                 logger.Log("Looking up contacts with emails: " + strContacts);
                 List<Criteria> list = new List<Criteria>();
-                List<object> list2 = new List<object>();
+                List<object> foundContacts = new List<object>();
                 ContactFieldDescriptor[] descriptors = GetFramework().Contacts.GetContactFieldDescriptors();
                 // One criterion is built per address per Unicode string field, so an address
                 // matching any such field finds the contact. For example, 2 addresses and 10
@@ -353,8 +353,8 @@ namespace BrataVik.ActEngine
                 // then returns null.
                 if (!string.IsNullOrEmpty(exclusionField) && list.Count > 0)
                 {
-                    ContactFieldDescriptor descriptor2 = GetFramework().Contacts.GetContactFieldDescriptors().FirstOrDefault((f) => f.Name == exclusionField);
-                    if (descriptor2 == null)
+                    ContactFieldDescriptor exclusionDescriptor = GetFramework().Contacts.GetContactFieldDescriptors().FirstOrDefault((f) => f.Name == exclusionField);
+                    if (exclusionDescriptor == null)
                     {
                         throw new Exception("Exclusion field not valid: " + exclusionField);
                     }
@@ -364,7 +364,7 @@ namespace BrataVik.ActEngine
                     list[0].LeftParentheses = 1;
                     list[list.Count - 1].RightParentheses = 1;
                     list[list.Count - 1].LogicalOperator = LogicalOperator.And;
-                    list.Add(new Criteria(LogicalOperator.None, 1, 1, GetFramework().Lookups.GetCriteriaColumn(descriptor2), OperatorEnum.NotEqualTo, exclusionValue));
+                    list.Add(new Criteria(LogicalOperator.None, 1, 1, GetFramework().Lookups.GetCriteriaColumn(exclusionDescriptor), OperatorEnum.NotEqualTo, exclusionValue));
                 }
                 // The last criterion's operator is reset, so nothing is joined after it.
                 if (list.Count > 0)
@@ -379,15 +379,15 @@ namespace BrataVik.ActEngine
                 }
                 // The lookup replaces any current lookup. AttachToUsers is passed straight
                 // through.
-                ContactList list3 = GetFramework().Lookups.LookupContactsReplace(list.ToArray(), true, AttachToUsers).GetContacts(new SortCriteria[0]);
-                if (list3 != null)
+                ContactList contacts = GetFramework().Lookups.LookupContactsReplace(list.ToArray(), true, AttachToUsers).GetContacts(new SortCriteria[0]);
+                if (contacts != null)
                 {
-                    foreach (Contact contact in list3)
+                    foreach (Contact contact in contacts)
                     {
-                        list2.Add(contact);
+                        foundContacts.Add(contact);
                     }
-                    logger.Log("Contacts found: " + list2.Count.ToString() + ". Returning...");
-                    return list2;
+                    logger.Log("Contacts found: " + foundContacts.Count.ToString() + ". Returning...");
+                    return foundContacts;
                 }
                 // "No contacts found" and any error both end in null, which differs from the empty
                 // list above.
