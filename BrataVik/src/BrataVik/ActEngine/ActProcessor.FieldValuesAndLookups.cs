@@ -75,13 +75,13 @@ namespace BrataVik.ActEngine
                     case FieldDataType.Time:
                     case FieldDataType.AnnualEvent:
                         try {
-                            DateTime? restrictDate = ParseDateTime(newValue);
+                            DateTime? datevalue = ParseDateTime(newValue);
 
                             // An empty current value always forces a write. Otherwise both sides
                             // are parsed and compared, so a different text format of the same date
                             // does not cause a write.
-                            if (IsNullOrEmpty(currentValue) || restrictDate != ParseDateTime(currentValue)) {
-                                SetPropertyValue(fdColumn, o, restrictDate);
+                            if (IsNullOrEmpty(currentValue) || datevalue != ParseDateTime(currentValue)) {
+                                SetPropertyValue(fdColumn, o, datevalue);
                             }
                         } catch (Exception ex) {
                             LogMessage(logger, ConcatFourStrings(GetResourceString(2230), fdColumn?.ToString(), GetResourceString(2282), GetExceptionMessage(ex)), LogLevel.Error);
