@@ -40,8 +40,8 @@ namespace BrataVik.ActEngine
         {
             // Only the first contact found for the address is checked. When no contact is found,
             // the address is treated as not ignored.
-            IData add = FindContactsByAnyField(address).FirstOrDefault();
-            if (add == null)
+            IData contact = FindContactsByAnyField(address).FirstOrDefault();
+            if (contact == null)
             {
                 return false;
             }
@@ -54,7 +54,7 @@ namespace BrataVik.ActEngine
                 return false;
             }
 
-            var fieldVal = field.GetValue(add);
+            var fieldVal = field.GetValue(contact);
             // A null field value stays null, so the outcome for an empty field depends on how
             // StringEquals treats null.
             string val = null;
