@@ -240,22 +240,22 @@ namespace BrataVik.ActEngine
         /// skipped. Any failure, including a cast failure, is logged and swallowed, so the caller
         /// can't tell whether the linking happened.
         /// </summary>
-        private void LinkRecords(Contact c, object o, RecordType x)
+        private void LinkRecords(Contact c, object records, RecordType recordType)
         {
-            if (o == null) return;
+            if (records == null) return;
             try
             {            
                 // Only the first entry of a company list is used, so the contact is linked to at
                 // most one company even when more are passed.
-                if (x == RecordType.Company)
+                if (recordType == RecordType.Company)
                 {
-                    List<object> cadObj = (List<object>)o;
+                    List<object> cadObj = (List<object>)records;
                     LinkContactToCompany(c, (Company)cadObj[0]);
                     UpdateEntity(c);
                 }
-                else if (x == RecordType.Group)
+                else if (recordType == RecordType.Group)
                 {
-                    List<object> grpObj = (List<object>)o;
+                    List<object> grpObj = (List<object>)records;
 
                     // Each group is saved right after the contact is appended, so a failure
                     // partway leaves the earlier groups already saved and the later ones
@@ -266,9 +266,9 @@ namespace BrataVik.ActEngine
                         UpdateEntity(g);
                     }
                 }
-                else if (x == RecordType.Opportunity)
+                else if (recordType == RecordType.Opportunity)
                 {
-                    List<object> oppObj = (List<object>)o;
+                    List<object> oppObj = (List<object>)records;
 
                     foreach (Act.Framework.Opportunities.Opportunity opp in oppObj)
                     {
