@@ -215,8 +215,7 @@ namespace BrataVik.ActEngine
             {
                 while (enumerator.MoveNext())
                 {
-                    object current = enumerator.Current;
-                    list.Add(current);
+                    list.Add(enumerator.Current);
                 }
             }
             return list;

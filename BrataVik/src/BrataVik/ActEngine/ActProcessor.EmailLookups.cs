@@ -163,8 +163,7 @@ namespace BrataVik.ActEngine
             Criteria[] criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
         }
 
         private ContactList FindContactsByDomain(string emailAddress)
@@ -200,8 +199,7 @@ namespace BrataVik.ActEngine
             criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
         }
 
         public string GetContactNames(List<object> selectedContacts)
@@ -300,11 +298,9 @@ namespace BrataVik.ActEngine
             criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.None;
 
             // Do the query
-            ContactList contacts;
             // Passes an empty sort array where the other finders pass null; both request unsorted
             // results from the fetch.
-            contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criteria.ToArray(), true, true), new SortCriteria[0]);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criteria.ToArray(), true, true), new SortCriteria[0]);
         }
 
         public System.Collections.Generic.HashSet<Guid> LookupContactIDsByEmail(string lstEmail)

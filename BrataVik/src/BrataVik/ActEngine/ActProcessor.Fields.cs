@@ -208,9 +208,7 @@ namespace BrataVik.ActEngine
                         if (data != null && data.ToString() != "")
                         {
                             CriteriaColumn cc = GetFramework().Lookups.GetCriteriaColumn(desc);
-                            Criteria crit = null;
-                            crit = new Criteria(LogicalOperator.AND, 0, 0, cc, OperatorEnum.EQ, data);
-                            criteria.Add(crit);
+                            criteria.Add(new Criteria(LogicalOperator.AND, 0, 0, cc, OperatorEnum.EQ, data));
 
                             // Stops checking the remaining configured names for this descriptor
                             // once one criterion has been added, so each descriptor contributes at
@@ -456,8 +454,7 @@ namespace BrataVik.ActEngine
         {
             // The name is passed straight to the framework lookup with no check here for null or
             // unknown names.
-            HistoryType type = GetFramework().Histories.GetHistoryType(typeName);
-            return type;
+            return GetFramework().Histories.GetHistoryType(typeName);
         }
 
         public String GetEmailAutoAttachedDisplayName()
