@@ -657,9 +657,6 @@ namespace BrataVik.ActEngine
 			return framework.Lookups;
 		}
 
-		/// <summary>
-		/// The helpers below were written for the calls that had no helper under any name.
-		/// </summary>
 		internal static string GetResourceString(int id)
 		{
 			return global::Localization.ResourceLookup.GetString(id);
