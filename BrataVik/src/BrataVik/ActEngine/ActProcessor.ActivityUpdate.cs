@@ -19,7 +19,7 @@ namespace BrataVik.ActEngine
         public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
         {
             ActivityTemplate activityTemplate = null;
-            CalendarDelegateGrantor calendarDelegateGrantor;
+            CalendarDelegateGrantor templateOrganizer;
             HashSet<Guid> templateContactIds;
             ActivityType activityType;
             ActivityList activityList;
@@ -120,8 +120,8 @@ namespace BrataVik.ActEngine
             // as the update path, but uses the template setters for privacy, location and alarm.
             activityTemplate = (ActivityTemplate)CreateActivity(GetActivityManager(GetFramework()));
             templateContactIds = new HashSet<Guid>();
-            calendarDelegateGrantor = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
-            SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
+            templateOrganizer = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+            SetActivityOrganizer(activityTemplate, templateOrganizer);
             SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
             SetActivityEndTime(activityTemplate, GetFieldDataEndTime(a));
             SetActivityTimeless(activityTemplate, IsFieldDataTimeless(a));
