@@ -25,7 +25,6 @@ using Act.Framework.Companies;
 using BrataVik.Shared;
 using BrataVik.Config;
 using Act.Framework.MutableEntities;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.ActEngine
 {
@@ -36,7 +35,6 @@ namespace BrataVik.ActEngine
         /// named in fieldsToDupeCheck. Those names are display names, and the map ties each display
         /// name to a property of contactData.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> FindDuplicateContact(ContactFieldMap map, HashSet<string> fieldsToDupeCheck, ContactFieldObject contactData)
         {
             // A null or empty set of fields yields an empty set, while finding no usable field
@@ -210,9 +208,7 @@ namespace BrataVik.ActEngine
                         if (data != null && data.ToString() != "")
                         {
                             CriteriaColumn cc = GetFramework().Lookups.GetCriteriaColumn(desc);
-                            Criteria crit = null;
-                            crit = new Criteria(LogicalOperator.AND, 0, 0, cc, OperatorEnum.EQ, data);
-                            criteria.Add(crit);
+                            criteria.Add(new Criteria(LogicalOperator.AND, 0, 0, cc, OperatorEnum.EQ, data));
 
                             // Stops checking the remaining configured names for this descriptor
                             // once one criterion has been added, so each descriptor contributes at
@@ -254,7 +250,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string ValueToString(object a)
         {
             if (a != null)
@@ -269,7 +264,6 @@ namespace BrataVik.ActEngine
         /// or null when there is no match or the name is null or empty. Only a failed search is
         /// logged; an empty name is not.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private ContactFieldDescriptor FindContactFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -287,11 +281,10 @@ namespace BrataVik.ActEngine
                 }
             }
 
-            logger.Log("GetContactFieldDescriptor() : ContactFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetContactFieldDescriptor() : ContactFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindGroupFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -309,11 +302,10 @@ namespace BrataVik.ActEngine
                 }
             }
 
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindCompanyFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -333,11 +325,10 @@ namespace BrataVik.ActEngine
 
             // This log text names the group descriptor even though the search here was over
             // company descriptors.
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MutableEntityFieldDescriptor FindOpportunityFieldDescriptor(string fieldName)
         {
             if (String.IsNullOrEmpty(fieldName))
@@ -357,11 +348,10 @@ namespace BrataVik.ActEngine
 
             // This log text names the group descriptor even though the search here was over
             // opportunity descriptors.
-            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + (string)fieldName, LogLevel.ERROR);
+            logger.Log("GetGroupFieldDescriptor() : GroupFieldDescriptor cannot be found for " + fieldName, LogLevel.ERROR);
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetCompanyFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -386,7 +376,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetGroupFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -407,7 +396,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetOpportunityFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -428,7 +416,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ActFieldObject> GetContactFields()
         {
             List<ActFieldObject> fields = new List<ActFieldObject>();
@@ -449,7 +436,6 @@ namespace BrataVik.ActEngine
             return fields;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> getAllHistoryType()
         {
             List<string> historyTypes = new List<string>();
@@ -464,16 +450,13 @@ namespace BrataVik.ActEngine
             return historyTypes;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HistoryType getOneHistoryType(String typeName)
         {
             // The name is passed straight to the framework lookup with no check here for null or
             // unknown names.
-            HistoryType type = GetFramework().Histories.GetHistoryType(typeName);
-            return type;
+            return GetFramework().Histories.GetHistoryType(typeName);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public String GetEmailAutoAttachedDisplayName()
         {
             //Get the correct history type for the auto-attached emails.
@@ -491,7 +474,6 @@ namespace BrataVik.ActEngine
         /// ID is already there, and returns the same list object, changed in place. Every element
         /// must be a Contact, or the foreach cast throws.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> AppendMyContact(List<Object> selectedContacts)
         {
             Act.Framework.Contacts.Contact myContact = GetFramework().CurrentUser.Contact;
@@ -523,7 +505,6 @@ namespace BrataVik.ActEngine
             return selectedContacts;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> AppendContactById(Guid id, List<Object> selectedContacts)
         {
             // Only the first result is used. An ID that matches no contact leaves the list as it
@@ -558,7 +539,6 @@ namespace BrataVik.ActEngine
             return selectedContacts;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetContactExclusionFields()
         {
             List<string> contactFields = new List<string>();

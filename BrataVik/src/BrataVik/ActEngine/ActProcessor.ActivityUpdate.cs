@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Act.Framework.Activities;
 using Act.Framework.CalendarDelegates;
 using Act.Framework.Contacts;
@@ -17,25 +16,24 @@ namespace BrataVik.ActEngine
         /// Guid.Empty, no activity is found, or the found one is deleted or cleared. Returns the id
         /// of the activity written either way.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid CreateOrUpdateActivity(ActivityFieldData a, Guid activityId)
         {
             ActivityTemplate activityTemplate = null;
-            CalendarDelegateGrantor calendarDelegateGrantor;
-            HashSet<Guid> hashSet;
+            CalendarDelegateGrantor templateOrganizer;
+            HashSet<Guid> templateContactIds;
             ActivityType activityType;
             ActivityList activityList;
             Activity activity;
-            CalendarDelegateGrantor calendarDelegateGrantor2;
-            HashSet<Guid> hashSet2;
-            ActivityType activityType2;
+            CalendarDelegateGrantor activityOrganizer;
+            HashSet<Guid> activityContactIds;
+            ActivityType newActivityType;
 
             if (GuidsDiffer(activityId, Guid.Empty))
             {
-                activityList = (ActivityList)GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { activityId });
+                activityList = GetActivityInstancesByActivityId(GetActivityManager(GetFramework()), new Guid[] { activityId });
                 if (activityList != null && GetActivityCount(activityList) != 0)
                 {
-                    activity = (Activity)GetActivityAt(activityList, 0);
+                    activity = GetActivityAt(activityList, 0);
                     // A deleted or cleared activity is not reused: control falls through to the
                     // create path below, so the caller gets a new id back.
                     if (!IsActivityDeleted(activity) && !IsActivityCleared(activity))
@@ -43,9 +41,9 @@ namespace BrataVik.ActEngine
                         // Collects contact ids as a set, so a contact matched by several
                         // recipients, or twice by one recipient, is added to the activity only
                         // once.
-                        hashSet2 = new HashSet<Guid>();
-                        calendarDelegateGrantor2 = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
-                        SetActivityOrganizer(activity, calendarDelegateGrantor2);
+                        activityContactIds = new HashSet<Guid>();
+                        activityOrganizer = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+                        SetActivityOrganizer(activity, activityOrganizer);
                         SetActivityStartTime(activity, GetFieldDataStartTime(a));
                         SetActivityEndTime(activity, GetFieldDataEndTime(a));
                         SetActivityTimeless(activity, IsFieldDataTimeless(a));
@@ -72,7 +70,7 @@ namespace BrataVik.ActEngine
                                 while (EnumeratorMoveNext(enumerator))
                                 {
                                     Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
-                                    hashSet2.Add(GetEntityId(contact));
+                                    activityContactIds.Add(GetEntityId(contact));
                                 }
                             }
                             finally
@@ -86,13 +84,13 @@ namespace BrataVik.ActEngine
                         }
                         // When no recipient matched a contact, the current user's own contact is
                         // linked, so the activity always has at least one contact.
-                        if (GetGuidSetCount(hashSet2) == 0)
+                        if (GetGuidSetCount(activityContactIds) == 0)
                         {
                             AddActivityContact(GetActivityContacts(activity), GetUserContact(GetCurrentUser(GetFramework())));
                         }
                         else
                         {
-                            foreach (Guid contactId in hashSet2)
+                            foreach (Guid contactId in activityContactIds)
                             {
                                 // Each id came from a contact that was just found, so the lookup
                                 // is expected to return at least one contact and index 0 is read.
@@ -101,13 +99,13 @@ namespace BrataVik.ActEngine
                         }
                         SetActivityIsAlarmed(activity, GetFieldDataIsAlarmed(a));
                         SetActivityLeadMinutes(activity, GetFieldDataAlarmDuration(a));
-                        activityType2 = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
+                        newActivityType = (ActivityType)GetActivityTypeByName(GetActivityManager(GetFramework()), ValueToString(GetFieldDataActivityType(a)));
                         // On update, the type changes only when the name resolves and differs from
                         // the current one. An unknown type name leaves the existing type
                         // unchanged.
-                        if (activityType2 != null && !ReferenceEquals(GetActivityBaseType(activity), activityType2))
+                        if (newActivityType != null && !ReferenceEquals(GetActivityBaseType(activity), newActivityType))
                         {
-                            SetActivityBaseType(activity, activityType2);
+                            SetActivityBaseType(activity, newActivityType);
                         }
                         LogMessage(logger, GetResourceString(2522));
                         UpdateActivity(activity);
@@ -121,9 +119,9 @@ namespace BrataVik.ActEngine
             // Create path, used when there is no usable existing activity. It sets the same fields
             // as the update path, but uses the template setters for privacy, location and alarm.
             activityTemplate = (ActivityTemplate)CreateActivity(GetActivityManager(GetFramework()));
-            hashSet = new HashSet<Guid>();
-            calendarDelegateGrantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
-            SetActivityOrganizer(activityTemplate, calendarDelegateGrantor);
+            templateContactIds = new HashSet<Guid>();
+            templateOrganizer = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), GetUserId(GetCurrentUser(GetFramework())));
+            SetActivityOrganizer(activityTemplate, templateOrganizer);
             SetActivityStartTime(activityTemplate, GetFieldDataStartTime(a));
             SetActivityEndTime(activityTemplate, GetFieldDataEndTime(a));
             SetActivityTimeless(activityTemplate, IsFieldDataTimeless(a));
@@ -148,7 +146,7 @@ namespace BrataVik.ActEngine
                     while (EnumeratorMoveNext(enumerator))
                     {
                         Contact contact = (Contact)GetEnumeratorCurrent(enumerator);
-                        hashSet.Add(GetEntityId(contact));
+                        templateContactIds.Add(GetEntityId(contact));
                     }
                 }
                 finally
@@ -160,13 +158,13 @@ namespace BrataVik.ActEngine
                     }
                 }
             }
-            if (GetGuidSetCount(hashSet) == 0)
+            if (GetGuidSetCount(templateContactIds) == 0)
             {
                 AddActivityContact(GetActivityContacts(activityTemplate), GetUserContact(GetCurrentUser(GetFramework())));
             }
             else
             {
-                foreach (Guid contactId in hashSet)
+                foreach (Guid contactId in templateContactIds)
                 {
                     AddActivityContact(GetActivityContacts(activityTemplate), GetContactAt(GetContactsById(GetContactManager(GetFramework()), new SortCriteria[0], new Guid[] { contactId }), 0));
                 }
@@ -181,11 +179,11 @@ namespace BrataVik.ActEngine
             {
                 if (StringEquals(GetFieldDataActivityType(a), GetResourceString(2580)))
                 {
-                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivityManager(GetFramework()), (StandardActivityType)2);
+                    activityType = (ActivityType)GetActivityTypeByStandard(GetActivityManager(GetFramework()), StandardActivityType.Meeting);
                 }
                 else
                 {
-                    activityType = (ActivityType)((object[])GetActivityTypes2(GetActivityManager(GetFramework())))[0];
+                    activityType = (ActivityType)((object[])GetActivityTypes(GetActivityManager(GetFramework())))[0];
                 }
             }
             SetActivityBaseType(activityTemplate, activityType);
@@ -210,7 +208,6 @@ namespace BrataVik.ActEngine
         /// is copied, not the objects in it, so changes to either list's membership do not affect
         /// the other.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> CreateCopyOfList(List<object> selectedObjects)
         {
             List<object> list = new List<object>();
@@ -218,8 +215,7 @@ namespace BrataVik.ActEngine
             {
                 while (enumerator.MoveNext())
                 {
-                    object current = enumerator.Current;
-                    list.Add(current);
+                    list.Add(enumerator.Current);
                 }
             }
             return list;

@@ -17,7 +17,6 @@ namespace BrataVik.ActEngine
 {
     public sealed partial class ActProcessor
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetFieldValue(string data, MutableEntityFieldDescriptor descriptor, Entity entity)
         {
             #region LOG
@@ -33,7 +32,7 @@ namespace BrataVik.ActEngine
                 if ((data == null) || (data == "")) { return; }
 
                 // Types not listed in the switch fall through and are silently ignored.
-                switch ((FieldDataType)descriptor.DataType)
+                switch (descriptor.DataType)
                 {
                     case FieldDataType.AnsiChar:
                     case FieldDataType.String:
@@ -133,20 +132,19 @@ namespace BrataVik.ActEngine
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByEmail(string emailAddress)
         {
             List<Criteria> criteria;
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            ContactFieldDescriptor[] descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             // Query the email address fields
             foreach (var emailfield in descriptors)
             {
                 // Only AnsiChar fields are treated as email candidates; every such field is added,
                 // so one address is compared against all of them.
-                if ((FieldDataType)emailfield.DataType == FieldDataType.AnsiChar)
+                if (emailfield.DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or
@@ -165,11 +163,9 @@ namespace BrataVik.ActEngine
             Criteria[] criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByDomain(string emailAddress)
         {
             List<Criteria> criteria;
@@ -177,14 +173,14 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            ContactFieldDescriptor[] descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            ContactFieldDescriptor[] descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             string domain = emailAddress.Split(new char[] { '@' })[1];
 
             // Query the email address fields
             foreach (var emailfield in descriptors)
             {
-                if ((FieldDataType)emailfield.DataType == FieldDataType.AnsiChar)
+                if (emailfield.DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or
@@ -203,11 +199,9 @@ namespace BrataVik.ActEngine
             criterias = criteria.ToArray();
 
             // Do the query
-            ContactList contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criterias, true, true), null);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetContactNames(List<object> selectedContacts)
         {
             var names = "";
@@ -238,7 +232,6 @@ namespace BrataVik.ActEngine
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetGroupNames(List<object> selectedGroups)
         {
             var names = "";
@@ -268,7 +261,6 @@ namespace BrataVik.ActEngine
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ContactList FindContactsByAnyField(string emailAddress)
         {
             List<Criteria> criteria;
@@ -284,11 +276,11 @@ namespace BrataVik.ActEngine
 
             criteria = new List<Criteria>();
 
-            descriptors = (ContactFieldDescriptor[])GetContactFieldDescriptors(GetContactManager(GetFramework()));
+            descriptors = GetContactFieldDescriptors(GetContactManager(GetFramework()));
 
             for (i = 0; i < descriptors.Length; i++)
             {
-                if ((FieldDataType)descriptors[i].DataType == FieldDataType.AnsiChar)
+                if (descriptors[i].DataType == FieldDataType.AnsiChar)
                 {
                     criteria.Add(new Criteria(
                       LogicalOperator.Or
@@ -306,14 +298,11 @@ namespace BrataVik.ActEngine
             criteria[criteria.Count - 1].LogicalOperator = LogicalOperator.None;
 
             // Do the query
-            ContactList contacts;
             // Passes an empty sort array where the other finders pass null; both request unsorted
             // results from the fetch.
-            contacts = (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criteria.ToArray(), true, true), new SortCriteria[0]);
-            return contacts;
+            return (ContactList)FetchContacts(ReplaceContactLookup(GetLookupManager(GetFramework()), criteria.ToArray(), true, true), new SortCriteria[0]);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.HashSet<Guid> LookupContactIDsByEmail(string lstEmail)
         {
             // The HashSet drops a contact that the query returns more than once.
@@ -331,7 +320,6 @@ namespace BrataVik.ActEngine
             return ids;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.HashSet<Guid> LookupContactIDsByDomain(string emailAddress)
         {
             System.Collections.Generic.HashSet<Guid> ids = new System.Collections.Generic.HashSet<Guid>();

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Security;
-using System.Runtime.CompilerServices;
 
 namespace BrataVik.ActEngine
 {
@@ -26,7 +25,6 @@ namespace BrataVik.ActEngine
         /// returns null when the lookup yields no list or when any step throws; the exception is
         /// only logged.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetOpportunityList(string initialFilter, List<string> fieldsList)
         {
             try
@@ -92,7 +90,6 @@ namespace BrataVik.ActEngine
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetAllGroupNames()
         {
             // The result is not sorted and this method catches nothing, unlike the list methods,
@@ -105,7 +102,6 @@ namespace BrataVik.ActEngine
         /// field, and that same field is the only default column. Null means no list or a logged
         /// failure.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetGroupList(string initialFilter, List<string> fieldsList)
         {
             try
@@ -164,7 +160,6 @@ namespace BrataVik.ActEngine
         /// Update values for a contact with values entered by the user, and link it to the given company, groups and opportunities.
         /// </summary>
         /// <param name="lstConID">Contact IDs; the first contact found is updated</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid UpdateContact(HashSet<Guid> lstConID, ContactFieldMap contactMap, ContactFieldObject contactData, UpdateType updateType, 
             List<object> Company, List<object> GroupList, List<object> OppList)
         {
@@ -245,36 +240,35 @@ namespace BrataVik.ActEngine
         /// skipped. Any failure, including a cast failure, is logged and swallowed, so the caller
         /// can't tell whether the linking happened.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void LinkRecords(Contact c, object o, RecordType x)
+        private void LinkRecords(Contact c, object records, RecordType recordType)
         {
-            if (o == null) return;
+            if (records == null) return;
             try
             {            
                 // Only the first entry of a company list is used, so the contact is linked to at
                 // most one company even when more are passed.
-                if (x == RecordType.Company)
+                if (recordType == RecordType.Company)
                 {
-                    List<object> cadObj = (List<object>)o;
+                    List<object> cadObj = (List<object>)records;
                     LinkContactToCompany(c, (Company)cadObj[0]);
                     UpdateEntity(c);
                 }
-                else if (x == RecordType.Group)
+                else if (recordType == RecordType.Group)
                 {
-                    List<object> grpObj = (List<object>)o;
+                    List<object> grpObj = (List<object>)records;
 
                     // Each group is saved right after the contact is appended, so a failure
                     // partway leaves the earlier groups already saved and the later ones
                     // untouched.
                     foreach (Group g in grpObj)
                     {
-                        AppendStaticContacts2(g, GetContactAsList(GetContactManager(GetFramework()), c));
+                        AppendStaticContacts(g, GetContactAsList(GetContactManager(GetFramework()), c));
                         UpdateEntity(g);
                     }
                 }
-                else if (x == RecordType.Opportunity)
+                else if (recordType == RecordType.Opportunity)
                 {
-                    List<object> oppObj = (List<object>)o;
+                    List<object> oppObj = (List<object>)records;
 
                     foreach (Act.Framework.Opportunities.Opportunity opp in oppObj)
                     {

@@ -19,14 +19,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace BrataVik.ActEngine
 {
     public sealed partial class ActProcessor
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid CreateActivity(ActivityFieldData a, string attachmentFilePath)
         {
             // Wraps the field data so its priority test can be passed to FirstOrDefault below.
@@ -49,7 +47,7 @@ namespace BrataVik.ActEngine
             }
             // If no user matched, userID stays Guid.Empty and that is what the grantor lookup
             // receives.
-            grantor = (CalendarDelegateGrantor)GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), userID);
+            grantor = GetDelegateGrantor(GetCalendarDelegateManager(GetFramework()), userID);
             // The organizer is the grantor found for the scheduled user, not necessarily the
             // current user.
             SetActivityOrganizer(activityTemplate, grantor);
@@ -105,7 +103,7 @@ namespace BrataVik.ActEngine
             {
                 // Privacy of the attachment is read from the template, so SetTemplateIsPrivate
                 // must run before this line.
-                Attachment attachment = (Attachment)CreateAttachment2(GetFramework().SupplementalFileManager, (Act.Framework.SupplementalFiles.AttachmentMate)1, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
+                Attachment attachment = (Attachment)CreateAttachment(GetFramework().SupplementalFileManager, Act.Framework.SupplementalFiles.AttachmentMate.Activity, attachmentFilePath, GetFileNameOnly(attachmentFilePath), GetTemplateIsPrivate(activityTemplate));
                 SetTemplateAttachment(activityTemplate, attachment);
             }
             LogMessage(logger, GetResourceString(2522));
@@ -115,7 +113,6 @@ namespace BrataVik.ActEngine
             return GetTemplateId(activityTemplate);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object CreateAndGetEmptyContact()
         {
             LogMessage(logger, GetResourceString(2922));
@@ -129,7 +126,6 @@ namespace BrataVik.ActEngine
         /// The set holds exactly one ID, the new contact's, so callers can treat it like a lookup
         /// result.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HashSet<Guid> CreateEmptyContact(string fullName)
         {
             logger.Log("Creating and empty contact with name: " + fullName);
@@ -140,7 +136,6 @@ namespace BrataVik.ActEngine
             return new HashSet<Guid>() { contact.ID };
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Guid AttachEmailToAct(string sMailPath, string sSubject, string sBodyText, DateTime dtSentDate, List<object> selectedContacts, List<object> selectedCompany, List<object> selectedGroups, List<object> selectedOpportunities, HistoryRecordType historyRecordType, bool HasAttachment, bool IsIncomingMessage, bool Private, bool linkToCompanies, bool linkToOpps)
         {
             try
@@ -180,11 +175,11 @@ namespace BrataVik.ActEngine
                             // contact just adds no company.
                             try
                             {
-                                CompanyList companies2 = contact.GetLinkedCompany();
-                                if (companies2 != null)
+                                CompanyList linkedCompanies = contact.GetLinkedCompany();
+                                if (linkedCompanies != null)
                                 {
                                     // Only the first linked company of each contact is used.
-                                    selectedCompany.Add(companies2[0]);
+                                    selectedCompany.Add(linkedCompanies[0]);
                                 }
                             }
                             catch
@@ -244,9 +239,9 @@ namespace BrataVik.ActEngine
                 values = new HashSet<Guid>();
                 if (selectedOpportunities != null)
                 {
-                    foreach (Opportunity opportunity2 in selectedOpportunities)
+                    foreach (Opportunity selectedOpportunity in selectedOpportunities)
                     {
-                        values.Add(opportunity2.ID);
+                        values.Add(selectedOpportunity.ID);
                     }
                 }
                 string description = null;
@@ -255,7 +250,7 @@ namespace BrataVik.ActEngine
                 {
                     opportunitys = GetFramework().Opportunities.GetOpportunitiesByID(new SortCriteria[0], values.ToArray<Guid>());
                 }
-                Attachment attachment1 = null;
+                Attachment attachment = null;
                 // How the mail is stored depends on the record type. For Email, the file is
                 // attached when HasAttachment is set, otherwise the body text becomes the
                 // description.
@@ -263,7 +258,7 @@ namespace BrataVik.ActEngine
                 {
                     if (HasAttachment)
                     {
-                        attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                        attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     }
                     else
                     {
@@ -273,14 +268,14 @@ namespace BrataVik.ActEngine
                 // This type keeps both the file and the body text.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                     description = sBodyText;
                 }
                 // This if starts a new chain, separate from the one above, so each of these types
                 // is tested once on its own.
                 if (historyRecordType == HistoryRecordType.EmailMessageWithoutAttachment)
                 {
-                    attachment1 = GetFramework().SupplementalFileManager.CreateAttachment((Act.Framework.SupplementalFiles.AttachmentMate)2, sMailPath, Path.GetFileName(sMailPath), false);
+                    attachment = GetFramework().SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.History, sMailPath, Path.GetFileName(sMailPath), false);
                 }
                 else if (historyRecordType == HistoryRecordType.EmailMessageTextOnly)
                 {
@@ -294,12 +289,12 @@ namespace BrataVik.ActEngine
                 ConfigurationItem item = new ConfigManager().LoadConfig();
                 HistoryType historyType = null;
                 // Incoming mail uses the configured history type by name; when none is configured,
-                // a fixed system type is used instead. Outgoing mail always uses historyType2.
+                // a fixed system type is used instead. Outgoing mail always uses sentEmailHistoryType.
                 if (IsIncomingMessage)
                 {
                     if ((item.historyType == null) || item.historyType.Equals(""))
                     {
-                        historyType = new HistoryType((Act.Framework.Histories.SystemHistoryType)0x68);
+                        historyType = new HistoryType(Act.Framework.Histories.SystemHistoryType.EMAIL);
                     }
                     else
                     {
@@ -308,11 +303,11 @@ namespace BrataVik.ActEngine
                 }
                 else
                 {
-                    historyType = historyType2;
+                    historyType = sentEmailHistoryType;
                 }
                 // The current user is passed as both user arguments. Start and end are the same
                 // date.
-                Act.Framework.Histories.History history = GetFramework().Histories.CreateHistory(contacts, groups, companies, opportunitys, Guid.Empty, historyType, false, dtSentDate, dtSentDate, regarding, description, attachment1, GetFramework().CurrentUser.ID, GetFramework().CurrentUser.ID);
+                Act.Framework.Histories.History history = GetFramework().Histories.CreateHistory(contacts, groups, companies, opportunitys, Guid.Empty, historyType, false, dtSentDate, dtSentDate, regarding, description, attachment, GetFramework().CurrentUser.ID, GetFramework().CurrentUser.ID);
                 // Privacy is set after creation, and takes effect only with the Update that
                 // follows.
                 history.IsPrivate = Private;
@@ -326,7 +321,6 @@ namespace BrataVik.ActEngine
                 throw e;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<object> GetContactsListByEmails(List<string> lstAddress, bool AttachToUsers, string exclusionField, string exclusionValue)
         {
             try
@@ -339,7 +333,7 @@ namespace BrataVik.ActEngine
                 }
                 logger.Log("Looking up contacts with emails: " + strContacts);
                 List<Criteria> list = new List<Criteria>();
-                List<object> list2 = new List<object>();
+                List<object> foundContacts = new List<object>();
                 ContactFieldDescriptor[] descriptors = GetFramework().Contacts.GetContactFieldDescriptors();
                 // One criterion is built per address per Unicode string field, so an address
                 // matching any such field finds the contact. For example, 2 addresses and 10
@@ -350,7 +344,7 @@ namespace BrataVik.ActEngine
                     {
                         if (descriptor.ACTFieldType == Act.Framework.Database.FieldDataType.UnicodeString)
                         {
-                            list.Add(new Criteria((LogicalOperator)2, (byte)0, (byte)0, GetFramework().Lookups.GetCriteriaColumn(descriptor), (OperatorEnum)3, email));
+                            list.Add(new Criteria(LogicalOperator.Or, 0, 0, GetFramework().Lookups.GetCriteriaColumn(descriptor), OperatorEnum.EqualTo, email));
                         }
                     }
                 }
@@ -359,8 +353,8 @@ namespace BrataVik.ActEngine
                 // then returns null.
                 if (!string.IsNullOrEmpty(exclusionField) && list.Count > 0)
                 {
-                    ContactFieldDescriptor descriptor2 = GetFramework().Contacts.GetContactFieldDescriptors().FirstOrDefault((f) => f.Name == exclusionField);
-                    if (descriptor2 == null)
+                    ContactFieldDescriptor exclusionDescriptor = GetFramework().Contacts.GetContactFieldDescriptors().FirstOrDefault((f) => f.Name == exclusionField);
+                    if (exclusionDescriptor == null)
                     {
                         throw new Exception("Exclusion field not valid: " + exclusionField);
                     }
@@ -369,13 +363,13 @@ namespace BrataVik.ActEngine
                     // to the last address.
                     list[0].LeftParentheses = 1;
                     list[list.Count - 1].RightParentheses = 1;
-                    list[list.Count - 1].LogicalOperator = (LogicalOperator)1;
-                    list.Add(new Criteria((LogicalOperator)0, 1, 1, GetFramework().Lookups.GetCriteriaColumn(descriptor2), (OperatorEnum)14, exclusionValue));
+                    list[list.Count - 1].LogicalOperator = LogicalOperator.And;
+                    list.Add(new Criteria(LogicalOperator.None, 1, 1, GetFramework().Lookups.GetCriteriaColumn(exclusionDescriptor), OperatorEnum.NotEqualTo, exclusionValue));
                 }
                 // The last criterion's operator is reset, so nothing is joined after it.
                 if (list.Count > 0)
                 {
-                    list[list.Count - 1].LogicalOperator = (LogicalOperator)0;
+                    list[list.Count - 1].LogicalOperator = LogicalOperator.None;
                 }
                 else
                 {
@@ -385,15 +379,15 @@ namespace BrataVik.ActEngine
                 }
                 // The lookup replaces any current lookup. AttachToUsers is passed straight
                 // through.
-                ContactList list3 = GetFramework().Lookups.LookupContactsReplace(list.ToArray(), true, AttachToUsers).GetContacts(new SortCriteria[0]);
-                if (list3 != null)
+                ContactList contacts = GetFramework().Lookups.LookupContactsReplace(list.ToArray(), true, AttachToUsers).GetContacts(new SortCriteria[0]);
+                if (contacts != null)
                 {
-                    foreach (Contact contact in (DataList)list3)
+                    foreach (Contact contact in contacts)
                     {
-                        list2.Add(contact);
+                        foundContacts.Add(contact);
                     }
-                    logger.Log("Contacts found: " + list2.Count.ToString() + ". Returning...");
-                    return list2;
+                    logger.Log("Contacts found: " + foundContacts.Count.ToString() + ". Returning...");
+                    return foundContacts;
                 }
                 // "No contacts found" and any error both end in null, which differs from the empty
                 // list above.
@@ -405,7 +399,6 @@ namespace BrataVik.ActEngine
             }
             return null;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetOpportunityNames(List<object> selectedOpps)
         {
             // Names are joined using each opportunity's ToString.
@@ -432,7 +425,6 @@ namespace BrataVik.ActEngine
             }
             return "";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetCompanyName(List<object> selectedCompany)
         {
             // Built from each company's ToString, following the same rules as GetOpportunityNames.
