@@ -160,12 +160,10 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     /// </summary>
     public BrataVik.ActEngine.ActProcessor Processor
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return actProcessor;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             actProcessor = value;
@@ -174,12 +172,10 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     public string SkinName
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return skinName;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             skinName = value;
@@ -188,19 +184,16 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     public string SentHistoryType
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return sentHistoryType;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             sentHistoryType = value;
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public SettingsForm()
     {
         languageSelector = LanguageSelector.GetInstance;
@@ -214,7 +207,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnOkClicked(object sender, EventArgs e)
     {
         if (string.IsNullOrEmpty(cmbSkin.Text))
@@ -233,7 +225,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         base.DialogResult = DialogResult.OK;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnBrowseFileClicked(object sender, EventArgs e)
     {
         // The dialog is never disposed here. Because DereferenceLinks is true, choosing a shortcut
@@ -247,7 +238,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutButtonClicked(object sender, EventArgs e)
     {
         // The dialog is owned by this form so it stays above it; like OnAboutItemClicked, this
@@ -257,7 +247,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         aboutForm.ShowDialog();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void ApplyLocalization(object sender, EventArgs e)
     {
         this.Text = FormTitleText();
@@ -301,7 +290,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         UpdateSkinGallery();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void UpdateSkinGallery()
     {
         galleryControl.Gallery.AutoSize = DevExpress.XtraBars.Ribbon.GallerySizeMode.Default;
@@ -319,13 +307,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         UserLookAndFeel.Default.SetSkinStyle(SkinName);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnCancelClicked(object sender, EventArgs e)
     {
         Close();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnConnectClicked(object sender, EventArgs e)
     {
         ShowLoader();
@@ -360,7 +346,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         HideLoader();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void HideLoader()
     {
         try
@@ -378,7 +363,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void ShowLoader()
     {
         try
@@ -391,7 +375,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutClicked(object sender, EventArgs e)
     {
         using AboutForm aboutForm = new AboutForm();
@@ -399,7 +382,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         aboutForm.ShowDialog();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnEulaClicked(object sender, EventArgs e)
     {
         BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
@@ -418,17 +400,14 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnNoOpClicked(object sender, EventArgs e)
     {
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnNoOpItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnEulaItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
         BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
@@ -445,7 +424,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
         AboutForm aboutForm = new AboutForm();
