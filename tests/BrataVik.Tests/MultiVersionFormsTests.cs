@@ -125,9 +125,9 @@ namespace BrataVik.Tests
                 form.cklbAccounts.SetItemChecked(i, config.AccountsToIgnore.Contains(accounts[i]));
             form.Processor = act;
             form.SentHistoryType = config.SentEmailHistoryType;
-            form.TertiaryTextBox.Text = config.DatabaseName;
-            form.SecondaryTextBox.Text = config.Username;
-            form.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
+            form.txtDatabase.Text = config.DatabaseName;
+            form.txtUserName.Text = config.Username;
+            form.txtPassword.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
             form.ckbAttachIncoming.Checked = config.AttachIncomingEmails;
             form.ckbLinkHistoryToOpp.Checked = config.LinkEmailsToOpps;
             form.cmbSkin.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });

@@ -238,7 +238,7 @@ namespace BrataVik.Tests
 
                 WhenShown<SettingsForm>(form =>
                 {
-                    Assert.Equal((Database, "Chris", "pw"), (form.TertiaryTextBox.Text, form.SecondaryTextBox.Text, form.PrimaryTextBox.Text));
+                    Assert.Equal((Database, "Chris", "pw"), (form.txtDatabase.Text, form.txtUserName.Text, form.txtPassword.Text));
                     Assert.Equal(new object[] { "chris" }, form.cklbAccounts.Items.Cast<object>());
                     Assert.Equal(new object[] { "spam.test" }, form.lbIgnoreList.Items.Cast<object>());
                     // The history types show their hidden names' markers; the stored one is chosen.

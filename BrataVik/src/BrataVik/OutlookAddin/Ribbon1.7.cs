@@ -77,11 +77,11 @@ namespace BrataVik.OutlookAddin
 
                     settingsForm.Processor = actProcessor;
                     settingsForm.SentHistoryType = configItem.SentEmailHistoryType;
-                    settingsForm.TertiaryTextBox.Text = configItem.DatabaseName;
-                    settingsForm.SecondaryTextBox.Text = configItem.Username;
+                    settingsForm.txtDatabase.Text = configItem.DatabaseName;
+                    settingsForm.txtUserName.Text = configItem.Username;
                     // The stored password is kept encrypted and is only decrypted for display. It
                     // is encrypted again on save, so the field always holds ciphertext.
-                    settingsForm.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(configItem.Password);
+                    settingsForm.txtPassword.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(configItem.Password);
                     SetCheckBoxChecked(settingsForm.chkEnableSync, GetAttachToUsers(configItem));
                     SetCheckBoxChecked(settingsForm.ckbAttachIncoming, configItem.AttachIncomingEmails);
                     SetCheckBoxChecked(settingsForm.chkAutoRelate, IsHistoryPrivate(configItem));
@@ -143,9 +143,9 @@ namespace BrataVik.OutlookAddin
                 if (settingsForm.ShowDialog() == DialogResult.OK)
                 {
                     configItem.SentEmailHistoryType = settingsForm.SentHistoryType;
-                    configItem.DatabaseName = settingsForm.TertiaryTextBox.Text;
-                    configItem.Username = settingsForm.SecondaryTextBox.Text;
-                    configItem.Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString(settingsForm.PrimaryTextBox.Text);
+                    configItem.DatabaseName = settingsForm.txtDatabase.Text;
+                    configItem.Username = settingsForm.txtUserName.Text;
+                    configItem.Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString(settingsForm.txtPassword.Text);
                     configItem.AttachToUsers = settingsForm.chkEnableSync.Checked;
 
                     // The list is replaced rather than cleared and is refilled from the list box

@@ -80,7 +80,7 @@ namespace BrataVik.OutlookPlugin
                 }
                 try
                 {
-                    Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+                    Processor.LogIn(txtDatabase.Text, txtUserName.Text, txtPassword.Text);
 
                     HideLoader();
 

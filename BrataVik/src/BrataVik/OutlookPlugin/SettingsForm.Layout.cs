@@ -32,13 +32,13 @@ namespace BrataVik.OutlookPlugin
             resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
             galleryItemGroup1 = new DevExpress.XtraBars.Ribbon.GalleryItemGroup();
             btnCancel = new DevExpress.XtraEditors.SimpleButton();
-            PrimaryTextBox = new System.Windows.Forms.TextBox();
-            SecondaryTextBox = new System.Windows.Forms.TextBox();
+            txtPassword = new System.Windows.Forms.TextBox();
+            txtUserName = new System.Windows.Forms.TextBox();
             btnOk = new DevExpress.XtraEditors.SimpleButton();
-            TertiaryTextBox = new System.Windows.Forms.TextBox();
-            lblLanguage = new DevExpress.XtraEditors.LabelControl();
-            lblAutoSave = new DevExpress.XtraEditors.LabelControl();
-            lblEmailFormat = new DevExpress.XtraEditors.LabelControl();
+            txtDatabase = new System.Windows.Forms.TextBox();
+            lblPassword = new DevExpress.XtraEditors.LabelControl();
+            lblUserName = new DevExpress.XtraEditors.LabelControl();
+            lblDatabase = new DevExpress.XtraEditors.LabelControl();
             btnBrowse = new DevExpress.XtraEditors.SimpleButton();
             ckbAttachIncoming = new System.Windows.Forms.CheckBox();
             ckbChangeIcon = new System.Windows.Forms.CheckBox();
@@ -134,22 +134,22 @@ namespace BrataVik.OutlookPlugin
             btnCancel.Text = "btnCancel";
             btnCancel.Click += new EventHandler(OnOkClicked);
             // 
-            // PrimaryTextBox
+            // txtPassword
             // 
-            PrimaryTextBox.Location = new System.Drawing.Point(133, 83);
-            PrimaryTextBox.Name = "PrimaryTextBox";
+            txtPassword.Location = new System.Drawing.Point(133, 83);
+            txtPassword.Name = "txtPassword";
             // Characters typed into this box are shown as '*'. Text still returns the real
             // characters.
-            PrimaryTextBox.PasswordChar = '*';
-            PrimaryTextBox.Size = new System.Drawing.Size(369, 20);
-            PrimaryTextBox.TabIndex = 3;
+            txtPassword.PasswordChar = '*';
+            txtPassword.Size = new System.Drawing.Size(369, 20);
+            txtPassword.TabIndex = 3;
             // 
-            // SecondaryTextBox
+            // txtUserName
             // 
-            SecondaryTextBox.Location = new System.Drawing.Point(133, 57);
-            SecondaryTextBox.Name = "SecondaryTextBox";
-            SecondaryTextBox.Size = new System.Drawing.Size(369, 20);
-            SecondaryTextBox.TabIndex = 2;
+            txtUserName.Location = new System.Drawing.Point(133, 57);
+            txtUserName.Name = "txtUserName";
+            txtUserName.Size = new System.Drawing.Size(369, 20);
+            txtUserName.TabIndex = 2;
             // 
             // btnOk
             // 
@@ -160,36 +160,36 @@ namespace BrataVik.OutlookPlugin
             btnOk.Text = "btnOk";
             btnOk.Click += new EventHandler(OnBrowseFileClicked);
             // 
-            // TertiaryTextBox
+            // txtDatabase
             // 
-            TertiaryTextBox.Location = new System.Drawing.Point(133, 31);
-            TertiaryTextBox.Name = "TertiaryTextBox";
-            TertiaryTextBox.Size = new System.Drawing.Size(369, 20);
-            TertiaryTextBox.TabIndex = 0;
+            txtDatabase.Location = new System.Drawing.Point(133, 31);
+            txtDatabase.Name = "txtDatabase";
+            txtDatabase.Size = new System.Drawing.Size(369, 20);
+            txtDatabase.TabIndex = 0;
             // 
-            // lblLanguage
+            // lblPassword
             // 
-            lblLanguage.Location = new System.Drawing.Point(5, 86);
-            lblLanguage.Name = "lblLanguage";
-            lblLanguage.Size = new System.Drawing.Size(49, 13);
-            lblLanguage.TabIndex = 6;
-            lblLanguage.Text = "lblLanguage";
+            lblPassword.Location = new System.Drawing.Point(5, 86);
+            lblPassword.Name = "lblPassword";
+            lblPassword.Size = new System.Drawing.Size(49, 13);
+            lblPassword.TabIndex = 6;
+            lblPassword.Text = "lblPassword";
             // 
-            // lblAutoSave
+            // lblUserName
             // 
-            lblAutoSave.Location = new System.Drawing.Point(5, 60);
-            lblAutoSave.Name = "lblAutoSave";
-            lblAutoSave.Size = new System.Drawing.Size(51, 13);
-            lblAutoSave.TabIndex = 7;
-            lblAutoSave.Text = "Web login";
+            lblUserName.Location = new System.Drawing.Point(5, 60);
+            lblUserName.Name = "lblUserName";
+            lblUserName.Size = new System.Drawing.Size(51, 13);
+            lblUserName.TabIndex = 7;
+            lblUserName.Text = "Web login";
             // 
-            // lblEmailFormat
+            // lblDatabase
             // 
-            lblEmailFormat.Location = new System.Drawing.Point(5, 34);
-            lblEmailFormat.Name = "lblEmailFormat";
-            lblEmailFormat.Size = new System.Drawing.Size(74, 13);
-            lblEmailFormat.TabIndex = 8;
-            lblEmailFormat.Text = "lblEmailFormat";
+            lblDatabase.Location = new System.Drawing.Point(5, 34);
+            lblDatabase.Name = "lblDatabase";
+            lblDatabase.Size = new System.Drawing.Size(74, 13);
+            lblDatabase.TabIndex = 8;
+            lblDatabase.Text = "lblDatabase";
             // 
             // btnBrowse
             // 
@@ -627,13 +627,13 @@ namespace BrataVik.OutlookPlugin
             // grpGeneral
             // 
             grpGeneral.Controls.Add(btnBrowse);
-            grpGeneral.Controls.Add(lblEmailFormat);
+            grpGeneral.Controls.Add(lblDatabase);
             grpGeneral.Controls.Add(btnOk);
-            grpGeneral.Controls.Add(lblAutoSave);
-            grpGeneral.Controls.Add(TertiaryTextBox);
-            grpGeneral.Controls.Add(PrimaryTextBox);
-            grpGeneral.Controls.Add(SecondaryTextBox);
-            grpGeneral.Controls.Add(lblLanguage);
+            grpGeneral.Controls.Add(lblUserName);
+            grpGeneral.Controls.Add(txtDatabase);
+            grpGeneral.Controls.Add(txtPassword);
+            grpGeneral.Controls.Add(txtUserName);
+            grpGeneral.Controls.Add(lblPassword);
             grpGeneral.Location = new System.Drawing.Point(3, 3);
             grpGeneral.Name = "grpGeneral";
             grpGeneral.Size = new System.Drawing.Size(548, 156);

@@ -28,17 +28,17 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.SimpleButton btnOk;
 
-    private DevExpress.XtraEditors.LabelControl lblLanguage;
+    private DevExpress.XtraEditors.LabelControl lblPassword;
 
-    private DevExpress.XtraEditors.LabelControl lblAutoSave;
+    private DevExpress.XtraEditors.LabelControl lblUserName;
 
-    private DevExpress.XtraEditors.LabelControl lblEmailFormat;
+    private DevExpress.XtraEditors.LabelControl lblDatabase;
 
-    internal System.Windows.Forms.TextBox PrimaryTextBox;
+    internal System.Windows.Forms.TextBox txtPassword;
 
-    internal System.Windows.Forms.TextBox SecondaryTextBox;
+    internal System.Windows.Forms.TextBox txtUserName;
 
-    internal System.Windows.Forms.TextBox TertiaryTextBox;
+    internal System.Windows.Forms.TextBox txtDatabase;
 
     private DevExpress.XtraEditors.LabelControl lblDescription;
 
@@ -234,7 +234,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         openFileDialog.DereferenceLinks = true;
         if (openFileDialog.ShowDialog() == DialogResult.OK)
         {
-            this.TertiaryTextBox.Text = openFileDialog.FileName;
+            this.txtDatabase.Text = openFileDialog.FileName;
         }
     }
 
@@ -250,9 +250,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private void ApplyLocalization(object sender, EventArgs e)
     {
         this.Text = FormTitleText();
-        lblEmailFormat.Text = languageSelector.GetString(GetLookupValue(1310));
-        lblAutoSave.Text = languageSelector.GetString(GetLookupValue(1326));
-        lblLanguage.Text = languageSelector.GetString(GetLookupValue(1342));
+        lblDatabase.Text = languageSelector.GetString(GetLookupValue(1310));
+        lblUserName.Text = languageSelector.GetString(GetLookupValue(1326));
+        lblPassword.Text = languageSelector.GetString(GetLookupValue(1342));
         btnBrowse.Text = languageSelector.GetString(GetLookupValue(1358));
         btnCancel.Text = languageSelector.GetString(GetLookupValue(1374));
         chkEnableSync.Text = languageSelector.GetString(GetLookupValue(1390));
@@ -324,9 +324,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
         try
         {
-            // Arguments go in the order file path, then secondary text, then primary text; the
-            // file path comes from TertiaryTextBox, which the browse dialog fills.
-            Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+            // Arguments go in the order file path, then user name, then password; the
+            // file path comes from txtDatabase, which the browse dialog fills.
+            Processor.LogIn(txtDatabase.Text, txtUserName.Text, txtPassword.Text);
             // The loader is hidden before each message box so the modal message is not left behind
             // a running loader window. On success HideLoader therefore runs twice, once here and
             // once at the end, so it must tolerate repeated calls.
