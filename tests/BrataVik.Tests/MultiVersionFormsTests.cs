@@ -130,8 +130,8 @@ namespace BrataVik.Tests
             form.txtPassword.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
             form.ckbAttachIncoming.Checked = config.AttachIncomingEmails;
             form.ckbLinkHistoryToOpp.Checked = config.LinkEmailsToOpps;
-            form.cmbSkin.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });
-            form.cmbSkin.SelectedIndex = (int)config.HistoryRecordType;
+            form.cmbHistoryRecordType.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });
+            form.cmbHistoryRecordType.SelectedIndex = (int)config.HistoryRecordType;
             form.SkinName = config.SkinName;
             form.lbIgnoreList.Items.AddRange(config.DomainsToIgnore.ToArray());
             return form;
@@ -153,11 +153,11 @@ namespace BrataVik.Tests
                 {
                     // Load: logs in again with the form's values and lists the history types.
                     Press(form, "btnReset");
-                    Assert.True(form.cmbSecondary.Enabled);
-                    Assert.Equal("Call Completed", form.cmbSecondary.Text);
-                    form.cmbSecondary.SelectedItem = "E-mail Sent";
+                    Assert.True(form.cmbHistoryType.Enabled);
+                    Assert.Equal("Call Completed", form.cmbHistoryType.Text);
+                    form.cmbHistoryType.SelectedItem = "E-mail Sent";
                     form.ckbLinkHistoryToOpp.Checked = true;
-                    form.cmbSkin.SelectedIndex = 5;
+                    form.cmbHistoryRecordType.SelectedIndex = 5;
                     form.cklbAccounts.SetItemChecked(1, true);
                     When(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal && f != form), () =>
                     {
@@ -174,7 +174,7 @@ namespace BrataVik.Tests
                 // As Ribbon1.OnSettingsClicked saves it.
                 config.SentEmailHistoryType = form.SentHistoryType;
                 config.LinkEmailsToOpps = form.ckbLinkHistoryToOpp.Checked;
-                config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbSkin.SelectedIndex;
+                config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbHistoryRecordType.SelectedIndex;
                 config.SkinName = form.SkinName;
                 config.DomainsToIgnore = form.lbIgnoreList.Items.Cast<string>().ToList();
                 config.AccountsToIgnore = new HashSet<string>(form.cklbAccounts.CheckedItems.Cast<string>());
@@ -200,7 +200,7 @@ namespace BrataVik.Tests
                 SettingsForm form = Settings(new ConfigurationItem { Password = "" });
                 Assert.NotEqual(DialogResult.OK, ShowDialog(form, () =>
                 {
-                    form.cmbSkin.SelectedIndex = -1;
+                    form.cmbHistoryRecordType.SelectedIndex = -1;
                     Press(form, "btnCancel");
                     form.Close();
                 }));

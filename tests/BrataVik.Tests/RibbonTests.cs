@@ -242,8 +242,8 @@ namespace BrataVik.Tests
                     Assert.Equal(new object[] { "chris" }, form.cklbAccounts.Items.Cast<object>());
                     Assert.Equal(new object[] { "spam.test" }, form.lbIgnoreList.Items.Cast<object>());
                     // The history types show their hidden names' markers; the stored one is chosen.
-                    Assert.Equal("#21760", form.cmbSkin.Text);
-                    form.cmbSkin.SelectedIndex = 5;
+                    Assert.Equal("#21760", form.cmbHistoryRecordType.Text);
+                    form.cmbHistoryRecordType.SelectedIndex = 5;
                     form.cklbAccounts.SetItemChecked(0, true);
                     form.ckbChangeIcon.Checked = true;
                     Press(form, "btnCancel");

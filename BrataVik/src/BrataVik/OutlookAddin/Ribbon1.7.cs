@@ -93,7 +93,7 @@ namespace BrataVik.OutlookAddin
 
                     // The first entry is added as is, and the other five go through the language
                     // selector. All six must stay in this order to match the index mapping.
-                    settingsForm.cmbSkin.Items.AddRange(
+                    settingsForm.cmbHistoryRecordType.Items.AddRange(
                         new object[]
                         {
                             GetResourceString(22694),
@@ -113,22 +113,22 @@ namespace BrataVik.OutlookAddin
                     switch (GetHistoryRecordType(configItem))
                     {
                         case HistoryRecordType.Interactions:
-                            settingsForm.cmbSkin.SelectedIndex = 0;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 0;
                             break;
                         case HistoryRecordType.Emails:
-                            settingsForm.cmbSkin.SelectedIndex = 1;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 1;
                             break;
                         case HistoryRecordType.Appointments:
-                            settingsForm.cmbSkin.SelectedIndex = 2;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 2;
                             break;
                         case HistoryRecordType.Literature:
-                            settingsForm.cmbSkin.SelectedIndex = 3;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 3;
                             break;
                         case HistoryRecordType.Letters:
-                            settingsForm.cmbSkin.SelectedIndex = 4;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 4;
                             break;
                         case HistoryRecordType.Tasks:
-                            settingsForm.cmbSkin.SelectedIndex = 5;
+                            settingsForm.cmbHistoryRecordType.SelectedIndex = 5;
                             break;
                     }
 
@@ -171,27 +171,27 @@ namespace BrataVik.OutlookAddin
                     // This reverses the index mapping used when the dialog was filled. With no
                     // selection (index -1), no branch runs and the stored record type keeps its
                     // old value.
-                    if (settingsForm.cmbSkin.SelectedIndex == 0)
+                    if (settingsForm.cmbHistoryRecordType.SelectedIndex == 0)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Interactions;
                     }
-                    else if (settingsForm.cmbSkin.SelectedIndex == 1)
+                    else if (settingsForm.cmbHistoryRecordType.SelectedIndex == 1)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Emails;
                     }
-                    else if (settingsForm.cmbSkin.SelectedIndex == 2)
+                    else if (settingsForm.cmbHistoryRecordType.SelectedIndex == 2)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Appointments;
                     }
-                    else if (settingsForm.cmbSkin.SelectedIndex == 3)
+                    else if (settingsForm.cmbHistoryRecordType.SelectedIndex == 3)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Literature;
                     }
-                    else if (settingsForm.cmbSkin.SelectedIndex == 4)
+                    else if (settingsForm.cmbHistoryRecordType.SelectedIndex == 4)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Letters;
                     }
-                    else if (settingsForm.cmbSkin.SelectedIndex == 5)
+                    else if (settingsForm.cmbHistoryRecordType.SelectedIndex == 5)
                     {
                         configItem.HistoryRecordType = HistoryRecordType.Tasks;
                     }

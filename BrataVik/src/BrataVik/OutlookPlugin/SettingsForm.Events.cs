@@ -89,32 +89,32 @@ namespace BrataVik.OutlookPlugin
                     string[] item = Processor.getAllHistoryType().ToArray();
                     string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
 
-                    cmbSecondary.Items.Clear();
-                    cmbSecondary.Items.AddRange(item);
+                    cmbHistoryType.Items.Clear();
+                    cmbHistoryType.Items.AddRange(item);
 
                     // A saved history type takes precedence; with none saved, the CRM's
                     // sent-history default is shown.
                     if (string.IsNullOrEmpty(SentHistoryType))
                     {
-                        cmbSecondary.Text = defaultHistoryType;
+                        cmbHistoryType.Text = defaultHistoryType;
                     }
                     else
                     {
                         // FindStringExact returns -1 when the saved type is absent from the
                         // freshly loaded list, so the CRM default is used instead.
-                        int historyTypeIndex = cmbSecondary.FindStringExact(SentHistoryType);
+                        int historyTypeIndex = cmbHistoryType.FindStringExact(SentHistoryType);
                         if (historyTypeIndex >= 0)
                         {
-                            cmbSecondary.SelectedIndex = historyTypeIndex;
+                            cmbHistoryType.SelectedIndex = historyTypeIndex;
                         }
                         else
                         {
-                            cmbSecondary.Text = defaultHistoryType;
+                            cmbHistoryType.Text = defaultHistoryType;
                         }
                     }
 
                     // The box is enabled only once a connection has loaded its items.
-                    cmbSecondary.Enabled = true;
+                    cmbHistoryType.Enabled = true;
 
                 }
                 catch (Exception exception)

@@ -46,8 +46,8 @@ namespace BrataVik.OutlookPlugin
             ckbAttachAllSent = new System.Windows.Forms.CheckBox();
             chkAutoRelate = new System.Windows.Forms.CheckBox();
             chkEnableSync = new System.Windows.Forms.CheckBox();
-            lblDescription = new DevExpress.XtraEditors.LabelControl();
-            cmbSkin = new System.Windows.Forms.ComboBox();
+            lblAttachAs = new DevExpress.XtraEditors.LabelControl();
+            cmbHistoryRecordType = new System.Windows.Forms.ComboBox();
             btnClose = new DevExpress.XtraEditors.SimpleButton();
             cklbAccounts = new System.Windows.Forms.CheckedListBox();
             lblAccounts = new DevExpress.XtraEditors.LabelControl();
@@ -92,10 +92,10 @@ namespace BrataVik.OutlookPlugin
             tabAdvanced = new DevExpress.XtraTab.XtraTabPage();
             grpSkin = new DevExpress.XtraEditors.GroupControl();
             grpHistory = new DevExpress.XtraEditors.GroupControl();
-            grpLinks = new DevExpress.XtraEditors.GroupControl();
+            grpHistoryAttachment = new DevExpress.XtraEditors.GroupControl();
             btnReset = new DevExpress.XtraEditors.SimpleButton();
             lblSkinNote = new DevExpress.XtraEditors.LabelControl();
-            cmbSecondary = new System.Windows.Forms.ComboBox();
+            cmbHistoryType = new System.Windows.Forms.ComboBox();
             tabLinks = new DevExpress.XtraTab.XtraTabPage();
             lblNote = new DevExpress.XtraEditors.LabelControl();
             ((System.ComponentModel.ISupportInitialize)ribbonControl).BeginInit();
@@ -116,8 +116,8 @@ namespace BrataVik.OutlookPlugin
             grpSkin.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistory).BeginInit();
             grpHistory.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)grpLinks).BeginInit();
-            grpLinks.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).BeginInit();
+            grpHistoryAttachment.SuspendLayout();
             tabLinks.SuspendLayout();
             // The form's own layout is suspended last and resumed last, after all children are
             // settled.
@@ -265,22 +265,22 @@ namespace BrataVik.OutlookPlugin
             chkEnableSync.Text = "Create tasks in background";
             chkEnableSync.UseVisualStyleBackColor = true;
             // 
-            // lblDescription
+            // lblAttachAs
             // 
-            lblDescription.Location = new System.Drawing.Point(7, 29);
-            lblDescription.Name = "lblDescription";
-            lblDescription.Size = new System.Drawing.Size(48, 13);
-            lblDescription.TabIndex = 1;
-            lblDescription.Text = "Account";
+            lblAttachAs.Location = new System.Drawing.Point(7, 29);
+            lblAttachAs.Name = "lblAttachAs";
+            lblAttachAs.Size = new System.Drawing.Size(48, 13);
+            lblAttachAs.TabIndex = 1;
+            lblAttachAs.Text = "Account";
             // 
-            // cmbSkin
+            // cmbHistoryRecordType
             // 
-            cmbSkin.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            cmbSkin.FormattingEnabled = true;
-            cmbSkin.Location = new System.Drawing.Point(108, 26);
-            cmbSkin.Name = "cmbSkin";
-            cmbSkin.Size = new System.Drawing.Size(439, 21);
-            cmbSkin.TabIndex = 0;
+            cmbHistoryRecordType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbHistoryRecordType.FormattingEnabled = true;
+            cmbHistoryRecordType.Location = new System.Drawing.Point(108, 26);
+            cmbHistoryRecordType.Name = "cmbHistoryRecordType";
+            cmbHistoryRecordType.Size = new System.Drawing.Size(439, 21);
+            cmbHistoryRecordType.TabIndex = 0;
             // 
             // btnClose
             // 
@@ -644,7 +644,7 @@ namespace BrataVik.OutlookPlugin
             // 
             tabAdvanced.Controls.Add(grpSkin);
             tabAdvanced.Controls.Add(grpHistory);
-            tabAdvanced.Controls.Add(grpLinks);
+            tabAdvanced.Controls.Add(grpHistoryAttachment);
             tabAdvanced.Name = "tabAdvanced";
             tabAdvanced.Size = new System.Drawing.Size(567, 478);
             tabAdvanced.Text = "tabAdvanced";
@@ -653,7 +653,7 @@ namespace BrataVik.OutlookPlugin
             // 
             grpSkin.Controls.Add(cklbAccounts);
             grpSkin.Controls.Add(lblAccounts);
-            // grpLinks (Y 5, height 186), grpHistory (Y 197, height 100) and grpSkin (Y 303,
+            // grpHistoryAttachment (Y 5, height 186), grpHistory (Y 197, height 100) and grpSkin (Y 303,
             // height 172) are stacked by absolute position. For example, grpSkin starts at
             // 5+186+6+100+6 = 303. Resizing one group means moving the groups below it by hand.
             grpSkin.Location = new System.Drawing.Point(3, 303);
@@ -673,24 +673,24 @@ namespace BrataVik.OutlookPlugin
             grpHistory.TabIndex = 1;
             grpHistory.Text = "grpHistory";
             // 
-            // grpLinks
+            // grpHistoryAttachment
             // 
-            grpLinks.Controls.Add(btnReset);
-            grpLinks.Controls.Add(lblSkinNote);
-            grpLinks.Controls.Add(cmbSecondary);
-            grpLinks.Controls.Add(ckbAttachAllSent);
-            grpLinks.Controls.Add(ckbAttachIncoming);
-            grpLinks.Controls.Add(lblDescription);
-            grpLinks.Controls.Add(ckbChangeIcon);
-            grpLinks.Controls.Add(cmbSkin);
-            grpLinks.Controls.Add(lblRelation);
-            grpLinks.Controls.Add(chkEnableSync);
-            grpLinks.Controls.Add(chkAutoRelate);
-            grpLinks.Location = new System.Drawing.Point(3, 5);
-            grpLinks.Name = "grpLinks";
-            grpLinks.Size = new System.Drawing.Size(550, 186);
-            grpLinks.TabIndex = 0;
-            grpLinks.Text = "grpLinks";
+            grpHistoryAttachment.Controls.Add(btnReset);
+            grpHistoryAttachment.Controls.Add(lblSkinNote);
+            grpHistoryAttachment.Controls.Add(cmbHistoryType);
+            grpHistoryAttachment.Controls.Add(ckbAttachAllSent);
+            grpHistoryAttachment.Controls.Add(ckbAttachIncoming);
+            grpHistoryAttachment.Controls.Add(lblAttachAs);
+            grpHistoryAttachment.Controls.Add(ckbChangeIcon);
+            grpHistoryAttachment.Controls.Add(cmbHistoryRecordType);
+            grpHistoryAttachment.Controls.Add(lblRelation);
+            grpHistoryAttachment.Controls.Add(chkEnableSync);
+            grpHistoryAttachment.Controls.Add(chkAutoRelate);
+            grpHistoryAttachment.Location = new System.Drawing.Point(3, 5);
+            grpHistoryAttachment.Name = "grpHistoryAttachment";
+            grpHistoryAttachment.Size = new System.Drawing.Size(550, 186);
+            grpHistoryAttachment.TabIndex = 0;
+            grpHistoryAttachment.Text = "grpHistoryAttachment";
             // 
             // btnReset
             // 
@@ -709,19 +709,19 @@ namespace BrataVik.OutlookPlugin
             lblSkinNote.TabIndex = 9;
             lblSkinNote.Text = "Salesforce CRM";
             // 
-            // cmbSecondary
+            // cmbHistoryType
             // 
-            cmbSecondary.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbHistoryType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // The combo starts disabled. It stays read-only until something turns Enabled on.
-            cmbSecondary.Enabled = false;
-            cmbSecondary.FormattingEnabled = true;
-            cmbSecondary.Location = new System.Drawing.Point(108, 53);
-            cmbSecondary.Name = "cmbSecondary";
-            cmbSecondary.Size = new System.Drawing.Size(355, 21);
+            cmbHistoryType.Enabled = false;
+            cmbHistoryType.FormattingEnabled = true;
+            cmbHistoryType.Location = new System.Drawing.Point(108, 53);
+            cmbHistoryType.Name = "cmbHistoryType";
+            cmbHistoryType.Size = new System.Drawing.Size(355, 21);
             // Sorted reorders items alphabetically as they are added. An index in this list need
             // not match the order the items were inserted.
-            cmbSecondary.Sorted = true;
-            cmbSecondary.TabIndex = 8;
+            cmbHistoryType.Sorted = true;
+            cmbHistoryType.TabIndex = 8;
             // 
             // tabLinks
             // 
@@ -795,9 +795,9 @@ namespace BrataVik.OutlookPlugin
             ((System.ComponentModel.ISupportInitialize)grpHistory).EndInit();
             grpHistory.ResumeLayout(false);
             grpHistory.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)grpLinks).EndInit();
-            grpLinks.ResumeLayout(false);
-            grpLinks.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).EndInit();
+            grpHistoryAttachment.ResumeLayout(false);
+            grpHistoryAttachment.PerformLayout();
             tabLinks.ResumeLayout(false);
             tabLinks.PerformLayout();
             // Resuming with false and then calling PerformLayout once avoids a second layout pass

@@ -40,9 +40,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     internal System.Windows.Forms.TextBox txtDatabase;
 
-    private DevExpress.XtraEditors.LabelControl lblDescription;
+    private DevExpress.XtraEditors.LabelControl lblAttachAs;
 
-    internal System.Windows.Forms.ComboBox cmbSkin;
+    internal System.Windows.Forms.ComboBox cmbHistoryRecordType;
 
     private DevExpress.XtraEditors.SimpleButton btnClose;
 
@@ -130,7 +130,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.GroupControl grpHistory;
 
-    private DevExpress.XtraEditors.GroupControl grpLinks;
+    private DevExpress.XtraEditors.GroupControl grpHistoryAttachment;
 
     private DevExpress.XtraTab.XtraTabPage tabLinks;
 
@@ -138,7 +138,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.LabelControl lblSkinNote;
 
-    internal System.Windows.Forms.ComboBox cmbSecondary;
+    internal System.Windows.Forms.ComboBox cmbHistoryType;
 
     private DevExpress.XtraEditors.SimpleButton btnReset;
 
@@ -209,17 +209,17 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private void OnOkClicked(object sender, EventArgs e)
     {
-        if (string.IsNullOrEmpty(cmbSkin.Text))
+        if (string.IsNullOrEmpty(cmbHistoryRecordType.Text))
         {
-            MessageBox.Show(SkinRequiredMessage(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(HistoryTypeRequiredMessage(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return;
         }
         SkinName = UserLookAndFeel.Default.SkinName;
         // The history type list is filled (and enabled) by the Load button; until then the saved
         // type stays.
-        if (cmbSecondary.Enabled)
+        if (cmbHistoryType.Enabled)
         {
-            SentHistoryType = cmbSecondary.Text;
+            SentHistoryType = cmbHistoryType.Text;
         }
         // Setting DialogResult closes a modally shown form and reports OK to the caller.
         base.DialogResult = DialogResult.OK;
@@ -273,11 +273,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         grpGeneral.Text = GeneralGroupBoxText();
         lblHistory.Text = HistoryLabelText();
         tabAdvanced.Text = AdvancedTabText();
-        lblDescription.Text = DescriptionLabelText();
+        lblAttachAs.Text = AttachAsLabelText();
         lblSkinNote.Text = SkinNoteText();
         btnReset.Text = ResetButtonText();
         ckbChangeIcon.Text = ChangeIconText();
-        grpLinks.Text = LinksGroupText();
+        grpHistoryAttachment.Text = HistoryAttachmentGroupText();
         grpHistory.Text = HistoryGroupText();
         ckbPromptToCreateContact.Text = PromptToCreateContactText();
         grpSkin.Text = SkinGroupText();
@@ -444,7 +444,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     // The string-table and LangStrings look-ups the load handler calls. Captions LangStrings has no
     // key for are marker-only, like the hidden strings.
     private static string GetLookupValue(int id) => Localization.ResourceLookup.GetString(id);
-    private static string SkinRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
+    private static string HistoryTypeRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
     private static string FormTitleText() => "#" + nameof(FormTitleText);
     private static string HelpButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Skin_Selector;
     private static string GeneralGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
@@ -457,11 +457,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string GeneralGroupBoxText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
     private static string HistoryLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
     private static string AdvancedTabText() => "#" + nameof(AdvancedTabText);
-    private static string DescriptionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
+    private static string AttachAsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
     private static string SkinNoteText() => "#" + nameof(SkinNoteText);
     private static string ResetButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
     private static string ChangeIconText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Change_icon_for_mail_messages_that_are_attached_successfully;
-    private static string LinksGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
+    private static string HistoryAttachmentGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
     private static string HistoryGroupText() => "#" + nameof(HistoryGroupText);
     private static string PromptToCreateContactText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_When_sending_emails__prompt_to_create_Contact__if_not_found_in_database;
     private static string SkinGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
