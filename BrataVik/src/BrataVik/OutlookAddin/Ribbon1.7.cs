@@ -82,9 +82,9 @@ namespace BrataVik.OutlookAddin
                     // The stored password is kept encrypted and is only decrypted for display. It
                     // is encrypted again on save, so the field always holds ciphertext.
                     settingsForm.txtPassword.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(configItem.Password);
-                    SetCheckBoxChecked(settingsForm.chkEnableSync, GetAttachToUsers(configItem));
+                    SetCheckBoxChecked(settingsForm.chkAttachToUsers, GetAttachToUsers(configItem));
                     SetCheckBoxChecked(settingsForm.ckbAttachIncoming, configItem.AttachIncomingEmails);
-                    SetCheckBoxChecked(settingsForm.chkAutoRelate, IsHistoryPrivate(configItem));
+                    SetCheckBoxChecked(settingsForm.chkMakeHistoryPrivate, IsHistoryPrivate(configItem));
                     SetCheckBoxChecked(settingsForm.ckbAttachAllSent, configItem.AttachAllSentEmails);
                     SetCheckBoxChecked(settingsForm.ckbLinkHistoryToCompany, IsLinkEmailsToCompanies(configItem));
                     SetCheckBoxChecked(settingsForm.ckbLinkHistoryToOpp, IsLinkEmailsToOpps(configItem));
@@ -146,14 +146,14 @@ namespace BrataVik.OutlookAddin
                     configItem.DatabaseName = settingsForm.txtDatabase.Text;
                     configItem.Username = settingsForm.txtUserName.Text;
                     configItem.Password = new Norreren.Utilities.Outlook.SimpleAES().EncryptToString(settingsForm.txtPassword.Text);
-                    configItem.AttachToUsers = settingsForm.chkEnableSync.Checked;
+                    configItem.AttachToUsers = settingsForm.chkAttachToUsers.Checked;
 
                     // The list is replaced rather than cleared and is refilled from the list box
                     // below. The saved domains are exactly what the dialog shows, in its order.
                     configItem.DomainsToIgnore = new List<string>();
 
                     configItem.AttachIncomingEmails = settingsForm.ckbAttachIncoming.Checked;
-                    configItem.MakeHistoryPrivate = settingsForm.chkAutoRelate.Checked;
+                    configItem.MakeHistoryPrivate = settingsForm.chkMakeHistoryPrivate.Checked;
                     configItem.AttachAllSentEmails = settingsForm.ckbAttachAllSent.Checked;
                     configItem.LinkEmailsToCompanies = settingsForm.ckbLinkHistoryToCompany.Checked;
                     configItem.LinkEmailsToOpps = settingsForm.ckbLinkHistoryToOpp.Checked;

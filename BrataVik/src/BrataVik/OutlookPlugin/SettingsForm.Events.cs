@@ -139,7 +139,7 @@ namespace BrataVik.OutlookPlugin
 
         #region Events CheckBoxes
 
-        private void OnSettingsShown(object sender, EventArgs e)
+        private void OnAttachAllSentLabelClicked(object sender, EventArgs e)
         {
 
         }

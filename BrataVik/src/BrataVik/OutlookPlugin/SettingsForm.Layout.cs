@@ -42,10 +42,10 @@ namespace BrataVik.OutlookPlugin
             btnBrowse = new DevExpress.XtraEditors.SimpleButton();
             ckbAttachIncoming = new System.Windows.Forms.CheckBox();
             ckbChangeIcon = new System.Windows.Forms.CheckBox();
-            lblRelation = new DevExpress.XtraEditors.LabelControl();
+            lblAttachAllSent = new DevExpress.XtraEditors.LabelControl();
             ckbAttachAllSent = new System.Windows.Forms.CheckBox();
-            chkAutoRelate = new System.Windows.Forms.CheckBox();
-            chkEnableSync = new System.Windows.Forms.CheckBox();
+            chkMakeHistoryPrivate = new System.Windows.Forms.CheckBox();
+            chkAttachToUsers = new System.Windows.Forms.CheckBox();
             lblAttachAs = new DevExpress.XtraEditors.LabelControl();
             cmbHistoryRecordType = new System.Windows.Forms.ComboBox();
             btnClose = new DevExpress.XtraEditors.SimpleButton();
@@ -220,16 +220,16 @@ namespace BrataVik.OutlookPlugin
             ckbChangeIcon.Text = "Groupware icon overlay on Editor window and auto-add company relationship.";
             ckbChangeIcon.UseVisualStyleBackColor = true;
             // 
-            // lblRelation
+            // lblAttachAllSent
             // 
-            lblRelation.Location = new System.Drawing.Point(27, 119);
-            lblRelation.Name = "lblRelation";
-            lblRelation.Size = new System.Drawing.Size(322, 13);
-            lblRelation.TabIndex = 5;
-            lblRelation.Text = "Password";
+            lblAttachAllSent.Location = new System.Drawing.Point(27, 119);
+            lblAttachAllSent.Name = "lblAttachAllSent";
+            lblAttachAllSent.Size = new System.Drawing.Size(322, 13);
+            lblAttachAllSent.TabIndex = 5;
+            lblAttachAllSent.Text = "Password";
             // This label sits beside ckbAttachAllSent at the same Y (119). Clicking the label text
             // runs its own handler, not the checkbox's.
-            lblRelation.Click += new EventHandler(OnSettingsShown);
+            lblAttachAllSent.Click += new EventHandler(OnAttachAllSentLabelClicked);
             // 
             // ckbAttachAllSent
             // 
@@ -237,7 +237,7 @@ namespace BrataVik.OutlookPlugin
             ckbAttachAllSent.Location = new System.Drawing.Point(8, 119);
             ckbAttachAllSent.Name = "ckbAttachAllSent";
             // The checkbox is sized to the box alone (15x14) and has no Text. Its caption comes
-            // from lblRelation placed next to it.
+            // from lblAttachAllSent placed next to it.
             ckbAttachAllSent.Size = new System.Drawing.Size(15, 14);
             ckbAttachAllSent.TabIndex = 4;
             ckbAttachAllSent.UseVisualStyleBackColor = true;
@@ -245,25 +245,25 @@ namespace BrataVik.OutlookPlugin
             // code. Loading a saved value into this box does not run the handler.
             ckbAttachAllSent.Click += new EventHandler(OnAttachAllSentChanged);
             // 
-            // chkAutoRelate
+            // chkMakeHistoryPrivate
             // 
-            chkAutoRelate.AutoSize = true;
-            chkAutoRelate.Location = new System.Drawing.Point(8, 98);
-            chkAutoRelate.Name = "chkAutoRelate";
-            chkAutoRelate.Size = new System.Drawing.Size(121, 17);
-            chkAutoRelate.TabIndex = 3;
-            chkAutoRelate.Text = "chkAutoRelate";
-            chkAutoRelate.UseVisualStyleBackColor = true;
+            chkMakeHistoryPrivate.AutoSize = true;
+            chkMakeHistoryPrivate.Location = new System.Drawing.Point(8, 98);
+            chkMakeHistoryPrivate.Name = "chkMakeHistoryPrivate";
+            chkMakeHistoryPrivate.Size = new System.Drawing.Size(121, 17);
+            chkMakeHistoryPrivate.TabIndex = 3;
+            chkMakeHistoryPrivate.Text = "chkMakeHistoryPrivate";
+            chkMakeHistoryPrivate.UseVisualStyleBackColor = true;
             // 
-            // chkEnableSync
+            // chkAttachToUsers
             // 
-            chkEnableSync.AutoSize = true;
-            chkEnableSync.Location = new System.Drawing.Point(8, 78);
-            chkEnableSync.Name = "chkEnableSync";
-            chkEnableSync.Size = new System.Drawing.Size(198, 17);
-            chkEnableSync.TabIndex = 2;
-            chkEnableSync.Text = "Create tasks in background";
-            chkEnableSync.UseVisualStyleBackColor = true;
+            chkAttachToUsers.AutoSize = true;
+            chkAttachToUsers.Location = new System.Drawing.Point(8, 78);
+            chkAttachToUsers.Name = "chkAttachToUsers";
+            chkAttachToUsers.Size = new System.Drawing.Size(198, 17);
+            chkAttachToUsers.TabIndex = 2;
+            chkAttachToUsers.Text = "Create tasks in background";
+            chkAttachToUsers.UseVisualStyleBackColor = true;
             // 
             // lblAttachAs
             // 
@@ -683,9 +683,9 @@ namespace BrataVik.OutlookPlugin
             grpHistoryAttachment.Controls.Add(lblAttachAs);
             grpHistoryAttachment.Controls.Add(ckbChangeIcon);
             grpHistoryAttachment.Controls.Add(cmbHistoryRecordType);
-            grpHistoryAttachment.Controls.Add(lblRelation);
-            grpHistoryAttachment.Controls.Add(chkEnableSync);
-            grpHistoryAttachment.Controls.Add(chkAutoRelate);
+            grpHistoryAttachment.Controls.Add(lblAttachAllSent);
+            grpHistoryAttachment.Controls.Add(chkAttachToUsers);
+            grpHistoryAttachment.Controls.Add(chkMakeHistoryPrivate);
             grpHistoryAttachment.Location = new System.Drawing.Point(3, 5);
             grpHistoryAttachment.Name = "grpHistoryAttachment";
             grpHistoryAttachment.Size = new System.Drawing.Size(550, 186);

@@ -46,15 +46,15 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.SimpleButton btnClose;
 
-    internal System.Windows.Forms.CheckBox chkEnableSync;
+    internal System.Windows.Forms.CheckBox chkAttachToUsers;
 
     private DevExpress.XtraEditors.SimpleButton btnBrowse;
 
-    internal System.Windows.Forms.CheckBox chkAutoRelate;
+    internal System.Windows.Forms.CheckBox chkMakeHistoryPrivate;
 
     protected internal System.Windows.Forms.CheckBox ckbAttachAllSent;
 
-    private DevExpress.XtraEditors.LabelControl lblRelation;
+    private DevExpress.XtraEditors.LabelControl lblAttachAllSent;
 
     protected internal System.Windows.Forms.CheckBox ckbLinkHistoryToOpp;
 
@@ -255,11 +255,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         lblPassword.Text = languageSelector.GetString(GetLookupValue(1342));
         btnBrowse.Text = languageSelector.GetString(GetLookupValue(1358));
         btnCancel.Text = languageSelector.GetString(GetLookupValue(1374));
-        chkEnableSync.Text = languageSelector.GetString(GetLookupValue(1390));
+        chkAttachToUsers.Text = languageSelector.GetString(GetLookupValue(1390));
         ckbAttachIncoming.Text = languageSelector.GetString(GetLookupValue(1406));
-        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1422));
-        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1440));
-        lblRelation.Text = languageSelector.GetString(GetLookupValue(1458));
+        chkMakeHistoryPrivate.Text = languageSelector.GetString(GetLookupValue(1422));
+        chkMakeHistoryPrivate.Text = languageSelector.GetString(GetLookupValue(1440));
+        lblAttachAllSent.Text = languageSelector.GetString(GetLookupValue(1458));
         ckbLinkHistoryToCompany.Text = languageSelector.GetString(GetLookupValue(1476));
         ckbLinkHistoryToOpp.Text = languageSelector.GetString(GetLookupValue(1494));
         barBtnHelp.Caption = HelpButtonText();
