@@ -152,7 +152,7 @@ namespace BrataVik.Tests
                 Assert.Equal(DialogResult.OK, ShowDialog(form, () =>
                 {
                     // Load: logs in again with the form's values and lists the history types.
-                    Press(form, "btnReset");
+                    Press(form, "btnLoad");
                     Assert.True(form.cmbHistoryType.Enabled);
                     Assert.Equal("Call Completed", form.cmbHistoryType.Text);
                     form.cmbHistoryType.SelectedItem = "E-mail Sent";

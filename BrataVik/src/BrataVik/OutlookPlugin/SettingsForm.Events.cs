@@ -64,7 +64,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void SaveSettings(object sender, EventArgs e)
+        private void LoadHistoryTypes(object sender, EventArgs e)
         {
             try
             {

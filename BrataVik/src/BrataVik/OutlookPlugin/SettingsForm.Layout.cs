@@ -93,7 +93,7 @@ namespace BrataVik.OutlookPlugin
             grpSkin = new DevExpress.XtraEditors.GroupControl();
             grpHistory = new DevExpress.XtraEditors.GroupControl();
             grpHistoryAttachment = new DevExpress.XtraEditors.GroupControl();
-            btnReset = new DevExpress.XtraEditors.SimpleButton();
+            btnLoad = new DevExpress.XtraEditors.SimpleButton();
             lblSkinNote = new DevExpress.XtraEditors.LabelControl();
             cmbHistoryType = new System.Windows.Forms.ComboBox();
             tabLinks = new DevExpress.XtraTab.XtraTabPage();
@@ -675,7 +675,7 @@ namespace BrataVik.OutlookPlugin
             // 
             // grpHistoryAttachment
             // 
-            grpHistoryAttachment.Controls.Add(btnReset);
+            grpHistoryAttachment.Controls.Add(btnLoad);
             grpHistoryAttachment.Controls.Add(lblSkinNote);
             grpHistoryAttachment.Controls.Add(cmbHistoryType);
             grpHistoryAttachment.Controls.Add(ckbAttachAllSent);
@@ -692,14 +692,14 @@ namespace BrataVik.OutlookPlugin
             grpHistoryAttachment.TabIndex = 0;
             grpHistoryAttachment.Text = "grpHistoryAttachment";
             // 
-            // btnReset
+            // btnLoad
             // 
-            btnReset.Location = new System.Drawing.Point(469, 51);
-            btnReset.Name = "btnReset";
-            btnReset.Size = new System.Drawing.Size(75, 23);
-            btnReset.TabIndex = 10;
-            btnReset.Text = "btnReset";
-            btnReset.Click += new EventHandler(SaveSettings);
+            btnLoad.Location = new System.Drawing.Point(469, 51);
+            btnLoad.Name = "btnLoad";
+            btnLoad.Size = new System.Drawing.Size(75, 23);
+            btnLoad.TabIndex = 10;
+            btnLoad.Text = "btnLoad";
+            btnLoad.Click += new EventHandler(LoadHistoryTypes);
             // 
             // lblSkinNote
             // 

@@ -140,7 +140,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     internal System.Windows.Forms.ComboBox cmbHistoryType;
 
-    private DevExpress.XtraEditors.SimpleButton btnReset;
+    private DevExpress.XtraEditors.SimpleButton btnLoad;
 
     private DevExpress.XtraBars.BarButtonGroup barBtnGroup;
 
@@ -275,7 +275,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         tabAdvanced.Text = AdvancedTabText();
         lblAttachAs.Text = AttachAsLabelText();
         lblSkinNote.Text = SkinNoteText();
-        btnReset.Text = ResetButtonText();
+        btnLoad.Text = LoadButtonText();
         ckbChangeIcon.Text = ChangeIconText();
         grpHistoryAttachment.Text = HistoryAttachmentGroupText();
         grpHistory.Text = HistoryGroupText();
@@ -459,7 +459,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string AdvancedTabText() => "#" + nameof(AdvancedTabText);
     private static string AttachAsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
     private static string SkinNoteText() => "#" + nameof(SkinNoteText);
-    private static string ResetButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
+    private static string LoadButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
     private static string ChangeIconText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Change_icon_for_mail_messages_that_are_attached_successfully;
     private static string HistoryAttachmentGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
     private static string HistoryGroupText() => "#" + nameof(HistoryGroupText);
