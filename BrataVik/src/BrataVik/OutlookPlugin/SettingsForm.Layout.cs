@@ -70,16 +70,16 @@ namespace BrataVik.OutlookPlugin
             galleryBarSkins = new DevExpress.XtraBars.RibbonGalleryBarItem();
             barBtnEula = new DevExpress.XtraBars.BarButtonItem();
             popupMenuTools = new DevExpress.XtraBars.PopupMenu(components);
-            barBtnClose = new DevExpress.XtraBars.BarButtonItem();
-            barBtnExit = new DevExpress.XtraBars.BarButtonItem();
+            barBtnShowEula = new DevExpress.XtraBars.BarButtonItem();
+            barBtnViewLogs = new DevExpress.XtraBars.BarButtonItem();
             barBtnReset = new DevExpress.XtraBars.BarButtonItem();
             barBtnGroup = new DevExpress.XtraBars.BarButtonGroup();
             barBtnAdmin = new DevExpress.XtraBars.BarButtonItem();
             popupMenuHelp = new DevExpress.XtraBars.PopupMenu(components);
             barBtnDocs = new DevExpress.XtraBars.BarButtonItem();
             ribbonPageSettings = new DevExpress.XtraBars.Ribbon.RibbonPage();
-            ribbonGroupGeneral = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
-            ribbonGroupAccounts = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupVisual = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupHelp = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
             ribbonGroupAdmin = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
             popupMenuAdmin = new DevExpress.XtraBars.PopupMenu(components);
             ribbonPageMain = new DevExpress.XtraBars.Ribbon.RibbonPage();
@@ -395,7 +395,7 @@ namespace BrataVik.OutlookPlugin
             // Only items listed here belong to the ribbon's item collection. A BarItem that is not
             // added cannot be linked into a page group or popup menu. ExpandCollapseItem and
             // SearchEditItem are built-in items and have to stay in the list.
-            ribbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl.ExpandCollapseItem, ribbonControl.SearchEditItem, barBtnHelp, galleryBarSkins, barBtnEula, barBtnClose, barBtnReset, barBtnExit, barBtnGroup, barBtnAdmin, barBtnDocs });
+            ribbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl.ExpandCollapseItem, ribbonControl.SearchEditItem, barBtnHelp, galleryBarSkins, barBtnEula, barBtnShowEula, barBtnReset, barBtnViewLogs, barBtnGroup, barBtnAdmin, barBtnDocs });
             ribbonControl.Location = new System.Drawing.Point(0, 0);
             // MaxItemId must stay above every item Id in use; the highest here is 14. New items
             // added in the designer take their Id from this counter. Lowering it could hand out an
@@ -486,25 +486,25 @@ namespace BrataVik.OutlookPlugin
             // 
             // popupMenuTools
             // 
-            popupMenuTools.ItemLinks.Add(barBtnClose);
-            popupMenuTools.ItemLinks.Add(barBtnExit);
+            popupMenuTools.ItemLinks.Add(barBtnShowEula);
+            popupMenuTools.ItemLinks.Add(barBtnViewLogs);
             popupMenuTools.ItemLinks.Add(barBtnReset);
             popupMenuTools.Name = "popupMenuTools";
             popupMenuTools.Ribbon = ribbonControl;
             // 
-            // barBtnClose
+            // barBtnShowEula
             // 
-            barBtnClose.Caption = " ";
-            barBtnClose.Id = 9;
-            barBtnClose.Name = "barBtnClose";
-            barBtnClose.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnEulaItemClicked);
+            barBtnShowEula.Caption = " ";
+            barBtnShowEula.Id = 9;
+            barBtnShowEula.Name = "barBtnShowEula";
+            barBtnShowEula.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnEulaItemClicked);
             // 
-            // barBtnExit
+            // barBtnViewLogs
             // 
-            barBtnExit.Caption = "Log Email";
-            barBtnExit.Id = 11;
-            barBtnExit.Name = "barBtnExit";
-            barBtnExit.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OpenAppDataFolder);
+            barBtnViewLogs.Caption = "Log Email";
+            barBtnViewLogs.Id = 11;
+            barBtnViewLogs.Name = "barBtnViewLogs";
+            barBtnViewLogs.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OpenAppDataFolder);
             // 
             // barBtnReset
             // 
@@ -549,21 +549,21 @@ namespace BrataVik.OutlookPlugin
             // 
             // ribbonPageSettings
             // 
-            ribbonPageSettings.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] { ribbonGroupGeneral, ribbonGroupAccounts, ribbonGroupAdmin });
+            ribbonPageSettings.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] { ribbonGroupVisual, ribbonGroupHelp, ribbonGroupAdmin });
             ribbonPageSettings.Name = "ribbonPageSettings";
             ribbonPageSettings.Text = "ribbonPageSettings";
             // 
-            // ribbonGroupGeneral
+            // ribbonGroupVisual
             // 
-            ribbonGroupGeneral.ItemLinks.Add(barBtnHelp);
-            ribbonGroupGeneral.Name = "ribbonGroupGeneral";
-            ribbonGroupGeneral.Text = "Install Logo";
+            ribbonGroupVisual.ItemLinks.Add(barBtnHelp);
+            ribbonGroupVisual.Name = "ribbonGroupVisual";
+            ribbonGroupVisual.Text = "Install Logo";
             // 
-            // ribbonGroupAccounts
+            // ribbonGroupHelp
             // 
-            ribbonGroupAccounts.ItemLinks.Add(barBtnEula);
-            ribbonGroupAccounts.Name = "ribbonGroupAccounts";
-            ribbonGroupAccounts.Text = "Configuration";
+            ribbonGroupHelp.ItemLinks.Add(barBtnEula);
+            ribbonGroupHelp.Name = "ribbonGroupHelp";
+            ribbonGroupHelp.Text = "Configuration";
             // 
             // ribbonGroupAdmin
             // 

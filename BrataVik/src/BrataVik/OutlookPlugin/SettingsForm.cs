@@ -80,7 +80,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageSettings;
 
-    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupGeneral;
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupVisual;
 
     private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageAbout;
 
@@ -96,9 +96,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraBars.PopupMenu popupMenuTools;
 
-    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupAccounts;
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupHelp;
 
-    private DevExpress.XtraBars.BarButtonItem barBtnClose;
+    private DevExpress.XtraBars.BarButtonItem barBtnShowEula;
 
     private DevExpress.XtraBars.BarButtonItem barBtnReset;
 
@@ -114,7 +114,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraEditors.LabelControl lblConnection;
 
-    private DevExpress.XtraBars.BarButtonItem barBtnExit;
+    private DevExpress.XtraBars.BarButtonItem barBtnViewLogs;
 
     private DevExpress.XtraEditors.LabelControl lblStatus;
 
@@ -263,11 +263,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         ckbLinkHistoryToCompany.Text = languageSelector.GetString(GetLookupValue(1476));
         ckbLinkHistoryToOpp.Text = languageSelector.GetString(GetLookupValue(1494));
         barBtnHelp.Caption = HelpButtonText();
-        ribbonGroupGeneral.Text = GeneralGroupText();
-        ribbonGroupAccounts.Text = AccountsGroupText();
+        ribbonGroupVisual.Text = VisualGroupText();
+        ribbonGroupHelp.Text = HelpGroupText();
         barBtnEula.Caption = EulaButtonText();
-        barBtnClose.Caption = CloseButtonText();
-        barBtnExit.Caption = ExitButtonText();
+        barBtnShowEula.Caption = ShowEulaText();
+        barBtnViewLogs.Caption = ViewLogsText();
         barBtnReset.Caption = ResetBarButtonText();
         tabGeneral.Text = GeneralTabText();
         grpGeneral.Text = GeneralGroupBoxText();
@@ -447,11 +447,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string HistoryTypeRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
     private static string FormTitleText() => "#" + nameof(FormTitleText);
     private static string HelpButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Skin_Selector;
-    private static string GeneralGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
-    private static string AccountsGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
+    private static string VisualGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
+    private static string HelpGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
     private static string EulaButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
-    private static string CloseButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA;
-    private static string ExitButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_View_logs;
+    private static string ShowEulaText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA;
+    private static string ViewLogsText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_View_logs;
     private static string ResetBarButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_About_BrataVik;
     private static string GeneralTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
     private static string GeneralGroupBoxText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
