@@ -54,8 +54,8 @@ namespace BrataVik.OutlookPlugin
             ckbPromptToCreateContact = new System.Windows.Forms.CheckBox();
             ckbLinkHistoryToOpp = new System.Windows.Forms.CheckBox();
             ckbLinkHistoryToCompany = new System.Windows.Forms.CheckBox();
-            lblStatus = new DevExpress.XtraEditors.LabelControl();
-            lblConnection = new DevExpress.XtraEditors.LabelControl();
+            lblIgnoreHint = new DevExpress.XtraEditors.LabelControl();
+            lblIgnoreList = new DevExpress.XtraEditors.LabelControl();
             btnSaveSettings = new DevExpress.XtraEditors.SimpleButton();
             btnClearLog = new DevExpress.XtraEditors.SimpleButton();
             lbIgnoreList = new System.Windows.Forms.ListBox();
@@ -85,18 +85,18 @@ namespace BrataVik.OutlookPlugin
             ribbonPageMain = new DevExpress.XtraBars.Ribbon.RibbonPage();
             ribbonPageAbout = new DevExpress.XtraBars.Ribbon.RibbonPage();
             barBtnAbout = new DevExpress.XtraBars.BarButtonItem();
-            lblHistory = new DevExpress.XtraEditors.LabelControl();
+            lblRestartNote = new DevExpress.XtraEditors.LabelControl();
             tabMain = new DevExpress.XtraTab.XtraTabControl();
             tabGeneral = new DevExpress.XtraTab.XtraTabPage();
             grpGeneral = new DevExpress.XtraEditors.GroupControl();
             tabAdvanced = new DevExpress.XtraTab.XtraTabPage();
-            grpSkin = new DevExpress.XtraEditors.GroupControl();
+            grpAccounts = new DevExpress.XtraEditors.GroupControl();
             grpHistory = new DevExpress.XtraEditors.GroupControl();
             grpHistoryAttachment = new DevExpress.XtraEditors.GroupControl();
             btnLoad = new DevExpress.XtraEditors.SimpleButton();
             lblSkinNote = new DevExpress.XtraEditors.LabelControl();
             cmbHistoryType = new System.Windows.Forms.ComboBox();
-            tabLinks = new DevExpress.XtraTab.XtraTabPage();
+            tabExclusions = new DevExpress.XtraTab.XtraTabPage();
             lblNote = new DevExpress.XtraEditors.LabelControl();
             ((System.ComponentModel.ISupportInitialize)ribbonControl).BeginInit();
             ((System.ComponentModel.ISupportInitialize)popupContainer).BeginInit();
@@ -112,13 +112,13 @@ namespace BrataVik.OutlookPlugin
             ((System.ComponentModel.ISupportInitialize)grpGeneral).BeginInit();
             grpGeneral.SuspendLayout();
             tabAdvanced.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)grpSkin).BeginInit();
-            grpSkin.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpAccounts).BeginInit();
+            grpAccounts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistory).BeginInit();
             grpHistory.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).BeginInit();
             grpHistoryAttachment.SuspendLayout();
-            tabLinks.SuspendLayout();
+            tabExclusions.SuspendLayout();
             // The form's own layout is suspended last and resumed last, after all children are
             // settled.
             SuspendLayout();
@@ -339,23 +339,23 @@ namespace BrataVik.OutlookPlugin
             ckbLinkHistoryToCompany.Text = "Link Outlook Email/Tasks/Appointments as history to nearest company";
             ckbLinkHistoryToCompany.UseVisualStyleBackColor = true;
             // 
-            // lblStatus
+            // lblIgnoreHint
             // 
-            lblStatus.AllowHtmlString = true;
-            lblStatus.Location = new System.Drawing.Point(3, 25);
-            lblStatus.Name = "lblStatus";
-            lblStatus.Size = new System.Drawing.Size(252, 13);
-            lblStatus.TabIndex = 11;
-            lblStatus.Text = "lblStatus";
+            lblIgnoreHint.AllowHtmlString = true;
+            lblIgnoreHint.Location = new System.Drawing.Point(3, 25);
+            lblIgnoreHint.Name = "lblIgnoreHint";
+            lblIgnoreHint.Size = new System.Drawing.Size(252, 13);
+            lblIgnoreHint.TabIndex = 11;
+            lblIgnoreHint.Text = "lblIgnoreHint";
             // 
-            // lblConnection
+            // lblIgnoreList
             // 
-            lblConnection.AllowHtmlString = true;
-            lblConnection.Location = new System.Drawing.Point(3, 6);
-            lblConnection.Name = "lblConnection";
-            lblConnection.Size = new System.Drawing.Size(482, 13);
-            lblConnection.TabIndex = 10;
-            lblConnection.Text = "Define the activities that are linked to Outlook Tasks/Appointments/Emails ";
+            lblIgnoreList.AllowHtmlString = true;
+            lblIgnoreList.Location = new System.Drawing.Point(3, 6);
+            lblIgnoreList.Name = "lblIgnoreList";
+            lblIgnoreList.Size = new System.Drawing.Size(482, 13);
+            lblIgnoreList.TabIndex = 10;
+            lblIgnoreList.Text = "Define the activities that are linked to Outlook Tasks/Appointments/Emails ";
             // 
             // btnSaveSettings
             // 
@@ -593,17 +593,17 @@ namespace BrataVik.OutlookPlugin
             barBtnAbout.ImageOptions.LargeImage = (System.Drawing.Image)resources.GetObject("barBtnAbout.ImageOptions.LargeImage");
             barBtnAbout.Name = "barBtnAbout";
             // 
-            // lblHistory
+            // lblRestartNote
             // 
-            lblHistory.AllowHtmlString = true;
+            lblRestartNote.AllowHtmlString = true;
             // Vertical auto-size keeps the width at 568 and lets the height grow as the HTML text
             // wraps. Longer text pushes the label down toward tabMain at Y 178.
-            lblHistory.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
-            lblHistory.Location = new System.Drawing.Point(12, 147);
-            lblHistory.Name = "lblHistory";
-            lblHistory.Size = new System.Drawing.Size(568, 13);
-            lblHistory.TabIndex = 20;
-            lblHistory.Text = "Groupware import features";
+            lblRestartNote.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            lblRestartNote.Location = new System.Drawing.Point(12, 147);
+            lblRestartNote.Name = "lblRestartNote";
+            lblRestartNote.Size = new System.Drawing.Size(568, 13);
+            lblRestartNote.TabIndex = 20;
+            lblRestartNote.Text = "Groupware import features";
             // 
             // tabMain
             // 
@@ -615,7 +615,7 @@ namespace BrataVik.OutlookPlugin
             tabMain.Size = new System.Drawing.Size(569, 503);
             tabMain.TabIndex = 16;
             // The order here is the tab order shown: General, Advanced, then the ignore-list page.
-            tabMain.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] { tabGeneral, tabAdvanced, tabLinks });
+            tabMain.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] { tabGeneral, tabAdvanced, tabExclusions });
             // 
             // tabGeneral
             // 
@@ -642,25 +642,25 @@ namespace BrataVik.OutlookPlugin
             // 
             // tabAdvanced
             // 
-            tabAdvanced.Controls.Add(grpSkin);
+            tabAdvanced.Controls.Add(grpAccounts);
             tabAdvanced.Controls.Add(grpHistory);
             tabAdvanced.Controls.Add(grpHistoryAttachment);
             tabAdvanced.Name = "tabAdvanced";
             tabAdvanced.Size = new System.Drawing.Size(567, 478);
             tabAdvanced.Text = "tabAdvanced";
             // 
-            // grpSkin
+            // grpAccounts
             // 
-            grpSkin.Controls.Add(cklbAccounts);
-            grpSkin.Controls.Add(lblAccounts);
-            // grpHistoryAttachment (Y 5, height 186), grpHistory (Y 197, height 100) and grpSkin (Y 303,
-            // height 172) are stacked by absolute position. For example, grpSkin starts at
+            grpAccounts.Controls.Add(cklbAccounts);
+            grpAccounts.Controls.Add(lblAccounts);
+            // grpHistoryAttachment (Y 5, height 186), grpHistory (Y 197, height 100) and grpAccounts (Y 303,
+            // height 172) are stacked by absolute position. For example, grpAccounts starts at
             // 5+186+6+100+6 = 303. Resizing one group means moving the groups below it by hand.
-            grpSkin.Location = new System.Drawing.Point(3, 303);
-            grpSkin.Name = "grpSkin";
-            grpSkin.Size = new System.Drawing.Size(550, 172);
-            grpSkin.TabIndex = 2;
-            grpSkin.Text = "grpSkin";
+            grpAccounts.Location = new System.Drawing.Point(3, 303);
+            grpAccounts.Name = "grpAccounts";
+            grpAccounts.Size = new System.Drawing.Size(550, 172);
+            grpAccounts.TabIndex = 2;
+            grpAccounts.Text = "grpAccounts";
             // 
             // grpHistory
             // 
@@ -723,17 +723,17 @@ namespace BrataVik.OutlookPlugin
             cmbHistoryType.Sorted = true;
             cmbHistoryType.TabIndex = 8;
             // 
-            // tabLinks
+            // tabExclusions
             // 
-            tabLinks.Controls.Add(lblNote);
-            tabLinks.Controls.Add(lblStatus);
-            tabLinks.Controls.Add(lblConnection);
-            tabLinks.Controls.Add(lbIgnoreList);
-            tabLinks.Controls.Add(btnSaveSettings);
-            tabLinks.Controls.Add(btnClearLog);
-            tabLinks.Name = "tabLinks";
-            tabLinks.Size = new System.Drawing.Size(567, 478);
-            tabLinks.Text = "Local Paths";
+            tabExclusions.Controls.Add(lblNote);
+            tabExclusions.Controls.Add(lblIgnoreHint);
+            tabExclusions.Controls.Add(lblIgnoreList);
+            tabExclusions.Controls.Add(lbIgnoreList);
+            tabExclusions.Controls.Add(btnSaveSettings);
+            tabExclusions.Controls.Add(btnClearLog);
+            tabExclusions.Name = "tabExclusions";
+            tabExclusions.Size = new System.Drawing.Size(567, 478);
+            tabExclusions.Text = "Local Paths";
             // 
             // lblNote
             // 
@@ -750,7 +750,7 @@ namespace BrataVik.OutlookPlugin
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             ClientSize = new System.Drawing.Size(598, 722);
             Controls.Add(tabMain);
-            Controls.Add(lblHistory);
+            Controls.Add(lblRestartNote);
             Controls.Add(popupContainer);
             Controls.Add(btnClose);
             Controls.Add(btnCancel);
@@ -789,17 +789,17 @@ namespace BrataVik.OutlookPlugin
             // control.
             grpGeneral.PerformLayout();
             tabAdvanced.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)grpSkin).EndInit();
-            grpSkin.ResumeLayout(false);
-            grpSkin.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpAccounts).EndInit();
+            grpAccounts.ResumeLayout(false);
+            grpAccounts.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistory).EndInit();
             grpHistory.ResumeLayout(false);
             grpHistory.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).EndInit();
             grpHistoryAttachment.ResumeLayout(false);
             grpHistoryAttachment.PerformLayout();
-            tabLinks.ResumeLayout(false);
-            tabLinks.PerformLayout();
+            tabExclusions.ResumeLayout(false);
+            tabExclusions.PerformLayout();
             // Resuming with false and then calling PerformLayout once avoids a second layout pass
             // over the whole form.
             ResumeLayout(false);

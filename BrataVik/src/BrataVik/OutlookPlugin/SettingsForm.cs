@@ -110,13 +110,13 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     protected internal System.Windows.Forms.CheckBox ckbAttachIncoming;
 
-    private DevExpress.XtraEditors.LabelControl lblHistory;
+    private DevExpress.XtraEditors.LabelControl lblRestartNote;
 
-    private DevExpress.XtraEditors.LabelControl lblConnection;
+    private DevExpress.XtraEditors.LabelControl lblIgnoreList;
 
     private DevExpress.XtraBars.BarButtonItem barBtnViewLogs;
 
-    private DevExpress.XtraEditors.LabelControl lblStatus;
+    private DevExpress.XtraEditors.LabelControl lblIgnoreHint;
 
     private DevExpress.XtraTab.XtraTabControl tabMain;
 
@@ -126,13 +126,13 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraTab.XtraTabPage tabAdvanced;
 
-    private DevExpress.XtraEditors.GroupControl grpSkin;
+    private DevExpress.XtraEditors.GroupControl grpAccounts;
 
     private DevExpress.XtraEditors.GroupControl grpHistory;
 
     private DevExpress.XtraEditors.GroupControl grpHistoryAttachment;
 
-    private DevExpress.XtraTab.XtraTabPage tabLinks;
+    private DevExpress.XtraTab.XtraTabPage tabExclusions;
 
     private DevExpress.XtraEditors.LabelControl lblNote;
 
@@ -271,7 +271,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         barBtnReset.Caption = ResetBarButtonText();
         tabGeneral.Text = GeneralTabText();
         grpGeneral.Text = GeneralGroupBoxText();
-        lblHistory.Text = HistoryLabelText();
+        lblRestartNote.Text = RestartNoteText();
         tabAdvanced.Text = AdvancedTabText();
         lblAttachAs.Text = AttachAsLabelText();
         lblSkinNote.Text = SkinNoteText();
@@ -280,11 +280,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         grpHistoryAttachment.Text = HistoryAttachmentGroupText();
         grpHistory.Text = HistoryGroupText();
         ckbPromptToCreateContact.Text = PromptToCreateContactText();
-        grpSkin.Text = SkinGroupText();
+        grpAccounts.Text = AccountsGroupText();
         lblAccounts.Text = AccountsLabelText();
-        tabLinks.Text = LinksTabText();
-        lblConnection.Text = ConnectionLabelText();
-        lblStatus.Text = StatusLabelText();
+        tabExclusions.Text = ExclusionsTabText();
+        lblIgnoreList.Text = IgnoreListLabelText();
+        lblIgnoreHint.Text = IgnoreHintText();
         lblNote.Text = NoteLabelText();
         btnClose.Text = ConnectButtonText();
         UpdateSkinGallery();
@@ -455,7 +455,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string ResetBarButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_About_BrataVik;
     private static string GeneralTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
     private static string GeneralGroupBoxText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
-    private static string HistoryLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
+    private static string RestartNoteText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
     private static string AdvancedTabText() => "#" + nameof(AdvancedTabText);
     private static string AttachAsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
     private static string SkinNoteText() => "#" + nameof(SkinNoteText);
@@ -464,11 +464,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string HistoryAttachmentGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
     private static string HistoryGroupText() => "#" + nameof(HistoryGroupText);
     private static string PromptToCreateContactText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_When_sending_emails__prompt_to_create_Contact__if_not_found_in_database;
-    private static string SkinGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
+    private static string AccountsGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
     private static string AccountsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Ignore__b__automatic_history_recording_from_the_following_accounts_;
-    private static string LinksTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Exclusions;
-    private static string ConnectionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
-    private static string StatusLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
+    private static string ExclusionsTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Exclusions;
+    private static string IgnoreListLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
+    private static string IgnoreHintText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
     private static string NoteLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_This_applies_to_both_outgoing_and_incoming_messages;
     private static string ConnectButtonText() => LangStrings.CAPTION_CLOSE;
 
