@@ -168,7 +168,7 @@ namespace BrataVik.Tests
                     Press(form, "btnClearLog");
                     form.lbIgnoreList.SelectedIndex = 0;
                     Press(form, "btnSaveSettings");
-                    Press(form, "btnCancel");
+                    Press(form, "btnOk");
                 }));
 
                 // As Ribbon1.OnSettingsClicked saves it.
@@ -201,7 +201,7 @@ namespace BrataVik.Tests
                 Assert.NotEqual(DialogResult.OK, ShowDialog(form, () =>
                 {
                     form.cmbHistoryRecordType.SelectedIndex = -1;
-                    Press(form, "btnCancel");
+                    Press(form, "btnOk");
                     form.Close();
                 }));
                 Assert.Equal(new[] { LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_ }, boxes);

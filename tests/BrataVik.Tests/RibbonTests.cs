@@ -246,7 +246,7 @@ namespace BrataVik.Tests
                     form.cmbHistoryRecordType.SelectedIndex = 5;
                     form.cklbAccounts.SetItemChecked(0, true);
                     form.ckbChangeIcon.Checked = true;
-                    Press(form, "btnCancel");
+                    Press(form, "btnOk");
                 });
                 ribbon.OnSettingsClicked(new RibbonControl("#19518", Select()));
                 Assert.Equal(2, boxes.Count);

@@ -31,15 +31,15 @@ namespace BrataVik.OutlookPlugin
             components = new System.ComponentModel.Container();
             resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
             galleryItemGroup1 = new DevExpress.XtraBars.Ribbon.GalleryItemGroup();
-            btnCancel = new DevExpress.XtraEditors.SimpleButton();
+            btnOk = new DevExpress.XtraEditors.SimpleButton();
             txtPassword = new System.Windows.Forms.TextBox();
             txtUserName = new System.Windows.Forms.TextBox();
-            btnOk = new DevExpress.XtraEditors.SimpleButton();
+            btnBrowse = new DevExpress.XtraEditors.SimpleButton();
             txtDatabase = new System.Windows.Forms.TextBox();
             lblPassword = new DevExpress.XtraEditors.LabelControl();
             lblUserName = new DevExpress.XtraEditors.LabelControl();
             lblDatabase = new DevExpress.XtraEditors.LabelControl();
-            btnBrowse = new DevExpress.XtraEditors.SimpleButton();
+            btnTestConnection = new DevExpress.XtraEditors.SimpleButton();
             ckbAttachIncoming = new System.Windows.Forms.CheckBox();
             ckbChangeIcon = new System.Windows.Forms.CheckBox();
             lblAttachAllSent = new DevExpress.XtraEditors.LabelControl();
@@ -123,16 +123,16 @@ namespace BrataVik.OutlookPlugin
             // settled.
             SuspendLayout();
             // 
-            // btnCancel
+            // btnOk
             // 
-            btnCancel.Appearance.BackColor = System.Drawing.Color.White;
-            btnCancel.Appearance.Options.UseBackColor = true;
-            btnCancel.Location = new System.Drawing.Point(379, 687);
-            btnCancel.Name = "btnCancel";
-            btnCancel.Size = new System.Drawing.Size(129, 23);
-            btnCancel.TabIndex = 13;
-            btnCancel.Text = "btnCancel";
-            btnCancel.Click += new EventHandler(OnOkClicked);
+            btnOk.Appearance.BackColor = System.Drawing.Color.White;
+            btnOk.Appearance.Options.UseBackColor = true;
+            btnOk.Location = new System.Drawing.Point(379, 687);
+            btnOk.Name = "btnOk";
+            btnOk.Size = new System.Drawing.Size(129, 23);
+            btnOk.TabIndex = 13;
+            btnOk.Text = "btnOk";
+            btnOk.Click += new EventHandler(OnOkClicked);
             // 
             // txtPassword
             // 
@@ -151,14 +151,14 @@ namespace BrataVik.OutlookPlugin
             txtUserName.Size = new System.Drawing.Size(369, 20);
             txtUserName.TabIndex = 2;
             // 
-            // btnOk
+            // btnBrowse
             // 
-            btnOk.Location = new System.Drawing.Point(509, 29);
-            btnOk.Name = "btnOk";
-            btnOk.Size = new System.Drawing.Size(35, 23);
-            btnOk.TabIndex = 1;
-            btnOk.Text = "btnOk";
-            btnOk.Click += new EventHandler(OnBrowseFileClicked);
+            btnBrowse.Location = new System.Drawing.Point(509, 29);
+            btnBrowse.Name = "btnBrowse";
+            btnBrowse.Size = new System.Drawing.Size(35, 23);
+            btnBrowse.TabIndex = 1;
+            btnBrowse.Text = "btnOk";
+            btnBrowse.Click += new EventHandler(OnBrowseFileClicked);
             // 
             // txtDatabase
             // 
@@ -191,14 +191,14 @@ namespace BrataVik.OutlookPlugin
             lblDatabase.TabIndex = 8;
             lblDatabase.Text = "lblDatabase";
             // 
-            // btnBrowse
+            // btnTestConnection
             // 
-            btnBrowse.Location = new System.Drawing.Point(237, 111);
-            btnBrowse.Name = "btnBrowse";
-            btnBrowse.Size = new System.Drawing.Size(122, 23);
-            btnBrowse.TabIndex = 16;
-            btnBrowse.Text = "btnBrowse";
-            btnBrowse.Click += new EventHandler(OnConnectClicked);
+            btnTestConnection.Location = new System.Drawing.Point(237, 111);
+            btnTestConnection.Name = "btnTestConnection";
+            btnTestConnection.Size = new System.Drawing.Size(122, 23);
+            btnTestConnection.TabIndex = 16;
+            btnTestConnection.Text = "btnTestConnection";
+            btnTestConnection.Click += new EventHandler(OnConnectClicked);
             // 
             // ckbAttachIncoming
             // 
@@ -626,9 +626,9 @@ namespace BrataVik.OutlookPlugin
             // 
             // grpGeneral
             // 
-            grpGeneral.Controls.Add(btnBrowse);
+            grpGeneral.Controls.Add(btnTestConnection);
             grpGeneral.Controls.Add(lblDatabase);
-            grpGeneral.Controls.Add(btnOk);
+            grpGeneral.Controls.Add(btnBrowse);
             grpGeneral.Controls.Add(lblUserName);
             grpGeneral.Controls.Add(txtDatabase);
             grpGeneral.Controls.Add(txtPassword);
@@ -753,7 +753,7 @@ namespace BrataVik.OutlookPlugin
             Controls.Add(lblRestartNote);
             Controls.Add(popupContainer);
             Controls.Add(btnClose);
-            Controls.Add(btnCancel);
+            Controls.Add(btnOk);
             Controls.Add(ribbonControl);
             // The border is fixed and maximise/minimise are off because every control is placed at
             // absolute coordinates. There are no anchors, so resizing would not reflow the layout.

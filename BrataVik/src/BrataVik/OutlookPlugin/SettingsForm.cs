@@ -24,9 +24,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private System.ComponentModel.IContainer components;
 
-    private DevExpress.XtraEditors.SimpleButton btnCancel;
-
     private DevExpress.XtraEditors.SimpleButton btnOk;
+
+    private DevExpress.XtraEditors.SimpleButton btnBrowse;
 
     private DevExpress.XtraEditors.LabelControl lblPassword;
 
@@ -48,7 +48,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     internal System.Windows.Forms.CheckBox chkAttachToUsers;
 
-    private DevExpress.XtraEditors.SimpleButton btnBrowse;
+    private DevExpress.XtraEditors.SimpleButton btnTestConnection;
 
     internal System.Windows.Forms.CheckBox chkMakeHistoryPrivate;
 
@@ -253,8 +253,8 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         lblDatabase.Text = languageSelector.GetString(GetLookupValue(1310));
         lblUserName.Text = languageSelector.GetString(GetLookupValue(1326));
         lblPassword.Text = languageSelector.GetString(GetLookupValue(1342));
-        btnBrowse.Text = languageSelector.GetString(GetLookupValue(1358));
-        btnCancel.Text = languageSelector.GetString(GetLookupValue(1374));
+        btnTestConnection.Text = languageSelector.GetString(GetLookupValue(1358));
+        btnOk.Text = languageSelector.GetString(GetLookupValue(1374));
         chkAttachToUsers.Text = languageSelector.GetString(GetLookupValue(1390));
         ckbAttachIncoming.Text = languageSelector.GetString(GetLookupValue(1406));
         chkMakeHistoryPrivate.Text = languageSelector.GetString(GetLookupValue(1422));
@@ -286,7 +286,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         lblIgnoreList.Text = IgnoreListLabelText();
         lblIgnoreHint.Text = IgnoreHintText();
         lblNote.Text = NoteLabelText();
-        btnClose.Text = ConnectButtonText();
+        btnClose.Text = CloseButtonText();
         UpdateSkinGallery();
     }
 
@@ -470,7 +470,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     private static string IgnoreListLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
     private static string IgnoreHintText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
     private static string NoteLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_This_applies_to_both_outgoing_and_incoming_messages;
-    private static string ConnectButtonText() => LangStrings.CAPTION_CLOSE;
+    private static string CloseButtonText() => LangStrings.CAPTION_CLOSE;
 
     private static void OpenFileExplorer(string folder)
     {
