@@ -129,9 +129,9 @@ namespace BrataVik.OutlookPlugin
                 HideLoader();
 
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                MessageBox.Show(exception1.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

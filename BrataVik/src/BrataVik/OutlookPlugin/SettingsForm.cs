@@ -384,18 +384,18 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private void OnEulaClicked(object sender, EventArgs e)
     {
-        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        BrataVik.OutlookAddin.EULAForm eulaForm = new BrataVik.OutlookAddin.EULAForm();
         // A modally shown form is not disposed when it closes, so it is released explicitly here.
         // The null check always passes because the variable was just assigned.
         try
         {
-            eULAForm.ShowDialog();
+            eulaForm.ShowDialog();
         }
         finally
         {
-            if (eULAForm != null)
+            if (eulaForm != null)
             {
-                eULAForm.Dispose();
+                eulaForm.Dispose();
             }
         }
     }
@@ -410,16 +410,16 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private void OnEulaItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
-        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        BrataVik.OutlookAddin.EULAForm eulaForm = new BrataVik.OutlookAddin.EULAForm();
         try
         {
-            eULAForm.ShowDialog();
+            eulaForm.ShowDialog();
         }
         finally
         {
-            if (eULAForm != null)
+            if (eulaForm != null)
             {
-                eULAForm.Dispose();
+                eulaForm.Dispose();
             }
         }
     }
