@@ -86,11 +86,11 @@ namespace BrataVik.OutlookPlugin
 
                     // Runs only after new credentials are applied, so the list and default reflect
                     // the newly connected CRM.
-                    string[] item = Processor.getAllHistoryType().ToArray();
+                    string[] historyTypes = Processor.getAllHistoryType().ToArray();
                     string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
 
                     cmbHistoryType.Items.Clear();
-                    cmbHistoryType.Items.AddRange(item);
+                    cmbHistoryType.Items.AddRange(historyTypes);
 
                     // A saved history type takes precedence; with none saved, the CRM's
                     // sent-history default is shown.
@@ -160,18 +160,18 @@ namespace BrataVik.OutlookPlugin
         #region Events Labels
         private void LaunchExternalTool(object sender, ItemClickEventArgs e)
         {
-            string str = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "Act\\Outlook-Addin");
+            string toolFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "Act\\Outlook-Addin");
 
             try
             {
 
-                OpenFileExplorer(str);
+                OpenFileExplorer(toolFolder);
             }
             catch (Exception exception)
             {
                 // The folder comes before the message so the dialog shows which folder failed to
                 // open.
-                MessageBox.Show(str + Environment.NewLine + exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(toolFolder + Environment.NewLine + exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
