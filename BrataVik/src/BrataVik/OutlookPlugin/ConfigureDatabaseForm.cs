@@ -69,7 +69,7 @@ namespace BrataVik.OutlookPlugin
 		/// </summary>
 		private static string LookupText(int id)
 		{
-			return (string)ResourceData.ResourceLookup.GetString(id);
+			return ResourceData.ResourceLookup.GetString(id);
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)

@@ -351,7 +351,7 @@ namespace BrataVik.OutlookPlugin
                         DeleteFile(mailFilePath);
                     }
 
-                    ((OLApp._MailItem)MailItem).SaveAs(mailFilePath, Type.Missing);
+                    MailItem.SaveAs(mailFilePath, Type.Missing);
                 }
 
                 // The temp file has to stay on disk until CreateActivity returns, because only its
@@ -401,7 +401,7 @@ namespace BrataVik.OutlookPlugin
             // The count is taken from activityObject.ContactList, but the loop walks
             // SelectedContacts. These two are the same list when called from btnCreate_Click,
             // because ContactList was assigned from SelectedContacts.
-            if (GetContactCount((List<object>)activityObject.ContactList) > 0)
+            if (GetContactCount(activityObject.ContactList) > 0)
             {
                 foreach (object selectedContact in SelectedContacts)
                 {

@@ -79,7 +79,7 @@ namespace BrataVik.OutlookPlugin
 
         private static string GetResourceString(int id)
         {
-            return (string)Localization.ResourceLookup.GetString(id);
+            return Localization.ResourceLookup.GetString(id);
         }
 
         private void UpdateSharedEntitiesDisplay()

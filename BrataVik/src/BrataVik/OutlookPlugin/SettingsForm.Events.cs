@@ -87,7 +87,7 @@ namespace BrataVik.OutlookPlugin
                     // Runs only after new credentials are applied, so the list and default reflect
                     // the newly connected CRM.
                     string[] historyTypes = Processor.getAllHistoryType().ToArray();
-                    string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
+                    string defaultHistoryType = Processor.GetEmailSentHistoryType();
 
                     cmbHistoryType.Items.Clear();
                     cmbHistoryType.Items.AddRange(historyTypes);
