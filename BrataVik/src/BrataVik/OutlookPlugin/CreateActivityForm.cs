@@ -245,7 +245,7 @@ namespace BrataVik.OutlookPlugin
             List<string> a = _act.GetActRegardingTypes((string)GetControlText(cboActivityType));
             ClearItems(GetComboItems(cboRegarding));
             object s = GetComboItems(cboRegarding);
-            object[] b = (object[])ToArray2(a);
+            object[] b = (object[])ToStringArray(a);
             AddItems(s, b);
             SetControlText(cboRegarding, InitialRegarding);
         }
@@ -255,9 +255,9 @@ namespace BrataVik.OutlookPlugin
             List<string> a = _act.GetActUserContacts();
             ClearItems(GetComboItems(cboScheduleFor));
             object s = GetComboItems(cboScheduleFor);
-            object[] b = (object[])ToArray2(a);
+            object[] b = (object[])ToStringArray(a);
             AddItems(s, b);
-            SetControlText(cboScheduleFor, GetCurrentUserContactName2(_act));
+            SetControlText(cboScheduleFor, GetCurrentUserContactName(_act));
         }
 
         private void LoadPriorities()
@@ -265,7 +265,7 @@ namespace BrataVik.OutlookPlugin
             List<string> a = _act.GetPriorityTypes();
             ClearItems(GetComboItems(cboPriority));
             object o = GetComboItems(cboPriority);
-            object[] b = (object[])ToArray2(a);
+            object[] b = (object[])ToStringArray(a);
             AddItems(o, b);
             // Selecting the second priority throws if fewer than two priorities exist. That
             // failure is ignored, so the combo is left without a selection.
@@ -283,7 +283,7 @@ namespace BrataVik.OutlookPlugin
             List<string> a = _act.GetActivityTypes();
             ClearItems(GetComboItems(cboActivityType));
             object s = GetComboItems(cboActivityType);
-            object[] b = (object[])ToArray2(a);
+            object[] b = (object[])ToStringArray(a);
             AddItems(s, b);
             // This throws if no activity types are returned. A successful selection raises
             // SelectedIndexChanged, which in turn loads the regarding types.
@@ -357,7 +357,7 @@ namespace BrataVik.OutlookPlugin
                 // The temp file has to stay on disk until CreateActivity returns, because only its
                 // path is handed over. It is deleted only after that call succeeds. If the call
                 // throws, the catch below runs and the file remains in the temp folder.
-                activityId = CreateActivity2(_act, @object, mailFilePath);
+                activityId = CreateActivity(_act, @object, mailFilePath);
                 ShowInfoMessage(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
@@ -816,7 +816,7 @@ namespace BrataVik.OutlookPlugin
             ((ComboBox.ObjectCollection)a).Clear();
         }
 
-        internal static object ToArray2(object a)
+        internal static object ToStringArray(object a)
         {
             return ((List<string>)a).ToArray();
         }
@@ -826,7 +826,7 @@ namespace BrataVik.OutlookPlugin
             ((ComboBox.ObjectCollection)a).AddRange((object[])b);
         }
 
-        internal static object GetCurrentUserContactName2(object a)
+        internal static object GetCurrentUserContactName(object a)
         {
             return ((ActProcessor)a).GetCurrentUserContactName();
         }
@@ -971,7 +971,7 @@ namespace BrataVik.OutlookPlugin
             File.Delete((string)a);
         }
 
-        internal static Guid CreateActivity2(object a, object b, object e)
+        internal static Guid CreateActivity(object a, object b, object e)
         {
             return ((ActProcessor)a).CreateActivity((ActivityFieldData)b, (string)e);
         }
@@ -1091,7 +1091,7 @@ namespace BrataVik.OutlookPlugin
             ((Control)a).SuspendLayout();
         }
 
-        internal static void BeginInit2(object a)
+        internal static void BeginInitialization(object a)
         {
             ((ISupportInitialize)a).BeginInit();
         }
@@ -1361,12 +1361,12 @@ namespace BrataVik.OutlookPlugin
             ((Control)a).ResumeLayout(b);
         }
 
-        internal static void EndInit2(object a)
+        internal static void EndInitialization(object a)
         {
             ((ISupportInitialize)a).EndInit();
         }
 
-        internal static void PerformLayout2(object a)
+        internal static void PerformControlLayout(object a)
         {
             ((Control)a).PerformLayout();
         }
