@@ -37,14 +37,14 @@ namespace BrataVik.OutlookPlugin
             internal set { _isImportingMail = value; }
         }
 
-        private Microsoft.Office.Interop.Outlook.Application oaoApp;
+        private Microsoft.Office.Interop.Outlook.Application outlookApp;
         public Microsoft.Office.Interop.Outlook.Application OutlookApp
         {
-            get { return oaoApp; }
-            internal set { oaoApp = value; }
+            get { return outlookApp; }
+            internal set { outlookApp = value; }
         }
 
-        private LanguageSelector LnGSelect = LanguageSelector.GetInstance;
+        private LanguageSelector languageSelector = LanguageSelector.GetInstance;
         private List<object> sAllContacts = new List<object>();
         private List<object> sAllCompanies = new List<object>();
         private List<object> sAllGroups = new List<object>();
@@ -89,7 +89,7 @@ namespace BrataVik.OutlookPlugin
             {
                 text = text +
                     GetResourceString(12590) +
-                    LnGSelect.GetString(GetResourceString(12596)) +
+                    languageSelector.GetString(GetResourceString(12596)) +
                     GetResourceString(12612) +
                     this._act.GetContactNames(this.sAllContacts) +
                     Environment.NewLine;
@@ -98,7 +98,7 @@ namespace BrataVik.OutlookPlugin
             {
                 text = text +
                     GetResourceString(12590) +
-                    LnGSelect.GetString(GetResourceString(12622)) +
+                    languageSelector.GetString(GetResourceString(12622)) +
                     GetResourceString(12612) +
                     this._act.GetCompanyName(this.sAllCompanies) +
                     Environment.NewLine;
@@ -107,7 +107,7 @@ namespace BrataVik.OutlookPlugin
             {
                 text = text +
                     GetResourceString(12590) +
-                    LnGSelect.GetString(GetResourceString(12638)) +
+                    languageSelector.GetString(GetResourceString(12638)) +
                     GetResourceString(12612) +
                     this._act.GetGroupNames(this.sAllGroups) +
                     Environment.NewLine;
@@ -116,7 +116,7 @@ namespace BrataVik.OutlookPlugin
             {
                 text = text +
                     GetResourceString(12590) +
-                    LnGSelect.GetString(GetResourceString(12654)) +
+                    languageSelector.GetString(GetResourceString(12654)) +
                     GetResourceString(12612) +
                     this._act.GetOpportunityNames(this.sAllOpportunities) +
                     Environment.NewLine;
@@ -127,7 +127,7 @@ namespace BrataVik.OutlookPlugin
             }
             else
             {
-                this.txtEntities.Text = LnGSelect.GetString(GetResourceString(12670));
+                this.txtEntities.Text = languageSelector.GetString(GetResourceString(12670));
             }
         }
 
@@ -230,7 +230,7 @@ namespace BrataVik.OutlookPlugin
                             if (m == null)
                                 continue;
 
-                            this.LogMessage(LnGSelect.GetString(GetResourceString(16120)) + m.Subject);
+                            this.LogMessage(languageSelector.GetString(GetResourceString(16120)) + m.Subject);
 
                             string tempPath = Path.GetTempPath();
                             // The subject is cleaned of invalid file name characters before it
@@ -248,12 +248,12 @@ namespace BrataVik.OutlookPlugin
 
                             List<string> myEmailAddresses = OutlookHelper.GetMyEmailAddresses(this.OutlookApp);
                             bool isIncoming = false;
-                            string senderal = OutlookHelper.GetSMTPAddress(m);
+                            string senderAddress = OutlookHelper.GetSMTPAddress(m);
                             // The sender is compared in lower case, so the addresses returned by
                             // GetMyEmailAddresses must also be lower case for an own message to
                             // count as outgoing. When the sender address is empty, the message is
                             // treated as outgoing.
-                            if (!string.IsNullOrEmpty(senderal) && !myEmailAddresses.Contains(senderal.ToLower()))
+                            if (!string.IsNullOrEmpty(senderAddress) && !myEmailAddresses.Contains(senderAddress.ToLower()))
                                 isIncoming = true;
 
                             Guid gHistId = this._act.AttachEmailToAct(fileName, m.Subject, m.Body, m.SentOn, this.sAllContacts, this.sAllCompanies, this.sAllGroups, this.sAllOpportunities, reType, includeAttachments, isIncoming, this.config.MakeHistoryPrivate, false, false);
@@ -265,7 +265,7 @@ namespace BrataVik.OutlookPlugin
                             if (this.config.ChangeMailIcon)
                                 OutlookHelper.ChangeMailIcon(m);
 
-                            this.LogMessage(LnGSelect.GetString(GetResourceString(16136)));
+                            this.LogMessage(languageSelector.GetString(GetResourceString(16136)));
                         }
                         catch (System.Exception exception)
                         {
@@ -403,18 +403,18 @@ namespace BrataVik.OutlookPlugin
 
         private void SendToActForm_Load(object sender, EventArgs e)
         {
-            this.Text = LnGSelect.GetString(GetResourceString(16766));
-            this.grpLink.Text = LnGSelect.GetString(GetResourceString(12254));
-            this.btnAddContact.Text = LnGSelect.GetString(GetResourceString(12270));
-            this.btnAddCompany.Text = LnGSelect.GetString(GetResourceString(12286));
-            this.btnAddGroup.Text = LnGSelect.GetString(GetResourceString(12302));
-            this.btnAddOpp.Text = LnGSelect.GetString(GetResourceString(12318));
-            this.lblProgress.Text = LnGSelect.GetString(GetResourceString(12334));
-            this.btnClose.Text = LnGSelect.GetString(GetResourceString(16782));
-            this.btnCancel.Text = LnGSelect.GetString(GetResourceString(7112));
-            this.btnSend.Text = LnGSelect.GetString(GetResourceString(16798));
-            this.lblHistType.Text = LnGSelect.GetString(GetResourceString(16814));
-            this.grpDetails.Text = LnGSelect.GetString(GetResourceString(16830));
+            this.Text = languageSelector.GetString(GetResourceString(16766));
+            this.grpLink.Text = languageSelector.GetString(GetResourceString(12254));
+            this.btnAddContact.Text = languageSelector.GetString(GetResourceString(12270));
+            this.btnAddCompany.Text = languageSelector.GetString(GetResourceString(12286));
+            this.btnAddGroup.Text = languageSelector.GetString(GetResourceString(12302));
+            this.btnAddOpp.Text = languageSelector.GetString(GetResourceString(12318));
+            this.lblProgress.Text = languageSelector.GetString(GetResourceString(12334));
+            this.btnClose.Text = languageSelector.GetString(GetResourceString(16782));
+            this.btnCancel.Text = languageSelector.GetString(GetResourceString(7112));
+            this.btnSend.Text = languageSelector.GetString(GetResourceString(16798));
+            this.lblHistType.Text = languageSelector.GetString(GetResourceString(16814));
+            this.grpDetails.Text = languageSelector.GetString(GetResourceString(16830));
 
             if (this.IsImportingMail)
             {
@@ -556,7 +556,7 @@ namespace BrataVik.OutlookPlugin
             if (this.bErrors)
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show(
-                    LnGSelect.GetString(GetResourceString(17000)) +
+                    languageSelector.GetString(GetResourceString(17000)) +
                     GetResourceString(17018),
                     GetResourceString(38),
                     MessageBoxButtons.OK,
@@ -564,7 +564,7 @@ namespace BrataVik.OutlookPlugin
             }
             else
             {
-                DevExpress.XtraEditors.XtraMessageBox.Show(LnGSelect.GetString(GetResourceString(17000)), GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                DevExpress.XtraEditors.XtraMessageBox.Show(languageSelector.GetString(GetResourceString(17000)), GetResourceString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // Only a run without errors sets DialogResult here. Setting it on a modal form
                 // closes the form, and the UIEnableControl call after it still runs.
                 this.DialogResult = DialogResult.OK;
