@@ -172,7 +172,7 @@ namespace BrataVik.OutlookPlugin
         /// are applied. ApplyConfigurationDefaults can then pick an activity type from items that
         /// are already loaded. _act must be set before the form loads, or these loaders throw.
         /// </summary>
-        private void CreateActivityForm_Load(object a, EventArgs b)
+        private void CreateActivityForm_Load(object sender, EventArgs e)
         {
             UpdateLinkedRecordsText();
             LoadActivityTypes();
@@ -290,7 +290,7 @@ namespace BrataVik.OutlookPlugin
             SetSelectedIndex(cboActivityType, 0);
         }
 
-        private void btnCreate_Click(object a, EventArgs b)
+        private void btnCreate_Click(object sender, EventArgs e)
         {
             try
             {
@@ -473,7 +473,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnCancel_Click(object a, EventArgs b)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             CloseForm(this);
         }
@@ -548,19 +548,19 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void UnusedHandler1(object a, EventArgs b)
+        private void UnusedHandler1(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler2(object a, EventArgs b)
+        private void UnusedHandler2(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler3(object a, EventArgs b)
+        private void UnusedHandler3(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler4(object a, EventArgs b)
+        private void UnusedHandler4(object sender, EventArgs e)
         {
         }
 
@@ -568,7 +568,7 @@ namespace BrataVik.OutlookPlugin
         /// On cancel, the list is reset to the link form's original records instead of being kept
         /// as is. The shared list was handed to the dialog, which may have changed it.
         /// </summary>
-        private void btnLinkContacts_Click(object a, EventArgs b)
+        private void btnLinkContacts_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -585,7 +585,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnLinkCompanies_Click(object a, EventArgs b)
+        private void btnLinkCompanies_Click(object sender, EventArgs e)
         {
             EntityLinkForm obj = new EntityLinkForm();
             SetEntityLinkAct(obj, _act);
@@ -602,7 +602,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnLinkGroups_Click(object a, EventArgs b)
+        private void btnLinkGroups_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -619,7 +619,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnLinkOpportunities_Click(object a, EventArgs b)
+        private void btnLinkOpportunities_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -639,7 +639,7 @@ namespace BrataVik.OutlookPlugin
         /// <summary>
         /// Changing the end time also overwrites the end date picker with the same value.
         /// </summary>
-        private void dtpEndTime_ValueChanged(object a, EventArgs b)
+        private void dtpEndTime_ValueChanged(object sender, EventArgs e)
         {
             var value = GetDateValue(dtpEndTime);
             SetDateValue(dtpEndDate, value);
@@ -649,30 +649,30 @@ namespace BrataVik.OutlookPlugin
         /// Changing the start date moves dtpStartTime to 30 minutes later. For example, 10:00
         /// becomes 10:30.
         /// </summary>
-        private void dtpStartDate_ValueChanged(object a, EventArgs b)
+        private void dtpStartDate_ValueChanged(object sender, EventArgs e)
         {
             SetDateValue(dtpStartTime, AddTime(GetDateValue(dtpStartDate), GetMinutes(30.0)));
         }
 
-        private void cboActivityType_SelectedIndexChanged(object a, EventArgs b)
+        private void cboActivityType_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadRegardingTypes();
         }
 
-        private void UnusedHandler5(object a, EventArgs b)
+        private void UnusedHandler5(object sender, EventArgs e)
         {
         }
 
         /// <summary>
         /// The processor returns the list to use, so the returned value replaces the field.
         /// </summary>
-        private void btnLinkMyContact_Click(object a, EventArgs b)
+        private void btnLinkMyContact_Click(object sender, EventArgs e)
         {
             SelectedContacts = _act.AppendMyContact(SelectedContacts);
             UpdateLinkedRecordsText();
         }
 
-        private void btnNewContact_Click(object a, EventArgs b)
+        private void btnNewContact_Click(object sender, EventArgs e)
         {
             // The contact form is always disposed, even when the user cancels or an exception
             // occurs. A new contact is linked only on OK.
