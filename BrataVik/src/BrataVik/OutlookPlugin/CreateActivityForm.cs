@@ -412,56 +412,56 @@ namespace BrataVik.OutlookPlugin
             CreateMeetingRequest(activityId, GetStartTime(activityObject), GetEndTime(activityObject), sLocation, (string)GetControlText(txtDetails), is24HrMeeting, sSubject, toAddress);
         }
         
-        private void CreateMeetingRequest(Guid a, DateTime b, DateTime e, string o, string s, bool t, string x, List<string> @as)
+        private void CreateMeetingRequest(Guid activityId, DateTime start, DateTime end, string location, string body, bool allDayEvent, string subject, List<string> contactAddresses)
         {
             try
             {
-                OLApp.AppointmentItem value = null;
+                OLApp.AppointmentItem appointment = null;
                 // A new Outlook Application object is created from a CLSID read from the resource
                 // table, rather than reusing the host's instance. Every call makes one COM object
                 // and none of them is released here.
                 OLApp.Application application = (OLApp.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid(Localization.ResourceLookup.GetString(12404))));
-                value = (OLApp.AppointmentItem)application.CreateItem(OLApp.OlItemType.olAppointmentItem);
+                appointment = (OLApp.AppointmentItem)application.CreateItem(OLApp.OlItemType.olAppointmentItem);
                 // The results of these two calls are discarded. They have no effect on the
                 // appointment fields set below.
                 application.ActiveInspector();
                 application.ActiveExplorer();
-                value.Start = b;
-                value.End = e;
-                value.Location = o;
-                value.Body = s;
-                value.AllDayEvent = t;
-                value.Subject = x;
-                value.MeetingStatus = OLApp.OlMeetingStatus.olMeeting;
+                appointment.Start = start;
+                appointment.End = end;
+                appointment.Location = location;
+                appointment.Body = body;
+                appointment.AllDayEvent = allDayEvent;
+                appointment.Subject = subject;
+                appointment.MeetingStatus = OLApp.OlMeetingStatus.olMeeting;
                 // With the first contact address, every entry in lstReceipiants that is no contact
                 // address is added as a recipient; each contact itself is added once. Type 1 is the
                 // required-attendee recipient type.
-                foreach (string item in @as)
+                foreach (string item in contactAddresses)
                 {
                     foreach (string lstReceipiant in lstReceipiants)
                     {
-                        if (item == @as[0] && !@as.Contains(lstReceipiant))
+                        if (item == contactAddresses[0] && !contactAddresses.Contains(lstReceipiant))
                         {
-                            value.Recipients.Add(lstReceipiant).Type = 1;
+                            appointment.Recipients.Add(lstReceipiant).Type = 1;
                         }
                     }
 
-                    value.Recipients.Add(item).Type = 1;
+                    appointment.Recipients.Add(item).Type = 1;
                 }
 
-                value.Importance = OLApp.OlImportance.olImportanceHigh;
-                value.BusyStatus = OLApp.OlBusyStatus.olBusy;
+                appointment.Importance = OLApp.OlImportance.olImportanceHigh;
+                appointment.BusyStatus = OLApp.OlBusyStatus.olBusy;
                 // ResolveAll is called after every recipient is added, so names that cannot be
                 // resolved stay in the list unresolved; its return value is not checked.
-                value.Recipients.ResolveAll();
+                appointment.Recipients.ResolveAll();
                 // The activity id is stored as a text user property on the appointment. This links
                 // the meeting back to the created activity. The property name comes from the
                 // resource table.
-                value.UserProperties.Add(Localization.ResourceLookup.GetString(12480), OLApp.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = a.ToString();
+                appointment.UserProperties.Add(Localization.ResourceLookup.GetString(12480), OLApp.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
                 // The appointment is saved before it is shown. Display(false) opens it without
                 // modal blocking, so the user can still send or edit the request.
-                value.Save();
-                value.Display(false);
+                appointment.Save();
+                appointment.Display(false);
                 Close();
             }
             catch (Exception ex)
