@@ -442,11 +442,11 @@ namespace BrataVik.OutlookPlugin
                     {
                         if (item == contactAddresses[0] && !contactAddresses.Contains(lstReceipiant))
                         {
-                            appointment.Recipients.Add(lstReceipiant).Type = 1;
+                            appointment.Recipients.Add(lstReceipiant).Type = (int)OLApp.OlMeetingRecipientType.olRequired;
                         }
                     }
 
-                    appointment.Recipients.Add(item).Type = 1;
+                    appointment.Recipients.Add(item).Type = (int)OLApp.OlMeetingRecipientType.olRequired;
                 }
 
                 appointment.Importance = OLApp.OlImportance.olImportanceHigh;
