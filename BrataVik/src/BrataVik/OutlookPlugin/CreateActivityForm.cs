@@ -242,31 +242,31 @@ namespace BrataVik.OutlookPlugin
         /// </summary>
         private void LoadRegardingTypes()
         {
-            List<string> a = _act.GetActRegardingTypes((string)GetControlText(cboActivityType));
+            List<string> regardingTypes = _act.GetActRegardingTypes((string)GetControlText(cboActivityType));
             ClearItems(GetComboItems(cboRegarding));
-            object s = GetComboItems(cboRegarding);
-            object[] b = (object[])ToStringArray(a);
-            AddItems(s, b);
+            object items = GetComboItems(cboRegarding);
+            object[] entries = (object[])ToStringArray(regardingTypes);
+            AddItems(items, entries);
             SetControlText(cboRegarding, InitialRegarding);
         }
 
         private void LoadScheduleForUsers()
         {
-            List<string> a = _act.GetActUserContacts();
+            List<string> users = _act.GetActUserContacts();
             ClearItems(GetComboItems(cboScheduleFor));
-            object s = GetComboItems(cboScheduleFor);
-            object[] b = (object[])ToStringArray(a);
-            AddItems(s, b);
+            object items = GetComboItems(cboScheduleFor);
+            object[] entries = (object[])ToStringArray(users);
+            AddItems(items, entries);
             SetControlText(cboScheduleFor, GetCurrentUserContactName(_act));
         }
 
         private void LoadPriorities()
         {
-            List<string> a = _act.GetPriorityTypes();
+            List<string> priorities = _act.GetPriorityTypes();
             ClearItems(GetComboItems(cboPriority));
-            object o = GetComboItems(cboPriority);
-            object[] b = (object[])ToStringArray(a);
-            AddItems(o, b);
+            object items = GetComboItems(cboPriority);
+            object[] entries = (object[])ToStringArray(priorities);
+            AddItems(items, entries);
             // Selecting the second priority throws if fewer than two priorities exist. That
             // failure is ignored, so the combo is left without a selection.
             try
@@ -280,11 +280,11 @@ namespace BrataVik.OutlookPlugin
 
         private void LoadActivityTypes()
         {
-            List<string> a = _act.GetActivityTypes();
+            List<string> activityTypes = _act.GetActivityTypes();
             ClearItems(GetComboItems(cboActivityType));
-            object s = GetComboItems(cboActivityType);
-            object[] b = (object[])ToStringArray(a);
-            AddItems(s, b);
+            object items = GetComboItems(cboActivityType);
+            object[] entries = (object[])ToStringArray(activityTypes);
+            AddItems(items, entries);
             // This throws if no activity types are returned. A successful selection raises
             // SelectedIndexChanged, which in turn loads the regarding types.
             SetSelectedIndex(cboActivityType, 0);
@@ -587,18 +587,18 @@ namespace BrataVik.OutlookPlugin
 
         private void btnLinkCompanies_Click(object sender, EventArgs e)
         {
-            EntityLinkForm obj = new EntityLinkForm();
-            SetEntityLinkAct(obj, _act);
-            SetLookupType(obj, EntityType.Account);
-            obj.SelectedRecords = SelectedCompany;
-            if (ShowDialogResult(obj) == DialogResult.OK)
+            EntityLinkForm entityLinkForm = new EntityLinkForm();
+            SetEntityLinkAct(entityLinkForm, _act);
+            SetLookupType(entityLinkForm, EntityType.Account);
+            entityLinkForm.SelectedRecords = SelectedCompany;
+            if (ShowDialogResult(entityLinkForm) == DialogResult.OK)
             {
-                SelectedCompany = obj.SelectedRecords;
+                SelectedCompany = entityLinkForm.SelectedRecords;
                 UpdateLinkedRecordsText();
             }
             else
             {
-                SelectedCompany = obj.OriginalSelectedRecords;
+                SelectedCompany = entityLinkForm.OriginalSelectedRecords;
             }
         }
 
