@@ -302,7 +302,7 @@ namespace BrataVik.OutlookPlugin
                     return;
                 }
 
-                ActivityFieldData @object = new ActivityFieldData();
+                ActivityFieldData activity = new ActivityFieldData();
                 Guid activityId = Guid.Empty;
                 // The date part of the start comes from dtpEndTime and its time of day from
                 // dtpStartDate. The end is built the same way from dtpEndDate and dtpStartTime.
@@ -313,29 +313,29 @@ namespace BrataVik.OutlookPlugin
                 DateTime endTime = GetDateValue(dtpStartTime);
                 string location = "";
                 string subject = "";
-                SetScheduleFor(@object, GetControlText(cboScheduleFor));
+                SetScheduleFor(activity, GetControlText(cboScheduleFor));
                 // Only year, month, day, hour, minute and second are kept, so milliseconds and the
                 // Kind of the picker values are dropped. For example, a date of 3 May with a time
                 // of 14:30:15.250 becomes 3 May 14:30:15.
-                SetStartTime(@object, new DateTime(startDate.Year, startDate.Month, startDate.Day, startTime.Hour, startTime.Minute, startTime.Second));
-                SetEndTime(@object, new DateTime(endDate.Year, endDate.Month, endDate.Day, endTime.Hour, endTime.Minute, endTime.Second));
-                SetRegarding(@object, GetControlText(cboRegarding));
-                SetIsTimeless(@object, IsChecked(chkTimeless));
+                SetStartTime(activity, new DateTime(startDate.Year, startDate.Month, startDate.Day, startTime.Hour, startTime.Minute, startTime.Second));
+                SetEndTime(activity, new DateTime(endDate.Year, endDate.Month, endDate.Day, endTime.Hour, endTime.Minute, endTime.Second));
+                SetRegarding(activity, GetControlText(cboRegarding));
+                SetIsTimeless(activity, IsChecked(chkTimeless));
                 // IsAlarmed is taken from chkAttachEmail, and AlarmDuration from numAlarmMinutes
                 // after truncation toward zero.
-                SetIsAlarmed(@object, IsChecked(chkAttachEmail));
-                SetAlarmDuration(@object, ToInt(GetNumericValue(numAlarmMinutes)));
+                SetIsAlarmed(activity, IsChecked(chkAttachEmail));
+                SetAlarmDuration(activity, ToInt(GetNumericValue(numAlarmMinutes)));
                 // The details text is the typed details, then a fixed resource separator, then the
                 // location text. The separator is added even when the location is empty.
-                SetDetails(@object, ConcatThree(GetControlText(txtDetails), LookupString(12366), GetControlText(txtLocation)));
-                SetActivityType(@object, GetControlText(cboActivityType));
-                @object.ContactList = SelectedContacts;
-                @object.CompanyList = SelectedCompany;
-                @object.GroupList = SelectedGroups;
-                @object.OpportunityList = SelectedOpportunities;
-                SetIsPrivate(@object, IsChecked(chkPrivate));
-                SetPriority(@object, GetControlText(cboPriority));
-                SetLocation(@object, GetControlText(txtLocation));
+                SetDetails(activity, ConcatThree(GetControlText(txtDetails), LookupString(12366), GetControlText(txtLocation)));
+                SetActivityType(activity, GetControlText(cboActivityType));
+                activity.ContactList = SelectedContacts;
+                activity.CompanyList = SelectedCompany;
+                activity.GroupList = SelectedGroups;
+                activity.OpportunityList = SelectedOpportunities;
+                SetIsPrivate(activity, IsChecked(chkPrivate));
+                SetPriority(activity, GetControlText(cboPriority));
+                SetLocation(activity, GetControlText(txtLocation));
                 location = (string)GetControlText(txtLocation);
                 subject = (string)GetControlText(cboRegarding);
                 string mailFilePath = "";
@@ -357,7 +357,7 @@ namespace BrataVik.OutlookPlugin
                 // The temp file has to stay on disk until CreateActivity returns, because only its
                 // path is handed over. It is deleted only after that call succeeds. If the call
                 // throws, the catch below runs and the file remains in the temp folder.
-                activityId = CreateActivity(_act, @object, mailFilePath);
+                activityId = CreateActivity(_act, activity, mailFilePath);
                 ShowInfoMessage(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
@@ -374,7 +374,7 @@ namespace BrataVik.OutlookPlugin
                     // startDate and endDate here are the raw picker values, not the combined
                     // times, and they are used only to measure the duration. The appointment
                     // itself takes StartTime and EndTime from the field object.
-                    AddAppointment(activityId, startDate, endDate, @object, subject, location);
+                    AddAppointment(activityId, startDate, endDate, activity, subject, location);
                 }
             }
             catch (Exception ex)
