@@ -58,7 +58,7 @@ namespace BrataVik.OutlookPlugin
         private System.Windows.Forms.ProgressBar pbProgress;
         private DevExpress.XtraEditors.SimpleButton btnCancel;
         private DevExpress.XtraEditors.GroupControl grpLink;
-        private DevExpress.XtraEditors.LabelControl lblProgress;
+        private DevExpress.XtraEditors.LabelControl lblLinkedRecords;
         private DevExpress.XtraEditors.SimpleButton btnAddOpp;
         private DevExpress.XtraEditors.SimpleButton btnAddGroup;
         private DevExpress.XtraEditors.SimpleButton btnAddCompany;
@@ -409,7 +409,7 @@ namespace BrataVik.OutlookPlugin
             this.btnAddCompany.Text = languageSelector.GetString(GetResourceString(12286));
             this.btnAddGroup.Text = languageSelector.GetString(GetResourceString(12302));
             this.btnAddOpp.Text = languageSelector.GetString(GetResourceString(12318));
-            this.lblProgress.Text = languageSelector.GetString(GetResourceString(12334));
+            this.lblLinkedRecords.Text = languageSelector.GetString(GetResourceString(12334));
             this.btnClose.Text = languageSelector.GetString(GetResourceString(16782));
             this.btnCancel.Text = languageSelector.GetString(GetResourceString(7112));
             this.btnSend.Text = languageSelector.GetString(GetResourceString(16798));
@@ -689,7 +689,7 @@ namespace BrataVik.OutlookPlugin
             this.historyTypeComboBox = new System.Windows.Forms.ComboBox();
             this.btnAddContact = new DevExpress.XtraEditors.SimpleButton();
             this.txtEntities = new System.Windows.Forms.TextBox();
-            this.lblProgress = new DevExpress.XtraEditors.LabelControl();
+            this.lblLinkedRecords = new DevExpress.XtraEditors.LabelControl();
             this.btnAddOpp = new DevExpress.XtraEditors.SimpleButton();
             this.btnAddGroup = new DevExpress.XtraEditors.SimpleButton();
             this.btnAddCompany = new DevExpress.XtraEditors.SimpleButton();
@@ -746,7 +746,7 @@ namespace BrataVik.OutlookPlugin
             this.grpLink.Controls.Add(this.historyTypeComboBox);
             this.grpLink.Controls.Add(this.btnAddContact);
             this.grpLink.Controls.Add(this.txtEntities);
-            this.grpLink.Controls.Add(this.lblProgress);
+            this.grpLink.Controls.Add(this.lblLinkedRecords);
             this.grpLink.Controls.Add(this.btnAddOpp);
             this.grpLink.Controls.Add(this.btnAddGroup);
             this.grpLink.Controls.Add(this.btnAddCompany);
@@ -796,13 +796,13 @@ namespace BrataVik.OutlookPlugin
             this.txtEntities.TabIndex = 4;
             this.txtEntities.Text = GetResourceString(13002);
             // 
-            // lblProgress
+            // lblLinkedRecords
             // 
-            this.lblProgress.Location = new System.Drawing.Point(6, 54);
-            this.lblProgress.Name = GetResourceString(13014);
-            this.lblProgress.Size = new System.Drawing.Size(35, 13);
-            this.lblProgress.TabIndex = 3;
-            this.lblProgress.Text = GetResourceString(13046);
+            this.lblLinkedRecords.Location = new System.Drawing.Point(6, 54);
+            this.lblLinkedRecords.Name = GetResourceString(13014);
+            this.lblLinkedRecords.Size = new System.Drawing.Size(35, 13);
+            this.lblLinkedRecords.TabIndex = 3;
+            this.lblLinkedRecords.Text = GetResourceString(13046);
             // 
             // btnAddOpp
             // 
