@@ -298,7 +298,7 @@ namespace BrataVik.OutlookPlugin
                 // least one contact. A null list skips this check entirely.
                 if (SelectedContacts != null && GetListCount(SelectedContacts) == 0)
                 {
-                    ShowWarningMessage(GetSelectContactWarning(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    ShowMessageBox(GetSelectContactWarning(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
 
@@ -345,7 +345,7 @@ namespace BrataVik.OutlookPlugin
                 // path.
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
-                    mailFilePath = (string)CombinePaths(GetTempPath(), ConcatStrings(ToStringValue(MailItem.Subject), LookupString(12392)));
+                    mailFilePath = (string)CombinePaths(GetTempPath(), ConcatStrings(MakeValidFileName(MailItem.Subject), LookupString(12392)));
                     if (FileExists(mailFilePath))
                     {
                         DeleteFile(mailFilePath);
@@ -358,7 +358,7 @@ namespace BrataVik.OutlookPlugin
                 // path is handed over. It is deleted only after that call succeeds. If the call
                 // throws, the catch below runs and the file remains in the temp folder.
                 activityId = CreateActivity(_act, activity, mailFilePath);
-                ShowInfoMessage(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                ShowXtraMessageBox(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
                     DeleteFile(mailFilePath);
@@ -380,7 +380,7 @@ namespace BrataVik.OutlookPlugin
             catch (Exception ex)
             {
                 LogMessage(GetLogger(), ex.ToString(), LogLevel.Error);
-                ShowInfoMessage(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                ShowXtraMessageBox(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -401,7 +401,7 @@ namespace BrataVik.OutlookPlugin
             // The count is taken from activityObject.ContactList, but the loop walks
             // SelectedContacts. These two are the same list when called from btnCreate_Click,
             // because ContactList was assigned from SelectedContacts.
-            if (GetContactCount(activityObject.ContactList) > 0)
+            if (GetRecordCount(activityObject.ContactList) > 0)
             {
                 foreach (object selectedContact in SelectedContacts)
                 {
@@ -486,7 +486,7 @@ namespace BrataVik.OutlookPlugin
         private void UpdateLinkedRecordsText()
         {
             string text = "";
-            if (SelectedContacts != null && GetContactCount(SelectedContacts) > 0)
+            if (SelectedContacts != null && GetRecordCount(SelectedContacts) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -499,7 +499,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedCompany != null && GetContactCount(SelectedCompany) > 0)
+            if (SelectedCompany != null && GetRecordCount(SelectedCompany) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -512,7 +512,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedGroups != null && GetContactCount(SelectedGroups) > 0)
+            if (SelectedGroups != null && GetRecordCount(SelectedGroups) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -525,7 +525,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedOpportunities != null && GetContactCount(SelectedOpportunities) > 0)
+            if (SelectedOpportunities != null && GetRecordCount(SelectedOpportunities) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -841,7 +841,7 @@ namespace BrataVik.OutlookPlugin
             return LangStrings.CreateActivityForm_btnCreate_Click_Please_select_at_least_1_Contact_to_link_the_Activity_to_;
         }
 
-        internal static DialogResult ShowWarningMessage(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
+        internal static DialogResult ShowMessageBox(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
         {
             return MessageBox.Show((string)a, (string)b, e, o);
         }
@@ -944,7 +944,7 @@ namespace BrataVik.OutlookPlugin
             return Path.GetTempPath();
         }
 
-        internal static object ToStringValue(object a)
+        internal static object MakeValidFileName(object a)
         {
             // This sanitizes the subject for use as a file name; a null subject is passed through
             // to the sanitizer as is.
@@ -981,7 +981,7 @@ namespace BrataVik.OutlookPlugin
             return LangStrings.CreateActivityForm_btnCreate_Click_Activity_created_successfully_;
         }
 
-        internal static DialogResult ShowInfoMessage(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
+        internal static DialogResult ShowXtraMessageBox(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
         {
             return XtraMessageBox.Show((string)a, (string)b, e, o);
         }
@@ -1006,7 +1006,7 @@ namespace BrataVik.OutlookPlugin
             return a - b;
         }
 
-        internal static int GetContactCount(object a)
+        internal static int GetRecordCount(object a)
         {
             return ((List<object>)a).Count;
         }
