@@ -125,13 +125,13 @@ namespace BrataVik.Tests
                 form.cklbAccounts.SetItemChecked(i, config.AccountsToIgnore.Contains(accounts[i]));
             form.Processor = act;
             form.SentHistoryType = config.SentEmailHistoryType;
-            form.TertiaryTextBox.Text = config.DatabaseName;
-            form.SecondaryTextBox.Text = config.Username;
-            form.PrimaryTextBox.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
+            form.txtDatabase.Text = config.DatabaseName;
+            form.txtUserName.Text = config.Username;
+            form.txtPassword.Text = new Norreren.Utilities.Outlook.SimpleAES().DecryptString(config.Password);
             form.ckbAttachIncoming.Checked = config.AttachIncomingEmails;
             form.ckbLinkHistoryToOpp.Checked = config.LinkEmailsToOpps;
-            form.cmbSkin.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });
-            form.cmbSkin.SelectedIndex = (int)config.HistoryRecordType;
+            form.cmbHistoryRecordType.Items.AddRange(new object[] { "Interactions", "Emails", "Appointments", "Literature", "Letters", "Tasks" });
+            form.cmbHistoryRecordType.SelectedIndex = (int)config.HistoryRecordType;
             form.SkinName = config.SkinName;
             form.lbIgnoreList.Items.AddRange(config.DomainsToIgnore.ToArray());
             return form;
@@ -152,12 +152,12 @@ namespace BrataVik.Tests
                 Assert.Equal(DialogResult.OK, ShowDialog(form, () =>
                 {
                     // Load: logs in again with the form's values and lists the history types.
-                    Press(form, "btnReset");
-                    Assert.True(form.cmbSecondary.Enabled);
-                    Assert.Equal("Call Completed", form.cmbSecondary.Text);
-                    form.cmbSecondary.SelectedItem = "E-mail Sent";
+                    Press(form, "btnLoad");
+                    Assert.True(form.cmbHistoryType.Enabled);
+                    Assert.Equal("Call Completed", form.cmbHistoryType.Text);
+                    form.cmbHistoryType.SelectedItem = "E-mail Sent";
                     form.ckbLinkHistoryToOpp.Checked = true;
-                    form.cmbSkin.SelectedIndex = 5;
+                    form.cmbHistoryRecordType.SelectedIndex = 5;
                     form.cklbAccounts.SetItemChecked(1, true);
                     When(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal && f != form), () =>
                     {
@@ -168,13 +168,13 @@ namespace BrataVik.Tests
                     Press(form, "btnClearLog");
                     form.lbIgnoreList.SelectedIndex = 0;
                     Press(form, "btnSaveSettings");
-                    Press(form, "btnCancel");
+                    Press(form, "btnOk");
                 }));
 
                 // As Ribbon1.OnSettingsClicked saves it.
                 config.SentEmailHistoryType = form.SentHistoryType;
                 config.LinkEmailsToOpps = form.ckbLinkHistoryToOpp.Checked;
-                config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbSkin.SelectedIndex;
+                config.HistoryRecordType = (BrataVik.Shared.HistoryRecordType)form.cmbHistoryRecordType.SelectedIndex;
                 config.SkinName = form.SkinName;
                 config.DomainsToIgnore = form.lbIgnoreList.Items.Cast<string>().ToList();
                 config.AccountsToIgnore = new HashSet<string>(form.cklbAccounts.CheckedItems.Cast<string>());
@@ -200,8 +200,8 @@ namespace BrataVik.Tests
                 SettingsForm form = Settings(new ConfigurationItem { Password = "" });
                 Assert.NotEqual(DialogResult.OK, ShowDialog(form, () =>
                 {
-                    form.cmbSkin.SelectedIndex = -1;
-                    Press(form, "btnCancel");
+                    form.cmbHistoryRecordType.SelectedIndex = -1;
+                    Press(form, "btnOk");
                     form.Close();
                 }));
                 Assert.Equal(new[] { LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_ }, boxes);

@@ -238,15 +238,15 @@ namespace BrataVik.Tests
 
                 WhenShown<SettingsForm>(form =>
                 {
-                    Assert.Equal((Database, "Chris", "pw"), (form.TertiaryTextBox.Text, form.SecondaryTextBox.Text, form.PrimaryTextBox.Text));
+                    Assert.Equal((Database, "Chris", "pw"), (form.txtDatabase.Text, form.txtUserName.Text, form.txtPassword.Text));
                     Assert.Equal(new object[] { "chris" }, form.cklbAccounts.Items.Cast<object>());
                     Assert.Equal(new object[] { "spam.test" }, form.lbIgnoreList.Items.Cast<object>());
                     // The history types show their hidden names' markers; the stored one is chosen.
-                    Assert.Equal("#21760", form.cmbSkin.Text);
-                    form.cmbSkin.SelectedIndex = 5;
+                    Assert.Equal("#21760", form.cmbHistoryRecordType.Text);
+                    form.cmbHistoryRecordType.SelectedIndex = 5;
                     form.cklbAccounts.SetItemChecked(0, true);
                     form.ckbChangeIcon.Checked = true;
-                    Press(form, "btnCancel");
+                    Press(form, "btnOk");
                 });
                 ribbon.OnSettingsClicked(new RibbonControl("#19518", Select()));
                 Assert.Equal(2, boxes.Count);

@@ -172,7 +172,7 @@ namespace BrataVik.OutlookPlugin
         /// are applied. ApplyConfigurationDefaults can then pick an activity type from items that
         /// are already loaded. _act must be set before the form loads, or these loaders throw.
         /// </summary>
-        private void CreateActivityForm_Load(object a, EventArgs b)
+        private void CreateActivityForm_Load(object sender, EventArgs e)
         {
             UpdateLinkedRecordsText();
             LoadActivityTypes();
@@ -242,31 +242,31 @@ namespace BrataVik.OutlookPlugin
         /// </summary>
         private void LoadRegardingTypes()
         {
-            List<string> a = _act.GetActRegardingTypes((string)GetControlText(cboActivityType));
+            List<string> regardingTypes = _act.GetActRegardingTypes((string)GetControlText(cboActivityType));
             ClearItems(GetComboItems(cboRegarding));
-            object s = GetComboItems(cboRegarding);
-            object[] b = (object[])ToArray2(a);
-            AddItems(s, b);
+            object items = GetComboItems(cboRegarding);
+            object[] entries = (object[])ToStringArray(regardingTypes);
+            AddItems(items, entries);
             SetControlText(cboRegarding, InitialRegarding);
         }
 
         private void LoadScheduleForUsers()
         {
-            List<string> a = _act.GetActUserContacts();
+            List<string> users = _act.GetActUserContacts();
             ClearItems(GetComboItems(cboScheduleFor));
-            object s = GetComboItems(cboScheduleFor);
-            object[] b = (object[])ToArray2(a);
-            AddItems(s, b);
-            SetControlText(cboScheduleFor, GetCurrentUserContactName2(_act));
+            object items = GetComboItems(cboScheduleFor);
+            object[] entries = (object[])ToStringArray(users);
+            AddItems(items, entries);
+            SetControlText(cboScheduleFor, GetCurrentUserContactName(_act));
         }
 
         private void LoadPriorities()
         {
-            List<string> a = _act.GetPriorityTypes();
+            List<string> priorities = _act.GetPriorityTypes();
             ClearItems(GetComboItems(cboPriority));
-            object o = GetComboItems(cboPriority);
-            object[] b = (object[])ToArray2(a);
-            AddItems(o, b);
+            object items = GetComboItems(cboPriority);
+            object[] entries = (object[])ToStringArray(priorities);
+            AddItems(items, entries);
             // Selecting the second priority throws if fewer than two priorities exist. That
             // failure is ignored, so the combo is left without a selection.
             try
@@ -280,17 +280,17 @@ namespace BrataVik.OutlookPlugin
 
         private void LoadActivityTypes()
         {
-            List<string> a = _act.GetActivityTypes();
+            List<string> activityTypes = _act.GetActivityTypes();
             ClearItems(GetComboItems(cboActivityType));
-            object s = GetComboItems(cboActivityType);
-            object[] b = (object[])ToArray2(a);
-            AddItems(s, b);
+            object items = GetComboItems(cboActivityType);
+            object[] entries = (object[])ToStringArray(activityTypes);
+            AddItems(items, entries);
             // This throws if no activity types are returned. A successful selection raises
             // SelectedIndexChanged, which in turn loads the regarding types.
             SetSelectedIndex(cboActivityType, 0);
         }
 
-        private void btnCreate_Click(object a, EventArgs b)
+        private void btnCreate_Click(object sender, EventArgs e)
         {
             try
             {
@@ -298,11 +298,11 @@ namespace BrataVik.OutlookPlugin
                 // least one contact. A null list skips this check entirely.
                 if (SelectedContacts != null && GetListCount(SelectedContacts) == 0)
                 {
-                    ShowWarningMessage(GetSelectContactWarning(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    ShowMessageBox(GetSelectContactWarning(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
 
-                ActivityFieldData @object = new ActivityFieldData();
+                ActivityFieldData activity = new ActivityFieldData();
                 Guid activityId = Guid.Empty;
                 // The date part of the start comes from dtpEndTime and its time of day from
                 // dtpStartDate. The end is built the same way from dtpEndDate and dtpStartTime.
@@ -313,29 +313,29 @@ namespace BrataVik.OutlookPlugin
                 DateTime endTime = GetDateValue(dtpStartTime);
                 string location = "";
                 string subject = "";
-                SetScheduleFor(@object, GetControlText(cboScheduleFor));
+                SetScheduleFor(activity, GetControlText(cboScheduleFor));
                 // Only year, month, day, hour, minute and second are kept, so milliseconds and the
                 // Kind of the picker values are dropped. For example, a date of 3 May with a time
                 // of 14:30:15.250 becomes 3 May 14:30:15.
-                SetStartTime(@object, new DateTime(startDate.Year, startDate.Month, startDate.Day, startTime.Hour, startTime.Minute, startTime.Second));
-                SetEndTime(@object, new DateTime(endDate.Year, endDate.Month, endDate.Day, endTime.Hour, endTime.Minute, endTime.Second));
-                SetRegarding(@object, GetControlText(cboRegarding));
-                SetIsTimeless(@object, IsChecked(chkTimeless));
+                SetStartTime(activity, new DateTime(startDate.Year, startDate.Month, startDate.Day, startTime.Hour, startTime.Minute, startTime.Second));
+                SetEndTime(activity, new DateTime(endDate.Year, endDate.Month, endDate.Day, endTime.Hour, endTime.Minute, endTime.Second));
+                SetRegarding(activity, GetControlText(cboRegarding));
+                SetIsTimeless(activity, IsChecked(chkTimeless));
                 // IsAlarmed is taken from chkAttachEmail, and AlarmDuration from numAlarmMinutes
                 // after truncation toward zero.
-                SetIsAlarmed(@object, IsChecked(chkAttachEmail));
-                SetAlarmDuration(@object, ToInt(GetNumericValue(numAlarmMinutes)));
+                SetIsAlarmed(activity, IsChecked(chkAttachEmail));
+                SetAlarmDuration(activity, ToInt(GetNumericValue(numAlarmMinutes)));
                 // The details text is the typed details, then a fixed resource separator, then the
                 // location text. The separator is added even when the location is empty.
-                SetDetails(@object, ConcatThree(GetControlText(txtDetails), LookupString(12366), GetControlText(txtLocation)));
-                SetActivityType(@object, GetControlText(cboActivityType));
-                @object.ContactList = SelectedContacts;
-                @object.CompanyList = SelectedCompany;
-                @object.GroupList = SelectedGroups;
-                @object.OpportunityList = SelectedOpportunities;
-                SetIsPrivate(@object, IsChecked(chkPrivate));
-                SetPriority(@object, GetControlText(cboPriority));
-                SetLocation(@object, GetControlText(txtLocation));
+                SetDetails(activity, ConcatThree(GetControlText(txtDetails), LookupString(12366), GetControlText(txtLocation)));
+                SetActivityType(activity, GetControlText(cboActivityType));
+                activity.ContactList = SelectedContacts;
+                activity.CompanyList = SelectedCompany;
+                activity.GroupList = SelectedGroups;
+                activity.OpportunityList = SelectedOpportunities;
+                SetIsPrivate(activity, IsChecked(chkPrivate));
+                SetPriority(activity, GetControlText(cboPriority));
+                SetLocation(activity, GetControlText(txtLocation));
                 location = (string)GetControlText(txtLocation);
                 subject = (string)GetControlText(cboRegarding);
                 string mailFilePath = "";
@@ -345,20 +345,20 @@ namespace BrataVik.OutlookPlugin
                 // path.
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
-                    mailFilePath = (string)CombinePaths(GetTempPath(), ConcatStrings(ToStringValue(MailItem.Subject), LookupString(12392)));
+                    mailFilePath = (string)CombinePaths(GetTempPath(), ConcatStrings(MakeValidFileName(MailItem.Subject), LookupString(12392)));
                     if (FileExists(mailFilePath))
                     {
                         DeleteFile(mailFilePath);
                     }
 
-                    ((OLApp._MailItem)MailItem).SaveAs(mailFilePath, Type.Missing);
+                    MailItem.SaveAs(mailFilePath, Type.Missing);
                 }
 
                 // The temp file has to stay on disk until CreateActivity returns, because only its
                 // path is handed over. It is deleted only after that call succeeds. If the call
                 // throws, the catch below runs and the file remains in the temp folder.
-                activityId = CreateActivity2(_act, @object, mailFilePath);
-                ShowInfoMessage(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                activityId = CreateActivity(_act, activity, mailFilePath);
+                ShowXtraMessageBox(GetActivityCreatedText(), LookupString(38), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 if (IsCheckEditChecked(chkAttachMailItem))
                 {
                     DeleteFile(mailFilePath);
@@ -374,13 +374,13 @@ namespace BrataVik.OutlookPlugin
                     // startDate and endDate here are the raw picker values, not the combined
                     // times, and they are used only to measure the duration. The appointment
                     // itself takes StartTime and EndTime from the field object.
-                    AddAppointment(activityId, startDate, endDate, @object, subject, location);
+                    AddAppointment(activityId, startDate, endDate, activity, subject, location);
                 }
             }
             catch (Exception ex)
             {
                 LogMessage(GetLogger(), ex.ToString(), LogLevel.Error);
-                ShowInfoMessage(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                ShowXtraMessageBox(ex.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -401,7 +401,7 @@ namespace BrataVik.OutlookPlugin
             // The count is taken from activityObject.ContactList, but the loop walks
             // SelectedContacts. These two are the same list when called from btnCreate_Click,
             // because ContactList was assigned from SelectedContacts.
-            if (GetContactCount((List<object>)activityObject.ContactList) > 0)
+            if (GetRecordCount(activityObject.ContactList) > 0)
             {
                 foreach (object selectedContact in SelectedContacts)
                 {
@@ -412,56 +412,56 @@ namespace BrataVik.OutlookPlugin
             CreateMeetingRequest(activityId, GetStartTime(activityObject), GetEndTime(activityObject), sLocation, (string)GetControlText(txtDetails), is24HrMeeting, sSubject, toAddress);
         }
         
-        private void CreateMeetingRequest(Guid a, DateTime b, DateTime e, string o, string s, bool t, string x, List<string> @as)
+        private void CreateMeetingRequest(Guid activityId, DateTime start, DateTime end, string location, string body, bool allDayEvent, string subject, List<string> contactAddresses)
         {
             try
             {
-                OLApp.AppointmentItem value = null;
+                OLApp.AppointmentItem appointment = null;
                 // A new Outlook Application object is created from a CLSID read from the resource
                 // table, rather than reusing the host's instance. Every call makes one COM object
                 // and none of them is released here.
                 OLApp.Application application = (OLApp.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid(Localization.ResourceLookup.GetString(12404))));
-                value = (OLApp.AppointmentItem)application.CreateItem(OLApp.OlItemType.olAppointmentItem);
+                appointment = (OLApp.AppointmentItem)application.CreateItem(OLApp.OlItemType.olAppointmentItem);
                 // The results of these two calls are discarded. They have no effect on the
                 // appointment fields set below.
                 application.ActiveInspector();
                 application.ActiveExplorer();
-                value.Start = b;
-                value.End = e;
-                value.Location = o;
-                value.Body = s;
-                value.AllDayEvent = t;
-                value.Subject = x;
-                value.MeetingStatus = OLApp.OlMeetingStatus.olMeeting;
+                appointment.Start = start;
+                appointment.End = end;
+                appointment.Location = location;
+                appointment.Body = body;
+                appointment.AllDayEvent = allDayEvent;
+                appointment.Subject = subject;
+                appointment.MeetingStatus = OLApp.OlMeetingStatus.olMeeting;
                 // With the first contact address, every entry in lstReceipiants that is no contact
                 // address is added as a recipient; each contact itself is added once. Type 1 is the
                 // required-attendee recipient type.
-                foreach (string item in @as)
+                foreach (string item in contactAddresses)
                 {
                     foreach (string lstReceipiant in lstReceipiants)
                     {
-                        if (item == @as[0] && !@as.Contains(lstReceipiant))
+                        if (item == contactAddresses[0] && !contactAddresses.Contains(lstReceipiant))
                         {
-                            value.Recipients.Add(lstReceipiant).Type = 1;
+                            appointment.Recipients.Add(lstReceipiant).Type = (int)OLApp.OlMeetingRecipientType.olRequired;
                         }
                     }
 
-                    value.Recipients.Add(item).Type = 1;
+                    appointment.Recipients.Add(item).Type = (int)OLApp.OlMeetingRecipientType.olRequired;
                 }
 
-                value.Importance = OLApp.OlImportance.olImportanceHigh;
-                value.BusyStatus = OLApp.OlBusyStatus.olBusy;
+                appointment.Importance = OLApp.OlImportance.olImportanceHigh;
+                appointment.BusyStatus = OLApp.OlBusyStatus.olBusy;
                 // ResolveAll is called after every recipient is added, so names that cannot be
                 // resolved stay in the list unresolved; its return value is not checked.
-                value.Recipients.ResolveAll();
+                appointment.Recipients.ResolveAll();
                 // The activity id is stored as a text user property on the appointment. This links
                 // the meeting back to the created activity. The property name comes from the
                 // resource table.
-                value.UserProperties.Add(Localization.ResourceLookup.GetString(12480), OLApp.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = a.ToString();
+                appointment.UserProperties.Add(Localization.ResourceLookup.GetString(12480), OLApp.OlUserPropertyType.olText, Type.Missing, Type.Missing).Value = activityId.ToString();
                 // The appointment is saved before it is shown. Display(false) opens it without
                 // modal blocking, so the user can still send or edit the request.
-                value.Save();
-                value.Display(false);
+                appointment.Save();
+                appointment.Display(false);
                 Close();
             }
             catch (Exception ex)
@@ -473,7 +473,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnCancel_Click(object a, EventArgs b)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             CloseForm(this);
         }
@@ -486,7 +486,7 @@ namespace BrataVik.OutlookPlugin
         private void UpdateLinkedRecordsText()
         {
             string text = "";
-            if (SelectedContacts != null && GetContactCount(SelectedContacts) > 0)
+            if (SelectedContacts != null && GetRecordCount(SelectedContacts) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -499,7 +499,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedCompany != null && GetContactCount(SelectedCompany) > 0)
+            if (SelectedCompany != null && GetRecordCount(SelectedCompany) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -512,7 +512,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedGroups != null && GetContactCount(SelectedGroups) > 0)
+            if (SelectedGroups != null && GetRecordCount(SelectedGroups) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -525,7 +525,7 @@ namespace BrataVik.OutlookPlugin
                 });
             }
 
-            if (SelectedOpportunities != null && GetContactCount(SelectedOpportunities) > 0)
+            if (SelectedOpportunities != null && GetRecordCount(SelectedOpportunities) > 0)
             {
                 text = (string)ConcatArray(new string[6]
                 {
@@ -548,19 +548,19 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void UnusedHandler1(object a, EventArgs b)
+        private void UnusedHandler1(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler2(object a, EventArgs b)
+        private void UnusedHandler2(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler3(object a, EventArgs b)
+        private void UnusedHandler3(object sender, EventArgs e)
         {
         }
 
-        private void UnusedHandler4(object a, EventArgs b)
+        private void UnusedHandler4(object sender, EventArgs e)
         {
         }
 
@@ -568,7 +568,7 @@ namespace BrataVik.OutlookPlugin
         /// On cancel, the list is reset to the link form's original records instead of being kept
         /// as is. The shared list was handed to the dialog, which may have changed it.
         /// </summary>
-        private void btnLinkContacts_Click(object a, EventArgs b)
+        private void btnLinkContacts_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -585,24 +585,24 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnLinkCompanies_Click(object a, EventArgs b)
+        private void btnLinkCompanies_Click(object sender, EventArgs e)
         {
-            EntityLinkForm obj = new EntityLinkForm();
-            SetEntityLinkAct(obj, _act);
-            SetLookupType(obj, EntityType.Account);
-            obj.SelectedRecords = SelectedCompany;
-            if (ShowDialogResult(obj) == DialogResult.OK)
+            EntityLinkForm entityLinkForm = new EntityLinkForm();
+            SetEntityLinkAct(entityLinkForm, _act);
+            SetLookupType(entityLinkForm, EntityType.Account);
+            entityLinkForm.SelectedRecords = SelectedCompany;
+            if (ShowDialogResult(entityLinkForm) == DialogResult.OK)
             {
-                SelectedCompany = obj.SelectedRecords;
+                SelectedCompany = entityLinkForm.SelectedRecords;
                 UpdateLinkedRecordsText();
             }
             else
             {
-                SelectedCompany = obj.OriginalSelectedRecords;
+                SelectedCompany = entityLinkForm.OriginalSelectedRecords;
             }
         }
 
-        private void btnLinkGroups_Click(object a, EventArgs b)
+        private void btnLinkGroups_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -619,7 +619,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void btnLinkOpportunities_Click(object a, EventArgs b)
+        private void btnLinkOpportunities_Click(object sender, EventArgs e)
         {
             EntityLinkForm entityLinkForm = new EntityLinkForm();
             SetEntityLinkAct(entityLinkForm, _act);
@@ -639,7 +639,7 @@ namespace BrataVik.OutlookPlugin
         /// <summary>
         /// Changing the end time also overwrites the end date picker with the same value.
         /// </summary>
-        private void dtpEndTime_ValueChanged(object a, EventArgs b)
+        private void dtpEndTime_ValueChanged(object sender, EventArgs e)
         {
             var value = GetDateValue(dtpEndTime);
             SetDateValue(dtpEndDate, value);
@@ -649,30 +649,30 @@ namespace BrataVik.OutlookPlugin
         /// Changing the start date moves dtpStartTime to 30 minutes later. For example, 10:00
         /// becomes 10:30.
         /// </summary>
-        private void dtpStartDate_ValueChanged(object a, EventArgs b)
+        private void dtpStartDate_ValueChanged(object sender, EventArgs e)
         {
             SetDateValue(dtpStartTime, AddTime(GetDateValue(dtpStartDate), GetMinutes(30.0)));
         }
 
-        private void cboActivityType_SelectedIndexChanged(object a, EventArgs b)
+        private void cboActivityType_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadRegardingTypes();
         }
 
-        private void UnusedHandler5(object a, EventArgs b)
+        private void UnusedHandler5(object sender, EventArgs e)
         {
         }
 
         /// <summary>
         /// The processor returns the list to use, so the returned value replaces the field.
         /// </summary>
-        private void btnLinkMyContact_Click(object a, EventArgs b)
+        private void btnLinkMyContact_Click(object sender, EventArgs e)
         {
             SelectedContacts = _act.AppendMyContact(SelectedContacts);
             UpdateLinkedRecordsText();
         }
 
-        private void btnNewContact_Click(object a, EventArgs b)
+        private void btnNewContact_Click(object sender, EventArgs e)
         {
             // The contact form is always disposed, even when the user cancels or an exception
             // occurs. A new contact is linked only on OK.
@@ -816,7 +816,7 @@ namespace BrataVik.OutlookPlugin
             ((ComboBox.ObjectCollection)a).Clear();
         }
 
-        internal static object ToArray2(object a)
+        internal static object ToStringArray(object a)
         {
             return ((List<string>)a).ToArray();
         }
@@ -826,7 +826,7 @@ namespace BrataVik.OutlookPlugin
             ((ComboBox.ObjectCollection)a).AddRange((object[])b);
         }
 
-        internal static object GetCurrentUserContactName2(object a)
+        internal static object GetCurrentUserContactName(object a)
         {
             return ((ActProcessor)a).GetCurrentUserContactName();
         }
@@ -841,7 +841,7 @@ namespace BrataVik.OutlookPlugin
             return LangStrings.CreateActivityForm_btnCreate_Click_Please_select_at_least_1_Contact_to_link_the_Activity_to_;
         }
 
-        internal static DialogResult ShowWarningMessage(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
+        internal static DialogResult ShowMessageBox(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
         {
             return MessageBox.Show((string)a, (string)b, e, o);
         }
@@ -944,7 +944,7 @@ namespace BrataVik.OutlookPlugin
             return Path.GetTempPath();
         }
 
-        internal static object ToStringValue(object a)
+        internal static object MakeValidFileName(object a)
         {
             // This sanitizes the subject for use as a file name; a null subject is passed through
             // to the sanitizer as is.
@@ -971,7 +971,7 @@ namespace BrataVik.OutlookPlugin
             File.Delete((string)a);
         }
 
-        internal static Guid CreateActivity2(object a, object b, object e)
+        internal static Guid CreateActivity(object a, object b, object e)
         {
             return ((ActProcessor)a).CreateActivity((ActivityFieldData)b, (string)e);
         }
@@ -981,7 +981,7 @@ namespace BrataVik.OutlookPlugin
             return LangStrings.CreateActivityForm_btnCreate_Click_Activity_created_successfully_;
         }
 
-        internal static DialogResult ShowInfoMessage(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
+        internal static DialogResult ShowXtraMessageBox(object a, object b, MessageBoxButtons e, MessageBoxIcon o)
         {
             return XtraMessageBox.Show((string)a, (string)b, e, o);
         }
@@ -1006,7 +1006,7 @@ namespace BrataVik.OutlookPlugin
             return a - b;
         }
 
-        internal static int GetContactCount(object a)
+        internal static int GetRecordCount(object a)
         {
             return ((List<object>)a).Count;
         }
@@ -1091,7 +1091,7 @@ namespace BrataVik.OutlookPlugin
             ((Control)a).SuspendLayout();
         }
 
-        internal static void BeginInit2(object a)
+        internal static void BeginInitialization(object a)
         {
             ((ISupportInitialize)a).BeginInit();
         }
@@ -1361,12 +1361,12 @@ namespace BrataVik.OutlookPlugin
             ((Control)a).ResumeLayout(b);
         }
 
-        internal static void EndInit2(object a)
+        internal static void EndInitialization(object a)
         {
             ((ISupportInitialize)a).EndInit();
         }
 
-        internal static void PerformLayout2(object a)
+        internal static void PerformControlLayout(object a)
         {
             ((Control)a).PerformLayout();
         }

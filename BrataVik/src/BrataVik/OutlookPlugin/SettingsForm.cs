@@ -24,37 +24,37 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private System.ComponentModel.IContainer components;
 
-    private DevExpress.XtraEditors.SimpleButton btnCancel;
-
     private DevExpress.XtraEditors.SimpleButton btnOk;
-
-    private DevExpress.XtraEditors.LabelControl lblLanguage;
-
-    private DevExpress.XtraEditors.LabelControl lblAutoSave;
-
-    private DevExpress.XtraEditors.LabelControl lblEmailFormat;
-
-    internal System.Windows.Forms.TextBox PrimaryTextBox;
-
-    internal System.Windows.Forms.TextBox SecondaryTextBox;
-
-    internal System.Windows.Forms.TextBox TertiaryTextBox;
-
-    private DevExpress.XtraEditors.LabelControl lblDescription;
-
-    internal System.Windows.Forms.ComboBox cmbSkin;
-
-    private DevExpress.XtraEditors.SimpleButton btnClose;
-
-    internal System.Windows.Forms.CheckBox chkEnableSync;
 
     private DevExpress.XtraEditors.SimpleButton btnBrowse;
 
-    internal System.Windows.Forms.CheckBox chkAutoRelate;
+    private DevExpress.XtraEditors.LabelControl lblPassword;
+
+    private DevExpress.XtraEditors.LabelControl lblUserName;
+
+    private DevExpress.XtraEditors.LabelControl lblDatabase;
+
+    internal System.Windows.Forms.TextBox txtPassword;
+
+    internal System.Windows.Forms.TextBox txtUserName;
+
+    internal System.Windows.Forms.TextBox txtDatabase;
+
+    private DevExpress.XtraEditors.LabelControl lblAttachAs;
+
+    internal System.Windows.Forms.ComboBox cmbHistoryRecordType;
+
+    private DevExpress.XtraEditors.SimpleButton btnClose;
+
+    internal System.Windows.Forms.CheckBox chkAttachToUsers;
+
+    private DevExpress.XtraEditors.SimpleButton btnTestConnection;
+
+    internal System.Windows.Forms.CheckBox chkMakeHistoryPrivate;
 
     protected internal System.Windows.Forms.CheckBox ckbAttachAllSent;
 
-    private DevExpress.XtraEditors.LabelControl lblRelation;
+    private DevExpress.XtraEditors.LabelControl lblAttachAllSent;
 
     protected internal System.Windows.Forms.CheckBox ckbLinkHistoryToOpp;
 
@@ -80,7 +80,7 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageSettings;
 
-    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupGeneral;
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupVisual;
 
     private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPageAbout;
 
@@ -96,9 +96,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraBars.PopupMenu popupMenuTools;
 
-    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupAccounts;
+    private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonGroupHelp;
 
-    private DevExpress.XtraBars.BarButtonItem barBtnClose;
+    private DevExpress.XtraBars.BarButtonItem barBtnShowEula;
 
     private DevExpress.XtraBars.BarButtonItem barBtnReset;
 
@@ -110,13 +110,13 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     protected internal System.Windows.Forms.CheckBox ckbAttachIncoming;
 
-    private DevExpress.XtraEditors.LabelControl lblHistory;
+    private DevExpress.XtraEditors.LabelControl lblRestartNote;
 
-    private DevExpress.XtraEditors.LabelControl lblConnection;
+    private DevExpress.XtraEditors.LabelControl lblIgnoreList;
 
-    private DevExpress.XtraBars.BarButtonItem barBtnExit;
+    private DevExpress.XtraBars.BarButtonItem barBtnViewLogs;
 
-    private DevExpress.XtraEditors.LabelControl lblStatus;
+    private DevExpress.XtraEditors.LabelControl lblIgnoreHint;
 
     private DevExpress.XtraTab.XtraTabControl tabMain;
 
@@ -126,21 +126,21 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     private DevExpress.XtraTab.XtraTabPage tabAdvanced;
 
-    private DevExpress.XtraEditors.GroupControl grpSkin;
+    private DevExpress.XtraEditors.GroupControl grpAccounts;
 
     private DevExpress.XtraEditors.GroupControl grpHistory;
 
-    private DevExpress.XtraEditors.GroupControl grpLinks;
+    private DevExpress.XtraEditors.GroupControl grpHistoryAttachment;
 
-    private DevExpress.XtraTab.XtraTabPage tabLinks;
+    private DevExpress.XtraTab.XtraTabPage tabExclusions;
 
     private DevExpress.XtraEditors.LabelControl lblNote;
 
     private DevExpress.XtraEditors.LabelControl lblSkinNote;
 
-    internal System.Windows.Forms.ComboBox cmbSecondary;
+    internal System.Windows.Forms.ComboBox cmbHistoryType;
 
-    private DevExpress.XtraEditors.SimpleButton btnReset;
+    private DevExpress.XtraEditors.SimpleButton btnLoad;
 
     private DevExpress.XtraBars.BarButtonGroup barBtnGroup;
 
@@ -160,12 +160,10 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     /// </summary>
     public BrataVik.ActEngine.ActProcessor Processor
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return actProcessor;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             actProcessor = value;
@@ -174,12 +172,10 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     public string SkinName
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return skinName;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             skinName = value;
@@ -188,19 +184,16 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
 
     public string SentHistoryType
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return sentHistoryType;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             sentHistoryType = value;
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public SettingsForm()
     {
         languageSelector = LanguageSelector.GetInstance;
@@ -214,26 +207,24 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnOkClicked(object sender, EventArgs e)
     {
-        if (string.IsNullOrEmpty(cmbSkin.Text))
+        if (string.IsNullOrEmpty(cmbHistoryRecordType.Text))
         {
-            MessageBox.Show(SkinRequiredMessage(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(HistoryTypeRequiredMessage(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return;
         }
         SkinName = UserLookAndFeel.Default.SkinName;
         // The history type list is filled (and enabled) by the Load button; until then the saved
         // type stays.
-        if (cmbSecondary.Enabled)
+        if (cmbHistoryType.Enabled)
         {
-            SentHistoryType = cmbSecondary.Text;
+            SentHistoryType = cmbHistoryType.Text;
         }
         // Setting DialogResult closes a modally shown form and reports OK to the caller.
         base.DialogResult = DialogResult.OK;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnBrowseFileClicked(object sender, EventArgs e)
     {
         // The dialog is never disposed here. Because DereferenceLinks is true, choosing a shortcut
@@ -243,11 +234,10 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         openFileDialog.DereferenceLinks = true;
         if (openFileDialog.ShowDialog() == DialogResult.OK)
         {
-            this.TertiaryTextBox.Text = openFileDialog.FileName;
+            this.txtDatabase.Text = openFileDialog.FileName;
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutButtonClicked(object sender, EventArgs e)
     {
         // The dialog is owned by this form so it stays above it; like OnAboutItemClicked, this
@@ -257,51 +247,49 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         aboutForm.ShowDialog();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void ApplyLocalization(object sender, EventArgs e)
     {
         this.Text = FormTitleText();
-        lblEmailFormat.Text = languageSelector.GetString(GetLookupValue(1310));
-        lblAutoSave.Text = languageSelector.GetString(GetLookupValue(1326));
-        lblLanguage.Text = languageSelector.GetString(GetLookupValue(1342));
-        btnBrowse.Text = languageSelector.GetString(GetLookupValue(1358));
-        btnCancel.Text = languageSelector.GetString(GetLookupValue(1374));
-        chkEnableSync.Text = languageSelector.GetString(GetLookupValue(1390));
+        lblDatabase.Text = languageSelector.GetString(GetLookupValue(1310));
+        lblUserName.Text = languageSelector.GetString(GetLookupValue(1326));
+        lblPassword.Text = languageSelector.GetString(GetLookupValue(1342));
+        btnTestConnection.Text = languageSelector.GetString(GetLookupValue(1358));
+        btnOk.Text = languageSelector.GetString(GetLookupValue(1374));
+        chkAttachToUsers.Text = languageSelector.GetString(GetLookupValue(1390));
         ckbAttachIncoming.Text = languageSelector.GetString(GetLookupValue(1406));
-        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1422));
-        chkAutoRelate.Text = languageSelector.GetString(GetLookupValue(1440));
-        lblRelation.Text = languageSelector.GetString(GetLookupValue(1458));
+        chkMakeHistoryPrivate.Text = languageSelector.GetString(GetLookupValue(1422));
+        chkMakeHistoryPrivate.Text = languageSelector.GetString(GetLookupValue(1440));
+        lblAttachAllSent.Text = languageSelector.GetString(GetLookupValue(1458));
         ckbLinkHistoryToCompany.Text = languageSelector.GetString(GetLookupValue(1476));
         ckbLinkHistoryToOpp.Text = languageSelector.GetString(GetLookupValue(1494));
         barBtnHelp.Caption = HelpButtonText();
-        ribbonGroupGeneral.Text = GeneralGroupText();
-        ribbonGroupAccounts.Text = AccountsGroupText();
+        ribbonGroupVisual.Text = VisualGroupText();
+        ribbonGroupHelp.Text = HelpGroupText();
         barBtnEula.Caption = EulaButtonText();
-        barBtnClose.Caption = CloseButtonText();
-        barBtnExit.Caption = ExitButtonText();
+        barBtnShowEula.Caption = ShowEulaText();
+        barBtnViewLogs.Caption = ViewLogsText();
         barBtnReset.Caption = ResetBarButtonText();
         tabGeneral.Text = GeneralTabText();
         grpGeneral.Text = GeneralGroupBoxText();
-        lblHistory.Text = HistoryLabelText();
+        lblRestartNote.Text = RestartNoteText();
         tabAdvanced.Text = AdvancedTabText();
-        lblDescription.Text = DescriptionLabelText();
+        lblAttachAs.Text = AttachAsLabelText();
         lblSkinNote.Text = SkinNoteText();
-        btnReset.Text = ResetButtonText();
+        btnLoad.Text = LoadButtonText();
         ckbChangeIcon.Text = ChangeIconText();
-        grpLinks.Text = LinksGroupText();
+        grpHistoryAttachment.Text = HistoryAttachmentGroupText();
         grpHistory.Text = HistoryGroupText();
         ckbPromptToCreateContact.Text = PromptToCreateContactText();
-        grpSkin.Text = SkinGroupText();
+        grpAccounts.Text = AccountsGroupText();
         lblAccounts.Text = AccountsLabelText();
-        tabLinks.Text = LinksTabText();
-        lblConnection.Text = ConnectionLabelText();
-        lblStatus.Text = StatusLabelText();
+        tabExclusions.Text = ExclusionsTabText();
+        lblIgnoreList.Text = IgnoreListLabelText();
+        lblIgnoreHint.Text = IgnoreHintText();
         lblNote.Text = NoteLabelText();
-        btnClose.Text = ConnectButtonText();
+        btnClose.Text = CloseButtonText();
         UpdateSkinGallery();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void UpdateSkinGallery()
     {
         galleryControl.Gallery.AutoSize = DevExpress.XtraBars.Ribbon.GallerySizeMode.Default;
@@ -319,13 +307,11 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         UserLookAndFeel.Default.SetSkinStyle(SkinName);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnCancelClicked(object sender, EventArgs e)
     {
         Close();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnConnectClicked(object sender, EventArgs e)
     {
         ShowLoader();
@@ -338,9 +324,9 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
         try
         {
-            // Arguments go in the order file path, then secondary text, then primary text; the
-            // file path comes from TertiaryTextBox, which the browse dialog fills.
-            Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+            // Arguments go in the order file path, then user name, then password; the
+            // file path comes from txtDatabase, which the browse dialog fills.
+            Processor.LogIn(txtDatabase.Text, txtUserName.Text, txtPassword.Text);
             // The loader is hidden before each message box so the modal message is not left behind
             // a running loader window. On success HideLoader therefore runs twice, once here and
             // once at the end, so it must tolerate repeated calls.
@@ -360,7 +346,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         HideLoader();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void HideLoader()
     {
         try
@@ -378,7 +363,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void ShowLoader()
     {
         try
@@ -391,7 +375,6 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutClicked(object sender, EventArgs e)
     {
         using AboutForm aboutForm = new AboutForm();
@@ -399,53 +382,48 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
         aboutForm.ShowDialog();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnEulaClicked(object sender, EventArgs e)
     {
-        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        BrataVik.OutlookAddin.EULAForm eulaForm = new BrataVik.OutlookAddin.EULAForm();
         // A modally shown form is not disposed when it closes, so it is released explicitly here.
         // The null check always passes because the variable was just assigned.
         try
         {
-            eULAForm.ShowDialog();
+            eulaForm.ShowDialog();
         }
         finally
         {
-            if (eULAForm != null)
+            if (eulaForm != null)
             {
-                eULAForm.Dispose();
+                eulaForm.Dispose();
             }
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnNoOpClicked(object sender, EventArgs e)
     {
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnNoOpItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnEulaItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
-        BrataVik.OutlookAddin.EULAForm eULAForm = new BrataVik.OutlookAddin.EULAForm();
+        BrataVik.OutlookAddin.EULAForm eulaForm = new BrataVik.OutlookAddin.EULAForm();
         try
         {
-            eULAForm.ShowDialog();
+            eulaForm.ShowDialog();
         }
         finally
         {
-            if (eULAForm != null)
+            if (eulaForm != null)
             {
-                eULAForm.Dispose();
+                eulaForm.Dispose();
             }
         }
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void OnAboutItemClicked(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
         AboutForm aboutForm = new AboutForm();
@@ -466,33 +444,33 @@ public partial class SettingsForm : DevExpress.XtraBars.Ribbon.RibbonForm
     // The string-table and LangStrings look-ups the load handler calls. Captions LangStrings has no
     // key for are marker-only, like the hidden strings.
     private static string GetLookupValue(int id) => Localization.ResourceLookup.GetString(id);
-    private static string SkinRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
+    private static string HistoryTypeRequiredMessage() => LangStrings.SettingsForm_btnSave_Click_Please_select_a_valid_history_type_before_saving_;
     private static string FormTitleText() => "#" + nameof(FormTitleText);
     private static string HelpButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Skin_Selector;
-    private static string GeneralGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
-    private static string AccountsGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
+    private static string VisualGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Visual;
+    private static string HelpGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
     private static string EulaButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Help;
-    private static string CloseButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA;
-    private static string ExitButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_View_logs;
+    private static string ShowEulaText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_EULA;
+    private static string ViewLogsText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_View_logs;
     private static string ResetBarButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_About_BrataVik;
     private static string GeneralTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
     private static string GeneralGroupBoxText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Act__Database;
-    private static string HistoryLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
+    private static string RestartNoteText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Note___b__Changes_to_settings_in_this_area_require_a_restart_of_Outlook_to_take_effect_;
     private static string AdvancedTabText() => "#" + nameof(AdvancedTabText);
-    private static string DescriptionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
+    private static string AttachAsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Attach_As_;
     private static string SkinNoteText() => "#" + nameof(SkinNoteText);
-    private static string ResetButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
+    private static string LoadButtonText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Load;
     private static string ChangeIconText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Change_icon_for_mail_messages_that_are_attached_successfully;
-    private static string LinksGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
+    private static string HistoryAttachmentGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_History_Attachment_Type;
     private static string HistoryGroupText() => "#" + nameof(HistoryGroupText);
     private static string PromptToCreateContactText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_When_sending_emails__prompt_to_create_Contact__if_not_found_in_database;
-    private static string SkinGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
+    private static string AccountsGroupText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Excluded_Outlook_Accounts;
     private static string AccountsLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load__b_Ignore__b__automatic_history_recording_from_the_following_accounts_;
-    private static string LinksTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Exclusions;
-    private static string ConnectionLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
-    private static string StatusLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
+    private static string ExclusionsTabText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Exclusions;
+    private static string IgnoreListLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_Ignore__b_automatic_attachment__b__if_sender_recipient_s_email_address_ends_with_any_of_the_following_text_;
+    private static string IgnoreHintText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_You_may_enter_only_a_domain__or_an_entire_email_address_if_you_only_wish_that_address_to_be_ignored_;
     private static string NoteLabelText() => LangStrings.SettingsForm_ConfigureDatabaseForm_Load_This_applies_to_both_outgoing_and_incoming_messages;
-    private static string ConnectButtonText() => LangStrings.CAPTION_CLOSE;
+    private static string CloseButtonText() => LangStrings.CAPTION_CLOSE;
 
     private static void OpenFileExplorer(string folder)
     {

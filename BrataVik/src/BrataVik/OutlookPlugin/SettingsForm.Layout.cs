@@ -31,31 +31,31 @@ namespace BrataVik.OutlookPlugin
             components = new System.ComponentModel.Container();
             resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
             galleryItemGroup1 = new DevExpress.XtraBars.Ribbon.GalleryItemGroup();
-            btnCancel = new DevExpress.XtraEditors.SimpleButton();
-            PrimaryTextBox = new System.Windows.Forms.TextBox();
-            SecondaryTextBox = new System.Windows.Forms.TextBox();
             btnOk = new DevExpress.XtraEditors.SimpleButton();
-            TertiaryTextBox = new System.Windows.Forms.TextBox();
-            lblLanguage = new DevExpress.XtraEditors.LabelControl();
-            lblAutoSave = new DevExpress.XtraEditors.LabelControl();
-            lblEmailFormat = new DevExpress.XtraEditors.LabelControl();
+            txtPassword = new System.Windows.Forms.TextBox();
+            txtUserName = new System.Windows.Forms.TextBox();
             btnBrowse = new DevExpress.XtraEditors.SimpleButton();
+            txtDatabase = new System.Windows.Forms.TextBox();
+            lblPassword = new DevExpress.XtraEditors.LabelControl();
+            lblUserName = new DevExpress.XtraEditors.LabelControl();
+            lblDatabase = new DevExpress.XtraEditors.LabelControl();
+            btnTestConnection = new DevExpress.XtraEditors.SimpleButton();
             ckbAttachIncoming = new System.Windows.Forms.CheckBox();
             ckbChangeIcon = new System.Windows.Forms.CheckBox();
-            lblRelation = new DevExpress.XtraEditors.LabelControl();
+            lblAttachAllSent = new DevExpress.XtraEditors.LabelControl();
             ckbAttachAllSent = new System.Windows.Forms.CheckBox();
-            chkAutoRelate = new System.Windows.Forms.CheckBox();
-            chkEnableSync = new System.Windows.Forms.CheckBox();
-            lblDescription = new DevExpress.XtraEditors.LabelControl();
-            cmbSkin = new System.Windows.Forms.ComboBox();
+            chkMakeHistoryPrivate = new System.Windows.Forms.CheckBox();
+            chkAttachToUsers = new System.Windows.Forms.CheckBox();
+            lblAttachAs = new DevExpress.XtraEditors.LabelControl();
+            cmbHistoryRecordType = new System.Windows.Forms.ComboBox();
             btnClose = new DevExpress.XtraEditors.SimpleButton();
             cklbAccounts = new System.Windows.Forms.CheckedListBox();
             lblAccounts = new DevExpress.XtraEditors.LabelControl();
             ckbPromptToCreateContact = new System.Windows.Forms.CheckBox();
             ckbLinkHistoryToOpp = new System.Windows.Forms.CheckBox();
             ckbLinkHistoryToCompany = new System.Windows.Forms.CheckBox();
-            lblStatus = new DevExpress.XtraEditors.LabelControl();
-            lblConnection = new DevExpress.XtraEditors.LabelControl();
+            lblIgnoreHint = new DevExpress.XtraEditors.LabelControl();
+            lblIgnoreList = new DevExpress.XtraEditors.LabelControl();
             btnSaveSettings = new DevExpress.XtraEditors.SimpleButton();
             btnClearLog = new DevExpress.XtraEditors.SimpleButton();
             lbIgnoreList = new System.Windows.Forms.ListBox();
@@ -70,33 +70,33 @@ namespace BrataVik.OutlookPlugin
             galleryBarSkins = new DevExpress.XtraBars.RibbonGalleryBarItem();
             barBtnEula = new DevExpress.XtraBars.BarButtonItem();
             popupMenuTools = new DevExpress.XtraBars.PopupMenu(components);
-            barBtnClose = new DevExpress.XtraBars.BarButtonItem();
-            barBtnExit = new DevExpress.XtraBars.BarButtonItem();
+            barBtnShowEula = new DevExpress.XtraBars.BarButtonItem();
+            barBtnViewLogs = new DevExpress.XtraBars.BarButtonItem();
             barBtnReset = new DevExpress.XtraBars.BarButtonItem();
             barBtnGroup = new DevExpress.XtraBars.BarButtonGroup();
             barBtnAdmin = new DevExpress.XtraBars.BarButtonItem();
             popupMenuHelp = new DevExpress.XtraBars.PopupMenu(components);
             barBtnDocs = new DevExpress.XtraBars.BarButtonItem();
             ribbonPageSettings = new DevExpress.XtraBars.Ribbon.RibbonPage();
-            ribbonGroupGeneral = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
-            ribbonGroupAccounts = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupVisual = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+            ribbonGroupHelp = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
             ribbonGroupAdmin = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
             popupMenuAdmin = new DevExpress.XtraBars.PopupMenu(components);
             ribbonPageMain = new DevExpress.XtraBars.Ribbon.RibbonPage();
             ribbonPageAbout = new DevExpress.XtraBars.Ribbon.RibbonPage();
             barBtnAbout = new DevExpress.XtraBars.BarButtonItem();
-            lblHistory = new DevExpress.XtraEditors.LabelControl();
+            lblRestartNote = new DevExpress.XtraEditors.LabelControl();
             tabMain = new DevExpress.XtraTab.XtraTabControl();
             tabGeneral = new DevExpress.XtraTab.XtraTabPage();
             grpGeneral = new DevExpress.XtraEditors.GroupControl();
             tabAdvanced = new DevExpress.XtraTab.XtraTabPage();
-            grpSkin = new DevExpress.XtraEditors.GroupControl();
+            grpAccounts = new DevExpress.XtraEditors.GroupControl();
             grpHistory = new DevExpress.XtraEditors.GroupControl();
-            grpLinks = new DevExpress.XtraEditors.GroupControl();
-            btnReset = new DevExpress.XtraEditors.SimpleButton();
+            grpHistoryAttachment = new DevExpress.XtraEditors.GroupControl();
+            btnLoad = new DevExpress.XtraEditors.SimpleButton();
             lblSkinNote = new DevExpress.XtraEditors.LabelControl();
-            cmbSecondary = new System.Windows.Forms.ComboBox();
-            tabLinks = new DevExpress.XtraTab.XtraTabPage();
+            cmbHistoryType = new System.Windows.Forms.ComboBox();
+            tabExclusions = new DevExpress.XtraTab.XtraTabPage();
             lblNote = new DevExpress.XtraEditors.LabelControl();
             ((System.ComponentModel.ISupportInitialize)ribbonControl).BeginInit();
             ((System.ComponentModel.ISupportInitialize)popupContainer).BeginInit();
@@ -112,93 +112,93 @@ namespace BrataVik.OutlookPlugin
             ((System.ComponentModel.ISupportInitialize)grpGeneral).BeginInit();
             grpGeneral.SuspendLayout();
             tabAdvanced.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)grpSkin).BeginInit();
-            grpSkin.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpAccounts).BeginInit();
+            grpAccounts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistory).BeginInit();
             grpHistory.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)grpLinks).BeginInit();
-            grpLinks.SuspendLayout();
-            tabLinks.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).BeginInit();
+            grpHistoryAttachment.SuspendLayout();
+            tabExclusions.SuspendLayout();
             // The form's own layout is suspended last and resumed last, after all children are
             // settled.
             SuspendLayout();
             // 
-            // btnCancel
-            // 
-            btnCancel.Appearance.BackColor = System.Drawing.Color.White;
-            btnCancel.Appearance.Options.UseBackColor = true;
-            btnCancel.Location = new System.Drawing.Point(379, 687);
-            btnCancel.Name = "btnCancel";
-            btnCancel.Size = new System.Drawing.Size(129, 23);
-            btnCancel.TabIndex = 13;
-            btnCancel.Text = "btnCancel";
-            btnCancel.Click += new EventHandler(OnOkClicked);
-            // 
-            // PrimaryTextBox
-            // 
-            PrimaryTextBox.Location = new System.Drawing.Point(133, 83);
-            PrimaryTextBox.Name = "PrimaryTextBox";
-            // Characters typed into this box are shown as '*'. Text still returns the real
-            // characters.
-            PrimaryTextBox.PasswordChar = '*';
-            PrimaryTextBox.Size = new System.Drawing.Size(369, 20);
-            PrimaryTextBox.TabIndex = 3;
-            // 
-            // SecondaryTextBox
-            // 
-            SecondaryTextBox.Location = new System.Drawing.Point(133, 57);
-            SecondaryTextBox.Name = "SecondaryTextBox";
-            SecondaryTextBox.Size = new System.Drawing.Size(369, 20);
-            SecondaryTextBox.TabIndex = 2;
-            // 
             // btnOk
             // 
-            btnOk.Location = new System.Drawing.Point(509, 29);
+            btnOk.Appearance.BackColor = System.Drawing.Color.White;
+            btnOk.Appearance.Options.UseBackColor = true;
+            btnOk.Location = new System.Drawing.Point(379, 687);
             btnOk.Name = "btnOk";
-            btnOk.Size = new System.Drawing.Size(35, 23);
-            btnOk.TabIndex = 1;
+            btnOk.Size = new System.Drawing.Size(129, 23);
+            btnOk.TabIndex = 13;
             btnOk.Text = "btnOk";
-            btnOk.Click += new EventHandler(OnBrowseFileClicked);
+            btnOk.Click += new EventHandler(OnOkClicked);
             // 
-            // TertiaryTextBox
+            // txtPassword
             // 
-            TertiaryTextBox.Location = new System.Drawing.Point(133, 31);
-            TertiaryTextBox.Name = "TertiaryTextBox";
-            TertiaryTextBox.Size = new System.Drawing.Size(369, 20);
-            TertiaryTextBox.TabIndex = 0;
+            txtPassword.Location = new System.Drawing.Point(133, 83);
+            txtPassword.Name = "txtPassword";
+            // Characters typed into this box are shown as '*'. Text still returns the real
+            // characters.
+            txtPassword.PasswordChar = '*';
+            txtPassword.Size = new System.Drawing.Size(369, 20);
+            txtPassword.TabIndex = 3;
             // 
-            // lblLanguage
+            // txtUserName
             // 
-            lblLanguage.Location = new System.Drawing.Point(5, 86);
-            lblLanguage.Name = "lblLanguage";
-            lblLanguage.Size = new System.Drawing.Size(49, 13);
-            lblLanguage.TabIndex = 6;
-            lblLanguage.Text = "lblLanguage";
-            // 
-            // lblAutoSave
-            // 
-            lblAutoSave.Location = new System.Drawing.Point(5, 60);
-            lblAutoSave.Name = "lblAutoSave";
-            lblAutoSave.Size = new System.Drawing.Size(51, 13);
-            lblAutoSave.TabIndex = 7;
-            lblAutoSave.Text = "Web login";
-            // 
-            // lblEmailFormat
-            // 
-            lblEmailFormat.Location = new System.Drawing.Point(5, 34);
-            lblEmailFormat.Name = "lblEmailFormat";
-            lblEmailFormat.Size = new System.Drawing.Size(74, 13);
-            lblEmailFormat.TabIndex = 8;
-            lblEmailFormat.Text = "lblEmailFormat";
+            txtUserName.Location = new System.Drawing.Point(133, 57);
+            txtUserName.Name = "txtUserName";
+            txtUserName.Size = new System.Drawing.Size(369, 20);
+            txtUserName.TabIndex = 2;
             // 
             // btnBrowse
             // 
-            btnBrowse.Location = new System.Drawing.Point(237, 111);
+            btnBrowse.Location = new System.Drawing.Point(509, 29);
             btnBrowse.Name = "btnBrowse";
-            btnBrowse.Size = new System.Drawing.Size(122, 23);
-            btnBrowse.TabIndex = 16;
-            btnBrowse.Text = "btnBrowse";
-            btnBrowse.Click += new EventHandler(OnConnectClicked);
+            btnBrowse.Size = new System.Drawing.Size(35, 23);
+            btnBrowse.TabIndex = 1;
+            btnBrowse.Text = "btnOk";
+            btnBrowse.Click += new EventHandler(OnBrowseFileClicked);
+            // 
+            // txtDatabase
+            // 
+            txtDatabase.Location = new System.Drawing.Point(133, 31);
+            txtDatabase.Name = "txtDatabase";
+            txtDatabase.Size = new System.Drawing.Size(369, 20);
+            txtDatabase.TabIndex = 0;
+            // 
+            // lblPassword
+            // 
+            lblPassword.Location = new System.Drawing.Point(5, 86);
+            lblPassword.Name = "lblPassword";
+            lblPassword.Size = new System.Drawing.Size(49, 13);
+            lblPassword.TabIndex = 6;
+            lblPassword.Text = "lblPassword";
+            // 
+            // lblUserName
+            // 
+            lblUserName.Location = new System.Drawing.Point(5, 60);
+            lblUserName.Name = "lblUserName";
+            lblUserName.Size = new System.Drawing.Size(51, 13);
+            lblUserName.TabIndex = 7;
+            lblUserName.Text = "Web login";
+            // 
+            // lblDatabase
+            // 
+            lblDatabase.Location = new System.Drawing.Point(5, 34);
+            lblDatabase.Name = "lblDatabase";
+            lblDatabase.Size = new System.Drawing.Size(74, 13);
+            lblDatabase.TabIndex = 8;
+            lblDatabase.Text = "lblDatabase";
+            // 
+            // btnTestConnection
+            // 
+            btnTestConnection.Location = new System.Drawing.Point(237, 111);
+            btnTestConnection.Name = "btnTestConnection";
+            btnTestConnection.Size = new System.Drawing.Size(122, 23);
+            btnTestConnection.TabIndex = 16;
+            btnTestConnection.Text = "btnTestConnection";
+            btnTestConnection.Click += new EventHandler(OnConnectClicked);
             // 
             // ckbAttachIncoming
             // 
@@ -220,16 +220,16 @@ namespace BrataVik.OutlookPlugin
             ckbChangeIcon.Text = "Groupware icon overlay on Editor window and auto-add company relationship.";
             ckbChangeIcon.UseVisualStyleBackColor = true;
             // 
-            // lblRelation
+            // lblAttachAllSent
             // 
-            lblRelation.Location = new System.Drawing.Point(27, 119);
-            lblRelation.Name = "lblRelation";
-            lblRelation.Size = new System.Drawing.Size(322, 13);
-            lblRelation.TabIndex = 5;
-            lblRelation.Text = "Password";
+            lblAttachAllSent.Location = new System.Drawing.Point(27, 119);
+            lblAttachAllSent.Name = "lblAttachAllSent";
+            lblAttachAllSent.Size = new System.Drawing.Size(322, 13);
+            lblAttachAllSent.TabIndex = 5;
+            lblAttachAllSent.Text = "Password";
             // This label sits beside ckbAttachAllSent at the same Y (119). Clicking the label text
             // runs its own handler, not the checkbox's.
-            lblRelation.Click += new EventHandler(OnSettingsShown);
+            lblAttachAllSent.Click += new EventHandler(OnAttachAllSentLabelClicked);
             // 
             // ckbAttachAllSent
             // 
@@ -237,7 +237,7 @@ namespace BrataVik.OutlookPlugin
             ckbAttachAllSent.Location = new System.Drawing.Point(8, 119);
             ckbAttachAllSent.Name = "ckbAttachAllSent";
             // The checkbox is sized to the box alone (15x14) and has no Text. Its caption comes
-            // from lblRelation placed next to it.
+            // from lblAttachAllSent placed next to it.
             ckbAttachAllSent.Size = new System.Drawing.Size(15, 14);
             ckbAttachAllSent.TabIndex = 4;
             ckbAttachAllSent.UseVisualStyleBackColor = true;
@@ -245,42 +245,42 @@ namespace BrataVik.OutlookPlugin
             // code. Loading a saved value into this box does not run the handler.
             ckbAttachAllSent.Click += new EventHandler(OnAttachAllSentChanged);
             // 
-            // chkAutoRelate
+            // chkMakeHistoryPrivate
             // 
-            chkAutoRelate.AutoSize = true;
-            chkAutoRelate.Location = new System.Drawing.Point(8, 98);
-            chkAutoRelate.Name = "chkAutoRelate";
-            chkAutoRelate.Size = new System.Drawing.Size(121, 17);
-            chkAutoRelate.TabIndex = 3;
-            chkAutoRelate.Text = "chkAutoRelate";
-            chkAutoRelate.UseVisualStyleBackColor = true;
+            chkMakeHistoryPrivate.AutoSize = true;
+            chkMakeHistoryPrivate.Location = new System.Drawing.Point(8, 98);
+            chkMakeHistoryPrivate.Name = "chkMakeHistoryPrivate";
+            chkMakeHistoryPrivate.Size = new System.Drawing.Size(121, 17);
+            chkMakeHistoryPrivate.TabIndex = 3;
+            chkMakeHistoryPrivate.Text = "chkMakeHistoryPrivate";
+            chkMakeHistoryPrivate.UseVisualStyleBackColor = true;
             // 
-            // chkEnableSync
+            // chkAttachToUsers
             // 
-            chkEnableSync.AutoSize = true;
-            chkEnableSync.Location = new System.Drawing.Point(8, 78);
-            chkEnableSync.Name = "chkEnableSync";
-            chkEnableSync.Size = new System.Drawing.Size(198, 17);
-            chkEnableSync.TabIndex = 2;
-            chkEnableSync.Text = "Create tasks in background";
-            chkEnableSync.UseVisualStyleBackColor = true;
+            chkAttachToUsers.AutoSize = true;
+            chkAttachToUsers.Location = new System.Drawing.Point(8, 78);
+            chkAttachToUsers.Name = "chkAttachToUsers";
+            chkAttachToUsers.Size = new System.Drawing.Size(198, 17);
+            chkAttachToUsers.TabIndex = 2;
+            chkAttachToUsers.Text = "Create tasks in background";
+            chkAttachToUsers.UseVisualStyleBackColor = true;
             // 
-            // lblDescription
+            // lblAttachAs
             // 
-            lblDescription.Location = new System.Drawing.Point(7, 29);
-            lblDescription.Name = "lblDescription";
-            lblDescription.Size = new System.Drawing.Size(48, 13);
-            lblDescription.TabIndex = 1;
-            lblDescription.Text = "Account";
+            lblAttachAs.Location = new System.Drawing.Point(7, 29);
+            lblAttachAs.Name = "lblAttachAs";
+            lblAttachAs.Size = new System.Drawing.Size(48, 13);
+            lblAttachAs.TabIndex = 1;
+            lblAttachAs.Text = "Account";
             // 
-            // cmbSkin
+            // cmbHistoryRecordType
             // 
-            cmbSkin.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            cmbSkin.FormattingEnabled = true;
-            cmbSkin.Location = new System.Drawing.Point(108, 26);
-            cmbSkin.Name = "cmbSkin";
-            cmbSkin.Size = new System.Drawing.Size(439, 21);
-            cmbSkin.TabIndex = 0;
+            cmbHistoryRecordType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbHistoryRecordType.FormattingEnabled = true;
+            cmbHistoryRecordType.Location = new System.Drawing.Point(108, 26);
+            cmbHistoryRecordType.Name = "cmbHistoryRecordType";
+            cmbHistoryRecordType.Size = new System.Drawing.Size(439, 21);
+            cmbHistoryRecordType.TabIndex = 0;
             // 
             // btnClose
             // 
@@ -339,23 +339,23 @@ namespace BrataVik.OutlookPlugin
             ckbLinkHistoryToCompany.Text = "Link Outlook Email/Tasks/Appointments as history to nearest company";
             ckbLinkHistoryToCompany.UseVisualStyleBackColor = true;
             // 
-            // lblStatus
+            // lblIgnoreHint
             // 
-            lblStatus.AllowHtmlString = true;
-            lblStatus.Location = new System.Drawing.Point(3, 25);
-            lblStatus.Name = "lblStatus";
-            lblStatus.Size = new System.Drawing.Size(252, 13);
-            lblStatus.TabIndex = 11;
-            lblStatus.Text = "lblStatus";
+            lblIgnoreHint.AllowHtmlString = true;
+            lblIgnoreHint.Location = new System.Drawing.Point(3, 25);
+            lblIgnoreHint.Name = "lblIgnoreHint";
+            lblIgnoreHint.Size = new System.Drawing.Size(252, 13);
+            lblIgnoreHint.TabIndex = 11;
+            lblIgnoreHint.Text = "lblIgnoreHint";
             // 
-            // lblConnection
+            // lblIgnoreList
             // 
-            lblConnection.AllowHtmlString = true;
-            lblConnection.Location = new System.Drawing.Point(3, 6);
-            lblConnection.Name = "lblConnection";
-            lblConnection.Size = new System.Drawing.Size(482, 13);
-            lblConnection.TabIndex = 10;
-            lblConnection.Text = "Define the activities that are linked to Outlook Tasks/Appointments/Emails ";
+            lblIgnoreList.AllowHtmlString = true;
+            lblIgnoreList.Location = new System.Drawing.Point(3, 6);
+            lblIgnoreList.Name = "lblIgnoreList";
+            lblIgnoreList.Size = new System.Drawing.Size(482, 13);
+            lblIgnoreList.TabIndex = 10;
+            lblIgnoreList.Text = "Define the activities that are linked to Outlook Tasks/Appointments/Emails ";
             // 
             // btnSaveSettings
             // 
@@ -395,7 +395,7 @@ namespace BrataVik.OutlookPlugin
             // Only items listed here belong to the ribbon's item collection. A BarItem that is not
             // added cannot be linked into a page group or popup menu. ExpandCollapseItem and
             // SearchEditItem are built-in items and have to stay in the list.
-            ribbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl.ExpandCollapseItem, ribbonControl.SearchEditItem, barBtnHelp, galleryBarSkins, barBtnEula, barBtnClose, barBtnReset, barBtnExit, barBtnGroup, barBtnAdmin, barBtnDocs });
+            ribbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] { ribbonControl.ExpandCollapseItem, ribbonControl.SearchEditItem, barBtnHelp, galleryBarSkins, barBtnEula, barBtnShowEula, barBtnReset, barBtnViewLogs, barBtnGroup, barBtnAdmin, barBtnDocs });
             ribbonControl.Location = new System.Drawing.Point(0, 0);
             // MaxItemId must stay above every item Id in use; the highest here is 14. New items
             // added in the designer take their Id from this counter. Lowering it could hand out an
@@ -486,25 +486,25 @@ namespace BrataVik.OutlookPlugin
             // 
             // popupMenuTools
             // 
-            popupMenuTools.ItemLinks.Add(barBtnClose);
-            popupMenuTools.ItemLinks.Add(barBtnExit);
+            popupMenuTools.ItemLinks.Add(barBtnShowEula);
+            popupMenuTools.ItemLinks.Add(barBtnViewLogs);
             popupMenuTools.ItemLinks.Add(barBtnReset);
             popupMenuTools.Name = "popupMenuTools";
             popupMenuTools.Ribbon = ribbonControl;
             // 
-            // barBtnClose
+            // barBtnShowEula
             // 
-            barBtnClose.Caption = " ";
-            barBtnClose.Id = 9;
-            barBtnClose.Name = "barBtnClose";
-            barBtnClose.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnEulaItemClicked);
+            barBtnShowEula.Caption = " ";
+            barBtnShowEula.Id = 9;
+            barBtnShowEula.Name = "barBtnShowEula";
+            barBtnShowEula.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OnEulaItemClicked);
             // 
-            // barBtnExit
+            // barBtnViewLogs
             // 
-            barBtnExit.Caption = "Log Email";
-            barBtnExit.Id = 11;
-            barBtnExit.Name = "barBtnExit";
-            barBtnExit.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OpenAppDataFolder);
+            barBtnViewLogs.Caption = "Log Email";
+            barBtnViewLogs.Id = 11;
+            barBtnViewLogs.Name = "barBtnViewLogs";
+            barBtnViewLogs.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(OpenAppDataFolder);
             // 
             // barBtnReset
             // 
@@ -549,21 +549,21 @@ namespace BrataVik.OutlookPlugin
             // 
             // ribbonPageSettings
             // 
-            ribbonPageSettings.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] { ribbonGroupGeneral, ribbonGroupAccounts, ribbonGroupAdmin });
+            ribbonPageSettings.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] { ribbonGroupVisual, ribbonGroupHelp, ribbonGroupAdmin });
             ribbonPageSettings.Name = "ribbonPageSettings";
             ribbonPageSettings.Text = "ribbonPageSettings";
             // 
-            // ribbonGroupGeneral
+            // ribbonGroupVisual
             // 
-            ribbonGroupGeneral.ItemLinks.Add(barBtnHelp);
-            ribbonGroupGeneral.Name = "ribbonGroupGeneral";
-            ribbonGroupGeneral.Text = "Install Logo";
+            ribbonGroupVisual.ItemLinks.Add(barBtnHelp);
+            ribbonGroupVisual.Name = "ribbonGroupVisual";
+            ribbonGroupVisual.Text = "Install Logo";
             // 
-            // ribbonGroupAccounts
+            // ribbonGroupHelp
             // 
-            ribbonGroupAccounts.ItemLinks.Add(barBtnEula);
-            ribbonGroupAccounts.Name = "ribbonGroupAccounts";
-            ribbonGroupAccounts.Text = "Configuration";
+            ribbonGroupHelp.ItemLinks.Add(barBtnEula);
+            ribbonGroupHelp.Name = "ribbonGroupHelp";
+            ribbonGroupHelp.Text = "Configuration";
             // 
             // ribbonGroupAdmin
             // 
@@ -593,17 +593,17 @@ namespace BrataVik.OutlookPlugin
             barBtnAbout.ImageOptions.LargeImage = (System.Drawing.Image)resources.GetObject("barBtnAbout.ImageOptions.LargeImage");
             barBtnAbout.Name = "barBtnAbout";
             // 
-            // lblHistory
+            // lblRestartNote
             // 
-            lblHistory.AllowHtmlString = true;
+            lblRestartNote.AllowHtmlString = true;
             // Vertical auto-size keeps the width at 568 and lets the height grow as the HTML text
             // wraps. Longer text pushes the label down toward tabMain at Y 178.
-            lblHistory.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
-            lblHistory.Location = new System.Drawing.Point(12, 147);
-            lblHistory.Name = "lblHistory";
-            lblHistory.Size = new System.Drawing.Size(568, 13);
-            lblHistory.TabIndex = 20;
-            lblHistory.Text = "Groupware import features";
+            lblRestartNote.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            lblRestartNote.Location = new System.Drawing.Point(12, 147);
+            lblRestartNote.Name = "lblRestartNote";
+            lblRestartNote.Size = new System.Drawing.Size(568, 13);
+            lblRestartNote.TabIndex = 20;
+            lblRestartNote.Text = "Groupware import features";
             // 
             // tabMain
             // 
@@ -615,7 +615,7 @@ namespace BrataVik.OutlookPlugin
             tabMain.Size = new System.Drawing.Size(569, 503);
             tabMain.TabIndex = 16;
             // The order here is the tab order shown: General, Advanced, then the ignore-list page.
-            tabMain.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] { tabGeneral, tabAdvanced, tabLinks });
+            tabMain.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] { tabGeneral, tabAdvanced, tabExclusions });
             // 
             // tabGeneral
             // 
@@ -626,14 +626,14 @@ namespace BrataVik.OutlookPlugin
             // 
             // grpGeneral
             // 
+            grpGeneral.Controls.Add(btnTestConnection);
+            grpGeneral.Controls.Add(lblDatabase);
             grpGeneral.Controls.Add(btnBrowse);
-            grpGeneral.Controls.Add(lblEmailFormat);
-            grpGeneral.Controls.Add(btnOk);
-            grpGeneral.Controls.Add(lblAutoSave);
-            grpGeneral.Controls.Add(TertiaryTextBox);
-            grpGeneral.Controls.Add(PrimaryTextBox);
-            grpGeneral.Controls.Add(SecondaryTextBox);
-            grpGeneral.Controls.Add(lblLanguage);
+            grpGeneral.Controls.Add(lblUserName);
+            grpGeneral.Controls.Add(txtDatabase);
+            grpGeneral.Controls.Add(txtPassword);
+            grpGeneral.Controls.Add(txtUserName);
+            grpGeneral.Controls.Add(lblPassword);
             grpGeneral.Location = new System.Drawing.Point(3, 3);
             grpGeneral.Name = "grpGeneral";
             grpGeneral.Size = new System.Drawing.Size(548, 156);
@@ -642,25 +642,25 @@ namespace BrataVik.OutlookPlugin
             // 
             // tabAdvanced
             // 
-            tabAdvanced.Controls.Add(grpSkin);
+            tabAdvanced.Controls.Add(grpAccounts);
             tabAdvanced.Controls.Add(grpHistory);
-            tabAdvanced.Controls.Add(grpLinks);
+            tabAdvanced.Controls.Add(grpHistoryAttachment);
             tabAdvanced.Name = "tabAdvanced";
             tabAdvanced.Size = new System.Drawing.Size(567, 478);
             tabAdvanced.Text = "tabAdvanced";
             // 
-            // grpSkin
+            // grpAccounts
             // 
-            grpSkin.Controls.Add(cklbAccounts);
-            grpSkin.Controls.Add(lblAccounts);
-            // grpLinks (Y 5, height 186), grpHistory (Y 197, height 100) and grpSkin (Y 303,
-            // height 172) are stacked by absolute position. For example, grpSkin starts at
+            grpAccounts.Controls.Add(cklbAccounts);
+            grpAccounts.Controls.Add(lblAccounts);
+            // grpHistoryAttachment (Y 5, height 186), grpHistory (Y 197, height 100) and grpAccounts (Y 303,
+            // height 172) are stacked by absolute position. For example, grpAccounts starts at
             // 5+186+6+100+6 = 303. Resizing one group means moving the groups below it by hand.
-            grpSkin.Location = new System.Drawing.Point(3, 303);
-            grpSkin.Name = "grpSkin";
-            grpSkin.Size = new System.Drawing.Size(550, 172);
-            grpSkin.TabIndex = 2;
-            grpSkin.Text = "grpSkin";
+            grpAccounts.Location = new System.Drawing.Point(3, 303);
+            grpAccounts.Name = "grpAccounts";
+            grpAccounts.Size = new System.Drawing.Size(550, 172);
+            grpAccounts.TabIndex = 2;
+            grpAccounts.Text = "grpAccounts";
             // 
             // grpHistory
             // 
@@ -673,33 +673,33 @@ namespace BrataVik.OutlookPlugin
             grpHistory.TabIndex = 1;
             grpHistory.Text = "grpHistory";
             // 
-            // grpLinks
+            // grpHistoryAttachment
             // 
-            grpLinks.Controls.Add(btnReset);
-            grpLinks.Controls.Add(lblSkinNote);
-            grpLinks.Controls.Add(cmbSecondary);
-            grpLinks.Controls.Add(ckbAttachAllSent);
-            grpLinks.Controls.Add(ckbAttachIncoming);
-            grpLinks.Controls.Add(lblDescription);
-            grpLinks.Controls.Add(ckbChangeIcon);
-            grpLinks.Controls.Add(cmbSkin);
-            grpLinks.Controls.Add(lblRelation);
-            grpLinks.Controls.Add(chkEnableSync);
-            grpLinks.Controls.Add(chkAutoRelate);
-            grpLinks.Location = new System.Drawing.Point(3, 5);
-            grpLinks.Name = "grpLinks";
-            grpLinks.Size = new System.Drawing.Size(550, 186);
-            grpLinks.TabIndex = 0;
-            grpLinks.Text = "grpLinks";
+            grpHistoryAttachment.Controls.Add(btnLoad);
+            grpHistoryAttachment.Controls.Add(lblSkinNote);
+            grpHistoryAttachment.Controls.Add(cmbHistoryType);
+            grpHistoryAttachment.Controls.Add(ckbAttachAllSent);
+            grpHistoryAttachment.Controls.Add(ckbAttachIncoming);
+            grpHistoryAttachment.Controls.Add(lblAttachAs);
+            grpHistoryAttachment.Controls.Add(ckbChangeIcon);
+            grpHistoryAttachment.Controls.Add(cmbHistoryRecordType);
+            grpHistoryAttachment.Controls.Add(lblAttachAllSent);
+            grpHistoryAttachment.Controls.Add(chkAttachToUsers);
+            grpHistoryAttachment.Controls.Add(chkMakeHistoryPrivate);
+            grpHistoryAttachment.Location = new System.Drawing.Point(3, 5);
+            grpHistoryAttachment.Name = "grpHistoryAttachment";
+            grpHistoryAttachment.Size = new System.Drawing.Size(550, 186);
+            grpHistoryAttachment.TabIndex = 0;
+            grpHistoryAttachment.Text = "grpHistoryAttachment";
             // 
-            // btnReset
+            // btnLoad
             // 
-            btnReset.Location = new System.Drawing.Point(469, 51);
-            btnReset.Name = "btnReset";
-            btnReset.Size = new System.Drawing.Size(75, 23);
-            btnReset.TabIndex = 10;
-            btnReset.Text = "btnReset";
-            btnReset.Click += new EventHandler(SaveSettings);
+            btnLoad.Location = new System.Drawing.Point(469, 51);
+            btnLoad.Name = "btnLoad";
+            btnLoad.Size = new System.Drawing.Size(75, 23);
+            btnLoad.TabIndex = 10;
+            btnLoad.Text = "btnLoad";
+            btnLoad.Click += new EventHandler(LoadHistoryTypes);
             // 
             // lblSkinNote
             // 
@@ -709,31 +709,31 @@ namespace BrataVik.OutlookPlugin
             lblSkinNote.TabIndex = 9;
             lblSkinNote.Text = "Salesforce CRM";
             // 
-            // cmbSecondary
+            // cmbHistoryType
             // 
-            cmbSecondary.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbHistoryType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // The combo starts disabled. It stays read-only until something turns Enabled on.
-            cmbSecondary.Enabled = false;
-            cmbSecondary.FormattingEnabled = true;
-            cmbSecondary.Location = new System.Drawing.Point(108, 53);
-            cmbSecondary.Name = "cmbSecondary";
-            cmbSecondary.Size = new System.Drawing.Size(355, 21);
+            cmbHistoryType.Enabled = false;
+            cmbHistoryType.FormattingEnabled = true;
+            cmbHistoryType.Location = new System.Drawing.Point(108, 53);
+            cmbHistoryType.Name = "cmbHistoryType";
+            cmbHistoryType.Size = new System.Drawing.Size(355, 21);
             // Sorted reorders items alphabetically as they are added. An index in this list need
             // not match the order the items were inserted.
-            cmbSecondary.Sorted = true;
-            cmbSecondary.TabIndex = 8;
+            cmbHistoryType.Sorted = true;
+            cmbHistoryType.TabIndex = 8;
             // 
-            // tabLinks
+            // tabExclusions
             // 
-            tabLinks.Controls.Add(lblNote);
-            tabLinks.Controls.Add(lblStatus);
-            tabLinks.Controls.Add(lblConnection);
-            tabLinks.Controls.Add(lbIgnoreList);
-            tabLinks.Controls.Add(btnSaveSettings);
-            tabLinks.Controls.Add(btnClearLog);
-            tabLinks.Name = "tabLinks";
-            tabLinks.Size = new System.Drawing.Size(567, 478);
-            tabLinks.Text = "Local Paths";
+            tabExclusions.Controls.Add(lblNote);
+            tabExclusions.Controls.Add(lblIgnoreHint);
+            tabExclusions.Controls.Add(lblIgnoreList);
+            tabExclusions.Controls.Add(lbIgnoreList);
+            tabExclusions.Controls.Add(btnSaveSettings);
+            tabExclusions.Controls.Add(btnClearLog);
+            tabExclusions.Name = "tabExclusions";
+            tabExclusions.Size = new System.Drawing.Size(567, 478);
+            tabExclusions.Text = "Local Paths";
             // 
             // lblNote
             // 
@@ -750,10 +750,10 @@ namespace BrataVik.OutlookPlugin
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             ClientSize = new System.Drawing.Size(598, 722);
             Controls.Add(tabMain);
-            Controls.Add(lblHistory);
+            Controls.Add(lblRestartNote);
             Controls.Add(popupContainer);
             Controls.Add(btnClose);
-            Controls.Add(btnCancel);
+            Controls.Add(btnOk);
             Controls.Add(ribbonControl);
             // The border is fixed and maximise/minimise are off because every control is placed at
             // absolute coordinates. There are no anchors, so resizing would not reflow the layout.
@@ -789,17 +789,17 @@ namespace BrataVik.OutlookPlugin
             // control.
             grpGeneral.PerformLayout();
             tabAdvanced.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)grpSkin).EndInit();
-            grpSkin.ResumeLayout(false);
-            grpSkin.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpAccounts).EndInit();
+            grpAccounts.ResumeLayout(false);
+            grpAccounts.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)grpHistory).EndInit();
             grpHistory.ResumeLayout(false);
             grpHistory.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)grpLinks).EndInit();
-            grpLinks.ResumeLayout(false);
-            grpLinks.PerformLayout();
-            tabLinks.ResumeLayout(false);
-            tabLinks.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)grpHistoryAttachment).EndInit();
+            grpHistoryAttachment.ResumeLayout(false);
+            grpHistoryAttachment.PerformLayout();
+            tabExclusions.ResumeLayout(false);
+            tabExclusions.PerformLayout();
             // Resuming with false and then calling PerformLayout once avoids a second layout pass
             // over the whole form.
             ResumeLayout(false);

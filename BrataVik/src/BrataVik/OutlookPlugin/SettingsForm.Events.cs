@@ -64,7 +64,7 @@ namespace BrataVik.OutlookPlugin
             }
         }
 
-        private void SaveSettings(object sender, EventArgs e)
+        private void LoadHistoryTypes(object sender, EventArgs e)
         {
             try
             {
@@ -80,41 +80,41 @@ namespace BrataVik.OutlookPlugin
                 }
                 try
                 {
-                    Processor.LogIn(TertiaryTextBox.Text, SecondaryTextBox.Text, PrimaryTextBox.Text);
+                    Processor.LogIn(txtDatabase.Text, txtUserName.Text, txtPassword.Text);
 
                     HideLoader();
 
                     // Runs only after new credentials are applied, so the list and default reflect
                     // the newly connected CRM.
-                    string[] item = Processor.getAllHistoryType().ToArray();
-                    string defaultHistoryType = (string)Processor.GetEmailSentHistoryType();
+                    string[] historyTypes = Processor.getAllHistoryType().ToArray();
+                    string defaultHistoryType = Processor.GetEmailSentHistoryType();
 
-                    cmbSecondary.Items.Clear();
-                    cmbSecondary.Items.AddRange(item);
+                    cmbHistoryType.Items.Clear();
+                    cmbHistoryType.Items.AddRange(historyTypes);
 
                     // A saved history type takes precedence; with none saved, the CRM's
                     // sent-history default is shown.
                     if (string.IsNullOrEmpty(SentHistoryType))
                     {
-                        cmbSecondary.Text = defaultHistoryType;
+                        cmbHistoryType.Text = defaultHistoryType;
                     }
                     else
                     {
                         // FindStringExact returns -1 when the saved type is absent from the
                         // freshly loaded list, so the CRM default is used instead.
-                        int historyTypeIndex = cmbSecondary.FindStringExact(SentHistoryType);
+                        int historyTypeIndex = cmbHistoryType.FindStringExact(SentHistoryType);
                         if (historyTypeIndex >= 0)
                         {
-                            cmbSecondary.SelectedIndex = historyTypeIndex;
+                            cmbHistoryType.SelectedIndex = historyTypeIndex;
                         }
                         else
                         {
-                            cmbSecondary.Text = defaultHistoryType;
+                            cmbHistoryType.Text = defaultHistoryType;
                         }
                     }
 
                     // The box is enabled only once a connection has loaded its items.
-                    cmbSecondary.Enabled = true;
+                    cmbHistoryType.Enabled = true;
 
                 }
                 catch (Exception exception)
@@ -129,9 +129,9 @@ namespace BrataVik.OutlookPlugin
                 HideLoader();
 
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                MessageBox.Show(exception1.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -139,7 +139,7 @@ namespace BrataVik.OutlookPlugin
 
         #region Events CheckBoxes
 
-        private void OnSettingsShown(object sender, EventArgs e)
+        private void OnAttachAllSentLabelClicked(object sender, EventArgs e)
         {
 
         }
@@ -160,18 +160,18 @@ namespace BrataVik.OutlookPlugin
         #region Events Labels
         private void LaunchExternalTool(object sender, ItemClickEventArgs e)
         {
-            string str = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "Act\\Outlook-Addin");
+            string toolFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "Act\\Outlook-Addin");
 
             try
             {
 
-                OpenFileExplorer(str);
+                OpenFileExplorer(toolFolder);
             }
             catch (Exception exception)
             {
                 // The folder comes before the message so the dialog shows which folder failed to
                 // open.
-                MessageBox.Show(str + Environment.NewLine + exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(toolFolder + Environment.NewLine + exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
