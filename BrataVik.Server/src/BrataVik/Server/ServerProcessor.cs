@@ -9,7 +9,6 @@ using Act.Framework.Activities;
 using BrataVik.DataStruct;
 using Act.UI;
 using System.Windows.Forms;
-using Act.Framework.Contacts;
 using System.IO;
 using BrataVik.Shared.Server;
 using Act.Shared.Collections;
